@@ -1,0 +1,9 @@
+namespace EldeRia
+{
+    /// <summary>
+    /// This class declares no members.
+    /// </summary>
+    internal class DotNetFunctions
+    {
+    }
+}
