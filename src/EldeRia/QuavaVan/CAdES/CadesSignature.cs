@@ -34,7 +34,7 @@ namespace EldeRia.QuavaVan.CAdES
         private const string _PKCS7_DATA_ = "1.2.840.113549.1.7.1";
         private DateTime signingDate;
         private System.Security.Cryptography.X509Certificates.X509Certificate2 _DigitalSignatureCertificate;
-        private EldeRia.QuavaVan.HashAlgorithm _HashAlgorithm;
+        private global::EldeRia.QuavaVan.HashAlgorithm _HashAlgorithm;
         private SignatureStandard _SignatureStandard;
         private TimestampSettings _TimeStamping;
 
@@ -49,7 +49,7 @@ namespace EldeRia.QuavaVan.CAdES
                 _DigitalSignatureCertificate = value;
             }
         }
-        public EldeRia.QuavaVan.HashAlgorithm HashAlgorithm
+        public global::EldeRia.QuavaVan.HashAlgorithm HashAlgorithm
         {
             get
             {
@@ -87,11 +87,16 @@ namespace EldeRia.QuavaVan.CAdES
         {
             TimeStamping = new TimestampSettings();
             signingDate = DateTime.MinValue;
-            HashAlgorithm = EldeRia.QuavaVan.HashAlgorithm.SHA256;
-            SignatureStandard = EldeRia.QuavaVan.SignatureStandard.AdvancedSignature;
+            HashAlgorithm = global::EldeRia.QuavaVan.HashAlgorithm.SHA256;
+            SignatureStandard = global::EldeRia.QuavaVan.SignatureStandard.AdvancedSignature;
             // Every instance adds its own handler to the AppDomain's UnhandledException event, so
             // creating several instances registers the handler several times.
             AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(MyHandler);
+        }
+        //ignore errors
+        public void MyHandler(Object sender, UnhandledExceptionEventArgs args)
+        {
+            Information.Err().Clear();
         }
 
         public byte[] ApplyDigitalSignature(string inputFile, [Optional][DefaultParameterValue("")] string DocumentName, [Optional][DefaultParameterValue("")] string DocumentDescription, [Optional][DefaultParameterValue("")] ref string LastError, bool IncludeCRL = false, bool Encapsulate = true, string PIN = "")
@@ -243,19 +248,19 @@ namespace EldeRia.QuavaVan.CAdES
                 }
                 // SHA-1 is the fallback for any HashAlgorithm value not listed below.
                 Oid HashOid = new Oid(_SHA1_);
-                if ((HashAlgorithm == EldeRia.QuavaVan.HashAlgorithm.SHA1))
+                if ((HashAlgorithm == global::EldeRia.QuavaVan.HashAlgorithm.SHA1))
                 {
                     HashOid = new Oid(_SHA1_);
                 }
-                if ((HashAlgorithm == EldeRia.QuavaVan.HashAlgorithm.SHA256))
+                if ((HashAlgorithm == global::EldeRia.QuavaVan.HashAlgorithm.SHA256))
                 {
                     HashOid = new Oid(_SHA256_);
                 }
-                if ((HashAlgorithm == EldeRia.QuavaVan.HashAlgorithm.SHA384))
+                if ((HashAlgorithm == global::EldeRia.QuavaVan.HashAlgorithm.SHA384))
                 {
                     HashOid = new Oid(_SHA384_);
                 }
-                if ((HashAlgorithm == EldeRia.QuavaVan.HashAlgorithm.SHA512))
+                if ((HashAlgorithm == global::EldeRia.QuavaVan.HashAlgorithm.SHA512))
                 {
                     HashOid = new Oid(_SHA512_);
                 }
@@ -278,7 +283,7 @@ namespace EldeRia.QuavaVan.CAdES
             }
             return ret;
         }
-        private byte[] ComputeHash(byte[] msg, EldeRia.QuavaVan.HashAlgorithm hashAlgorithm, bool UseAlternative = false)
+        private byte[] ComputeHash(byte[] msg, global::EldeRia.QuavaVan.HashAlgorithm hashAlgorithm, bool UseAlternative = false)
         {
             byte[] hash = new byte[0];
             // The default path uses .NET hashers, while the alternative path uses BouncyCastle
@@ -288,13 +293,13 @@ namespace EldeRia.QuavaVan.CAdES
                 try
                 {
                     System.Security.Cryptography.HashAlgorithm hasher = null;
-                    if ((hashAlgorithm == EldeRia.QuavaVan.HashAlgorithm.SHA1))
+                    if ((hashAlgorithm == global::EldeRia.QuavaVan.HashAlgorithm.SHA1))
                         hasher = new SHA1CryptoServiceProvider();
-                    if ((hashAlgorithm == EldeRia.QuavaVan.HashAlgorithm.SHA256))
+                    if ((hashAlgorithm == global::EldeRia.QuavaVan.HashAlgorithm.SHA256))
                         hasher = new SHA256Managed();
-                    if ((hashAlgorithm == EldeRia.QuavaVan.HashAlgorithm.SHA384))
+                    if ((hashAlgorithm == global::EldeRia.QuavaVan.HashAlgorithm.SHA384))
                         hasher = new SHA384Managed();
-                    if ((hashAlgorithm == EldeRia.QuavaVan.HashAlgorithm.SHA512))
+                    if ((hashAlgorithm == global::EldeRia.QuavaVan.HashAlgorithm.SHA512))
                         hasher = new SHA512Managed();
                     // An algorithm with no case leaves hasher null. The resulting exception is
                     // caught, and the method returns an empty array.
@@ -308,7 +313,7 @@ namespace EldeRia.QuavaVan.CAdES
             {
                 try
                 {
-                    if ((hashAlgorithm == EldeRia.QuavaVan.HashAlgorithm.SHA1))
+                    if ((hashAlgorithm == global::EldeRia.QuavaVan.HashAlgorithm.SHA1))
                     {
                         var newHash = new Sha1Digest();
                         byte[] newHashValue = new byte[] { 0 };
@@ -319,7 +324,7 @@ namespace EldeRia.QuavaVan.CAdES
                         newHash.DoFinal(newHashValue, 0);
                         hash = newHashValue;
                     }
-                    if ((hashAlgorithm == EldeRia.QuavaVan.HashAlgorithm.SHA256))
+                    if ((hashAlgorithm == global::EldeRia.QuavaVan.HashAlgorithm.SHA256))
                     {
                         var newHash = new Sha256Digest();
                         byte[] newHashValue = new byte[] { 0 };
@@ -328,7 +333,7 @@ namespace EldeRia.QuavaVan.CAdES
                         newHash.DoFinal(newHashValue, 0);
                         hash = newHashValue;
                     }
-                    if ((hashAlgorithm == EldeRia.QuavaVan.HashAlgorithm.SHA384))
+                    if ((hashAlgorithm == global::EldeRia.QuavaVan.HashAlgorithm.SHA384))
                     {
                         var newHash = new Sha384Digest();
                         byte[] newHashValue = new byte[] { 0 };
@@ -337,7 +342,7 @@ namespace EldeRia.QuavaVan.CAdES
                         newHash.DoFinal(newHashValue, 0);
                         hash = newHashValue;
                     }
-                    if ((hashAlgorithm == EldeRia.QuavaVan.HashAlgorithm.SHA512))
+                    if ((hashAlgorithm == global::EldeRia.QuavaVan.HashAlgorithm.SHA512))
                     {
                         var newHash = new Sha512Digest();
                         byte[] newHashValue = new byte[] { 0 };
@@ -372,7 +377,7 @@ namespace EldeRia.QuavaVan.CAdES
             return result;
         }
 
-        private AsnEncodedData GetESSCertIDv2Signature(System.Security.Cryptography.X509Certificates.X509Certificate2 cert,EldeRia.QuavaVan.HashAlgorithm hashAlg)
+        private AsnEncodedData GetESSCertIDv2Signature(System.Security.Cryptography.X509Certificates.X509Certificate2 cert,global::EldeRia.QuavaVan.HashAlgorithm hashAlg)
         {
             AsnEncodedData essCertSig;
             try
@@ -380,19 +385,19 @@ namespace EldeRia.QuavaVan.CAdES
                 // This hash is SHA-1, and it is used only for the SigningCertificate form. Any
                 // other algorithm recomputes it below.
                 byte[] certHash = DigestUtilities.CalculateDigest(DigestUtilities.GetAlgorithmName(new DerObjectIdentifier(_ID_SHA1_OID_)), cert.RawData);
-                if ((hashAlg != EldeRia.QuavaVan.HashAlgorithm.SHA1))
+                if ((hashAlg != global::EldeRia.QuavaVan.HashAlgorithm.SHA1))
                 {
                     string strAlgorithmId = "2.16.840.1.101.3.4.2.1";
                     // SHA256-1,SHA384-2,and SHA512-3
-                    if ((hashAlg == EldeRia.QuavaVan.HashAlgorithm.SHA256))
+                    if ((hashAlg == global::EldeRia.QuavaVan.HashAlgorithm.SHA256))
                     {
                         strAlgorithmId = "2.16.840.1.101.3.4.2.1";
                     }
-                    if ((hashAlg == EldeRia.QuavaVan.HashAlgorithm.SHA384))
+                    if ((hashAlg == global::EldeRia.QuavaVan.HashAlgorithm.SHA384))
                     {
                         strAlgorithmId = "2.16.840.1.101.3.4.2.2";
                     }
-                    if ((hashAlg == EldeRia.QuavaVan.HashAlgorithm.SHA512))
+                    if ((hashAlg == global::EldeRia.QuavaVan.HashAlgorithm.SHA512))
                     {
                         strAlgorithmId = "2.16.840.1.101.3.4.2.3";
                     }
@@ -573,19 +578,19 @@ namespace EldeRia.QuavaVan.CAdES
                     if (!string.IsNullOrEmpty(DocumentDescription))
                         cmssigner.SignedAttributes.Add(new System.Security.Cryptography.Pkcs.Pkcs9DocumentDescription(DocumentDescription));
                 }
-                if ((HashAlgorithm == EldeRia.QuavaVan.HashAlgorithm.SHA1))
+                if ((HashAlgorithm == global::EldeRia.QuavaVan.HashAlgorithm.SHA1))
                 {
                     cmssigner.DigestAlgorithm = new System.Security.Cryptography.Oid(_SHA1_);
                 }
-                if ((HashAlgorithm == EldeRia.QuavaVan.HashAlgorithm.SHA256))
+                if ((HashAlgorithm == global::EldeRia.QuavaVan.HashAlgorithm.SHA256))
                 {
                     cmssigner.DigestAlgorithm = new System.Security.Cryptography.Oid(_SHA256_);
                 }
-                if ((HashAlgorithm == EldeRia.QuavaVan.HashAlgorithm.SHA384))
+                if ((HashAlgorithm == global::EldeRia.QuavaVan.HashAlgorithm.SHA384))
                 {
                     cmssigner.DigestAlgorithm = new System.Security.Cryptography.Oid(_SHA384_);
                 }
-                if ((HashAlgorithm == EldeRia.QuavaVan.HashAlgorithm.SHA512))
+                if ((HashAlgorithm == global::EldeRia.QuavaVan.HashAlgorithm.SHA512))
                 {
                     cmssigner.DigestAlgorithm = new System.Security.Cryptography.Oid(_SHA512_);
                 }
@@ -616,10 +621,10 @@ namespace EldeRia.QuavaVan.CAdES
                 // then blanked, while the useSmartCardPIN flag stays set.
                 if (PIN != "")
                 {
-                    EldeRia.QuavaVan.Certificates.DigitalCertificate.SmartCardPin = PIN;
-                    EldeRia.QuavaVan.Certificates.DigitalCertificate.useSmartCardPIN = true;
-                    EldeRia.QuavaVan.Certificates.DigitalCertificate.LogOnEToken(signerCert, PIN);
-                    EldeRia.QuavaVan.Certificates.DigitalCertificate.SmartCardPin = "";
+                    global::EldeRia.QuavaVan.Certificates.DigitalCertificate.SmartCardPin = PIN;
+                    global::EldeRia.QuavaVan.Certificates.DigitalCertificate.useSmartCardPIN = true;
+                    global::EldeRia.QuavaVan.Certificates.DigitalCertificate.LogOnEToken(signerCert, PIN);
+                    global::EldeRia.QuavaVan.Certificates.DigitalCertificate.SmartCardPin = "";
                 }
                 // Only the non-advanced standard tries the .NET SignedCms path first. The
                 // BouncyCastle path is tried only if that throws. Pkcs7NetSignature catches its
@@ -629,7 +634,7 @@ namespace EldeRia.QuavaVan.CAdES
                     try
                     {
                         ret = Pkcs7NetSignature(msg, ref signerCert, DocumentName, DocumentDescription, ref LastError, Encapsulate);
-                        LastError = "";
+                        if (ret.Length > 0) LastError = ""; // an empty result keeps the signer's error
                     }
                     catch (Exception ex)
                     {
@@ -652,7 +657,7 @@ namespace EldeRia.QuavaVan.CAdES
                     try
                     {
                         ret = CadesBouncyCastleSignature(msg, signerCert, ref LastError, IncludeCRL, Encapsulate);
-                        LastError = "";
+                        if (ret.Length > 0) LastError = ""; // an empty result keeps the signer's error
                     }
                     catch (Exception ex)
                     {
@@ -667,7 +672,7 @@ namespace EldeRia.QuavaVan.CAdES
             return ret;
         }
 
-        public byte[] TimeStampExistingPKCS7_CMS(byte[] PKCS7_CMS, string TSA_PFXPath, [Optional][DefaultParameterValue(EldeRia.QuavaVan.HashAlgorithm.SHA256)] EldeRia.QuavaVan.HashAlgorithm TSA_HashAlgorithm, [Optional][DefaultParameterValue("1.3.6.1.4.1.5309.1.2.3")] string tsaPolicyOID, [Optional][DefaultParameterValue("")] string TSA_PFX_Password, [Optional][DefaultParameterValue("")] ref string LastError)
+        public byte[] TimeStampExistingPKCS7_CMS(byte[] PKCS7_CMS, string TSA_PFXPath, [Optional][DefaultParameterValue(global::EldeRia.QuavaVan.HashAlgorithm.SHA256)] global::EldeRia.QuavaVan.HashAlgorithm TSA_HashAlgorithm, [Optional][DefaultParameterValue("1.3.6.1.4.1.5309.1.2.3")] string tsaPolicyOID, [Optional][DefaultParameterValue("")] string TSA_PFX_Password, [Optional][DefaultParameterValue("")] ref string LastError)
         {
             byte[] ret = new byte[0];
             try
@@ -762,22 +767,22 @@ namespace EldeRia.QuavaVan.CAdES
                                 string algorithmId = "";
                                 switch (TSA_HashAlgorithm)
                                 {
-                                    case EldeRia.QuavaVan.HashAlgorithm.SHA1:
+                                    case global::EldeRia.QuavaVan.HashAlgorithm.SHA1:
                                         {
                                             algorithmId = _ID_SHA1_OID_; // "1.3.14.3.2.26"
                                         }
                                         break;
-                                    case EldeRia.QuavaVan.HashAlgorithm.SHA256:
+                                    case global::EldeRia.QuavaVan.HashAlgorithm.SHA256:
                                         {
                                             algorithmId = "2.16.840.1.101.3.4.2.1";
                                         }
                                         break;
-                                    case EldeRia.QuavaVan.HashAlgorithm.SHA384:
+                                    case global::EldeRia.QuavaVan.HashAlgorithm.SHA384:
                                         {
                                             algorithmId = "2.16.840.1.101.3.4.2.2";
                                         }
                                         break;
-                                    case EldeRia.QuavaVan.HashAlgorithm.SHA512:
+                                    case global::EldeRia.QuavaVan.HashAlgorithm.SHA512:
                                         {
                                             algorithmId = "2.16.840.1.101.3.4.2.3";
                                         }

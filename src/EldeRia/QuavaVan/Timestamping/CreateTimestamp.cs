@@ -23,6 +23,7 @@ using Org.BouncyCastle.Utilities.IO;
 using Org.BouncyCastle.Utilities.Encoders;
 using Org.BouncyCastle.X509.Store;
 using Org.BouncyCastle.OpenSsl;
+using Org.BouncyCastle.Pkcs;
 
 namespace EldeRia.QuavaVan.Timestamping
 {
@@ -33,6 +34,56 @@ namespace EldeRia.QuavaVan.Timestamping
     [Serializable()]
     class CreateTimestamp
     {
+        /// <summary>
+        /// Creates an RFC 3161 timestamp token with the time stamping certificate and key of a PFX file
+        /// </summary>
+        /// <param name="HashBytes">A cryptographic hash of the data, or an RFC 3161 TimeStampRequest.</param>
+        /// <param name="TSA_PFXPath">PFX file holding the TSA certificate (Extended Key Usage time stamping only, critical) and its private key.</param>
+        /// <param name="tsaPolicyOID">The TSA policy; empty for the default policy.</param>
+        /// <param name="TSA_PFX_Password">Password of the PFX file.</param>
+        /// <param name="LastError">Passed by reference to determine the last error, if a timestamp could not be created.</param>
+        /// <param name="isRequest">True when HashBytes is a TimeStampRequest.</param>
+        /// <returns>The DER encoded TimeStampToken, or an empty array.</returns>
+        public static byte[] CreateTimeStamp(byte[] HashBytes, string TSA_PFXPath, string tsaPolicyOID, string TSA_PFX_Password, ref string LastError, bool isRequest = false)
+        {
+            byte[] token = new byte[0];
+            try
+            {
+                Pkcs12Store pfx;
+                using (System.IO.FileStream stream = System.IO.File.OpenRead(TSA_PFXPath))
+                    pfx = new Pkcs12Store(stream, (TSA_PFX_Password ?? "").ToCharArray());
+                foreach (string alias in pfx.Aliases)
+                {
+                    if (pfx.IsKeyEntry(alias))
+                    {
+                        AsymmetricKeyParameter key = pfx.GetKey(alias).Key;
+                        X509Certificate cert = pfx.GetCertificate(alias).Certificate;
+                        byte[] response = CreateTimeStamp_exp(HashBytes, ref key, ref cert, tsaPolicyOID, ref LastError, isRequest);
+                        TimeStampResponse tsResponse = null;
+                        try
+                        {
+                            tsResponse = new TimeStampResponse(response);
+                        }
+                        catch (Exception ex)
+                        {
+                            // not a TimeStampResp: the engine's fallback hands back the token itself
+                            token = response;
+                        }
+                        if (tsResponse != null && tsResponse.TimeStampToken != null)
+                            token = tsResponse.TimeStampToken.GetEncoded();
+                        else if (tsResponse != null)
+                            LastError = "Timestamp refused: " + tsResponse.GetStatusString();
+                        break;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                LastError = ex.Message;
+            }
+            return token;
+        }
+
         /// <summary>
         /// Explicitly create a specified timestamp
         /// </summary>

@@ -1,0 +1,56 @@
+using System;
+using System.IO;
+using System.Security.Cryptography.X509Certificates;
+using Org.BouncyCastle.Asn1.X509;
+using Org.BouncyCastle.Crypto;
+using Org.BouncyCastle.Crypto.Generators;
+using Org.BouncyCastle.Crypto.Operators;
+using Org.BouncyCastle.Math;
+using Org.BouncyCastle.Pkcs;
+using Org.BouncyCastle.Security;
+using Org.BouncyCastle.X509;
+
+namespace Security.Tests
+{
+    /// <summary>
+    /// Self-signed test certificates with their keys, made once per run and kept as PFX files in a
+    /// folder of the run.
+    /// </summary>
+    static class TestCertificates
+    {
+        public const string Password = "test";
+        public static readonly string Folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "security-tests-" + Guid.NewGuid().ToString("N"))).FullName;
+        static readonly Lazy<string> signer = new Lazy<string>(() => WritePfx("signer.pfx", "CN=Test Signer", false));
+        static readonly Lazy<string> tsa = new Lazy<string>(() => WritePfx("tsa.pfx", "CN=Test TSA", true));
+
+        public static string SignerPfxPath => signer.Value;
+        // extendedKeyUsage critical, timeStamping only, as a TSA certificate needs it
+        public static string TsaPfxPath => tsa.Value;
+
+        public static X509Certificate2 Signer() => new X509Certificate2(SignerPfxPath, Password, X509KeyStorageFlags.Exportable);
+
+        static string WritePfx(string file, string subject, bool timeStamping)
+        {
+            SecureRandom random = new SecureRandom();
+            RsaKeyPairGenerator keys = new RsaKeyPairGenerator();
+            keys.Init(new KeyGenerationParameters(random, 2048));
+            AsymmetricCipherKeyPair pair = keys.GenerateKeyPair();
+            X509V3CertificateGenerator generator = new X509V3CertificateGenerator();
+            generator.SetSerialNumber(new BigInteger(64, random).Add(BigInteger.One));
+            generator.SetIssuerDN(new X509Name(subject));
+            generator.SetSubjectDN(new X509Name(subject));
+            generator.SetNotBefore(DateTime.UtcNow.AddDays(-1));
+            generator.SetNotAfter(DateTime.UtcNow.AddYears(1));
+            generator.SetPublicKey(pair.Public);
+            if (timeStamping)
+                generator.AddExtension(X509Extensions.ExtendedKeyUsage, true, new ExtendedKeyUsage(KeyPurposeID.IdKPTimeStamping));
+            Org.BouncyCastle.X509.X509Certificate cert = generator.Generate(new Asn1SignatureFactory("SHA256WITHRSA", pair.Private, random));
+            Pkcs12Store store = new Pkcs12StoreBuilder().Build();
+            store.SetKeyEntry("key", new AsymmetricKeyEntry(pair.Private), new[] { new X509CertificateEntry(cert) });
+            string path = Path.Combine(Folder, file);
+            using (FileStream stream = File.Create(path))
+                store.Save(stream, Password.ToCharArray(), random);
+            return path;
+        }
+    }
+}
