@@ -21,13 +21,19 @@ namespace Security.Tests
             return copy;
         }
 
+        static CadesSignature Signer()
+        {
+            CadesSignature cs = new CadesSignature();
+            cs.DigitalSignatureCertificate = TestCertificates.Signer();
+            return cs;
+        }
+
         [Theory]
         [InlineData("BasicSignature")]
         [InlineData("AdvancedSignature")]
         public void Signs_a_file_and_bytes_and_CadesVerify_rejects_one_changed_byte(string standard)
         {
-            CadesSignature cs = new CadesSignature();
-            cs.DigitalSignatureCertificate = TestCertificates.Signer();
+            CadesSignature cs = Signer();
             cs.SignatureStandard = (SignatureStandard)Enum.Parse(typeof(SignatureStandard), standard);
             string file = Path.Combine(TestCertificates.Folder, standard + ".txt");
             File.WriteAllBytes(file, Data);
@@ -54,8 +60,7 @@ namespace Security.Tests
         [Fact]
         public void TimeStampExistingPKCS7_CMS_with_a_local_TSA_pfx_stamps_the_signature_value()
         {
-            CadesSignature cs = new CadesSignature();
-            cs.DigitalSignatureCertificate = TestCertificates.Signer();
+            CadesSignature cs = Signer();
             string err = "";
             byte[] signature = cs.ApplyDigitalSignature(Data, "", "", ref err);
 
@@ -93,8 +98,7 @@ namespace Security.Tests
         [Fact]
         public void A_TSA_pfx_that_cannot_stamp_gives_an_empty_result_and_LastError()
         {
-            CadesSignature cs = new CadesSignature();
-            cs.DigitalSignatureCertificate = TestCertificates.Signer();
+            CadesSignature cs = Signer();
             string err = "";
             byte[] signature = cs.ApplyDigitalSignature(Data, "", "", ref err);
 
