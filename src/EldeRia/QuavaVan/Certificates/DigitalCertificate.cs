@@ -47,7 +47,7 @@ namespace EldeRia.QuavaVan.Certificates
                             using (MemoryStream ms = new MemoryStream())
                             {
                                 response.GetResponseStream().CopyTo(ms);
-                                // DER or PEM; the parser hands back null for anything else
+                                // DER or PEM; anything else gives null or throws, and the next URL is tried
                                 X509Crl crl = new X509CrlParser().ReadCrl(ms.ToArray());
                                 if (crl != null)
                                     return crl.GetEncoded();
