@@ -29,7 +29,10 @@ namespace Security.Tests
 
         public static X509Certificate2 Signer() => new X509Certificate2(SignerPfxPath, Password, X509KeyStorageFlags.Exportable);
 
-        static string WritePfx(string file, string subject, bool timeStamping)
+        // a signer whose CRL distribution point is crlUrl; its CRL, signed by its own key, is written to crlPath
+        public static X509Certificate2 SignerWithCrl(string crlUrl, string crlPath) => new X509Certificate2(WritePfx("crl-signer.pfx", "CN=Test CRL Signer", false, crlUrl, crlPath), Password, X509KeyStorageFlags.Exportable);
+
+        static string WritePfx(string file, string subject, bool timeStamping, string crlUrl = null, string crlPath = null)
         {
             SecureRandom random = new SecureRandom();
             RsaKeyPairGenerator keys = new RsaKeyPairGenerator();
@@ -44,7 +47,18 @@ namespace Security.Tests
             generator.SetPublicKey(pair.Public);
             if (timeStamping)
                 generator.AddExtension(X509Extensions.ExtendedKeyUsage, true, new ExtendedKeyUsage(KeyPurposeID.IdKPTimeStamping));
+            if (crlUrl != null)
+                generator.AddExtension(X509Extensions.CrlDistributionPoints, false, new CrlDistPoint(new[] { new DistributionPoint(new DistributionPointName(new GeneralNames(new GeneralName(GeneralName.UniformResourceIdentifier, crlUrl))), null, null) }));
             Org.BouncyCastle.X509.X509Certificate cert = generator.Generate(new Asn1SignatureFactory("SHA256WITHRSA", pair.Private, random));
+            if (crlPath != null)
+            {
+                X509V2CrlGenerator crl = new X509V2CrlGenerator();
+                crl.SetIssuerDN(new X509Name(subject));
+                crl.SetThisUpdate(DateTime.UtcNow);
+                crl.SetNextUpdate(DateTime.UtcNow.AddDays(7));
+                crl.AddCrlEntry(BigInteger.ValueOf(4711), DateTime.UtcNow, CrlReason.KeyCompromise);
+                File.WriteAllBytes(crlPath, crl.Generate(new Asn1SignatureFactory("SHA256WITHRSA", pair.Private, random)).GetEncoded());
+            }
             Pkcs12Store store = new Pkcs12StoreBuilder().Build();
             store.SetKeyEntry("key", new AsymmetricKeyEntry(pair.Private), new[] { new X509CertificateEntry(cert) });
             string path = Path.Combine(Folder, file);
