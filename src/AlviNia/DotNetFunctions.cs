@@ -4,7 +4,6 @@ using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Security;
-using ASQ.Core.Security.Crypto.Pkcs;
 
 namespace AlviNia
 {

@@ -3,6 +3,7 @@ using System.Xml.Serialization;
 using System.Runtime.InteropServices;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
+using INIDatei = EldeRia.INIDatei;
 
 namespace AlviNia
 {

@@ -7,7 +7,6 @@ using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Security;
-using ASQ.Core.Security.Crypto.Pkcs;
 using System.Dynamic;
 
 namespace AlviNia

@@ -766,7 +766,7 @@ namespace EldeRia
                     {
                         if (LastIniFileObject != null)
                         {
-                            if (string.Compare(Pfad, "") != 0 & Strings.InStr(Pfad, "\\") > 0 & Strings.InStr(Pfad, ":") > 0)
+                            if (string.Compare(Pfad, "") != 0 & System.IO.Path.IsPathRooted(Pfad))
                             {
                                 try
                                 {
@@ -1292,7 +1292,7 @@ namespace EldeRia
                             {
                                 CleanupFolder(ref sFileName2);
 
-                                if (Strings.InStr(sFileName, ":") > 0 & Strings.InStr(sFileName, "\\") > 0)
+                                if (System.IO.Path.IsPathRooted(sFileName))
                                 {
                                     System.IO.StreamWriter sw1 = null;
                                     iReTry = 1;
@@ -1464,7 +1464,7 @@ namespace EldeRia
                 }
                 return false;
             }
-            public class IniSection
+            public partial class IniSection
             {
 
                 private INIDatei.IniFile m_pIniFile;
@@ -1481,6 +1481,7 @@ namespace EldeRia
                         try
                         {
                             this.m_keys.Remove(Key.Name);
+                            this.m_pIniFile.DataChanged = true;
                             return true;
                         }
                         catch (Exception ex)
@@ -1531,7 +1532,7 @@ namespace EldeRia
 
                 }
 
-                public class IniKey
+                public partial class IniKey
                 {
 
                     private string m_sKey;
@@ -2042,7 +2043,7 @@ namespace EldeRia
                         n = memStream.Read(buffer, 0, buffer.Length);
                         if (n > 0)
                         {
-                            System.Runtime.InteropServices.Marshal.Copy(buffer, 0, new System.IntPtr((dataPtr.ToInt32() + memPos)), n);
+                            System.Runtime.InteropServices.Marshal.Copy(buffer, 0, System.IntPtr.Add(dataPtr, memPos), n);
                             memPos = (memPos + n);
                         }
                     } while (n == buffer.Length);
@@ -2162,7 +2163,7 @@ namespace EldeRia
                     try
                     {
 
-                        dataPtr = INIDatei.ApiHelper.MapViewOfFile(hFileMapping, FILE_MAP_READ, 0, 0, Length);
+                        dataPtr = INIDatei.ApiHelper.MapViewOfFile(hFileMapping, FILE_MAP_READ, 0, 0, Length + 4);
 
                         if (object.Equals(dataPtr, System.IntPtr.Zero))
                         {
@@ -2174,7 +2175,7 @@ namespace EldeRia
 
                         byte[] bConsentsLocal = new byte[Length + 1];
 
-                        pHandle = new System.IntPtr(dataPtr.ToInt32() + 4);
+                        pHandle = System.IntPtr.Add(dataPtr, 4);
 
                         System.Runtime.InteropServices.Marshal.Copy(pHandle, bConsentsLocal, 0, Length);
 
