@@ -93,25 +93,25 @@ namespace Security.Tests
         }
 
         [Fact]
-        public void Object_mode_keeps_changes_in_the_IniFile_until_FlushObject2Disk_writes_them()
+        public void Object_mode_writes_a_deleted_key_at_once_and_with_NoAutoFlush_keeps_changes_until_FlushObject2Disk()
         {
             string path = NewPath("object.ini");
             File.WriteAllText(path, "[Sigobject]\r\nstart=1\r\nend=2\r\n");
             INIDatei.IniFile content = new INIDatei.IniFile();
             INIDatei ini = new INIDatei(path, false, false, ref content);
-            ini.NoAutoFlush = true;
             Assert.Equal("1", Read(ini, "sigobject", "START"));
+            ini.SchlüsselLöschen("Sigobject", "end");
+            Assert.Equal("none", Read(Plain(path), "Sigobject", "end"));
 
+            ini.NoAutoFlush = true;
             Write(ini, "Sigobject", "start", "10");
             Write(ini, "New", "k", "v");
-            ini.SchlüsselLöschen("Sigobject", "end");
             Assert.Equal("10", Read(ini, "Sigobject", "start"));
-            Assert.Equal("[Sigobject]\r\nstart=1\r\nend=2\r\n", File.ReadAllText(path));
+            Assert.Equal("1", Read(Plain(path), "Sigobject", "start"));
 
             ini.FlushObject2Disk();
             INIDatei file = Plain(path);
             Assert.Equal("10", Read(file, "Sigobject", "start"));
-            Assert.Equal("none", Read(file, "Sigobject", "end"));
             Assert.Equal("v", Read(file, "New", "k"));
             Assert.NotEqual("none", Read(file, "Selravio", "LastSecond"));
         }
