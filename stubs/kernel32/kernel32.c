@@ -627,23 +627,6 @@ int OpenFileMappingA(int access, int inherit, const char *name)
     return mapping_handle(fd, NULL, 0);
 }
 
-/* Win32Cache turns view addresses into int (IntPtr.ToInt32(), which Mono truncates on 64 bits), so
-   views are placed below 2 GB, as in the 32-bit process the code was written for. */
-static void *map_low(size_t n, int prot, int fd)
-{
-    for (uintptr_t at = 0x10000000; at + n < 0x80000000u; at += 0x100000) {
-        void *p = mmap((void *)at, n, prot, MAP_SHARED | MAP_FIXED_NOREPLACE, fd, 0);
-        if (p == (void *)at)
-            return p;
-        if (p != MAP_FAILED)
-            munmap(p, n);
-        else if (errno != EEXIST)
-            return NULL;
-    }
-    errno = ENOMEM;
-    return NULL;
-}
-
 /* The view covers the whole mapping (offsets are 0 in the code), so reading the 4-byte length word
    plus the data Win32Cache asked for stays inside it. */
 void *MapViewOfFile(int h, int access, int offset_high, int offset_low, int n)
@@ -663,9 +646,9 @@ void *MapViewOfFile(int h, int access, int offset_high, int offset_low, int n)
         e = win_error(errno);
     else if ((uint32_t)n > (uint64_t)st.st_size)
         e = ERROR_ACCESS_DENIED;
-    else if (!(p = map_low(st.st_size, access & FILE_MAP_WRITE ? PROT_READ | PROT_WRITE : PROT_READ,
-                           hd->fd)))
-        e = win_error(errno);
+    else if ((p = mmap(NULL, st.st_size, access & FILE_MAP_WRITE ? PROT_READ | PROT_WRITE : PROT_READ,
+                       MAP_SHARED, hd->fd, 0)) == MAP_FAILED)
+        p = NULL, e = win_error(errno);
     if (p) {
         v->at = p;
         v->n = st.st_size;
