@@ -1052,7 +1052,7 @@ namespace EldeRia
                                 {
                                     if (Strings.InStr(Strings.LCase(sText2), Strings.LCase("[Selravio]"), CompareMethod.Binary) > 0)
                                     {
-                                        if (Strings.InStr(Strings.LCase(sText2), Strings.LCase("[LastSecond]"), CompareMethod.Binary) <= 0)
+                                        if (Strings.InStr(Strings.LCase(sText2), Strings.LCase("LastSecond="), CompareMethod.Binary) <= 0)
                                         {
                                             sText2 = "";
                                         }

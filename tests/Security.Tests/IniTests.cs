@@ -117,6 +117,16 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void Object_mode_restores_an_emptied_INI_from_its_backup()
+        {
+            string path = NewPath("emptied.ini");
+            File.WriteAllText(path, "");
+            File.WriteAllText(path + ".backup", "[Selravio]\r\nLastSecond=1\r\n[S]\r\nk=restored\r\n");
+            INIDatei.IniFile content = new INIDatei.IniFile();
+            Assert.Equal("restored", Read(new INIDatei(path, false, false, ref content), "S", "k"));
+        }
+
+        [Fact]
         public void Sigobject_start_and_end_read_as_ApplySignature2PreparedPDF_reads_them_and_0_when_missing()
         {
             string path = NewPath("hash.ini");
