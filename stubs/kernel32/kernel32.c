@@ -627,8 +627,8 @@ int OpenFileMappingA(int access, int inherit, const char *name)
     return mapping_handle(fd, NULL, 0);
 }
 
-/* The view covers the whole mapping (offsets are 0 in the code), so reading the 4-byte length word
-   plus the data Win32Cache asked for stays inside it. */
+/* The view covers the whole mapping (the code passes offsets 0); asking for more than the mapping
+   holds is refused, as on Windows. */
 void *MapViewOfFile(int h, int access, int offset_high, int offset_low, int n)
 {
     struct handle *hd;
