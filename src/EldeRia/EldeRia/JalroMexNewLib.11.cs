@@ -12,8 +12,7 @@ namespace EldeRia.EldeRia
 	/// The class is marked serializable, but the toolkit reference inside the nested wrapper holds
 	/// live run-time state.
 	/// </summary>
-	[Serializable]
-	internal class JalroMexNewLib
+	internal partial class JalroMexNewLib
 	{
 		/// <summary>
 		/// Late-bound wrapper around the toolkit instance held in comObject. Each method passes its
@@ -21,25 +20,8 @@ namespace EldeRia.EldeRia
 		/// hands back that member's integer result. Only SetPDFAMode catches errors; every other
 		/// method lets exceptions from the toolkit reach the caller.
 		/// </summary>
-		private class PDFLibrary
+		private partial class PDFLibrary
 		{
-			/// <summary>
-			/// Instance the toolkit calls go to. It must be set before any wrapper runs, because
-			/// every method uses it as the call target.
-			/// </summary>
-			private object comObject;
-
-			/// <summary>
-			/// Runtime type used to look up each member by name. It must describe comObject, or
-			/// InvokeMember fails to find the member on the target.
-			/// </summary>
-			private Type comType;
-
-			/// <summary>
-			/// Message text kept by SetPDFAMode's error path. It stays null until that path runs.
-			/// </summary>
-			private string Last_Error;
-
 			public int SetLineDashEx(string DashValues)
 			{
 				Type type = comType;
@@ -434,7 +416,7 @@ namespace EldeRia.EldeRia
 					{
 						Last_Error = "";
 					}
-					if (Operators.CompareString(Last_Error, "", false) != 0)
+					if (Operators.CompareString(Last_Error, "", false) == 0)
 					{
 						Last_Error = message;
 					}

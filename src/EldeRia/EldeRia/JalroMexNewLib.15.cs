@@ -19,6 +19,10 @@ namespace EldeRia.EldeRia
     {
         private partial class PDFLibraryDLL
         {
+            // the engine's native DLL and this instance's handle in it; nothing creates this class
+            private DLL dll;
+            private int instanceID;
+
             /// <summary>
             /// Every wrapper in this class returns 0 when the native library is not loaded. A
             /// caller cannot tell that case apart from a native call that returned 0.

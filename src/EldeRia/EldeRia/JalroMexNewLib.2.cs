@@ -356,8 +356,8 @@ namespace EldeRia.EldeRia
         }
 
         /// <summary>
-        /// LicKey is a string field in the nested class, so this reads a member of the string type
-        /// by that name.
+        /// The product licence class LicKey (PDFLibrary's string field of that name is not in
+        /// scope here).
         /// </summary>
         private string Calling_exe
         {

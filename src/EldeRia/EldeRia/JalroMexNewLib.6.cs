@@ -10,8 +10,7 @@ namespace EldeRia.EldeRia
     /// Marked Serializable, but it holds only the nested wrapper type and no instance fields of its
     /// own.
     /// </summary>
-    [Serializable]
-    internal class JalroMexNewLib
+    internal partial class JalroMexNewLib
     {
         /// <summary>
         /// Wraps a component reached only through late binding: each member calls the method of the
@@ -20,20 +19,8 @@ namespace EldeRia.EldeRia
         /// TargetInvocationException. comType and comObject must both be set before any member is
         /// called.
         /// </summary>
-        private class PDFLibrary
+        private partial class PDFLibrary
         {
-            /// <summary>
-            /// The late-bound instance that every call is dispatched to. InvokeMember is given this
-            /// as its target, so it has to be an instance of comType.
-            /// </summary>
-            private object comObject;
-            private Type comType;
-            /// <summary>
-            /// Holds the first error message recorded by GetInformation. It is null until the first
-            /// failure.
-            /// </summary>
-            private string Last_Error;
-
             /// <summary>
             /// Apart from GetInformation, members do not catch exceptions; errors from the
             /// component reach the caller. String results go through Convert.ToString, which maps a

@@ -210,7 +210,8 @@ namespace EldeRia.EldeRia {
 
         /// <summary>
         /// Normalizes the search text and each text block on the current page to single-spaced
-        /// lines so they can be compared, and stops at the first block that matches.
+        /// lines so they can be compared, and returns the height of the first block that matches
+        /// (0 when none does).
         /// </summary>
         public double GetTextBlockHeight(double TextBlockY, string TextContent) {
             double result = 0.0;
@@ -253,6 +254,7 @@ namespace EldeRia.EldeRia {
                         TextContent2 = Strings.Replace(TextContent2, "  ", " ", 1, -1, CompareMethod.Binary);
                         // The comparison is exact and case-sensitive after trimming.
                         if (Operators.CompareString(Strings.Trim(TextContent2), Strings.Trim(text), false) == 0) {
+                            result = bound_height;
                             Information.Err().Clear();
                             break;
                         }
@@ -422,9 +424,9 @@ namespace EldeRia.EldeRia {
 
                 byte[] SignatureBytes = new byte[0];
                 string SignatureHex = "";
-                // The signature may arrive as Base64 or as hex. Anything that is not valid Base64
-                // is passed on as it stands and treated as hex.
-                if (this.IsBase64String(SignatureBase64, ref SignatureBytes)) {
+                // The signature may arrive as Base64 or as hex. Hex (which IsBase64String would
+                // also accept) is passed on as it stands; anything else is decoded as Base64.
+                if (!this.IsHexString(SignatureBase64, ref SignatureBytes) && this.IsBase64String(SignatureBase64, ref SignatureBytes)) {
                     SignatureHex = this.ByteArrayToHexString(SignatureBytes);
                 } else {
                     SignatureHex = SignatureBase64;
@@ -587,14 +589,14 @@ namespace EldeRia.EldeRia {
             }
             if (Operators.CompareString(PKCS7_CMS_HEX, "", false) != 0) {
                 try {
-                    PKCS7_CMS = PlainHelper.HEXToByteArray(PKCS7_CMS_HEX.Replace(" ", "").Trim());
+                    PKCS7_CMS = this.HexStringToByteArray(PKCS7_CMS_HEX.Replace(" ", "").Trim());
                 } catch (Exception) {
                     ProjectData.ClearProjectError();
                 }
                 if (PKCS7_CMS.Length > 300) {
                     CadesSignature TimeStampCS = new CadesSignature();
                     string errorText = "";
-                    new_PKCS7_CMS = TimeStampCS.TimeStampExistingPKCS7_CMS(PKCS7_CMS, TSA_PFX_Path, global::EldeRia.QuavaVan.HashAlgorithm.SHA512, TSA_PFX_password, "", ref errorText);
+                    new_PKCS7_CMS = TimeStampCS.TimeStampExistingPKCS7_CMS(PKCS7_CMS, TSA_PFX_Path, global::EldeRia.QuavaVan.HashAlgorithm.SHA512, "", TSA_PFX_password, ref errorText);
                     if (new_PKCS7_CMS != null && new_PKCS7_CMS.Length > 300) {
                         result = new_PKCS7_CMS;
                     }

@@ -77,6 +77,10 @@ namespace JalroMex.NET
         public string Last_Error;
         public int Last_Error_Code;
         public string LastError { get { return Last_Error; } set { Last_Error = value; } }
+        public PDF()
+        {
+            LK = new LicKey();
+        }
         /// <summary>
         /// Returns true only when LK exists and reports the key valid. A null, empty or
         /// whitespace-only key returns false, and any exception is swallowed and also yields false.

@@ -465,7 +465,7 @@ namespace EldeRia.QuavaVan.CAdES
             // the resulting exception message becomes LastError.
             return asnEncodedResponse;
         }
-        private byte[] GetTSAResponse(byte[] requestBytes)
+        internal byte[] GetTSAResponse(byte[] requestBytes)
         {
             byte[] ret = new byte[0];
             byte[] responseBytes = new byte[0];

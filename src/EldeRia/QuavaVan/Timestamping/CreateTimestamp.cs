@@ -38,7 +38,7 @@ namespace EldeRia.QuavaVan.Timestamping
         /// Creates an RFC 3161 timestamp token with the time stamping certificate and key of a PFX file
         /// </summary>
         /// <param name="HashBytes">A cryptographic hash of the data, or an RFC 3161 TimeStampRequest.</param>
-        /// <param name="TSA_PFXPath">PFX file holding the TSA certificate (Extended Key Usage time stamping only, critical) and its private key.</param>
+        /// <param name="TSA_PFXPath">PFX file holding the TSA certificate (Extended Key Usage time stamping only, critical) and its private key; or, containing ://, the URL of a time-stamp authority the request is posted to.</param>
         /// <param name="tsaPolicyOID">The TSA policy; empty for the default policy.</param>
         /// <param name="TSA_PFX_Password">Password of the PFX file.</param>
         /// <param name="LastError">Passed by reference to determine the last error, if a timestamp could not be created.</param>
@@ -49,6 +49,12 @@ namespace EldeRia.QuavaVan.Timestamping
             byte[] token = new byte[0];
             try
             {
+                if (TSA_PFXPath.Contains("://"))
+                {
+                    global::EldeRia.QuavaVan.CAdES.CadesSignature cs = new global::EldeRia.QuavaVan.CAdES.CadesSignature();
+                    cs.TimeStamping.ServerUrl = TSA_PFXPath;
+                    return TokenOf(cs.GetTSAResponse(HashBytes), ref LastError);
+                }
                 Pkcs12Store pfx;
                 using (System.IO.FileStream stream = System.IO.File.OpenRead(TSA_PFXPath))
                     pfx = new Pkcs12Store(stream, (TSA_PFX_Password ?? "").ToCharArray());
@@ -58,21 +64,7 @@ namespace EldeRia.QuavaVan.Timestamping
                     {
                         AsymmetricKeyParameter key = pfx.GetKey(alias).Key;
                         X509Certificate cert = pfx.GetCertificate(alias).Certificate;
-                        byte[] response = CreateTimeStamp_exp(HashBytes, ref key, ref cert, tsaPolicyOID, ref LastError, isRequest);
-                        TimeStampResponse tsResponse = null;
-                        try
-                        {
-                            tsResponse = new TimeStampResponse(response);
-                        }
-                        catch (Exception ex)
-                        {
-                            // not a TimeStampResp: the engine's fallback hands back the token itself
-                            token = response;
-                        }
-                        if (tsResponse != null && tsResponse.TimeStampToken != null)
-                            token = tsResponse.TimeStampToken.GetEncoded();
-                        else if (tsResponse != null)
-                            LastError = "Timestamp refused: " + tsResponse.GetStatusString();
+                        token = TokenOf(CreateTimeStamp_exp(HashBytes, ref key, ref cert, tsaPolicyOID, ref LastError, isRequest), ref LastError);
                         break;
                     }
                 }
@@ -82,6 +74,27 @@ namespace EldeRia.QuavaVan.Timestamping
                 LastError = ex.Message;
             }
             return token;
+        }
+
+        /// <summary>
+        /// The token of a TimeStampResp ("Timestamp refused" in LastError when it holds none).
+        /// </summary>
+        private static byte[] TokenOf(byte[] response, ref string LastError)
+        {
+            TimeStampResponse tsResponse = null;
+            try
+            {
+                tsResponse = new TimeStampResponse(response);
+            }
+            catch (Exception ex)
+            {
+                // not a TimeStampResp: the engine's fallback hands back the token itself
+                return response;
+            }
+            if (tsResponse.TimeStampToken != null)
+                return tsResponse.TimeStampToken.GetEncoded();
+            LastError = "Timestamp refused: " + tsResponse.GetStatusString();
+            return new byte[0];
         }
 
         /// <summary>
