@@ -254,7 +254,9 @@ namespace EldeRia.EldeRia {
                         TextContent2 = Strings.Replace(TextContent2, "  ", " ", 1, -1, CompareMethod.Binary);
                         // The comparison is exact and case-sensitive after trimming.
                         if (Operators.CompareString(Strings.Trim(TextContent2), Strings.Trim(text), false) == 0) {
-                            result = bound_height;
+                            // Bounds 1-8 are x and y of the corners top-left, top-right,
+                            // bottom-right and bottom-left, so the height is the left side's.
+                            result = bound_top - bound_y4;
                             Information.Err().Clear();
                             break;
                         }
