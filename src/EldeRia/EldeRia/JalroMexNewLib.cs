@@ -428,7 +428,7 @@ namespace EldeRia.EldeRia {
                 string SignatureHex = "";
                 // The signature may arrive as Base64 or as hex. Hex (which IsBase64String would
                 // also accept) is passed on as it stands; anything else is decoded as Base64.
-                if (!this.IsHexString(SignatureBase64, ref SignatureBytes) && this.IsBase64String(SignatureBase64, ref SignatureBytes)) {
+                if (this.IsBase64String(SignatureBase64, ref SignatureBytes) && !this.IsHexString(SignatureBase64, ref SignatureBytes)) {
                     SignatureHex = this.ByteArrayToHexString(SignatureBytes);
                 } else {
                     SignatureHex = SignatureBase64;
