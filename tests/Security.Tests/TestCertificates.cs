@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Security.Cryptography.X509Certificates;
 using Org.BouncyCastle.Asn1.X509;
@@ -27,19 +28,46 @@ namespace Security.Tests
         // extendedKeyUsage critical, timeStamping only, as a TSA certificate needs it
         public static string TsaPfxPath => tsa.Value;
 
+        // Mono reads the CurrentUser stores from XDG_CONFIG_HOME/.mono, once, at the process's first store use
+        static TestCertificates()
+        {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Folder);
+        }
+
+        // a signer with this serial number (hex), put into the CurrentUser My store of the run
+        // with its key by Mono's certmgr; returns its PFX path
+        public static string InMyStore(string file, string serialHex)
+        {
+            string path = WritePfx(file, "CN=Test Stored " + file, false, serial: new BigInteger(serialHex, 16));
+            // written again by Mono, whose certmgr reads no BouncyCastle PFX
+            File.WriteAllBytes(path, new X509Certificate2(path, Password, X509KeyStorageFlags.Exportable).Export(X509ContentType.Pkcs12, Password));
+            foreach (string action in new[] { "-add -c", "-importKey -c" })
+            {
+                ProcessStartInfo start = new ProcessStartInfo("certmgr", action + " -p " + Password + " My \"" + path + "\"") { UseShellExecute = false, RedirectStandardOutput = true };
+                start.EnvironmentVariables["HOME"] = Folder;
+                start.EnvironmentVariables["XDG_CONFIG_HOME"] = Folder;
+                using (Process certmgr = Process.Start(start))
+                {
+                    certmgr.StandardOutput.ReadToEnd();
+                    certmgr.WaitForExit();
+                }
+            }
+            return path;
+        }
+
         public static X509Certificate2 Signer() => new X509Certificate2(SignerPfxPath, Password, X509KeyStorageFlags.Exportable);
 
         // a signer whose CRL distribution point is crlUrl; its CRL, signed by its own key, is written to crlPath
         public static X509Certificate2 SignerWithCrl(string crlUrl, string crlPath) => new X509Certificate2(WritePfx("crl-signer.pfx", "CN=Test CRL Signer", false, crlUrl, crlPath), Password, X509KeyStorageFlags.Exportable);
 
-        static string WritePfx(string file, string subject, bool timeStamping, string crlUrl = null, string crlPath = null)
+        static string WritePfx(string file, string subject, bool timeStamping, string crlUrl = null, string crlPath = null, BigInteger serial = null)
         {
             SecureRandom random = new SecureRandom();
             RsaKeyPairGenerator keys = new RsaKeyPairGenerator();
             keys.Init(new KeyGenerationParameters(random, 2048));
             AsymmetricCipherKeyPair pair = keys.GenerateKeyPair();
             X509V3CertificateGenerator generator = new X509V3CertificateGenerator();
-            generator.SetSerialNumber(new BigInteger(64, random).Add(BigInteger.One));
+            generator.SetSerialNumber(serial ?? new BigInteger(64, random).Add(BigInteger.One));
             generator.SetIssuerDN(new X509Name(subject));
             generator.SetSubjectDN(new X509Name(subject));
             generator.SetNotBefore(DateTime.UtcNow.AddDays(-1));

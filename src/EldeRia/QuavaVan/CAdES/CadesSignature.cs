@@ -423,7 +423,7 @@ namespace EldeRia.QuavaVan.CAdES
             }
             return essCertSig;
         }
-        private byte[] GetTimestampToken(byte[] imprint)
+        internal byte[] GetTimestampToken(byte[] imprint)
         {
             byte[] asnEncodedResponse = new byte[0];
             try
