@@ -1,11 +1,13 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 using Org.BouncyCastle.Asn1.X509;
 using Org.BouncyCastle.Crypto;
 using Org.BouncyCastle.Crypto.Generators;
 using Org.BouncyCastle.Crypto.Operators;
+using Org.BouncyCastle.Crypto.Parameters;
 using Org.BouncyCastle.Math;
 using Org.BouncyCastle.Pkcs;
 using Org.BouncyCastle.Security;
@@ -60,12 +62,19 @@ namespace Security.Tests
         // a signer whose CRL distribution point is crlUrl; its CRL, signed by its own key, is written to crlPath
         public static X509Certificate2 SignerWithCrl(string crlUrl, string crlPath) => new X509Certificate2(WritePfx("crl-signer.pfx", "CN=Test CRL Signer", false, crlUrl, crlPath), Password, X509KeyStorageFlags.Exportable);
 
+        static bool FullLength(RsaPrivateCrtKeyParameters key) => key.Exponent.BitLength > key.Modulus.BitLength - 8 && new[] { key.P, key.Q, key.DP, key.DQ, key.QInv }.All(part => part.BitLength > key.Modulus.BitLength / 2 - 8);
+
         static string WritePfx(string file, string subject, bool timeStamping, string crlUrl = null, string crlPath = null, BigInteger serial = null)
         {
             SecureRandom random = new SecureRandom();
             RsaKeyPairGenerator keys = new RsaKeyPairGenerator();
             keys.Init(new KeyGenerationParameters(random, 2048));
-            AsymmetricCipherKeyPair pair = keys.GenerateKeyPair();
+            // Mono loses an RSA key from a PKCS#12 file it wrote (the stored signer's way into certmgr) when a
+            // private part is shorter than full length, so such keys are made again
+            AsymmetricCipherKeyPair pair;
+            do
+                pair = keys.GenerateKeyPair();
+            while (!FullLength((RsaPrivateCrtKeyParameters)pair.Private));
             X509V3CertificateGenerator generator = new X509V3CertificateGenerator();
             generator.SetSerialNumber(serial ?? new BigInteger(64, random).Add(BigInteger.One));
             generator.SetIssuerDN(new X509Name(subject));
