@@ -41,7 +41,7 @@ namespace Gma.QrCodeNet.Encoding.Windows.Render
 
     public interface ISizeCalculation { }
 
-    /// <summary>Whole image of a fixed pixel width; modules get the largest whole pixel size that fits.</summary>
+    /// <summary>A code of about this pixel width: modules get the largest whole pixel size that fits it.</summary>
     public class FixedCodeSize : ISizeCalculation
     {
         internal readonly int Size;
