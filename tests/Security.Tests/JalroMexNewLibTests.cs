@@ -14,6 +14,7 @@ using EldeRia.QuavaVan.CAdES;
 using Org.BouncyCastle.Cms;
 using Stubs;
 using UglyToad.PdfPig;
+using UglyToad.PdfPig.Content;
 using Xunit;
 
 namespace Security.Tests
@@ -120,6 +121,57 @@ namespace Security.Tests
             // without a backslash nothing runs
             Assert.False(pdf.ExtractImages2NewPDF(Path.Combine(folder, "in.pdf"), "", Path.Combine(folder, "out2.pdf")));
             Assert.False(File.Exists(Path.Combine(folder, "out2.pdf")));
+        }
+
+        // the page's words line by line from the top, grouped by baseline
+        static IEnumerable<IGrouping<double, Word>> Baselines(Page page) => page.GetWords().GroupBy(w => Math.Round(w.Letters[0].StartBaseLine.Y, 1)).OrderByDescending(g => g.Key);
+
+        static string[] Lines(Page page) => Baselines(page).Select(g => string.Join(" ", g.Select(w => w.Text))).ToArray();
+
+        [Fact]
+        public void Ascii2PDF_writes_the_text_in_the_font_size_and_line_distance_given()
+        {
+            string output = Path.Combine(TestCertificates.Folder, "ascii.pdf");
+
+            Assert.True(new JalroMex.NET.PDF().Ascii2PDF("Invoice 42\r\nTotal: 10 EUR\r\nThank you", output, "Courier", 12, 20));
+
+            using (PdfDocument pdf = PdfDocument.Open(output))
+            {
+                Page page = pdf.GetPage(1);
+                Assert.Equal(1, pdf.NumberOfPages);
+                Assert.Equal(new[] { "Invoice 42", "Total: 10 EUR", "Thank you" }, Lines(page));
+                Assert.All(page.Letters, l => Assert.Contains("Courier", l.FontName));
+                Assert.All(page.Letters, l => Assert.Equal(12, l.PointSize, 1));
+                double[] baselines = Baselines(page).Select(g => g.Key).ToArray();
+                Assert.Equal(new[] { 20.0, 20.0 }, baselines.Zip(baselines.Skip(1), (upper, lower) => upper - lower));
+            }
+        }
+
+        [Fact]
+        public void Ascii2PDF_lays_the_letterhead_under_the_first_page_only_and_ignores_a_missing_letterhead()
+        {
+            string letterhead = Write("letterhead.pdf", Pdf("",
+                "<< /Type /Catalog /Pages 2 0 R >>",
+                "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
+                Page("/Font << /F1 << /Type /Font /Subtype /Type1 /BaseFont /Helvetica >> >>", 4),
+                Stream("", "BT /F1 10 Tf 20 280 Td (LETTERHEAD) Tj ET")));
+            string text = string.Join("\r\n", Enumerable.Range(1, 100).Select(i => "Line " + i));
+            string output = Path.Combine(TestCertificates.Folder, "letter.pdf");
+            string missing = Path.Combine(TestCertificates.Folder, "missing.pdf");
+
+            Assert.True(new JalroMex.NET.PDF().Ascii2PDF(text, output, "", 0, 0, letterhead, true));
+
+            using (PdfDocument pdf = PdfDocument.Open(output))
+            {
+                Assert.Equal(2, pdf.NumberOfPages);
+                Assert.Contains("LETTERHEAD", pdf.GetPage(1).Text);
+                Assert.DoesNotContain("LETTERHEAD", pdf.GetPage(2).Text);
+                Assert.Equal(text.Split(new[] { "\r\n" }, StringSplitOptions.None), pdf.GetPages().SelectMany(p => Lines(p)).Where(l => l != "LETTERHEAD"));
+            }
+            // a letterhead path that does not exist is passed on as none
+            Assert.True(new JalroMex.NET.PDF().Ascii2PDF("Plain", missing, "", 0, 0, Path.Combine(TestCertificates.Folder, "none.pdf")));
+            using (PdfDocument pdf = PdfDocument.Open(missing))
+                Assert.Equal(new[] { "Plain" }, Lines(pdf.GetPage(1)));
         }
 
         [Fact]
