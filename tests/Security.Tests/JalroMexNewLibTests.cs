@@ -157,7 +157,7 @@ namespace Security.Tests
                 Stream("", "BT /F1 10 Tf 20 280 Td (LETTERHEAD) Tj ET")));
             string text = string.Join("\r\n", Enumerable.Range(1, 100).Select(i => "Line " + i));
             string output = Path.Combine(TestCertificates.Folder, "letter.pdf");
-            string missing = Path.Combine(TestCertificates.Folder, "missing.pdf");
+            string plain = Path.Combine(TestCertificates.Folder, "plain.pdf");
 
             Assert.True(new JalroMex.NET.PDF().Ascii2PDF(text, output, "", 0, 0, letterhead, true));
 
@@ -169,8 +169,8 @@ namespace Security.Tests
                 Assert.Equal(text.Split(new[] { "\r\n" }, StringSplitOptions.None), pdf.GetPages().SelectMany(p => Lines(p)).Where(l => l != "LETTERHEAD"));
             }
             // a letterhead path that does not exist is passed on as none
-            Assert.True(new JalroMex.NET.PDF().Ascii2PDF("Plain", missing, "", 0, 0, Path.Combine(TestCertificates.Folder, "none.pdf")));
-            using (PdfDocument pdf = PdfDocument.Open(missing))
+            Assert.True(new JalroMex.NET.PDF().Ascii2PDF("Plain", plain, "", 0, 0, Path.Combine(TestCertificates.Folder, "none.pdf")));
+            using (PdfDocument pdf = PdfDocument.Open(plain))
                 Assert.Equal(new[] { "Plain" }, Lines(pdf.GetPage(1)));
         }
 
