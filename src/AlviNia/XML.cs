@@ -35,8 +35,8 @@ namespace AlviNia
         private iXML.ZUGFeRDVersion ZUGFeRD_Version;
         private bool is_KOSIT;
         private string PDFFileName;
-        private PDF pdf;
-        private PDF.File_Attachment[] PDFFileAttachments;
+        private JalroMex.NET.PDF pdf;
+        private JalroMex.NET.PDF.File_Attachment[] PDFFileAttachments;
         private string _OwnerPass;
         private string[] AdditionalFiles;
         private LicKey LK;
@@ -136,7 +136,7 @@ namespace AlviNia
         [System.Runtime.InteropServices.Guid("47917691-C8E3-45F1-8959-74BD19400BD0")]
         [System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.None)]
         [Microsoft.VisualBasic.ComClass("47917691-C8E3-45F1-8959-74BD19400BD0", "43DBB408-837F-4EBA-89DA-7F13EDE42599", "4D250546-0022-406A-A676-8B1922B0D117")]
-        public partial class InvoiceTradeItems : _InvoiceTradeItems, System.Runtime.Serialization.ISerializable
+        public partial class InvoiceTradeItems : InvoiceTradeItems._InvoiceTradeItems, System.Runtime.Serialization.ISerializable
         {
 
 
@@ -185,7 +185,7 @@ namespace AlviNia
             [Microsoft.VisualBasic.ComClass("B842D0CE-9998-473C-90FB-615341966032", "0E1625C3-C589-4833-8688-111BAE3D8574", "D939DA30-AE5E-48B3-8E69-EB539CA438C7")]
             [System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.None)]
             [System.Runtime.InteropServices.Guid("B842D0CE-9998-473C-90FB-615341966032")]
-            public partial class InvoiceTradeItem : _InvoiceTradeItem, System.Runtime.Serialization.ISerializable
+            public partial class InvoiceTradeItem : InvoiceTradeItem._InvoiceTradeItem, System.Runtime.Serialization.ISerializable
             {
 
                 #region COM GUIDs
@@ -1510,7 +1510,7 @@ namespace AlviNia
             /// <param name="Licensekey"></param>
             /// <returns></returns>
             [System.Runtime.InteropServices.DispId(159)]
-            PDF.File_Attachment[] FileAttachments(string InputPDF, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string OwnwerPass, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(false)] bool ForceLiveCycleMode, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Licensekey);
+            JalroMex.NET.PDF.File_Attachment[] FileAttachments(string InputPDF, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string OwnwerPass, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(false)] bool ForceLiveCycleMode, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Licensekey);
 
 
             /// <summary>

@@ -295,6 +295,7 @@ namespace AlviNia
 		/// Amounts are stored as text with their currency beside them, so this struct does no
 		/// numeric rounding. Whoever fills Value decides its formatting.
 		/// </summary>
+		[Serializable]
 		public struct Amount
 		{
 			[MarshalAs(UnmanagedType.BStr)]
@@ -303,6 +304,7 @@ namespace AlviNia
 			public string CurrencyID;
 		}
 
+		[Serializable]
 		public struct ApplicableTradePaymentDiscountTerms
 		{
 			[MarshalAs(UnmanagedType.BStr)]
@@ -316,6 +318,7 @@ namespace AlviNia
 			public string ActualDiscountAmount;
 		}
 
+		[Serializable]
 		public struct AppliedTradeAllowanceCharge
 		{
 			public bool ChargeIndicator;
@@ -330,6 +333,7 @@ namespace AlviNia
 			public string CalculationPercent;
 		}
 
+		[Serializable]
 		public struct Attachment
 		{
 			[MarshalAs(UnmanagedType.BStr)]
@@ -351,6 +355,7 @@ namespace AlviNia
 			public DocumentDate FormattedIssueDateTime;
 		}
 
+		[Serializable]
 		public struct BillingPeriod
 		{
 			[MarshalAs(UnmanagedType.SafeArray, SafeArraySubType = VarEnum.VT_EMPTY)]
@@ -363,6 +368,7 @@ namespace AlviNia
 		/// Buyer also shapes SupplyChain.ShipToTradeParty and TradeSettlement.InvoiceeTradeParty,
 		/// so a field added here appears on all three parties.
 		/// </summary>
+		[Serializable]
 		public struct Buyer
 		{
 			[MarshalAs(UnmanagedType.BStr)]
@@ -404,6 +410,7 @@ namespace AlviNia
 			public URIUniversalCommunication URIUniversalCommunication;
 		}
 
+		[Serializable]
 		public struct ContractReferencedDocument
 		{
 			[MarshalAs(UnmanagedType.BStr)]
@@ -414,6 +421,7 @@ namespace AlviNia
 			public string Document_DateFormat;
 		}
 
+		[Serializable]
 		public struct DespatchAdviceReferenced
 		{
 			[MarshalAs(UnmanagedType.BStr)]
@@ -424,6 +432,7 @@ namespace AlviNia
 			public string Document_DateFormat;
 		}
 
+		[Serializable]
 		public struct DocFile
 		{
 			[MarshalAs(UnmanagedType.BStr)]
@@ -434,6 +443,7 @@ namespace AlviNia
 			public string MimeType;
 		}
 
+		[Serializable]
 		public struct DocumentDate
 		{
 			[MarshalAs(UnmanagedType.BStr)]
@@ -442,6 +452,7 @@ namespace AlviNia
 			public string Document_DateFormat;
 		}
 
+		[Serializable]
 		public struct DocumentNote
 		{
 			[MarshalAs(UnmanagedType.BStr)]
@@ -474,6 +485,7 @@ namespace AlviNia
 			FinalConstructionInvoice = 877,
 		}
 
+		[Serializable]
 		public struct ExchangedDocumentContext
 		{
 			public bool TestIndicator;
@@ -482,6 +494,7 @@ namespace AlviNia
 			public string BusinessProcessSpecifiedDocumentContextParameter;
 		}
 
+		[Serializable]
 		public struct FinancialAccount
 		{
 			[MarshalAs(UnmanagedType.BStr)]
@@ -493,6 +506,7 @@ namespace AlviNia
 			public FinancialInstitution FinancialInstitution;
 		}
 
+		[Serializable]
 		public struct FinancialCard
 		{
 			[MarshalAs(UnmanagedType.BStr)]
@@ -501,6 +515,7 @@ namespace AlviNia
 			public string CardholderName;
 		}
 
+		[Serializable]
 		public struct FinancialInstitution
 		{
 			[MarshalAs(UnmanagedType.BStr)]
@@ -511,6 +526,7 @@ namespace AlviNia
 			public string Name;
 		}
 
+		[Serializable]
 		public struct GlobalID
 		{
 			[MarshalAs(UnmanagedType.BStr)]
@@ -519,6 +535,7 @@ namespace AlviNia
 			public string Type;
 		}
 
+		[Serializable]
 		public struct Global_ID
 		{
 			[MarshalAs(UnmanagedType.BStr)]
@@ -527,12 +544,14 @@ namespace AlviNia
 			public string GlobalID_schemeID;
 		}
 
+		[Serializable]
 		public struct GrossPriceProductTradePrice
 		{
 			public Amount ChargeAmount;
 			public AppliedTradeAllowanceCharge[] AppliedTradeAllowanceCharge;
 		}
 
+		[Serializable]
 		public struct HeaderExchangedDocument
 		{
 			[MarshalAs(UnmanagedType.BStr)]
@@ -563,6 +582,7 @@ namespace AlviNia
 			public string Complete_DateFormat;
 		}
 
+		[Serializable]
 		public struct LogisticsServiceCharge
 		{
 			[MarshalAs(UnmanagedType.BStr)]
@@ -576,6 +596,7 @@ namespace AlviNia
 		/// One field per SummationType member, with the same names in the same order. A new
 		/// summation kind needs both a field here and an enum member.
 		/// </summary>
+		[Serializable]
 		public struct MonetarySummation
 		{
 			public Amount LineTotalAmount;
@@ -593,17 +614,20 @@ namespace AlviNia
 		/// Line-level totals hold only the line amount, unlike the document-level
 		/// MonetarySummation.
 		/// </summary>
+		[Serializable]
 		public struct Monetary_Summation
 		{
 			public Amount LineTotalAmount;
 		}
 
+		[Serializable]
 		public struct NetPriceProductTradePrice
 		{
 			public Amount ChargeAmount;
 			public Quantity BasisQuantity;
 		}
 
+		[Serializable]
 		public struct OrderReferencedDocument
 		{
 			[MarshalAs(UnmanagedType.BStr)]
@@ -625,6 +649,7 @@ namespace AlviNia
 			public string ReferenceTypeCode;
 		}
 
+		[Serializable]
 		public struct PDFAttachment
 		{
 			public byte[] FileBytes;
@@ -632,6 +657,7 @@ namespace AlviNia
 			public string FileName;
 		}
 
+		[Serializable]
 		public struct PaymentMeans
 		{
 			public Payment_Means TypeCode;
@@ -677,12 +703,14 @@ namespace AlviNia
 			ClearanceBetweenPartners = 97,
 		}
 
+		[Serializable]
 		public struct Properties
 		{
 			public bool IsKosit;
 			public bool IsXRechnung;
 		}
 
+		[Serializable]
 		public struct Quantity
 		{
 			[MarshalAs(UnmanagedType.BStr)]
@@ -691,6 +719,7 @@ namespace AlviNia
 			public string UnitCode;
 		}
 
+		[Serializable]
 		public struct ReceivableSpecifiedTradeAccountingAccount
 		{
 			[MarshalAs(UnmanagedType.BStr)]
@@ -699,6 +728,7 @@ namespace AlviNia
 			public string TypeCode;
 		}
 
+		[Serializable]
 		public struct ReferencedDocument
 		{
 			[MarshalAs(UnmanagedType.BStr)]
@@ -713,6 +743,7 @@ namespace AlviNia
 		/// Unlike Buyer, this has no BuyerReference and no list-valued referenced documents, so
 		/// values read from a Buyer cannot be copied field for field into it.
 		/// </summary>
+		[Serializable]
 		public struct Seller
 		{
 			[MarshalAs(UnmanagedType.BStr)]
@@ -750,6 +781,7 @@ namespace AlviNia
 			public URIUniversalCommunication URIUniversalCommunication;
 		}
 
+		[Serializable]
 		public struct SpecifiedProcuringProject
 		{
 			[MarshalAs(UnmanagedType.BStr)]
@@ -775,6 +807,7 @@ namespace AlviNia
 			RoundingAmount = 9,
 		}
 
+		[Serializable]
 		public struct SupplyChain
 		{
 			public Buyer ShipToTradeParty;
@@ -783,6 +816,7 @@ namespace AlviNia
 			public DespatchAdviceReferenced DespatchAdviceReferencedDocument;
 		}
 
+		[Serializable]
 		public struct TAX
 		{
 			[MarshalAs(UnmanagedType.BStr)]
@@ -791,6 +825,7 @@ namespace AlviNia
 			public string TAXType;
 		}
 
+		[Serializable]
 		public struct TradeAgreement
 		{
 			public OrderReferencedDocument BuyerOrderReferencedDocument;
@@ -802,6 +837,7 @@ namespace AlviNia
 			public OrderReferencedDocument UltimateCustomerOrderReferencedDocument;
 		}
 
+		[Serializable]
 		public struct TradeAllowanceCharge
 		{
 			public bool ChargeIndicator;
@@ -821,6 +857,7 @@ namespace AlviNia
 			public Trade_Tax[] CategoryTradeTax;
 		}
 
+		[Serializable]
 		public struct TradeDelivery
 		{
 			public Quantity BilledQuantity;
@@ -831,6 +868,7 @@ namespace AlviNia
 		/// One line item. PositionNumber_LineID is text, which matches the string PositionID
 		/// overloads of AddProduct_Comfort.
 		/// </summary>
+		[Serializable]
 		public struct TradeItem
 		{
 			[MarshalAs(UnmanagedType.SafeArray, SafeArraySubType = VarEnum.VT_EMPTY)]
@@ -845,6 +883,7 @@ namespace AlviNia
 			public BillingPeriod BillingSpecifiedPeriod;
 		}
 
+		[Serializable]
 		public struct TradeItemNote
 		{
 			[MarshalAs(UnmanagedType.BStr)]
@@ -855,12 +894,14 @@ namespace AlviNia
 			public string SubjectCode;
 		}
 
+		[Serializable]
 		public struct TradeItemSettlement
 		{
 			public Trade_Tax TradeTax;
 			public Monetary_Summation Monetary_Summation;
 		}
 
+		[Serializable]
 		public struct TradePaymentTerms
 		{
 			[MarshalAs(UnmanagedType.BStr)]
@@ -873,6 +914,7 @@ namespace AlviNia
 			public ApplicableTradePaymentDiscountTerms ApplicableTradePaymentDiscountTerms;
 		}
 
+		[Serializable]
 		public struct TradeProduct
 		{
 			public Global_ID GlobalID;
@@ -885,6 +927,7 @@ namespace AlviNia
 			public TradeProductCharacteristic ApplicableProductCharacteristics;
 		}
 
+		[Serializable]
 		public struct TradeProductCharacteristic
 		{
 			[MarshalAs(UnmanagedType.BStr)]
@@ -895,6 +938,7 @@ namespace AlviNia
 			public string CharacteristicsValue;
 		}
 
+		[Serializable]
 		public struct TradeSettlement
 		{
 			public Buyer InvoiceeTradeParty;
@@ -927,6 +971,7 @@ namespace AlviNia
 		/// no amounts and is the form used inside item settlements, allowance or charge entries and
 		/// logistics charges.
 		/// </summary>
+		[Serializable]
 		public struct TradeTax
 		{
 			public Amount CalculatedAmount;
@@ -954,6 +999,7 @@ namespace AlviNia
 		/// <summary>
 		/// Rates and codes only, with no amounts; see TradeTax for the document-level form.
 		/// </summary>
+		[Serializable]
 		public struct Trade_Tax
 		{
 			[MarshalAs(UnmanagedType.BStr)]
@@ -968,6 +1014,7 @@ namespace AlviNia
 			public string Reason;
 		}
 
+		[Serializable]
 		public struct URIUniversalCommunication
 		{
 			[MarshalAs(UnmanagedType.BStr)]
@@ -1019,6 +1066,7 @@ namespace AlviNia
 		/// holds the line items, and Buyer and Seller sit beside the settlement data rather than
 		/// inside it.
 		/// </summary>
+		[Serializable]
 		public struct ZUGFeRD
 		{
 			public ExchangedDocumentContext SpecifiedExchangedDocumentContext;
@@ -1052,6 +1100,7 @@ namespace AlviNia
 			xInvoice = 2,
 		}
 
+		[Serializable]
 		public struct localizedString
 		{
 			[MarshalAs(UnmanagedType.BStr)]

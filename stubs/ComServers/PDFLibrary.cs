@@ -21,7 +21,7 @@ using PigDocument = UglyToad.PdfPig.PdfDocument;
 namespace ComServers
 {
     [ComVisible(true), ProgId("DebenuPDFLibraryAX1115.PDFLibrary")]
-    public class PDFLibrary
+    public partial class PDFLibrary
     {
         private class Doc
         {

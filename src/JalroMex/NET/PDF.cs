@@ -107,6 +107,47 @@ namespace JalroMex.NET
             return AddLicenseKey;
         }
         /// <summary>
+        /// AddLicenseKey's check, remembered: once a key was valid the object stays licensed.
+        /// </summary>
+        public bool get_Licensed(string LicenseKey)
+        {
+            if (AddLicenseKey(LicenseKey))
+            {
+                _licensed = true;
+                LicenseString = LicenseKey;
+            }
+            return _licensed;
+        }
+        /// <summary>
+        /// Name and bytes of every file embedded in the PDF; null when there is none or the file
+        /// cannot be opened. ForceLiveCycleMode and the last flag are taken as callers pass them;
+        /// the embedded files are always read with their content.
+        /// </summary>
+        public File_Attachment[] FileAttachments(string InputPDF, string OwnerPass, bool ForceLiveCycleMode, string LicenseKey, bool ReadContent)
+        {
+            File_Attachment[] FileAttachments = null;
+            try
+            {
+                EldeRia.EldeRia.JalroMexNewLib pdfLib = new EldeRia.EldeRia.JalroMexNewLib(LicenseKey, "", "", true, true);
+                EldeRia.EldeRia.JalroMexNewLib.File_Attachment[] files = pdfLib.GetAttachments(InputPDF, OwnerPass);
+                if (files == null)
+                {
+                    Last_Error = pdfLib.LastError;
+                }
+                else if (files.Length > 0)
+                {
+                    FileAttachments = files.Select(f => new File_Attachment { FileBytes = f.FileBytes, FileName = f.FileName }).ToArray();
+                }
+            }
+            catch (Exception ex)
+            {
+                ProjectData.SetProjectError(ex);
+                Last_Error = ex.Message;
+                ProjectData.ClearProjectError();
+            }
+            return FileAttachments;
+        }
+        /// <summary>
         /// Only clears the Visual Basic Err state; the unhandled exception itself is not stopped.
         /// </summary>
         public void MyHandler(object sender, UnhandledExceptionEventArgs args)

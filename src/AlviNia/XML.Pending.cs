@@ -1,0 +1,682 @@
+using System;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Security.Cryptography.X509Certificates;
+using System.Xml;
+
+namespace AlviNia
+{
+    // Placeholders for members that open issues fill; each answers its neutral result.
+    internal partial class XML
+    {
+        // issue 17
+        public int info()
+        {
+            Last_Error = "not available yet";
+                return 0;
+        }
+
+        public void DoStartupWork()
+        {
+            Last_Error = "not available yet";
+        }
+
+        public bool get_Licensed([System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string LicenseKey)
+        {
+            Last_Error = "not available yet";
+                return false;
+        }
+
+        public void GetObjectData(System.Runtime.Serialization.SerializationInfo Info, System.Runtime.Serialization.StreamingContext Context)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public string get_DateFormat(string DateSTR, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("102")] string DateFormatSTR)
+        {
+            Last_Error = "not available yet";
+                return "";
+        }
+
+        public string get_PaymentMeansCode(iXML.Payment_Means PaymentMeansType)
+        {
+            Last_Error = "not available yet";
+                return "";
+        }
+
+        public string get_VatCategoryCode(iXML.VAT_Category VatType)
+        {
+            Last_Error = "not available yet";
+                return "";
+        }
+
+        public bool Ascii2PDF(string AsciiText, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string OutputFile, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Font_name, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(0.0)] double Font_Size, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(0.0)] double Line_Distance, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string LetterHeadPath, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(false)] bool LetterheadOnFirstPageOnly)
+        {
+            Last_Error = "not available yet";
+                return false;
+        }
+
+        public MemoryStream GetFileAsMemoryStream(ref string FileName)
+        {
+            Last_Error = "not available yet";
+                return null;
+        }
+
+        public byte[] GetStreamAsByteArray(ref Stream InputStream)
+        {
+            Last_Error = "not available yet";
+                return null;
+        }
+
+        public string TempFolder
+        {
+            get
+            {
+                Last_Error = "not available yet";
+                return "";
+            }
+        }
+
+        public bool LoadPDF2Mem(string PDFFilePath, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string OwnwerPass, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string LicenseKey)
+        {
+            Last_Error = "not available yet";
+                return false;
+        }
+
+        public void CloseAll()
+        {
+            Last_Error = "not available yet";
+        }
+
+        public byte[] get_AttachmentBytes(int Index)
+        {
+            Last_Error = "not available yet";
+                return null;
+        }
+
+        public string get_AttachmentName(int Index)
+        {
+            Last_Error = "not available yet";
+                return "";
+        }
+
+        public bool SaveAttachment(string TargetPath, int Index, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(false)] bool DoOverWrite)
+        {
+            Last_Error = "not available yet";
+                return false;
+        }
+
+        // issue 18
+        public iXML.TradeItem get_SingleTradeItem(int Trade_Item_ID)
+        {
+            Last_Error = "not available yet";
+                return default(iXML.TradeItem);
+        }
+
+        public string get_URIUniversalCommunication([System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(true)] bool UseSeller, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] ref string schemeID)
+        {
+            Last_Error = "not available yet";
+                return "";
+        }
+
+        public void set_URIUniversalCommunication(string URI, string schemeID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(true)] bool UseSeller)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public iXML.TradeItem get_Trade_Item(int Index)
+        {
+            Last_Error = "not available yet";
+                return default(iXML.TradeItem);
+        }
+
+        public void set_Trade_Item(int Index, iXML.TradeItem value)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public void WriteTotals(string NettoTotal, string Total, string DuePayable, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("0.00")] string TaxableTotal, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("0.00")] string TaxTotal, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("0.00")] string DiscountTotal, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("0.00")] string Prepaid, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("0.00")] string RoundingAmount)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public void WriteTotals(double NettoTotal, double Total, double DuePayable, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue((double)0)] double TaxableTotal, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue((double)0)] double TaxTotal, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue((double)0)] double DiscountTotal, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue((double)0)] double Prepaid, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue((double)0)] double RoundingAmount)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public void WriteBuyerContactPerson(string Person_Name, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Department, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string email, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Telephone, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string FAX)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public void WriteSellerContactPerson(string Person_Name, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Department, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string email, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Telephone, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string FAX)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public void WriteShipToTradeParty(string CompanyName, string PostCode, string City, string Streetline1, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Streetline2, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string CountryCode_2Letter_ISO, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string CustomerNo, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string VAT_No, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Leitweg_ID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Streetline3)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public void WriteInvoiceeTradeParty(string CompanyName, string PostCode, string City, string Streetline1, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Streetline2, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string CountryCode_2Letter_ISO, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string CustomerNo, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string VAT_No, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Leitweg_ID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Streetline3)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public void WriteBuyer(string CompanyName, string PostCode, string City, string Streetline1, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Streetline2, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string CountryCode_2Letter_ISO, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string CustomerNo, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string VAT_No, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Leitweg_ID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Streetline3)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public void WriteSeller(string CompanyName, string PostCode, string City, string Streetline1, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Streetline2, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string CountryCode_2Letter_ISO, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string VAT_No, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Streetline3)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public void GetBillingPeriod(ref string StartDateTime, ref string EndDateTime, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("102")] ref string DateFormat)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public void WriteBillingPeriod(string StartDateTime, string EndDateTime, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("102")] string DateFormat)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public void ItemWriteBillingPeriod(int ItemNo, string StartDateTime, string EndDateTime, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("102")] string DateFormat)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public int AddProduct_Comfort_Quick(string PositionID, string ProductName, string ProductDescription, string ProductCode, string ProductNote, double BilledQuantity, string QuantityUnit, double GrossPrice_Per_Unit, string CurrencyID, double Discount_per_Unit, string DiscountText, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string TAXPercent, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("VAT")] string TaxTypeCode, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string TaxExemptionReason, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string TAXCategoryCode, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string TotalAmount)
+        {
+            Last_Error = "not available yet";
+                return 0;
+        }
+
+        public int AddProduct_Comfort_Quick(string ProductName, string ProductDescription, string ProductCode, string ProductNote, double BilledQuantity, string QuantityUnit, double GrossPrice_Per_Unit, string CurrencyID, double Discount_per_Unit, string DiscountText, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string TAXPercent, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("VAT")] string TaxTypeCode, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string TaxExemptionReason, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string TAXCategoryCode, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string TotalAmount)
+        {
+            Last_Error = "not available yet";
+                return 0;
+        }
+
+        public int AddProduct_Comfort(int PositionID, string Note, string SellerAssignedID, string BilledQuantity, string QuantityUnit, string ProductName, string ProductDescription, string GrossPrice, string GrossPriceCurrency, string BasisQuantity, string BasisQuantityUnitCode, bool AllowanceChargeIndicator, string AllowanceAmount, string AllowanceAmountCurrencyID, string AllowanceReason, string NetPrice, string NetPriceCurrencyID, string NetPriceBasisQuantity, string NetPriceBasisQauntityUnit, string TaxTypeCode, string TAXCategoryCode, string TAXPercent, string TaxExemptionReason, string TotalAmount, string TotalAmountCurrencyID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string GlobalID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string GlobalIDScheme)
+        {
+            Last_Error = "not available yet";
+                return 0;
+        }
+
+        public int AddProduct_Comfort(string PositionID, string Note, string SellerAssignedID, string BilledQuantity, string QuantityUnit, string ProductName, string ProductDescription, string GrossPrice, string GrossPriceCurrency, string BasisQuantity, string BasisQuantityUnitCode, bool AllowanceChargeIndicator, string AllowanceAmount, string AllowanceAmountCurrencyID, string AllowanceReason, string NetPrice, string NetPriceCurrencyID, string NetPriceBasisQuantity, string NetPriceBasisQauntityUnit, string TaxTypeCode, string TAXCategoryCode, string TAXPercent, string TaxExemptionReason, string TotalAmount, string TotalAmountCurrencyID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string GlobalID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string GlobalIDScheme)
+        {
+            Last_Error = "not available yet";
+                return 0;
+        }
+
+        public int AddProduct_Basic(string BilledQuantity, string QuantityUnit, string ProductName, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string ProductDescription, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string GrossPrice, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string NetPrice, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string NetPriceBasisQuantity, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string CurrencyID)
+        {
+            Last_Error = "not available yet";
+                return 0;
+        }
+
+        public void setZUGFeRD_StructureOBJ(ref object ZugferdObj)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public string GetMonetarySummation(iXML.SummationType SummationType)
+        {
+            Last_Error = "not available yet";
+                return "";
+        }
+
+        public void AddMonetarySummation(string Amount, iXML.SummationType SummationType, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string CurrencyID)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public string get_PaymentTermsDescription(int Index)
+        {
+            Last_Error = "not available yet";
+                return "";
+        }
+
+        public void set_PaymentTermsDescription(int Index, string value)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public string get_PaymentTermsDate(int Index)
+        {
+            Last_Error = "not available yet";
+                return "";
+        }
+
+        public void set_PaymentTermsDate(int Index, string value)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public void AddTradePaymentTerms(string Description, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string DueDate, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string DueDateFormat, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string DirectDebitMandateID)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public void AddLogisticsServiceCharge(string Description, string AppliedAmount, string AppliedAmountCurrencyID, string TypeCode, string CategoryCode, string ApplicablePercent)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public void AddTradeAllowanceCharge(bool ChargeIndicator, string BasisAmount, string BasisAmountCurrencyID, string ActualAmount, string ActualAmountCurrencyID, string TypeCode, string CategoryCode, string ApplicablePercent, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Reason)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public string get_TradeTaxBasisAmount(long Index)
+        {
+            Last_Error = "not available yet";
+                return "";
+        }
+
+        public void set_TradeTaxBasisAmount(long Index, string value)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public string get_TradeTaxPercent(long Index)
+        {
+            Last_Error = "not available yet";
+                return "";
+        }
+
+        public void set_TradeTaxPercent(long Index, string value)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public string get_TradeTaxType(long Index)
+        {
+            Last_Error = "not available yet";
+                return "";
+        }
+
+        public void set_TradeTaxType(long Index, string value)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public string get_TradeTaxCategory(long Index)
+        {
+            Last_Error = "not available yet";
+                return "";
+        }
+
+        public void set_TradeTaxCategory(long Index, string value)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public void AddTradeTax(string CalculatedAmount, string CalculatedAmountCurrencyID, string BasisAmount, string BasisAmountCurrencyID, string TypeCode, string CategoryCode, string ApplicablePercent, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string ExemptionReason, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string TaxPointDate, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string TaxPointDateFormat, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string DueDateTypeCode)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public void AddPaymentMeans(iXML.Payment_Means Payment_Type, string Comment, string FinancialAccount_IBANID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string AccountName, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string FinancialAccount_ProprietaryID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string BICID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string GermanBankleitzahlID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string BankName, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(false)] bool isDirectDebit, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string DirectDebitID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string DirectDebitAgencyID)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public void AddPaymentMeans(string Payment_Type, string Comment, string FinancialAccount_IBANID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string AccountName, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string FinancialAccount_ProprietaryID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string BICID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string GermanBankleitzahlID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string BankName, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(false)] bool isDirectDebit, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string DirectDebitID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string DirectDebitAgencyID)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public void AddPaymentMeansCard(iXML.Payment_Means Payment_Type, string Comment, string CardNumber, string CardholderName)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public void AddPaymentMeansCard(string Payment_Type, string Comment, string CardNumber, string CardholderName)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public void AddDocumentNote(string Content, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string SubjectCode, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string ContentCode)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public void AddDeliveryNote(string DocumentID, string DocumentDate, string DocumentDateFormat, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string LineID)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public string ShipToName
+        {
+            get
+            {
+                Last_Error = "not available yet";
+                return "";
+            }
+            set
+            {
+                Last_Error = "not available yet";
+            }
+        }
+
+        public void AddBuyerGlobalID(string IDVal, string IDType)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public void AddSellerGlobalID(string IDVal, string IDType)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public void AddContractReferencedDocument(string IssuerAssignedID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string DocumentDate, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string DocumentDateFormat)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public void AddSpecifiedProcuringProject(string ProjectID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string ProjectName)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public void AddReceivableSpecifiedTradeAccountingAccount(string ID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string TypeCode)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public void AddSellerAssignedID(string SellerAssignedID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string DocumentDate, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string DocumentDateFormat)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public void AddBuyerAssignedID(string BuyerAssignedID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string DocumentDate, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string DocumentDateFormat)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public void AddBuyerOrderReferencedDocument(string DocumentID, string DocumentDate, string DocumentDateFormat, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string IssuerAssignedID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string LineID)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public void AddInvoiceeTradePartyTAX(string TAXNumber, string TAXType)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public void AddShipToTradePartyTAX(string TAXNumber, string TAXType)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public void AddBuyerTAX(string TAXNumber, string TAXType)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public void AddSellerTAX(string TAXNumber, string TAXType)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public void Create_Invoice(string InvoiceID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string InvoiceNote, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string InvoiceDate, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string InvoiceDateFormat, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string InvoiceName_FreeText, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string InvoiceLanguageID_2Letter_ISO, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string CurrencyID)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public iXML.ZUGFeRD CreateInvoice(string InvoiceID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string InvoiceNote, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string InvoiceDate, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string InvoiceDateFormat, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string InvoiceName_FreeText, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string InvoiceLanguageID_2Letter_ISO, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string CurrencyID)
+        {
+            Last_Error = "not available yet";
+                return default(iXML.ZUGFeRD);
+        }
+
+        public bool Add_ReferencedFileVBA(int ReferencedFileType, int PositionNO, string FilePath, string IssuerAssignedID, string URIID, string LineID, string TypeCode, string Name, string ReferenceTypeCode, string IssueDateTime, string Document_DateFormat, string MimeType)
+        {
+            Last_Error = "not available yet";
+                return false;
+        }
+
+        public bool Add_ReferencedFile(iXML.WhichReferencedFile ReferencedFileType, long PositionNO, string FilePath, string IssuerAssignedID, string URIID, string LineID, string TypeCode, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Name, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string ReferenceTypeCode, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string IssueDateTime, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Document_DateFormat, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string MimeType)
+        {
+            Last_Error = "not available yet";
+                return false;
+        }
+
+        public bool Add_AdditionalReferencedFile(string FilePath, string IssuerAssignedID, string URIID, string TypeCode, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Name, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string ReferenceTypeCode, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string IssueDateTime, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Document_DateFormat, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string MimeType)
+        {
+            Last_Error = "not available yet";
+                return false;
+        }
+
+        public bool Add_ReferencedDocumentVBA(int Doctype, int PositionNo, string IssuerAssignedID, string ReferencedLineID, string IssueDateTime, string Document_DateFormat)
+        {
+            Last_Error = "not available yet";
+                return false;
+        }
+
+        public bool Add_ReferencedDocument(iXML.WhichReferencedDocument Doctype, long PositionNo, string IssuerAssignedID, string ReferencedLineID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string IssueDateTime, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Document_DateFormat)
+        {
+            Last_Error = "not available yet";
+                return false;
+        }
+
+        public void Add_AdditionalReferencedDocument(string IssuerAssignedID, string URIID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("916")] string TypeCode, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Name, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string MimeCode, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string FileName, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string IssueDateTime, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Document_DateFormat, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string ReferenceTypeCode, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string MimeType)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public void AddAdditionalReferencedDocument(string ID, string ReferenceTypeCode, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string IssueDateTime, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Document_DateFormat, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string LineID)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public void SetDespatchAdviceReferencedDocument(string IssuerAssignedID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string FormattedIssueDateTime, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Format)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public void SetActualDeliveryDate(string OccurrenceDateTime, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("102")] string Format)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public void GetActualDeliveryDate(ref string OccurrenceDateTime, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("102")] ref string Format)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public void SetCompleteDate(string CompleteDateTime, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("102")] string Format)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public void GetCompleteDate(ref string CompleteDateTime, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("102")] ref string Format)
+        {
+            Last_Error = "not available yet";
+        }
+
+        // issue 19
+        public bool SaveXML(string XMLPath, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string LicenseKey, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(iXML.ZUGFeRDVersion.auto)] ref iXML.ZUGFeRDVersion ZUGFeRDInvoiceStandard)
+        {
+            Last_Error = "not available yet";
+                return false;
+        }
+
+        public XmlElement get_SpecifiedTradeProduct(XmlDocument xmlDoc, iXML.TradeItem TradeItem)
+        {
+            Last_Error = "not available yet";
+                return null;
+        }
+
+        public XmlElement get_SpecifiedSupplyChainTradeSettlement(XmlDocument xmlDoc, iXML.TradeItem TradeItem)
+        {
+            Last_Error = "not available yet";
+                return null;
+        }
+
+        public XmlElement get_SpecifiedSupplyChainTradeDelivery(XmlDocument xmlDoc, iXML.TradeItem TradeItem)
+        {
+            Last_Error = "not available yet";
+                return null;
+        }
+
+        public XmlElement get_SpecifiedSupplyChainTradeAgreement(XmlDocument xmlDoc, iXML.TradeItem TradeItem, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue((long)-1)] long ItemNo)
+        {
+            Last_Error = "not available yet";
+                return null;
+        }
+
+        public XmlElement get_AssociatedDocumentLineDocument(XmlDocument xmlDoc, iXML.TradeItem TradeItem)
+        {
+            Last_Error = "not available yet";
+                return null;
+        }
+
+        // issue 20
+        public XmlDocument LoadXML(string XMLPath, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string LicenseKey)
+        {
+            Last_Error = "not available yet";
+                return null;
+        }
+
+        public iXML.ZUGFeRD get_ZUGFeRDStructure(string InputFile)
+        {
+            Last_Error = "not available yet";
+                return default(iXML.ZUGFeRD);
+        }
+
+        public bool FillZUGFeRD_Structure(string XMLPath)
+        {
+            Last_Error = "not available yet";
+                return false;
+        }
+
+        // issue 21
+        public void AddFile2Attach(string FilePath)
+        {
+            Last_Error = "not available yet";
+        }
+
+        public iXML.PDFAttachment[] get_PDFAttachments(string InputPDFPath, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string OwnwerPass, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Licensekey)
+        {
+            Last_Error = "not available yet";
+                return null;
+        }
+
+        public string get_PDFMetaData_STR(string InputPDF, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Licensekey)
+        {
+            Last_Error = "not available yet";
+                return "";
+        }
+
+        public bool PDFAMetaProperties(string InputPDF, ref string ZUGFeRD_Version, ref string ZUGFeRD_Level, ref string ZUGFeRD_FileName, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Licensekey, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] ref string ZUGFeRD_DocumentType, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] ref string XMLMetaDataSTR)
+        {
+            Last_Error = "not available yet";
+                return false;
+        }
+
+        public XmlDocument get_PDFMetaData_XML(string InputPDF, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Licensekey)
+        {
+            Last_Error = "not available yet";
+                return null;
+        }
+
+        public JalroMex.NET.PDF.File_Attachment[] FileAttachments(string InputPDF, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string OwnwerPass, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(false)] bool ForceLiveCycleMode, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Licensekey)
+        {
+            Last_Error = "not available yet";
+                return null;
+        }
+
+        public bool ExportZUGFeRDXML2Disk(string InputPDFPath, string OutputXMLPath, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Licensekey, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(false)] bool DoOverwrite)
+        {
+            Last_Error = "not available yet";
+                return false;
+        }
+
+        public byte[] GetZUGFeRD_XMLfromPDF(string InputPDF, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Licensekey)
+        {
+            Last_Error = "not available yet";
+                return null;
+        }
+
+        public bool ConvertPDF2PDFA(string InputPDF, string OutputPDF, string Licensekey)
+        {
+            Last_Error = "not available yet";
+                return false;
+        }
+
+        public bool AddAttachments2PDF(string InputPDF, string[] AttachmentFileList, string OutPutPDF, bool DoOverWrite, string Licensekey)
+        {
+            Last_Error = "not available yet";
+                return false;
+        }
+
+        public byte[] GetZUGFeRD_XMLfromPDFStream(Stream InputPDFStream, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Licensekey)
+        {
+            Last_Error = "not available yet";
+                return null;
+        }
+
+        public Stream GetZUGFeRD_XMLStreamfromPDFStream(Stream InputPDFStream, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Licensekey)
+        {
+            Last_Error = "not available yet";
+                return null;
+        }
+
+        public bool MergeXMLStreamIntoPDFStream(Stream XMLData, Stream PDFInputStream, ref Stream PDFOutputStream, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string AdditionalFile, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string LicenseKey)
+        {
+            Last_Error = "not available yet";
+                return false;
+        }
+
+        public bool MergeXMLIntoPDF(string XMLPath, string PDFInputPath, string PDFOutputPath, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(false)] bool DoOverWrite, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string AdditionalFile, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string LicenseKey)
+        {
+            Last_Error = "not available yet";
+                return false;
+        }
+
+        public byte[] ChangePDF_hashFingerPrint(byte[] InputBytes, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string PDFPassword, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Licensekey)
+        {
+            Last_Error = "not available yet";
+                return null;
+        }
+
+        // issue 22
+        public byte[] SignXML(string XMLPath, string CertHash, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(null)] ref XmlElement XMLData, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Licensekey)
+        {
+            Last_Error = "not available yet";
+                return null;
+        }
+
+        public bool Sign_XML(string XMLInputPath, string XMLOutPutPath, string CertHash, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(false)] bool DoOverWrite, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string LicenseKey)
+        {
+            Last_Error = "not available yet";
+                return false;
+        }
+
+        public bool CreateDocFromXML(string XMLPath, string OutputDocPath, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] ref string DocxTemplatePath, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Licensekey, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(true)] bool DoOverWrite, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string AdditionalAttachment)
+        {
+            Last_Error = "not available yet";
+                return false;
+        }
+
+        public bool ConvertDOCX2PDF(string Input_DOCX_Path, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] ref string Output_PDF_Path, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(true)] bool DoOverWrite, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Licensekey)
+        {
+            Last_Error = "not available yet";
+                return false;
+        }
+
+        public bool SignPDF(string InputPDFPath, string Licensekey, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string CertificateSerialNumber, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(2)] int SignatureHashtype, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("I have seen this document")] string SignReason, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string SignContact, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string SignLocation, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string OutputPDFPath, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string SignatureImagePath, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue((double)0)] double SignatureLeft, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue((double)0)] double SignatureTop, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue((double)0)] double SignatureWidth, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue((double)0)] double SignatureHeight, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(1)] int SignPage, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string InputPDFPassword, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(true)] bool DoOverWrite, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string TSAURL, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(30000)] int signatureLength, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(false)] bool SizeIsPercent, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(false)] bool ForceSettingsGUI, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(false)] bool StopIfCertNotFound, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] ref string LastErrorSTR, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(false)] bool DoCAdES, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(false)] bool IncludeCRL, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string PIN, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] ref string CertificateEmailAddress, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string RenderText, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(false)] bool RenderOnImage, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(true)] bool StichOnTopOfEachOther, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(null)] ref X509Certificate2 Usedx509)
+        {
+            Last_Error = "not available yet";
+                return false;
+        }
+
+    }
+}
