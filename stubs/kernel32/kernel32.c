@@ -5,11 +5,14 @@
    - the mutex, file mapping and handle functions of Win32Mutex and Win32Cache: CreateMutexA,
      WaitForSingleObject, ReleaseMutex, CreateFileMappingA, OpenFileMappingA, MapViewOfFile,
      UnmapViewOfFile, CloseHandle, and FormatMessage for the messages of the error codes set here.
-   Mono passes VBByRefStr strings as UTF-8 to A and W entries alike, so both take char *. Errors are
+   Mono passes VBByRefStr strings as UTF-8 to A and W entries alike, so both take char *. An INI file
+   without the UTF-16LE mark FF FE is in the ANSI code page, Windows-1252, as Windows keeps it: its text
+   is converted to UTF-8 on reading and back on writing (glibc iconv). Errors are
    left in errno as Windows codes: Mono hands errno to Marshal.GetLastWin32Error(). */
 #define _GNU_SOURCE
 #include <errno.h>
 #include <fcntl.h>
+#include <iconv.h>
 #include <limits.h>
 #include <pthread.h>
 #include <stdint.h>
@@ -53,7 +56,7 @@ static int fail(int code)
 
 /* ---- Profile functions ---- */
 
-/* The file as UTF-8 (a UTF-16LE file, BOM FF FE, converted) or as its bytes. */
+/* The file as UTF-8, converted from UTF-16LE (BOM FF FE) or from Windows-1252. */
 struct text { char *p; size_t n; int utf16; };
 
 /* Where a section and a key stand in the text (byte offsets). */
@@ -151,6 +154,26 @@ static unsigned char *utf16_of_utf8(const char *p, size_t n, size_t *out_n)
     return o;
 }
 
+/* n bytes of p from one code set to another; NULL with errno set when that fails. */
+static char *recode(const char *to, const char *from, char *p, size_t n, size_t *out_n)
+{
+    iconv_t cd = iconv_open(to, from);
+    size_t left = n * 3 + 1;
+    char *o, *q;
+    if (cd == (iconv_t)-1)
+        return NULL;
+    o = q = malloc(left);
+    if (o && iconv(cd, &p, &n, &q, &left) == (size_t)-1) {
+        int e = errno;
+        free(o);
+        o = NULL;
+        errno = e;
+    }
+    iconv_close(cd);
+    *out_n = o ? (size_t)(q - o) : 0;
+    return o;
+}
+
 /* Windows paths use backslashes. */
 static char *unix_path(const char *file)
 {
@@ -165,6 +188,7 @@ static char *unix_path(const char *file)
 static int load(const char *path, struct text *t)
 {
     FILE *f = fopen(path, "rb");
+    char *u;
     long n;
     t->p = NULL;
     t->n = 0;
@@ -181,14 +205,12 @@ static int load(const char *path, struct text *t)
         return EIO;
     }
     fclose(f);
-    t->n = n;
-    if (n >= 2 && (unsigned char)t->p[0] == 0xFF && (unsigned char)t->p[1] == 0xFE) {
-        char *u = utf8_of_utf16((unsigned char *)t->p + 2, n - 2, &t->n);
-        free(t->p);
-        t->p = u;
-        t->utf16 = 1;
-    }
-    return t->p ? 0 : ENOMEM;
+    t->utf16 = n >= 2 && (unsigned char)t->p[0] == 0xFF && (unsigned char)t->p[1] == 0xFE;
+    u = t->utf16 ? utf8_of_utf16((unsigned char *)t->p + 2, n - 2, &t->n)
+                 : recode("UTF-8", "WINDOWS-1252", t->p, n, &t->n);
+    free(t->p);
+    t->p = u;
+    return u ? 0 : errno;
 }
 
 static void find(const struct text *t, const char *sec, const char *key, struct spot *s)
@@ -238,23 +260,20 @@ static void find(const struct text *t, const char *sec, const char *key, struct 
 
 static int save(const char *path, const struct text *t)
 {
-    unsigned char *u = NULL;
-    size_t n = t->n;
-    const void *data = t->p;
+    size_t n;
+    void *u = t->utf16 ? (void *)utf16_of_utf8(t->p, t->n, &n)
+                       : recode("WINDOWS-1252//TRANSLIT", "UTF-8", t->p, t->n, &n);
     FILE *f;
     int ok;
-    if (t->utf16) {
-        data = u = utf16_of_utf8(t->p, t->n, &n);
-        if (!u)
-            return ENOMEM;
-    }
+    if (!u)
+        return errno;
     f = fopen(path, "wb");
     if (!f) {
         int e = errno;
         free(u);
         return e;
     }
-    ok = fwrite(data, 1, n, f) == n;
+    ok = fwrite(u, 1, n, f) == n;
     ok = fclose(f) == 0 && ok;
     free(u);
     return ok ? 0 : EIO;

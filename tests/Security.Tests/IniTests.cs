@@ -77,6 +77,20 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void Plain_mode_reads_and_writes_umlauts_and_euro_in_an_ANSI_file_as_single_Windows_1252_bytes()
+        {
+            string path = NewPath("ansi.ini");
+            byte[] müller = { 0x5B, 0x4B, 0x5D, 0x0D, 0x0A, 0x46, 0x3D, 0x4D, 0xFC, 0x6C, 0x6C, 0x65, 0x72, 0x0D, 0x0A };   // [K]\r\nF=Müller\r\n
+            File.WriteAllBytes(path, müller);
+            INIDatei ini = Plain(path);
+            Assert.Equal("Müller", Read(ini, "K", "F"));
+
+            Write(ini, "K", "U", "äöüß€");
+            Assert.Equal(müller.Concat(new byte[] { 0x55, 0x3D, 0xE4, 0xF6, 0xFC, 0xDF, 0x80, 0x0D, 0x0A }), File.ReadAllBytes(path));
+            Assert.Equal("äöüß€", Read(ini, "K", "U"));
+        }
+
+        [Fact]
         public void BackupAnlegen_copies_the_file_and_DateiLöschen_deletes_it_once()
         {
             string path = NewPath("backup.ini");
