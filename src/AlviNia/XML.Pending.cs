@@ -538,25 +538,6 @@ namespace AlviNia
                 return null;
         }
 
-        // issue 20
-        public XmlDocument LoadXML(string XMLPath, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string LicenseKey)
-        {
-            Last_Error = "not available yet";
-                return null;
-        }
-
-        public iXML.ZUGFeRD get_ZUGFeRDStructure(string InputFile)
-        {
-            Last_Error = "not available yet";
-                return default(iXML.ZUGFeRD);
-        }
-
-        public bool FillZUGFeRD_Structure(string XMLPath)
-        {
-            Last_Error = "not available yet";
-                return false;
-        }
-
         // issue 21
         public void AddFile2Attach(string FilePath)
         {

@@ -1,0 +1,378 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Xml;
+using Microsoft.VisualBasic;
+using Microsoft.VisualBasic.CompilerServices;
+
+namespace AlviNia
+{
+    // issue 20: reads a CII invoice of either dialect (told by the root's namespace) back into iXML.ZUGFeRD.
+    internal partial class XML
+    {
+        private XmlNamespaceManager RdNs; // namespaces of the document being read
+        private bool RdV1;                // true for ZUGFeRD 1.0 (CrossIndustryDocument), false for 2.x
+
+        public XmlDocument LoadXML(string XMLPath, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string LicenseKey)
+        {
+            if (!(pdf.get_Licensed(LicenseString) | get_Licensed(LicenseKey) | _licensed))
+            {
+                LastError = "Not Licensed";
+                return null;
+            }
+            return FillInvoice(XMLPath);
+        }
+
+        public bool FillZUGFeRD_Structure(string XMLPath)
+        {
+            return FillInvoice(XMLPath) != null;
+        }
+
+        public iXML.ZUGFeRD get_ZUGFeRDStructure(string InputFile)
+        {
+            iXML.ZUGFeRD Z = default(iXML.ZUGFeRD);
+            iXML.ZUGFeRDVersion V = iXML.ZUGFeRDVersion.auto;
+            return ReadInvoice(InputFile, ref Z, ref V) == null ? default(iXML.ZUGFeRD) : Z;
+        }
+
+        // Fills the object's own invoice, dialect and KoSIT flag; the document, or null on failure.
+        private XmlDocument FillInvoice(string XMLPath)
+        {
+            iXML.ZUGFeRD Z = default(iXML.ZUGFeRD);
+            iXML.ZUGFeRDVersion V = iXML.ZUGFeRDVersion.auto;
+            XmlDocument doc = ReadInvoice(XMLPath, ref Z, ref V);
+            if (doc != null)
+            {
+                ZUGFeRDData = Z;
+                ZUGFeRD_Version = V;
+                is_KOSIT = Z.VersionProperties.IsKosit | Z.VersionProperties.IsXRechnung;
+                LineIDs = new Collection();
+                foreach (iXML.TradeItem item in Z.TradeItems ?? new iXML.TradeItem[0])
+                {
+                    if (Strings.Len(item.PositionNumber_LineID) > 0 && !LineIDs.Contains(item.PositionNumber_LineID))
+                    {
+                        LineIDs.Add(item.PositionNumber_LineID, item.PositionNumber_LineID);
+                    }
+                }
+                LineIDCounter = LineIDs.Count;
+            }
+            return doc;
+        }
+
+        private XmlDocument ReadInvoice(string XMLPath, ref iXML.ZUGFeRD Z, ref iXML.ZUGFeRDVersion V)
+        {
+            // One document at a time: the reader keeps its namespaces in fields.
+            if (Interlocked.Increment(ref XmlDocumentWalkerLocker) > 1)
+            {
+                Interlocked.Decrement(ref XmlDocumentWalkerLocker);
+                Last_Error = "another XML document is being read";
+                return null;
+            }
+            try
+            {
+                if (XMLPath == null || !File.Exists(XMLPath))
+                {
+                    Last_Error = "XML file not found: " + XMLPath;
+                    return null;
+                }
+                XmlDocument doc = new XmlDocument();
+                doc.Load(XMLPath);
+                XmlElement root = doc.DocumentElement;
+                RdV1 = Operators.CompareString(root.NamespaceURI, PrefixURI1, false) == 0 && Operators.CompareString(root.LocalName, "CrossIndustryDocument", false) == 0;
+                if (!RdV1 && !(Operators.CompareString(root.NamespaceURI, PrefixURI2, false) == 0 && Operators.CompareString(root.LocalName, "CrossIndustryInvoice", false) == 0))
+                {
+                    Last_Error = "no ZUGFeRD invoice: " + root.Name;
+                    return null;
+                }
+                RdNs = new XmlNamespaceManager(doc.NameTable);
+                RdNs.AddNamespace(Prefix, RdV1 ? PrefixURI1 : PrefixURI2);
+                RdNs.AddNamespace(PrefixRAM, RdV1 ? PrefixRAMURI1 : PrefixRAMURI2);
+                RdNs.AddNamespace(PrefixUDT, RdV1 ? PrefixUDTURI1 : PrefixUDTURI2);
+                RdNs.AddNamespace(PrefixQDT, RdV1 ? PrefixQDTURI1 : PrefixQDTURI2);
+                V = RdV1 ? iXML.ZUGFeRDVersion.ZUGFeRD : iXML.ZUGFeRDVersion.xInvoice;
+                ReadInvoice(root, ref Z);
+                return doc;
+            }
+            catch (Exception ex)
+            {
+                ProjectData.SetProjectError(ex);
+                if (Operators.CompareString(Strings.Trim(Last_Error), "", false) == 0)
+                {
+                    Last_Error = ex.Message;
+                }
+                ProjectData.ClearProjectError();
+                return null;
+            }
+            finally
+            {
+                Interlocked.Decrement(ref XmlDocumentWalkerLocker);
+            }
+        }
+
+        private void ReadInvoice(XmlElement root, ref iXML.ZUGFeRD Z)
+        {
+            string H = RdV1 ? "SupplyChain" : "Header";
+            XmlNode ctx = N(root, RdV1 ? "rsm:SpecifiedExchangedDocumentContext" : "rsm:ExchangedDocumentContext");
+            XmlNode hdr = N(root, RdV1 ? "rsm:HeaderExchangedDocument" : "rsm:ExchangedDocument");
+            XmlNode trn = N(root, RdV1 ? "rsm:SpecifiedSupplyChainTradeTransaction" : "rsm:SupplyChainTradeTransaction");
+            XmlNode agr = N(trn, "ram:Applicable" + H + "TradeAgreement");
+            XmlNode dlv = N(trn, "ram:Applicable" + H + "TradeDelivery");
+            XmlNode stl = N(trn, "ram:Applicable" + H + "TradeSettlement");
+
+            string guideline = T(ctx, "ram:GuidelineSpecifiedDocumentContextParameter/ram:ID").ToLowerInvariant();
+            Z.SpecifiedExchangedDocumentContext.TestIndicator = Bool(ctx, "ram:TestIndicator");
+            Z.SpecifiedExchangedDocumentContext.GuidelineSpecifiedDocumentContextParameter = guideline.Contains("extended") ? iXML.ZUGFeRDProfile.extended : guideline.EndsWith("basic") ? iXML.ZUGFeRDProfile.basic : iXML.ZUGFeRDProfile.comfort;
+            Z.SpecifiedExchangedDocumentContext.BusinessProcessSpecifiedDocumentContextParameter = T(ctx, "ram:BusinessProcessSpecifiedDocumentContextParameter/ram:ID");
+            Z.VersionProperties.IsKosit = guideline.Contains("kosit");
+            Z.VersionProperties.IsXRechnung = guideline.Contains("xrechnung");
+
+            Z.HeaderExchangedDocument.Document_ID = T(hdr, "ram:ID");
+            Z.HeaderExchangedDocument.Document_Name = T(hdr, "ram:Name");
+            Z.HeaderExchangedDocument.Document_Type = (iXML.DocumentType)(int)Conversion.Val(T(hdr, "ram:TypeCode"));
+            Z.HeaderExchangedDocument.Document_Date = DateOf(hdr, "ram:IssueDateTime").Document_Date;
+            Z.HeaderExchangedDocument.Document_DateFormat = DateOf(hdr, "ram:IssueDateTime").Document_DateFormat;
+            Z.HeaderExchangedDocument.Document_IsCopy = Bool(hdr, "ram:CopyIndicator");
+            Z.HeaderExchangedDocument.Document_Language = T(hdr, "ram:LanguageID");
+            Z.HeaderExchangedDocument.Document_Note = All(hdr, "ram:IncludedNote", n => new iXML.DocumentNote { Content = T(n, "ram:Content"), SubjectCode = T(n, "ram:SubjectCode"), ContentCode = T(n, "ram:ContentCode") });
+
+            // agreement: parties and references
+            Z.Buyer = Party(N(agr, "ram:BuyerTradeParty"));
+            Z.Buyer.BuyerReference = T(agr, "ram:BuyerReference");
+            Z.Buyer.OrderReferencedDocument = RefDoc(N(agr, "ram:BuyerOrderReferencedDocument"));
+            Z.Buyer.AdditionalReferencedDocument = All(agr, "ram:AdditionalReferencedDocument", RefDoc);
+            Z.Buyer.UltimateCustomerOrderReferencedDocument = All(agr, "ram:UltimateCustomerOrderReferencedDocument", RefDoc);
+            iXML.Buyer s = Party(N(agr, "ram:SellerTradeParty"));
+            Z.Seller = new iXML.Seller { ID = s.ID, GlobalID = s.GlobalID, Name = s.Name, PersonName = s.PersonName, Department = s.Department, Telephone = s.Telephone, FAX = s.FAX, email = s.email, PostCode = s.PostCode, AddressLine1 = s.AddressLine1, AddressLine2 = s.AddressLine2, AddressLine3 = s.AddressLine3, City = s.City, Country = s.Country, CountrySubDivisionName = s.CountrySubDivisionName, TAX = s.TAX, URIUniversalCommunication = s.URIUniversalCommunication, OrderReferencedDocument = RefDoc(N(agr, "ram:SellerOrderReferencedDocument")) };
+            iXML.OrderReferencedDocument c = RefDoc(N(agr, "ram:ContractReferencedDocument"));
+            Z.TradeSettlement.ContractReferencedDocument = new iXML.ContractReferencedDocument { IssuerAssignedID = c.IssuerAssignedID, Document_Date = c.Document_Date, Document_DateFormat = c.Document_DateFormat };
+            Z.TradeSettlement.SpecifiedProcuringProject = new iXML.SpecifiedProcuringProject { ID = T(agr, "ram:SpecifiedProcuringProject/ram:ID"), Name = T(agr, "ram:SpecifiedProcuringProject/ram:Name") };
+
+            // delivery
+            Z.SupplyChain.ShipToTradeParty = Party(N(dlv, "ram:ShipToTradeParty"));
+            Z.SupplyChain.ActualDeliveryDate = DateOf(dlv, "ram:ActualDeliverySupplyChainEvent/ram:OccurrenceDateTime");
+            c = RefDoc(N(dlv, "ram:DespatchAdviceReferencedDocument"));
+            Z.SupplyChain.DespatchAdviceReferencedDocument = new iXML.DespatchAdviceReferenced { IssuerAssignedID = c.IssuerAssignedID, Document_Date = c.Document_Date, Document_DateFormat = c.Document_DateFormat };
+            Z.SupplyChain.DeliveryNote = RefDoc(N(dlv, "ram:DeliveryNoteReferencedDocument"));
+
+            // settlement
+            Z.TradeSettlement.CreditorReferenceID = T(stl, "ram:CreditorReferenceID");
+            Z.TradeSettlement.PaymentReference = T(stl, "ram:PaymentReference");
+            Z.TradeSettlement.InvoiceCurrencyCode = T(stl, "ram:InvoiceCurrencyCode");
+            Z.TradeSettlement.InvoiceeTradeParty = Party(N(stl, "ram:InvoiceeTradeParty"));
+            Z.TradeSettlement.PaymentMeans = All(stl, "ram:SpecifiedTradeSettlementPaymentMeans", n => new iXML.PaymentMeans
+            {
+                TypeCode = (iXML.Payment_Means)(int)Conversion.Val(T(n, "ram:TypeCode")),
+                Information = All(n, "ram:Information", i => i.InnerText),
+                DirectDebitID = T(n, "ram:ID"),
+                DirectDebitAgencyID = T(n, "ram:PayeeSpecifiedCreditorFinancialInstitution/ram:ID"),
+                SettlementFinancialCard = new iXML.FinancialCard { ID = T(n, "ram:ApplicableTradeSettlementFinancialCard/ram:ID"), CardholderName = T(n, "ram:ApplicableTradeSettlementFinancialCard/ram:CardholderName") },
+                DebtorFinancialAccount = Account(n, "Payer", "Debtor"),
+                CreditorFinancialAccount = Account(n, "Payee", "Creditor"),
+            });
+            Z.TradeSettlement.TradeTAX = All(stl, "ram:ApplicableTradeTax", n => new iXML.TradeTax
+            {
+                CalculatedAmount = Amt(n, "ram:CalculatedAmount"),
+                BasisAmount = Amt(n, "ram:BasisAmount"),
+                LineTotalBasisAmount = Amt(n, "ram:LineTotalBasisAmount"),
+                AllowanceChargeBasisAmount = Amt(n, "ram:AllowanceChargeBasisAmount"),
+                CategoryCode = T(n, "ram:CategoryCode"),
+                ExemptionReason = T(n, "ram:ExemptionReason"),
+                TypeCode = T(n, "ram:TypeCode"),
+                ApplicablePercent = T(n, "ram:ApplicablePercent"),
+                RateApplicablePercent = T(n, "ram:RateApplicablePercent"),
+                TaxPointDate = T(n, "ram:TaxPointDate/udt:DateString"),
+                TaxPointDateFormat = At(n, "ram:TaxPointDate/udt:DateString", "format"),
+                DueDateTypeCode = T(n, "ram:DueDateTypeCode"),
+            });
+            Z.TradeSettlement.BillingSpecifiedPeriod = Period(N(stl, "ram:BillingSpecifiedPeriod"));
+            Z.TradeSettlement.TradeAllowanceCharge = All(stl, "ram:SpecifiedTradeAllowanceCharge", n => new iXML.TradeAllowanceCharge
+            {
+                ChargeIndicator = Bool(n, "ram:ChargeIndicator"),
+                SequenceNumeric = T(n, "ram:SequenceNumeric"),
+                CalculationPercent = T(n, "ram:CalculationPercent"),
+                BasisAmount = Amt(n, "ram:BasisAmount"),
+                BasisQuantity = Qty(n, "ram:BasisQuantity"),
+                ActualAmount = Amt(n, "ram:ActualAmount"),
+                Reason = T(n, "ram:Reason"),
+                ReasonCode = T(n, "ram:ReasonCode"),
+                CategoryTradeTax = All(n, "ram:CategoryTradeTax", Tax),
+            });
+            Z.TradeSettlement.LogisticsServiceCharge = All(stl, "ram:SpecifiedLogisticsServiceCharge", n => new iXML.LogisticsServiceCharge { Description = T(n, "ram:Description"), AppliedAmount = Amt(n, "ram:AppliedAmount"), AppliedTradeTax = All(n, "ram:AppliedTradeTax", Tax) });
+            Z.TradeSettlement.TradePaymentTerms = All(stl, "ram:SpecifiedTradePaymentTerms", n => new iXML.TradePaymentTerms
+            {
+                Description = T(n, "ram:Description"),
+                DueDate = DateOf(n, "ram:DueDateDateTime"),
+                PartialPaymentAmount = All(n, "ram:PartialPaymentAmount", a => new iXML.Amount { Value = a.InnerText, CurrencyID = ((XmlElement)a).GetAttribute("currencyID") }),
+                DirectDebitMandateID = T(n, "ram:DirectDebitMandateID"),
+            });
+            XmlNode sum = N(stl, RdV1 ? "ram:SpecifiedTradeSettlementMonetarySummation" : "ram:SpecifiedTradeSettlementHeaderMonetarySummation");
+            Z.TradeSettlement.MonetarySummation = new iXML.MonetarySummation
+            {
+                LineTotalAmount = Amt(sum, "ram:LineTotalAmount"),
+                ChargeTotalAmount = Amt(sum, "ram:ChargeTotalAmount"),
+                AllowanceTotalAmount = Amt(sum, "ram:AllowanceTotalAmount"),
+                TaxBasisTotalAmount = Amt(sum, "ram:TaxBasisTotalAmount"),
+                TaxTotalAmount = Amt(sum, "ram:TaxTotalAmount"),
+                GrandTotalAmount = Amt(sum, "ram:GrandTotalAmount"),
+                TotalPrepaidAmount = Amt(sum, "ram:TotalPrepaidAmount"),
+                DuePayableAmount = Amt(sum, "ram:DuePayableAmount"),
+                RoundingAmount = Amt(sum, "ram:RoundingAmount"),
+            };
+            Z.TradeSettlement.ReceivedSpecifiedTradeAccountingAccount = All(stl, "ram:ReceivableSpecifiedTradeAccountingAccount", n => new iXML.ReceivableSpecifiedTradeAccountingAccount { ID = T(n, "ram:ID"), TypeCode = T(n, "ram:TypeCode") });
+
+            Z.TradeItems = All(trn, "ram:IncludedSupplyChainTradeLineItem", Item);
+        }
+
+        private iXML.TradeItem Item(XmlNode li)
+        {
+            string L = RdV1 ? "SupplyChain" : "Line";
+            XmlNode agr = N(li, "ram:Specified" + L + "TradeAgreement");
+            XmlNode stl = N(li, "ram:Specified" + L + "TradeSettlement");
+            XmlNode prd = N(li, "ram:SpecifiedTradeProduct");
+            XmlNode gross = N(agr, "ram:GrossPriceProductTradePrice");
+            iXML.TradeItem t = new iXML.TradeItem();
+            t.PositionNumber_LineID = T(li, "ram:AssociatedDocumentLineDocument/ram:LineID");
+            t.Note = All(li, "ram:AssociatedDocumentLineDocument/ram:IncludedNote", n => new iXML.TradeItemNote { ContentCode = T(n, "ram:ContentCode"), Content = All(n, "ram:Content", x => x.InnerText), SubjectCode = T(n, "ram:SubjectCode") });
+            t.TradeProduct = new iXML.TradeProduct
+            {
+                GlobalID = new iXML.Global_ID { GlobalID = T(prd, "ram:GlobalID"), GlobalID_schemeID = At(prd, "ram:GlobalID", "schemeID") },
+                SellerAssignedID = T(prd, "ram:SellerAssignedID"),
+                BuyerAssignedID = T(prd, "ram:BuyerAssignedID"),
+                Name = new iXML.localizedString { Value = T(prd, "ram:Name"), LanguageID = At(prd, "ram:Name", "languageID") },
+                Description = new iXML.localizedString { Value = T(prd, "ram:Description"), LanguageID = At(prd, "ram:Description", "languageID") },
+                ApplicableProductCharacteristics = new iXML.TradeProductCharacteristic { TypeCode = T(prd, "ram:ApplicableProductCharacteristic/ram:TypeCode"), Description = T(prd, "ram:ApplicableProductCharacteristic/ram:Description"), CharacteristicsValue = T(prd, "ram:ApplicableProductCharacteristic/ram:Value") },
+            };
+            t.TradeAgreement = new iXML.TradeAgreement
+            {
+                BuyerOrderReferencedDocument = RefDoc(N(agr, "ram:BuyerOrderReferencedDocument")),
+                QuotationReferencedDocument = RefDoc(N(agr, "ram:QuotationReferencedDocument")),
+                ContractReferencedDocument = RefDoc(N(agr, "ram:ContractReferencedDocument")),
+                UltimateCustomerOrderReferencedDocument = RefDoc(N(agr, "ram:UltimateCustomerOrderReferencedDocument")),
+                AdditionalReferencedDocument = Attached(N(agr, "ram:AdditionalReferencedDocument")),
+                GrossPriceProductTradePrice = new iXML.GrossPriceProductTradePrice
+                {
+                    ChargeAmount = Amt(gross, "ram:ChargeAmount"),
+                    AppliedTradeAllowanceCharge = All(gross, "ram:AppliedTradeAllowanceCharge", n => new iXML.AppliedTradeAllowanceCharge { ChargeIndicator = Bool(n, "ram:ChargeIndicator"), BasisQuantity = Qty(n, "ram:BasisQuantity"), ActualAmount = Amt(n, "ram:ActualAmount"), BasisAmount = Amt(n, "ram:BasisAmount"), Reason = T(n, "ram:Reason"), ReasonCode = T(n, "ram:ReasonCode"), CalculationPercent = T(n, "ram:CalculationPercent") }),
+                },
+                NetPriceProductTradePrice = new iXML.NetPriceProductTradePrice { ChargeAmount = Amt(agr, "ram:NetPriceProductTradePrice/ram:ChargeAmount"), BasisQuantity = Qty(agr, "ram:NetPriceProductTradePrice/ram:BasisQuantity") },
+            };
+            t.TradeDelivery = new iXML.TradeDelivery { BilledQuantity = Qty(li, "ram:Specified" + L + "TradeDelivery/ram:BilledQuantity"), PackageQuantity = Qty(li, "ram:Specified" + L + "TradeDelivery/ram:PackageQuantity") };
+            t.TradeSettlement.TradeTax = Tax(N(stl, "ram:ApplicableTradeTax"));
+            t.TradeSettlement.Monetary_Summation.LineTotalAmount = Amt(stl, (RdV1 ? "ram:SpecifiedTradeSettlementMonetarySummation" : "ram:SpecifiedTradeSettlementLineMonetarySummation") + "/ram:LineTotalAmount");
+            t.BillingSpecifiedPeriod = Period(N(stl, "ram:BillingSpecifiedPeriod"));
+            t.ReferencedDocument = Attached(N(stl, "ram:AdditionalReferencedDocument"));
+            return t;
+        }
+
+        private iXML.Buyer Party(XmlNode p)
+        {
+            return new iXML.Buyer
+            {
+                ID = T(p, "ram:ID"),
+                GlobalID = new iXML.GlobalID { Value = T(p, "ram:GlobalID"), Type = At(p, "ram:GlobalID", "schemeID") },
+                Name = T(p, "ram:Name"),
+                PersonName = T(p, "ram:DefinedTradeContact/ram:PersonName"),
+                Department = T(p, "ram:DefinedTradeContact/ram:DepartmentName"),
+                Telephone = T(p, "ram:DefinedTradeContact/ram:TelephoneUniversalCommunication/ram:CompleteNumber"),
+                FAX = T(p, "ram:DefinedTradeContact/ram:FaxUniversalCommunication/ram:CompleteNumber"),
+                email = T(p, "ram:DefinedTradeContact/ram:EmailURIUniversalCommunication/ram:URIID"),
+                PostCode = T(p, "ram:PostalTradeAddress/ram:PostcodeCode"),
+                AddressLine1 = T(p, "ram:PostalTradeAddress/ram:LineOne"),
+                AddressLine2 = T(p, "ram:PostalTradeAddress/ram:LineTwo"),
+                AddressLine3 = T(p, "ram:PostalTradeAddress/ram:LineThree"),
+                City = T(p, "ram:PostalTradeAddress/ram:CityName"),
+                Country = T(p, "ram:PostalTradeAddress/ram:CountryID"),
+                CountrySubDivisionName = T(p, "ram:PostalTradeAddress/ram:CountrySubDivisionName"),
+                URIUniversalCommunication = new iXML.URIUniversalCommunication { URIID = T(p, "ram:URIUniversalCommunication/ram:URIID"), schemeID = At(p, "ram:URIUniversalCommunication/ram:URIID", "schemeID") },
+                TAX = All(p, "ram:SpecifiedTaxRegistration/ram:ID", n => new iXML.TAX { TAXNumber = n.InnerText, TAXType = ((XmlElement)n).GetAttribute("schemeID") }),
+            };
+        }
+
+        // A referenced document: 1.0 writes ram:IssueDateTime, 2.x ram:FormattedIssueDateTime/qdt:DateTimeString.
+        private iXML.OrderReferencedDocument RefDoc(XmlNode d)
+        {
+            iXML.DocumentDate dt = RdV1 ? new iXML.DocumentDate { Document_Date = T(d, "ram:IssueDateTime"), Document_DateFormat = At(d, "ram:IssueDateTime", "format") } : new iXML.DocumentDate { Document_Date = T(d, "ram:FormattedIssueDateTime/qdt:DateTimeString"), Document_DateFormat = At(d, "ram:FormattedIssueDateTime/qdt:DateTimeString", "format") };
+            return new iXML.OrderReferencedDocument
+            {
+                ID = T(d, "ram:ID"),
+                IssuerAssignedID = T(d, "ram:IssuerAssignedID"),
+                LineID = T(d, "ram:LineID"),
+                Name = T(d, "ram:Name"),
+                TypeCode = T(d, "ram:TypeCode"),
+                ReferenceTypeCode = T(d, "ram:ReferenceTypeCode"),
+                Document_Date = dt.Document_Date,
+                Document_DateFormat = dt.Document_DateFormat,
+                AttachmentBinaryObject = new iXML.DocFile { mimeCode = At(d, "ram:AttachmentBinaryObject", "mimeCode"), FileName = At(d, "ram:AttachmentBinaryObject", "filename") },
+            };
+        }
+
+        private iXML.Attachment Attached(XmlNode d)
+        {
+            iXML.OrderReferencedDocument r = RefDoc(d);
+            return new iXML.Attachment { IssuerAssignedID = r.IssuerAssignedID, URIID = T(d, "ram:URIID"), LineID = r.LineID, TypeCode = r.TypeCode, ReferenceTypeCode = r.ReferenceTypeCode, Names = All(d, "ram:Name", n => n.InnerText), AttachmentBinaryObject = r.AttachmentBinaryObject, FormattedIssueDateTime = new iXML.DocumentDate { Document_Date = r.Document_Date, Document_DateFormat = r.Document_DateFormat } };
+        }
+
+        private iXML.FinancialAccount Account(XmlNode pm, string Party, string Role)
+        {
+            XmlNode a = N(pm, "ram:" + Party + "Party" + Role + "FinancialAccount");
+            XmlNode i = N(pm, "ram:" + Party + "Specified" + Role + "FinancialInstitution");
+            return new iXML.FinancialAccount { IBANID = T(a, "ram:IBANID"), AccountName = T(a, "ram:AccountName"), ProprietaryID = T(a, "ram:ProprietaryID"), FinancialInstitution = new iXML.FinancialInstitution { BICID = T(i, "ram:BICID"), GermanBankleitzahlID = T(i, "ram:GermanBankleitzahlID"), Name = T(i, "ram:Name") } };
+        }
+
+        private iXML.Trade_Tax Tax(XmlNode n)
+        {
+            return new iXML.Trade_Tax { TypeCode = T(n, "ram:TypeCode"), CategoryCode = T(n, "ram:CategoryCode"), ApplicablePercent = T(n, "ram:ApplicablePercent"), RateApplicablePercent = T(n, "ram:RateApplicablePercent"), Reason = T(n, "ram:ExemptionReason") };
+        }
+
+        private iXML.BillingPeriod Period(XmlNode p)
+        {
+            return new iXML.BillingPeriod { StartDateTime = DateOf(p, "ram:StartDateTime"), EndDateTime = DateOf(p, "ram:EndDateTime") };
+        }
+
+        // small readers relative to a context node; a missing node reads as "" (or nothing)
+        private XmlNode N(XmlNode n, string path)
+        {
+            return n == null ? null : n.SelectSingleNode(path, RdNs);
+        }
+
+        private string T(XmlNode n, string path)
+        {
+            XmlNode r = N(n, path);
+            return r == null ? "" : r.InnerText;
+        }
+
+        private string At(XmlNode n, string path, string attr)
+        {
+            XmlElement r = N(n, path) as XmlElement;
+            return r == null ? "" : r.GetAttribute(attr);
+        }
+
+        private bool Bool(XmlNode n, string path)
+        {
+            return Operators.CompareString(Strings.LCase(Strings.Trim(T(n, path + "/udt:Indicator"))), "true", false) == 0;
+        }
+
+        private iXML.Amount Amt(XmlNode n, string path)
+        {
+            return new iXML.Amount { Value = T(n, path), CurrencyID = At(n, path, "currencyID") };
+        }
+
+        private iXML.Quantity Qty(XmlNode n, string path)
+        {
+            return new iXML.Quantity { BasisQuantity = T(n, path), UnitCode = At(n, path, "unitCode") };
+        }
+
+        private iXML.DocumentDate DateOf(XmlNode n, string path)
+        {
+            return new iXML.DocumentDate { Document_Date = T(n, path + "/udt:DateTimeString"), Document_DateFormat = At(n, path + "/udt:DateTimeString", "format") };
+        }
+
+        // every node on the path mapped, or null when there is none (as the struct's arrays start)
+        private TItem[] All<TItem>(XmlNode n, string path, Func<XmlNode, TItem> map)
+        {
+            XmlNodeList l = n == null ? null : n.SelectNodes(path, RdNs);
+            return l == null || l.Count == 0 ? null : l.Cast<XmlNode>().Select(map).ToArray();
+        }
+    }
+}
