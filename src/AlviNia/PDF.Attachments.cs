@@ -72,18 +72,10 @@ namespace AlviNia
 				this._LastError = "Not Licensed";
 				return false;
 			}
-			if (PDFFilePath == null || !File.Exists(PDFFilePath))
+			if (!Opens(PDFFilePath, OwnwerPass, LicenseKey, ref this._LastError))
 			{
-				this._LastError = "file not found: " + PDFFilePath;
 				return false;
 			}
-			EldeRia.EldeRia.JalroMexNewLib pdfLib = new EldeRia.EldeRia.JalroMexNewLib(LicenseKey, "", "", true, true);
-			if (!pdfLib.LoadPDF(PDFFilePath, OwnwerPass))
-			{
-				this._LastError = pdfLib.LastError;
-				return false;
-			}
-			pdfLib.Close();
 			this.PDFFileName = PDFFilePath;
 			this._OwnerPass = OwnwerPass;
 			return true;
@@ -99,29 +91,47 @@ namespace AlviNia
 
 		public byte[] get_AttachmentBytes(int Index)
 		{
-			if (!AttachmentIndexValid(Index))
-			{
-				return null;
-			}
-			return this.FileAttachments[Index].FileBytes;
+			return AttachmentIndexValid(this.FileAttachments, Index, ref this._LastError) ? this.FileAttachments[Index].FileBytes : null;
 		}
 
 		public string get_AttachmentName(int Index)
 		{
-			if (!AttachmentIndexValid(Index))
-			{
-				return "";
-			}
-			return this.FileAttachments[Index].FileName;
+			return AttachmentIndexValid(this.FileAttachments, Index, ref this._LastError) ? this.FileAttachments[Index].FileName : "";
+		}
+
+		public bool SaveAttachment(string TargetPath, int Index, bool DoOverWrite = false)
+		{
+			return SaveAttachment(this.FileAttachments, TargetPath, Index, DoOverWrite, ref this._LastError);
 		}
 
 		/// <summary>
-		/// Writes the attachment's bytes to TargetPath; an existing file is replaced only with
+		/// True when the PDF opens in the engine with the owner password (the file is released
+		/// again); else false and the reason in LastError. AlviNia.XML loads the same way.
+		/// </summary>
+		internal static bool Opens(string PDFFilePath, string OwnwerPass, string LicenseKey, ref string LastError)
+		{
+			if (PDFFilePath == null || !File.Exists(PDFFilePath))
+			{
+				LastError = "file not found: " + PDFFilePath;
+				return false;
+			}
+			EldeRia.EldeRia.JalroMexNewLib pdfLib = new EldeRia.EldeRia.JalroMexNewLib(LicenseKey, "", "", true, true);
+			if (!pdfLib.LoadPDF(PDFFilePath, OwnwerPass))
+			{
+				LastError = pdfLib.LastError;
+				return false;
+			}
+			pdfLib.Close();
+			return true;
+		}
+
+		/// <summary>
+		/// Writes an attachment's bytes to TargetPath; an existing file is replaced only with
 		/// DoOverWrite.
 		/// </summary>
-		public bool SaveAttachment(string TargetPath, int Index, bool DoOverWrite = false)
+		internal static bool SaveAttachment(JalroMex.NET.PDF.File_Attachment[] Files, string TargetPath, int Index, bool DoOverWrite, ref string LastError)
 		{
-			if (!AttachmentIndexValid(Index))
+			if (!AttachmentIndexValid(Files, Index, ref LastError))
 			{
 				return false;
 			}
@@ -129,29 +139,29 @@ namespace AlviNia
 			{
 				if (File.Exists(TargetPath) && !DoOverWrite)
 				{
-					this._LastError = "file exists: " + TargetPath;
+					LastError = "file exists: " + TargetPath;
 					return false;
 				}
-				File.WriteAllBytes(TargetPath, this.FileAttachments[Index].FileBytes);
+				File.WriteAllBytes(TargetPath, Files[Index].FileBytes);
 				return true;
 			}
 			catch (Exception ex)
 			{
 				ProjectData.SetProjectError(ex);
-				this._LastError = ex.Message;
+				LastError = ex.Message;
 				ProjectData.ClearProjectError();
 				return false;
 			}
 		}
 
 		/// <summary>
-		/// The index into the array get_AttachmentCount cached (0-based, as VB arrays).
+		/// An index into the array get_AttachmentCount cached (0-based, as VB arrays).
 		/// </summary>
-		private bool AttachmentIndexValid(int Index)
+		internal static bool AttachmentIndexValid(JalroMex.NET.PDF.File_Attachment[] Files, int Index, ref string LastError)
 		{
-			if (this.FileAttachments == null || Index < 0 || Index >= this.FileAttachments.Length)
+			if (Files == null || Index < 0 || Index >= Files.Length)
 			{
-				this._LastError = "no attachment " + Index.ToString();
+				LastError = "no attachment " + Index.ToString();
 				return false;
 			}
 			return true;
