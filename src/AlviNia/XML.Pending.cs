@@ -551,18 +551,6 @@ namespace AlviNia
         }
 
         // issue 22
-        public byte[] SignXML(string XMLPath, string CertHash, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(null)] ref XmlElement XMLData, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Licensekey)
-        {
-            Last_Error = "not available yet";
-                return null;
-        }
-
-        public bool Sign_XML(string XMLInputPath, string XMLOutPutPath, string CertHash, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(false)] bool DoOverWrite, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string LicenseKey)
-        {
-            Last_Error = "not available yet";
-                return false;
-        }
-
         public bool CreateDocFromXML(string XMLPath, string OutputDocPath, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] ref string DocxTemplatePath, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Licensekey, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(true)] bool DoOverWrite, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string AdditionalAttachment)
         {
             Last_Error = "not available yet";

@@ -1,0 +1,69 @@
+using System.IO;
+using System.Security.Cryptography.X509Certificates;
+using System.Security.Cryptography.Xml;
+using System.Text;
+using System.Xml;
+using AlviNia;
+using Xunit;
+
+namespace Security.Tests
+{
+    // AlviNia.XML's signing and Word members, with a certificate in the CurrentUser My store of the run (certmgr)
+    public class XMLSignTests
+    {
+        static readonly X509Certificate2 Cert = new X509Certificate2(TestCertificates.InMyStore("xmlsign.pfx", "00A1B2C3D4E5F60718"), TestCertificates.Password);
+
+        static string Invoice(string name)
+        {
+            string path = AlviNiaPdfTests.NewPath(name);
+            File.WriteAllText(path, "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n<Invoice>\n  <ID>R-4711</ID>\n  <Total>119.00</Total>\n</Invoice>\n", new UTF8Encoding(false));
+            return path;
+        }
+
+        static bool Verifies(string xml)
+        {
+            XmlDocument doc = new XmlDocument { PreserveWhitespace = true };
+            doc.LoadXml(xml);
+            SignedXml signed = new SignedXml(doc);
+            signed.LoadXml((XmlElement)doc.GetElementsByTagName("Signature", SignedXml.XmlDsigNamespaceUrl)[0]);
+            return signed.CheckSignature();
+        }
+
+        [Fact]
+        public void Licensed_SignXML_signs_by_thumbprint_and_a_changed_value_no_longer_verifies()
+        {
+            XML xml = Licence.Licensed(new XML());
+            XmlElement signature = null;
+            string thumbprint = Cert.Thumbprint.ToLower().Insert(20, " ");
+            string signedXml = Encoding.UTF8.GetString(xml.SignXML(Invoice("sign.xml"), thumbprint, ref signature)).TrimStart('\uFEFF');
+            Assert.Equal("Signature", signature.LocalName);
+            Assert.True(Verifies(signedXml));
+            Assert.False(Verifies(signedXml.Replace("119.00", "911.00")));
+            Assert.Equal(Cert.Thumbprint, new X509Certificate2(System.Convert.FromBase64String(signature.GetElementsByTagName("X509Certificate", SignedXml.XmlDsigNamespaceUrl)[0].InnerText)).Thumbprint);
+
+            Assert.Empty(xml.SignXML(Invoice("unknown.xml"), "00112233", ref signature));
+            Assert.NotEqual("", xml.Last_Error);
+        }
+
+        [Fact]
+        public void Licensed_Sign_XML_writes_the_signed_file_and_replaces_it_only_with_DoOverWrite()
+        {
+            XML xml = Licence.Licensed(new XML());
+            string output = AlviNiaPdfTests.NewPath("signed.xml");
+            File.Delete(output);
+            Assert.True(xml.Sign_XML(Invoice("in.xml"), output, Cert.Thumbprint));
+            Assert.True(Verifies(File.ReadAllText(output)));
+            Assert.False(xml.Sign_XML(Invoice("in.xml"), output, Cert.Thumbprint));
+            Assert.True(xml.Sign_XML(Invoice("in.xml"), output, Cert.Thumbprint, true));
+        }
+
+        [Fact]
+        public void Unlicensed_SignXML_says_Not_Licensed()
+        {
+            XML xml = new XML();
+            XmlElement signature = null;
+            Assert.Empty(xml.SignXML(Invoice("unlicensed.xml"), Cert.Thumbprint, ref signature, "some key"));
+            Assert.Equal("Not Licensed", xml.Last_Error);
+        }
+    }
+}
