@@ -21,11 +21,6 @@ namespace AlviNia
 			this._LastError = "not available yet";
 			return false;
 		}
-		public bool ConvertDOC2PDFA(string InputDOC, string OutputPDF, string Licensekey, [Optional, DefaultParameterValue("")] ref string FunctionError)
-		{
-			this._LastError = "not available yet";
-			return false;
-		}
 	}
 
 	internal partial class PDFForms
