@@ -404,43 +404,6 @@ namespace AlviNia
             Last_Error = "not available yet";
         }
 
-        // issue 19
-        public bool SaveXML(string XMLPath, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string LicenseKey, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(iXML.ZUGFeRDVersion.auto)] ref iXML.ZUGFeRDVersion ZUGFeRDInvoiceStandard)
-        {
-            Last_Error = "not available yet";
-                return false;
-        }
-
-        public XmlElement get_SpecifiedTradeProduct(XmlDocument xmlDoc, iXML.TradeItem TradeItem)
-        {
-            Last_Error = "not available yet";
-                return null;
-        }
-
-        public XmlElement get_SpecifiedSupplyChainTradeSettlement(XmlDocument xmlDoc, iXML.TradeItem TradeItem)
-        {
-            Last_Error = "not available yet";
-                return null;
-        }
-
-        public XmlElement get_SpecifiedSupplyChainTradeDelivery(XmlDocument xmlDoc, iXML.TradeItem TradeItem)
-        {
-            Last_Error = "not available yet";
-                return null;
-        }
-
-        public XmlElement get_SpecifiedSupplyChainTradeAgreement(XmlDocument xmlDoc, iXML.TradeItem TradeItem, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue((long)-1)] long ItemNo)
-        {
-            Last_Error = "not available yet";
-                return null;
-        }
-
-        public XmlElement get_AssociatedDocumentLineDocument(XmlDocument xmlDoc, iXML.TradeItem TradeItem)
-        {
-            Last_Error = "not available yet";
-                return null;
-        }
-
         // issue 20
         public XmlDocument LoadXML(string XMLPath, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string LicenseKey)
         {
