@@ -107,131 +107,12 @@ namespace AlviNia
         }
 
         // issue 18
-        public iXML.TradeItem get_SingleTradeItem(int Trade_Item_ID)
-        {
-            Last_Error = "not available yet";
-                return default(iXML.TradeItem);
-        }
-
-        public string get_URIUniversalCommunication([System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(true)] bool UseSeller, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] ref string schemeID)
-        {
-            Last_Error = "not available yet";
-                return "";
-        }
-
-        public void set_URIUniversalCommunication(string URI, string schemeID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(true)] bool UseSeller)
-        {
-            Last_Error = "not available yet";
-        }
-
-        public iXML.TradeItem get_Trade_Item(int Index)
-        {
-            Last_Error = "not available yet";
-                return default(iXML.TradeItem);
-        }
-
-        public void set_Trade_Item(int Index, iXML.TradeItem value)
-        {
-            Last_Error = "not available yet";
-        }
-
-        public void WriteTotals(string NettoTotal, string Total, string DuePayable, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("0.00")] string TaxableTotal, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("0.00")] string TaxTotal, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("0.00")] string DiscountTotal, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("0.00")] string Prepaid, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("0.00")] string RoundingAmount)
-        {
-            Last_Error = "not available yet";
-        }
-
-        public void WriteTotals(double NettoTotal, double Total, double DuePayable, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue((double)0)] double TaxableTotal, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue((double)0)] double TaxTotal, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue((double)0)] double DiscountTotal, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue((double)0)] double Prepaid, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue((double)0)] double RoundingAmount)
-        {
-            Last_Error = "not available yet";
-        }
-
-        public void WriteBuyerContactPerson(string Person_Name, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Department, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string email, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Telephone, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string FAX)
-        {
-            Last_Error = "not available yet";
-        }
-
-        public void WriteSellerContactPerson(string Person_Name, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Department, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string email, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Telephone, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string FAX)
-        {
-            Last_Error = "not available yet";
-        }
-
-        public void WriteShipToTradeParty(string CompanyName, string PostCode, string City, string Streetline1, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Streetline2, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string CountryCode_2Letter_ISO, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string CustomerNo, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string VAT_No, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Leitweg_ID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Streetline3)
-        {
-            Last_Error = "not available yet";
-        }
-
-        public void WriteInvoiceeTradeParty(string CompanyName, string PostCode, string City, string Streetline1, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Streetline2, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string CountryCode_2Letter_ISO, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string CustomerNo, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string VAT_No, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Leitweg_ID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Streetline3)
-        {
-            Last_Error = "not available yet";
-        }
-
-        public void WriteBuyer(string CompanyName, string PostCode, string City, string Streetline1, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Streetline2, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string CountryCode_2Letter_ISO, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string CustomerNo, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string VAT_No, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Leitweg_ID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Streetline3)
-        {
-            Last_Error = "not available yet";
-        }
-
-        public void WriteSeller(string CompanyName, string PostCode, string City, string Streetline1, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Streetline2, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string CountryCode_2Letter_ISO, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string VAT_No, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Streetline3)
-        {
-            Last_Error = "not available yet";
-        }
-
         public void GetBillingPeriod(ref string StartDateTime, ref string EndDateTime, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("102")] ref string DateFormat)
         {
             Last_Error = "not available yet";
         }
 
         public void WriteBillingPeriod(string StartDateTime, string EndDateTime, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("102")] string DateFormat)
-        {
-            Last_Error = "not available yet";
-        }
-
-        public void ItemWriteBillingPeriod(int ItemNo, string StartDateTime, string EndDateTime, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("102")] string DateFormat)
-        {
-            Last_Error = "not available yet";
-        }
-
-        public int AddProduct_Comfort_Quick(string PositionID, string ProductName, string ProductDescription, string ProductCode, string ProductNote, double BilledQuantity, string QuantityUnit, double GrossPrice_Per_Unit, string CurrencyID, double Discount_per_Unit, string DiscountText, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string TAXPercent, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("VAT")] string TaxTypeCode, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string TaxExemptionReason, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string TAXCategoryCode, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string TotalAmount)
-        {
-            Last_Error = "not available yet";
-                return 0;
-        }
-
-        public int AddProduct_Comfort_Quick(string ProductName, string ProductDescription, string ProductCode, string ProductNote, double BilledQuantity, string QuantityUnit, double GrossPrice_Per_Unit, string CurrencyID, double Discount_per_Unit, string DiscountText, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string TAXPercent, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("VAT")] string TaxTypeCode, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string TaxExemptionReason, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string TAXCategoryCode, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string TotalAmount)
-        {
-            Last_Error = "not available yet";
-                return 0;
-        }
-
-        public int AddProduct_Comfort(int PositionID, string Note, string SellerAssignedID, string BilledQuantity, string QuantityUnit, string ProductName, string ProductDescription, string GrossPrice, string GrossPriceCurrency, string BasisQuantity, string BasisQuantityUnitCode, bool AllowanceChargeIndicator, string AllowanceAmount, string AllowanceAmountCurrencyID, string AllowanceReason, string NetPrice, string NetPriceCurrencyID, string NetPriceBasisQuantity, string NetPriceBasisQauntityUnit, string TaxTypeCode, string TAXCategoryCode, string TAXPercent, string TaxExemptionReason, string TotalAmount, string TotalAmountCurrencyID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string GlobalID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string GlobalIDScheme)
-        {
-            Last_Error = "not available yet";
-                return 0;
-        }
-
-        public int AddProduct_Comfort(string PositionID, string Note, string SellerAssignedID, string BilledQuantity, string QuantityUnit, string ProductName, string ProductDescription, string GrossPrice, string GrossPriceCurrency, string BasisQuantity, string BasisQuantityUnitCode, bool AllowanceChargeIndicator, string AllowanceAmount, string AllowanceAmountCurrencyID, string AllowanceReason, string NetPrice, string NetPriceCurrencyID, string NetPriceBasisQuantity, string NetPriceBasisQauntityUnit, string TaxTypeCode, string TAXCategoryCode, string TAXPercent, string TaxExemptionReason, string TotalAmount, string TotalAmountCurrencyID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string GlobalID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string GlobalIDScheme)
-        {
-            Last_Error = "not available yet";
-                return 0;
-        }
-
-        public int AddProduct_Basic(string BilledQuantity, string QuantityUnit, string ProductName, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string ProductDescription, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string GrossPrice, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string NetPrice, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string NetPriceBasisQuantity, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string CurrencyID)
-        {
-            Last_Error = "not available yet";
-                return 0;
-        }
-
-        public void setZUGFeRD_StructureOBJ(ref object ZugferdObj)
-        {
-            Last_Error = "not available yet";
-        }
-
-        public string GetMonetarySummation(iXML.SummationType SummationType)
-        {
-            Last_Error = "not available yet";
-                return "";
-        }
-
-        public void AddMonetarySummation(string Amount, iXML.SummationType SummationType, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string CurrencyID)
         {
             Last_Error = "not available yet";
         }
@@ -342,35 +223,7 @@ namespace AlviNia
             Last_Error = "not available yet";
         }
 
-        public void AddDocumentNote(string Content, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string SubjectCode, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string ContentCode)
-        {
-            Last_Error = "not available yet";
-        }
-
         public void AddDeliveryNote(string DocumentID, string DocumentDate, string DocumentDateFormat, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string LineID)
-        {
-            Last_Error = "not available yet";
-        }
-
-        public string ShipToName
-        {
-            get
-            {
-                Last_Error = "not available yet";
-                return "";
-            }
-            set
-            {
-                Last_Error = "not available yet";
-            }
-        }
-
-        public void AddBuyerGlobalID(string IDVal, string IDType)
-        {
-            Last_Error = "not available yet";
-        }
-
-        public void AddSellerGlobalID(string IDVal, string IDType)
         {
             Last_Error = "not available yet";
         }
@@ -390,50 +243,9 @@ namespace AlviNia
             Last_Error = "not available yet";
         }
 
-        public void AddSellerAssignedID(string SellerAssignedID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string DocumentDate, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string DocumentDateFormat)
-        {
-            Last_Error = "not available yet";
-        }
-
-        public void AddBuyerAssignedID(string BuyerAssignedID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string DocumentDate, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string DocumentDateFormat)
-        {
-            Last_Error = "not available yet";
-        }
-
         public void AddBuyerOrderReferencedDocument(string DocumentID, string DocumentDate, string DocumentDateFormat, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string IssuerAssignedID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string LineID)
         {
             Last_Error = "not available yet";
-        }
-
-        public void AddInvoiceeTradePartyTAX(string TAXNumber, string TAXType)
-        {
-            Last_Error = "not available yet";
-        }
-
-        public void AddShipToTradePartyTAX(string TAXNumber, string TAXType)
-        {
-            Last_Error = "not available yet";
-        }
-
-        public void AddBuyerTAX(string TAXNumber, string TAXType)
-        {
-            Last_Error = "not available yet";
-        }
-
-        public void AddSellerTAX(string TAXNumber, string TAXType)
-        {
-            Last_Error = "not available yet";
-        }
-
-        public void Create_Invoice(string InvoiceID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string InvoiceNote, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string InvoiceDate, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string InvoiceDateFormat, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string InvoiceName_FreeText, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string InvoiceLanguageID_2Letter_ISO, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string CurrencyID)
-        {
-            Last_Error = "not available yet";
-        }
-
-        public iXML.ZUGFeRD CreateInvoice(string InvoiceID, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string InvoiceNote, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string InvoiceDate, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string InvoiceDateFormat, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string InvoiceName_FreeText, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string InvoiceLanguageID_2Letter_ISO, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string CurrencyID)
-        {
-            Last_Error = "not available yet";
-                return default(iXML.ZUGFeRD);
         }
 
         public bool Add_ReferencedFileVBA(int ReferencedFileType, int PositionNO, string FilePath, string IssuerAssignedID, string URIID, string LineID, string TypeCode, string Name, string ReferenceTypeCode, string IssueDateTime, string Document_DateFormat, string MimeType)
@@ -487,16 +299,6 @@ namespace AlviNia
         }
 
         public void GetActualDeliveryDate(ref string OccurrenceDateTime, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("102")] ref string Format)
-        {
-            Last_Error = "not available yet";
-        }
-
-        public void SetCompleteDate(string CompleteDateTime, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("102")] string Format)
-        {
-            Last_Error = "not available yet";
-        }
-
-        public void GetCompleteDate(ref string CompleteDateTime, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("102")] ref string Format)
         {
             Last_Error = "not available yet";
         }
