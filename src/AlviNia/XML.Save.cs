@@ -18,7 +18,7 @@ namespace AlviNia
                 LastError = "Not Licensed";
                 return false;
             }
-            if (!Has(XMLPath))
+            if (EntryBlank(XMLPath))
             {
                 Last_Error = "no XML path given";
                 return false;
@@ -268,9 +268,13 @@ namespace AlviNia
             Ref(e, "AdditionalReferencedDocument", a.AdditionalReferencedDocument);
             XmlElement g = Add(e, "GrossPriceProductTradePrice");
             Amt(g, "ChargeAmount", a.GrossPriceProductTradePrice.ChargeAmount);
-            foreach (iXML.AppliedTradeAllowanceCharge c in A(a.GrossPriceProductTradePrice.AppliedTradeAllowanceCharge))
+            // the gross price's basis quantity rides on its first allowance (no slot of its own)
+            iXML.AppliedTradeAllowanceCharge[] ac = A(a.GrossPriceProductTradePrice.AppliedTradeAllowanceCharge);
+            iXML.Quantity q = ac.Length > 0 ? ac[0].BasisQuantity : default;
+            Add(g, "BasisQuantity", q.BasisQuantity, "unitCode", q.UnitCode);
+            foreach (iXML.AppliedTradeAllowanceCharge c in ac)
             {
-                AllowanceCharge(g, "AppliedTradeAllowanceCharge", c.ChargeIndicator, "", c.CalculationPercent, c.BasisAmount, c.BasisQuantity, c.ActualAmount, c.ReasonCode, c.Reason, null);
+                AllowanceCharge(g, "AppliedTradeAllowanceCharge", c.ChargeIndicator, "", c.CalculationPercent, c.BasisAmount, default, c.ActualAmount, c.ReasonCode, c.Reason, null);
             }
             XmlElement n = Add(e, "NetPriceProductTradePrice");
             Amt(n, "ChargeAmount", a.NetPriceProductTradePrice.ChargeAmount);
@@ -331,14 +335,9 @@ namespace AlviNia
             return Lead + (V1 ? "SupplyChainTrade" : Lead == "Applicable" ? "HeaderTrade" : "LineTrade") + Part;
         }
 
-        private static bool Has(string Value)
-        {
-            return Operators.CompareString(Strings.Trim(Value), "", false) != 0;
-        }
-
         private static string Nz(string Value, string Other)
         {
-            return Has(Value) ? Value : Other;
+            return !EntryBlank(Value) ? Value : Other;
         }
 
         private static T[] A<T>(T[] Values)
@@ -356,10 +355,10 @@ namespace AlviNia
             string[] n = Name.Split(':');
             string pre = n.Length > 1 ? n[0] : PrefixRAM;
             XmlElement e = Doc.CreateElement(pre, n[n.Length - 1], pre == Prefix ? PrefixURI : pre == PrefixUDT ? PrefixUDTURI : pre == PrefixQDT ? (V1 ? PrefixQDTURI1 : PrefixQDTURI2) : PrefixRAMURI);
-            if (Has(Value))
+            if (!EntryBlank(Value))
             {
                 e.InnerText = Value;
-                if (Has(AttrValue))
+                if (!EntryBlank(AttrValue))
                     e.SetAttribute(Attr, AttrValue);
             }
             return e;
@@ -514,7 +513,7 @@ namespace AlviNia
             Add(e, "LineID", LineID);
             Add(e, "TypeCode", TypeCode);
             Add(e, "Name", DocName);
-            if (Has(Bin.FileName) && File.Exists(Bin.FileName))
+            if (!EntryBlank(Bin.FileName) && File.Exists(Bin.FileName))
             {
                 XmlElement b = Add(e, "AttachmentBinaryObject", Convert.ToBase64String(File.ReadAllBytes(Bin.FileName)), "mimeCode", Nz(Bin.mimeCode, Bin.MimeType));
                 b.SetAttribute("filename", Path.GetFileName(Bin.FileName));

@@ -10,43 +10,38 @@ namespace Security.Tests
     {
         static readonly string Folder = Directory.CreateDirectory(Path.Combine(TestCertificates.Folder, "xmlsave")).FullName;
 
-        // the invoice filled directly (data-entry members follow)
-        static XML Invoice()
+        // An invoice built with the data-entry members: two lines of 10.00 and 7.50, 19 % VAT.
+        static XML Invoice(iXML.ZUGFeRDProfile Profile = iXML.ZUGFeRDProfile.comfort)
         {
             XML x = Licence.Licensed(new XML());
-            x.ZUGFeRDData.HeaderExchangedDocument.Document_ID = "R-1";
-            x.ZUGFeRDData.HeaderExchangedDocument.Document_Type = iXML.DocumentType.Invoice;
-            x.ZUGFeRDData.HeaderExchangedDocument.Document_Date = "20240131";
-            x.ZUGFeRDData.TradeSettlement.InvoiceCurrencyCode = "EUR";
-            x.ZUGFeRDData.Seller.Name = "Seller GmbH";
-            x.ZUGFeRDData.Seller.TAX = new[] { new iXML.TAX { TAXNumber = "DE123", TAXType = "VA" } };
-            x.ZUGFeRDData.Buyer.Name = "Buyer AG";
-            x.ZUGFeRDData.TradeItems = new iXML.TradeItem[2];
-            for (int i = 0; i < 2; i++)
-            {
-                x.ZUGFeRDData.TradeItems[i].PositionNumber_LineID = (i + 1).ToString();
-                x.ZUGFeRDData.TradeItems[i].TradeProduct.Name.Value = "Item " + i;
-                x.ZUGFeRDData.TradeItems[i].TradeDelivery.BilledQuantity = new iXML.Quantity { BasisQuantity = "2", UnitCode = "C62" };
-                x.ZUGFeRDData.TradeItems[i].TradeAgreement.NetPriceProductTradePrice.ChargeAmount.Value = "5.00";
-                x.ZUGFeRDData.TradeItems[i].TradeSettlement.TradeTax = new iXML.Trade_Tax { TypeCode = "VAT", CategoryCode = "S", ApplicablePercent = "19" };
-                x.ZUGFeRDData.TradeItems[i].TradeSettlement.Monetary_Summation.LineTotalAmount.Value = "10.00";
-            }
-            x.ZUGFeRDData.TradeSettlement.TradeTAX = new[] { new iXML.TradeTax { CalculatedAmount = new iXML.Amount { Value = "3.80" }, BasisAmount = new iXML.Amount { Value = "20.00" }, TypeCode = "VAT", CategoryCode = "S", ApplicablePercent = "19" } };
-            x.ZUGFeRDData.TradeSettlement.MonetarySummation.LineTotalAmount.Value = "20.00";
-            x.ZUGFeRDData.TradeSettlement.MonetarySummation.TaxTotalAmount.Value = "3.80";
-            x.ZUGFeRDData.TradeSettlement.MonetarySummation.GrandTotalAmount.Value = "23.80";
-            x.ZUGFeRDData.TradeSettlement.MonetarySummation.DuePayableAmount.Value = "23.80";
+            x.Create_Invoice("R-1", "Danke", "20240131", "102", "", "DE", "EUR");
+            x.WriteSeller("Seller GmbH", "10115", "Berlin", "Hauptstr. 1", "", "DE", "DE123456789");
+            x.WriteBuyer("Käufer AG", "80331", "München", "Marienplatz 1", "", "DE");
+            x.AddProduct_Comfort_Quick("Apfel", "", "A1", "", 2, "C62", 5, "EUR", 0, "", "19", "VAT", "", "S");
+            x.AddProduct_Comfort_Quick("Birne", "", "B1", "", 1, "C62", 7.5, "EUR", 0, "", "19", "VAT", "", "S");
+            x.WriteTotals(17.5, 20.83, 20.83, 17.5, 3.33);
+            x.ZUGFeRDData.SpecifiedExchangedDocumentContext.GuidelineSpecifiedDocumentContextParameter = Profile;
             return x;
         }
 
-        static XmlNamespaceManager Read(string path, out XmlDocument doc, bool v1)
+        // Saves in the standard asked for (the ref gives back the one written) and reads the file back
+        // with rsm/ram bound to the namespaces of the dialect written.
+        static XmlNamespaceManager Save(XML x, ref iXML.ZUGFeRDVersion Standard, out XmlDocument Doc)
         {
-            doc = new XmlDocument();
-            doc.Load(path);
-            XmlNamespaceManager ns = new XmlNamespaceManager(doc.NameTable);
+            string path = Path.Combine(Folder, Guid.NewGuid().ToString("N") + ".xml");
+            Assert.True(x.SaveXML(path, "", ref Standard), x.Last_Error);
+            bool v1 = Standard == iXML.ZUGFeRDVersion.ZUGFeRD;
+            Doc = new XmlDocument();
+            Doc.Load(path);
+            XmlNamespaceManager ns = new XmlNamespaceManager(Doc.NameTable);
             ns.AddNamespace("rsm", v1 ? "urn:ferd:CrossIndustryDocument:invoice:1p0" : "urn:un:unece:uncefact:data:standard:CrossIndustryInvoice:100");
             ns.AddNamespace("ram", "urn:un:unece:uncefact:data:standard:ReusableAggregateBusinessInformationEntity:" + (v1 ? "12" : "100"));
             return ns;
+        }
+
+        static string Guideline(XmlDocument Doc, XmlNamespaceManager ns)
+        {
+            return Doc.SelectSingleNode("/*/*/ram:GuidelineSpecifiedDocumentContextParameter/ram:ID", ns).InnerText;
         }
 
         [Fact]
@@ -55,28 +50,71 @@ namespace Security.Tests
             foreach (iXML.ZUGFeRDVersion version in new[] { iXML.ZUGFeRDVersion.ZUGFeRD, iXML.ZUGFeRDVersion.xInvoice })
             {
                 bool v1 = version == iXML.ZUGFeRDVersion.ZUGFeRD;
-                XML x = Invoice();
-                x.ZUGFeRDData.SpecifiedExchangedDocumentContext.GuidelineSpecifiedDocumentContextParameter = iXML.ZUGFeRDProfile.comfort;
-                string path = Path.Combine(Folder, version + ".xml");
-                iXML.ZUGFeRDVersion chosen = version;
-                Assert.True(x.SaveXML(path, "", ref chosen), x.Last_Error);
-                Assert.Equal(version, chosen);
-                XmlNamespaceManager ns = Read(path, out XmlDocument doc, v1);
-                Assert.Equal(v1 ? "CrossIndustryDocument" : "CrossIndustryInvoice", doc.DocumentElement.LocalName);
-                string t = v1 ? "rsm:SpecifiedSupplyChainTradeTransaction/" : "rsm:SupplyChainTradeTransaction/";
-                string h = t + (v1 ? "ram:ApplicableSupplyChainTrade" : "ram:ApplicableHeaderTrade");
-                Assert.Equal(v1 ? "urn:ferd:CrossIndustryDocument:invoice:1p0:comfort" : "urn:cen.eu:en16931:2017",
-                    doc.DocumentElement.SelectSingleNode("*/ram:GuidelineSpecifiedDocumentContextParameter/ram:ID", ns).InnerText);
-                Assert.Equal("Seller GmbH", doc.DocumentElement.SelectSingleNode(h + "Agreement/ram:SellerTradeParty/ram:Name", ns).InnerText);
-                Assert.Equal("Buyer AG", doc.DocumentElement.SelectSingleNode(h + "Agreement/ram:BuyerTradeParty/ram:Name", ns).InnerText);
-                XmlNodeList lines = doc.DocumentElement.SelectNodes(t + "ram:IncludedSupplyChainTradeLineItem/*/" + (v1 ? "ram:SpecifiedTradeSettlementMonetarySummation" : "ram:SpecifiedTradeSettlementLineMonetarySummation") + "/ram:LineTotalAmount", ns);
+                iXML.ZUGFeRDVersion written = version;
+                XmlNamespaceManager ns = Save(Invoice(), ref written, out XmlDocument doc);
+                Assert.Equal(version, written);
+                Assert.Equal(v1 ? "CrossIndustryDocument" : "CrossIndustryInvoice", doc.SelectSingleNode("/rsm:*", ns).LocalName);
+                Assert.Equal(v1 ? "urn:ferd:CrossIndustryDocument:invoice:1p0:comfort" : "urn:cen.eu:en16931:2017", Guideline(doc, ns));
+                string tr = v1 ? "/*/rsm:SpecifiedSupplyChainTradeTransaction/" : "/*/rsm:SupplyChainTradeTransaction/";
+                string head = tr + (v1 ? "ram:ApplicableSupplyChainTrade" : "ram:ApplicableHeaderTrade");
+                Assert.Equal("Seller GmbH", doc.SelectSingleNode(head + "Agreement/ram:SellerTradeParty/ram:Name", ns).InnerText);
+                Assert.Equal("Käufer AG", doc.SelectSingleNode(head + "Agreement/ram:BuyerTradeParty/ram:Name", ns).InnerText);
+                XmlNodeList lines = doc.SelectNodes(tr + "ram:IncludedSupplyChainTradeLineItem/" + (v1 ? "ram:SpecifiedSupplyChainTradeSettlement/ram:SpecifiedTradeSettlementMonetarySummation" : "ram:SpecifiedLineTradeSettlement/ram:SpecifiedTradeSettlementLineMonetarySummation") + "/ram:LineTotalAmount", ns);
                 Assert.Equal(2, lines.Count);
-                Assert.Equal("10.00", lines[1].InnerText);
-                Assert.Equal("3.80", doc.DocumentElement.SelectSingleNode(h + "Settlement/ram:ApplicableTradeTax/ram:CalculatedAmount", ns).InnerText);
-                XmlElement total = (XmlElement)doc.DocumentElement.SelectSingleNode(h + "Settlement/*/ram:GrandTotalAmount", ns);
-                Assert.Equal("23.80", total.InnerText);
+                Assert.Equal("10.00", lines[0].InnerText);
+                Assert.Equal("7.50", lines[1].InnerText);
+                string sum = head + "Settlement/" + (v1 ? "ram:SpecifiedTradeSettlementMonetarySummation/" : "ram:SpecifiedTradeSettlementHeaderMonetarySummation/");
+                XmlElement tax = (XmlElement)doc.SelectSingleNode(sum + "ram:TaxTotalAmount", ns);
+                Assert.Equal("3.33", tax.InnerText);
+                Assert.Equal("EUR", tax.GetAttribute("currencyID"));
+                XmlElement total = (XmlElement)doc.SelectSingleNode(sum + "ram:GrandTotalAmount", ns);
+                Assert.Equal("20.83", total.InnerText);
+                // 1.0 puts currencyID on every amount, 2.x only on TaxTotalAmount
                 Assert.Equal(v1 ? "EUR" : "", total.GetAttribute("currencyID"));
             }
+        }
+
+        [Fact]
+        public void SaveXML_licensed_guideline_per_profile_and_auto_without_a_loaded_file_is_2x()
+        {
+            iXML.ZUGFeRDVersion written = iXML.ZUGFeRDVersion.auto;
+            XmlNamespaceManager ns = Save(Invoice(iXML.ZUGFeRDProfile.basic), ref written, out XmlDocument doc);
+            Assert.Equal(iXML.ZUGFeRDVersion.xInvoice, written);
+            Assert.Equal("urn:cen.eu:en16931:2017#compliant#urn:factur-x.eu:1p0:basic", Guideline(doc, ns));
+
+            written = iXML.ZUGFeRDVersion.xInvoice;
+            ns = Save(Invoice(iXML.ZUGFeRDProfile.extended), ref written, out doc);
+            Assert.Equal("urn:cen.eu:en16931:2017#conformant#urn:factur-x.eu:1p0:extended", Guideline(doc, ns));
+
+            XML x = Invoice();
+            x.ZUGFeRDData.VersionProperties.IsXRechnung = true;
+            ns = Save(x, ref written, out doc);
+            Assert.Equal("urn:cen.eu:en16931:2017#compliant#urn:xoev-de:kosit:standard:xrechnung_2.3", Guideline(doc, ns));
+
+            written = iXML.ZUGFeRDVersion.ZUGFeRD;
+            ns = Save(Invoice(iXML.ZUGFeRDProfile.extended), ref written, out doc);
+            Assert.Equal("urn:ferd:CrossIndustryDocument:invoice:1p0:extended", Guideline(doc, ns));
+        }
+
+        [Fact]
+        public void SaveXML_unlicensed_without_a_path_or_into_a_missing_folder_answers_false()
+        {
+            iXML.ZUGFeRDVersion written = iXML.ZUGFeRDVersion.auto;
+            XML x = new XML();
+            string path = Path.Combine(Folder, "unlicensed.xml");
+            Assert.False(x.SaveXML(path, "", ref written));
+            Assert.Equal("Not Licensed", x.Last_Error);
+            Assert.False(File.Exists(path));
+
+            x = Invoice();
+            Assert.False(x.SaveXML("", "", ref written));
+            Assert.Contains("path", x.Last_Error);
+
+            x = Invoice();
+            path = Path.Combine(Folder, "missing", "invoice.xml");
+            Assert.False(x.SaveXML(path, "", ref written));
+            Assert.Contains("missing", x.Last_Error);
+            Assert.False(File.Exists(path));
         }
     }
 }
