@@ -486,5 +486,318 @@ namespace AlviNia
         }
 
         #endregion
+
+        #region Taxes, allowances and charges
+
+        public void AddTradeTax(string CalculatedAmount, string CalculatedAmountCurrencyID, string BasisAmount, string BasisAmountCurrencyID, string TypeCode, string CategoryCode, string ApplicablePercent, [Optional, DefaultParameterValue("")] string ExemptionReason, [Optional, DefaultParameterValue("")] string TaxPointDate, [Optional, DefaultParameterValue("")] string TaxPointDateFormat, [Optional, DefaultParameterValue("")] string DueDateTypeCode)
+        {
+            iXML.DocumentDate D = EntryDate(TaxPointDate, TaxPointDateFormat);
+            AppendEntry(ref ZUGFeRDData.TradeSettlement.TradeTAX, new iXML.TradeTax { CalculatedAmount = EntryAmount(CalculatedAmount, CalculatedAmountCurrencyID), BasisAmount = EntryAmount(BasisAmount, BasisAmountCurrencyID), TypeCode = EntryText(TypeCode), CategoryCode = EntryText(CategoryCode), ApplicablePercent = EntryText(ApplicablePercent), RateApplicablePercent = EntryText(ApplicablePercent), ExemptionReason = EntryText(ExemptionReason), TaxPointDate = D.Document_Date, TaxPointDateFormat = D.Document_DateFormat, DueDateTypeCode = EntryText(DueDateTypeCode) });
+        }
+
+        public string get_TradeTaxBasisAmount(long Index)
+        {
+            return EntryInRange(ZUGFeRDData.TradeSettlement.TradeTAX, Index) ? EntryText(ZUGFeRDData.TradeSettlement.TradeTAX[Index].BasisAmount.Value) : "";
+        }
+
+        public void set_TradeTaxBasisAmount(long Index, string value)
+        {
+            if (EntryInRange(ZUGFeRDData.TradeSettlement.TradeTAX, Index))
+            {
+                ZUGFeRDData.TradeSettlement.TradeTAX[Index].BasisAmount.Value = EntryText(value);
+            }
+        }
+
+        public string get_TradeTaxPercent(long Index)
+        {
+            return EntryInRange(ZUGFeRDData.TradeSettlement.TradeTAX, Index) ? EntryText(ZUGFeRDData.TradeSettlement.TradeTAX[Index].ApplicablePercent) : "";
+        }
+
+        public void set_TradeTaxPercent(long Index, string value)
+        {
+            if (EntryInRange(ZUGFeRDData.TradeSettlement.TradeTAX, Index))
+            {
+                ZUGFeRDData.TradeSettlement.TradeTAX[Index].ApplicablePercent = EntryText(value);
+                ZUGFeRDData.TradeSettlement.TradeTAX[Index].RateApplicablePercent = EntryText(value);
+            }
+        }
+
+        public string get_TradeTaxType(long Index)
+        {
+            return EntryInRange(ZUGFeRDData.TradeSettlement.TradeTAX, Index) ? EntryText(ZUGFeRDData.TradeSettlement.TradeTAX[Index].TypeCode) : "";
+        }
+
+        public void set_TradeTaxType(long Index, string value)
+        {
+            if (EntryInRange(ZUGFeRDData.TradeSettlement.TradeTAX, Index))
+            {
+                ZUGFeRDData.TradeSettlement.TradeTAX[Index].TypeCode = EntryText(value);
+            }
+        }
+
+        public string get_TradeTaxCategory(long Index)
+        {
+            return EntryInRange(ZUGFeRDData.TradeSettlement.TradeTAX, Index) ? EntryText(ZUGFeRDData.TradeSettlement.TradeTAX[Index].CategoryCode) : "";
+        }
+
+        public void set_TradeTaxCategory(long Index, string value)
+        {
+            if (EntryInRange(ZUGFeRDData.TradeSettlement.TradeTAX, Index))
+            {
+                ZUGFeRDData.TradeSettlement.TradeTAX[Index].CategoryCode = EntryText(value);
+            }
+        }
+
+        public void AddTradeAllowanceCharge(bool ChargeIndicator, string BasisAmount, string BasisAmountCurrencyID, string ActualAmount, string ActualAmountCurrencyID, string TypeCode, string CategoryCode, string ApplicablePercent, [Optional, DefaultParameterValue("")] string Reason)
+        {
+            AppendEntry(ref ZUGFeRDData.TradeSettlement.TradeAllowanceCharge, new iXML.TradeAllowanceCharge { ChargeIndicator = ChargeIndicator, SequenceNumeric = "", CalculationPercent = "", ReasonCode = "", BasisAmount = EntryAmount(BasisAmount, BasisAmountCurrencyID), ActualAmount = EntryAmount(ActualAmount, ActualAmountCurrencyID), Reason = EntryText(Reason), CategoryTradeTax = new[] { EntryTax(TypeCode, CategoryCode, ApplicablePercent) } });
+        }
+
+        public void AddLogisticsServiceCharge(string Description, string AppliedAmount, string AppliedAmountCurrencyID, string TypeCode, string CategoryCode, string ApplicablePercent)
+        {
+            AppendEntry(ref ZUGFeRDData.TradeSettlement.LogisticsServiceCharge, new iXML.LogisticsServiceCharge { Description = EntryText(Description), AppliedAmount = EntryAmount(AppliedAmount, AppliedAmountCurrencyID), AppliedTradeTax = new[] { EntryTax(TypeCode, CategoryCode, ApplicablePercent) } });
+        }
+
+        #endregion
+
+        #region Payment
+
+        // A code ("58") or a name ("SEPA_credit_transfer"); anything else is NotDefined.
+        private static iXML.Payment_Means EntryPaymentType(string Payment_Type)
+        {
+            iXML.Payment_Means Means;
+            return Enum.TryParse(Strings.Trim(Payment_Type), true, out Means) ? Means : iXML.Payment_Means.NotDefined;
+        }
+
+        private static iXML.PaymentMeans EntryPayment(iXML.Payment_Means Payment_Type, string Comment)
+        {
+            return new iXML.PaymentMeans { TypeCode = Payment_Type, Information = EntryBlank(Comment) ? null : new[] { Comment }, DirectDebitID = "", DirectDebitAgencyID = "" };
+        }
+
+        /// <summary>
+        /// The account is the payer's (debtor's) for a direct debit, else the payee's (creditor's).
+        /// </summary>
+        public void AddPaymentMeans(iXML.Payment_Means Payment_Type, string Comment, string FinancialAccount_IBANID, [Optional, DefaultParameterValue("")] string AccountName, [Optional, DefaultParameterValue("")] string FinancialAccount_ProprietaryID, [Optional, DefaultParameterValue("")] string BICID, [Optional, DefaultParameterValue("")] string GermanBankleitzahlID, [Optional, DefaultParameterValue("")] string BankName, [Optional, DefaultParameterValue(false)] bool isDirectDebit, [Optional, DefaultParameterValue("")] string DirectDebitID, [Optional, DefaultParameterValue("")] string DirectDebitAgencyID)
+        {
+            iXML.PaymentMeans P = EntryPayment(Payment_Type, Comment);
+            iXML.FinancialAccount A = new iXML.FinancialAccount { IBANID = EntryText(FinancialAccount_IBANID), AccountName = EntryText(AccountName), ProprietaryID = EntryText(FinancialAccount_ProprietaryID), FinancialInstitution = new iXML.FinancialInstitution { BICID = EntryText(BICID), GermanBankleitzahlID = EntryText(GermanBankleitzahlID), Name = EntryText(BankName) } };
+            if (isDirectDebit)
+            {
+                P.DebtorFinancialAccount = A;
+            }
+            else
+            {
+                P.CreditorFinancialAccount = A;
+            }
+            P.DirectDebitID = EntryText(DirectDebitID);
+            P.DirectDebitAgencyID = EntryText(DirectDebitAgencyID);
+            AppendEntry(ref ZUGFeRDData.TradeSettlement.PaymentMeans, P);
+        }
+
+        public void AddPaymentMeans(string Payment_Type, string Comment, string FinancialAccount_IBANID, [Optional, DefaultParameterValue("")] string AccountName, [Optional, DefaultParameterValue("")] string FinancialAccount_ProprietaryID, [Optional, DefaultParameterValue("")] string BICID, [Optional, DefaultParameterValue("")] string GermanBankleitzahlID, [Optional, DefaultParameterValue("")] string BankName, [Optional, DefaultParameterValue(false)] bool isDirectDebit, [Optional, DefaultParameterValue("")] string DirectDebitID, [Optional, DefaultParameterValue("")] string DirectDebitAgencyID)
+        {
+            AddPaymentMeans(EntryPaymentType(Payment_Type), Comment, FinancialAccount_IBANID, AccountName, FinancialAccount_ProprietaryID, BICID, GermanBankleitzahlID, BankName, isDirectDebit, DirectDebitID, DirectDebitAgencyID);
+        }
+
+        public void AddPaymentMeansCard(iXML.Payment_Means Payment_Type, string Comment, string CardNumber, string CardholderName)
+        {
+            iXML.PaymentMeans P = EntryPayment(Payment_Type, Comment);
+            P.SettlementFinancialCard = new iXML.FinancialCard { ID = EntryText(CardNumber), CardholderName = EntryText(CardholderName) };
+            AppendEntry(ref ZUGFeRDData.TradeSettlement.PaymentMeans, P);
+        }
+
+        public void AddPaymentMeansCard(string Payment_Type, string Comment, string CardNumber, string CardholderName)
+        {
+            AddPaymentMeansCard(EntryPaymentType(Payment_Type), Comment, CardNumber, CardholderName);
+        }
+
+        public void AddTradePaymentTerms(string Description, [Optional, DefaultParameterValue("")] string DueDate, [Optional, DefaultParameterValue("")] string DueDateFormat, [Optional, DefaultParameterValue("")] string DirectDebitMandateID)
+        {
+            AppendEntry(ref ZUGFeRDData.TradeSettlement.TradePaymentTerms, new iXML.TradePaymentTerms { Description = EntryText(Description), DueDate = EntryDate(DueDate, DueDateFormat), DirectDebitMandateID = EntryText(DirectDebitMandateID) });
+        }
+
+        public string get_PaymentTermsDescription(int Index)
+        {
+            return EntryInRange(ZUGFeRDData.TradeSettlement.TradePaymentTerms, Index) ? EntryText(ZUGFeRDData.TradeSettlement.TradePaymentTerms[Index].Description) : "";
+        }
+
+        public void set_PaymentTermsDescription(int Index, string value)
+        {
+            if (EntryInRange(ZUGFeRDData.TradeSettlement.TradePaymentTerms, Index))
+            {
+                ZUGFeRDData.TradeSettlement.TradePaymentTerms[Index].Description = EntryText(value);
+            }
+        }
+
+        public string get_PaymentTermsDate(int Index)
+        {
+            return EntryInRange(ZUGFeRDData.TradeSettlement.TradePaymentTerms, Index) ? EntryText(ZUGFeRDData.TradeSettlement.TradePaymentTerms[Index].DueDate.Document_Date) : "";
+        }
+
+        public void set_PaymentTermsDate(int Index, string value)
+        {
+            if (EntryInRange(ZUGFeRDData.TradeSettlement.TradePaymentTerms, Index))
+            {
+                ZUGFeRDData.TradeSettlement.TradePaymentTerms[Index].DueDate = EntryDate(value, ZUGFeRDData.TradeSettlement.TradePaymentTerms[Index].DueDate.Document_DateFormat);
+            }
+        }
+
+        public void WriteBillingPeriod(string StartDateTime, string EndDateTime, [Optional, DefaultParameterValue("102")] string DateFormat)
+        {
+            ZUGFeRDData.TradeSettlement.BillingSpecifiedPeriod = new iXML.BillingPeriod { StartDateTime = EntryDate(StartDateTime, DateFormat), EndDateTime = EntryDate(EndDateTime, DateFormat) };
+        }
+
+        public void GetBillingPeriod(ref string StartDateTime, ref string EndDateTime, [Optional, DefaultParameterValue("102")] ref string DateFormat)
+        {
+            StartDateTime = EntryText(ZUGFeRDData.TradeSettlement.BillingSpecifiedPeriod.StartDateTime.Document_Date);
+            EndDateTime = EntryText(ZUGFeRDData.TradeSettlement.BillingSpecifiedPeriod.EndDateTime.Document_Date);
+            DateFormat = EntryFormat(ZUGFeRDData.TradeSettlement.BillingSpecifiedPeriod.StartDateTime.Document_DateFormat);
+        }
+
+        public void AddReceivableSpecifiedTradeAccountingAccount(string ID, [Optional, DefaultParameterValue("")] string TypeCode)
+        {
+            AppendEntry(ref ZUGFeRDData.TradeSettlement.ReceivedSpecifiedTradeAccountingAccount, new iXML.ReceivableSpecifiedTradeAccountingAccount { ID = EntryText(ID), TypeCode = EntryText(TypeCode) });
+        }
+
+        #endregion
+
+        #region References and dates
+
+        public void AddBuyerOrderReferencedDocument(string DocumentID, string DocumentDate, string DocumentDateFormat, [Optional, DefaultParameterValue("")] string IssuerAssignedID, [Optional, DefaultParameterValue("")] string LineID)
+        {
+            ZUGFeRDData.Buyer.OrderReferencedDocument = EntryDoc(DocumentID, DocumentDate, DocumentDateFormat, IssuerAssignedID, LineID);
+        }
+
+        public void AddContractReferencedDocument(string IssuerAssignedID, [Optional, DefaultParameterValue("")] string DocumentDate, [Optional, DefaultParameterValue("")] string DocumentDateFormat)
+        {
+            iXML.DocumentDate D = EntryDate(DocumentDate, DocumentDateFormat);
+            ZUGFeRDData.TradeSettlement.ContractReferencedDocument = new iXML.ContractReferencedDocument { IssuerAssignedID = EntryText(IssuerAssignedID), Document_Date = D.Document_Date, Document_DateFormat = D.Document_DateFormat };
+        }
+
+        public void AddSpecifiedProcuringProject(string ProjectID, [Optional, DefaultParameterValue("")] string ProjectName)
+        {
+            ZUGFeRDData.TradeSettlement.SpecifiedProcuringProject = new iXML.SpecifiedProcuringProject { ID = EntryText(ProjectID), Name = EntryText(ProjectName) };
+        }
+
+        public void AddDeliveryNote(string DocumentID, string DocumentDate, string DocumentDateFormat, [Optional, DefaultParameterValue("")] string LineID)
+        {
+            ZUGFeRDData.SupplyChain.DeliveryNote = EntryDoc(DocumentID, DocumentDate, DocumentDateFormat, "", LineID);
+        }
+
+        public void SetDespatchAdviceReferencedDocument(string IssuerAssignedID, [Optional, DefaultParameterValue("")] string FormattedIssueDateTime, [Optional, DefaultParameterValue("")] string Format)
+        {
+            iXML.DocumentDate D = EntryDate(FormattedIssueDateTime, Format);
+            ZUGFeRDData.SupplyChain.DespatchAdviceReferencedDocument = new iXML.DespatchAdviceReferenced { IssuerAssignedID = EntryText(IssuerAssignedID), Document_Date = D.Document_Date, Document_DateFormat = D.Document_DateFormat };
+        }
+
+        public void SetActualDeliveryDate(string OccurrenceDateTime, [Optional, DefaultParameterValue("102")] string Format)
+        {
+            ZUGFeRDData.SupplyChain.ActualDeliveryDate = EntryDate(OccurrenceDateTime, Format);
+        }
+
+        public void GetActualDeliveryDate(ref string OccurrenceDateTime, [Optional, DefaultParameterValue("102")] ref string Format)
+        {
+            OccurrenceDateTime = EntryText(ZUGFeRDData.SupplyChain.ActualDeliveryDate.Document_Date);
+            Format = EntryFormat(ZUGFeRDData.SupplyChain.ActualDeliveryDate.Document_DateFormat);
+        }
+
+        public void AddAdditionalReferencedDocument(string ID, string ReferenceTypeCode, [Optional, DefaultParameterValue("")] string IssueDateTime, [Optional, DefaultParameterValue("")] string Document_DateFormat, [Optional, DefaultParameterValue("")] string LineID)
+        {
+            AppendEntry(ref ZUGFeRDData.Buyer.AdditionalReferencedDocument, EntryDoc(ID, IssueDateTime, Document_DateFormat, "", LineID, ReferenceTypeCode));
+        }
+
+        /// <summary>
+        /// OrderReferencedDocument has no URIID of its own: its ID carries the URIID here. FileName
+        /// names the file whose content the XML is to carry.
+        /// </summary>
+        public void Add_AdditionalReferencedDocument(string IssuerAssignedID, string URIID, [Optional, DefaultParameterValue("916")] string TypeCode, [Optional, DefaultParameterValue("")] string Name, [Optional, DefaultParameterValue("")] string MimeCode, [Optional, DefaultParameterValue("")] string FileName, [Optional, DefaultParameterValue("")] string IssueDateTime, [Optional, DefaultParameterValue("")] string Document_DateFormat, [Optional, DefaultParameterValue("")] string ReferenceTypeCode, [Optional, DefaultParameterValue("")] string MimeType)
+        {
+            iXML.OrderReferencedDocument D = EntryDoc(URIID, IssueDateTime, Document_DateFormat, IssuerAssignedID, "", ReferenceTypeCode);
+            D.IssuerAssignedID = EntryText(IssuerAssignedID);
+            D.TypeCode = EntryText(TypeCode);
+            D.Name = EntryText(Name);
+            D.AttachmentBinaryObject = new iXML.DocFile { mimeCode = EntryText(MimeCode), FileName = EntryText(FileName), MimeType = EntryText(MimeType) };
+            AppendEntry(ref ZUGFeRDData.Buyer.AdditionalReferencedDocument, D);
+        }
+
+        private bool EntryFileExists(string FilePath)
+        {
+            if (File.Exists(FilePath))
+            {
+                return true;
+            }
+            EntryError("File not found: " + EntryText(FilePath));
+            return false;
+        }
+
+        public bool Add_AdditionalReferencedFile(string FilePath, string IssuerAssignedID, string URIID, string TypeCode, [Optional, DefaultParameterValue("")] string Name, [Optional, DefaultParameterValue("")] string ReferenceTypeCode, [Optional, DefaultParameterValue("")] string IssueDateTime, [Optional, DefaultParameterValue("")] string Document_DateFormat, [Optional, DefaultParameterValue("")] string MimeType)
+        {
+            if (!EntryFileExists(FilePath))
+            {
+                return false;
+            }
+            Add_AdditionalReferencedDocument(IssuerAssignedID, URIID, TypeCode, Name, MimeType, FilePath, IssueDateTime, Document_DateFormat, ReferenceTypeCode, MimeType);
+            return true;
+        }
+
+        /// <summary>
+        /// PositionNo is the item's ID as AddProduct_* returned it; the global ultimate customer order
+        /// belongs to the invoice, not to an item.
+        /// </summary>
+        public bool Add_ReferencedDocument(iXML.WhichReferencedDocument Doctype, long PositionNo, string IssuerAssignedID, string ReferencedLineID, [Optional, DefaultParameterValue("")] string IssueDateTime, [Optional, DefaultParameterValue("")] string Document_DateFormat)
+        {
+            iXML.OrderReferencedDocument D = EntryDoc(IssuerAssignedID, IssueDateTime, Document_DateFormat, IssuerAssignedID, ReferencedLineID);
+            if (Doctype == iXML.WhichReferencedDocument.GLOBAL_UltimateCustomerOrderReferencedDocument)
+            {
+                AppendEntry(ref ZUGFeRDData.Buyer.UltimateCustomerOrderReferencedDocument, D);
+                return true;
+            }
+            if (!EntryInRange(ZUGFeRDData.TradeItems, PositionNo))
+            {
+                return false;
+            }
+            ref iXML.TradeAgreement A = ref ZUGFeRDData.TradeItems[PositionNo].TradeAgreement;
+            switch (Doctype)
+            {
+                case iXML.WhichReferencedDocument.BuyerOrderReferencedDocument: A.BuyerOrderReferencedDocument = D; break;
+                case iXML.WhichReferencedDocument.QuotationReferencedDocument: A.QuotationReferencedDocument = D; break;
+                case iXML.WhichReferencedDocument.ContractReferencedDocument: A.ContractReferencedDocument = D; break;
+                case iXML.WhichReferencedDocument.UltimateCustomerOrderReferencedDocument: A.UltimateCustomerOrderReferencedDocument = D; break;
+                default:
+                    EntryError("Referenced document type not specified");
+                    return false;
+            }
+            return true;
+        }
+
+        public bool Add_ReferencedDocumentVBA(int Doctype, int PositionNo, string IssuerAssignedID, string ReferencedLineID, string IssueDateTime, string Document_DateFormat)
+        {
+            return Add_ReferencedDocument((iXML.WhichReferencedDocument)Doctype, PositionNo, IssuerAssignedID, ReferencedLineID, IssueDateTime, Document_DateFormat);
+        }
+
+        /// <summary>
+        /// Attaches a file to the item whose ID is PositionNO (its line AdditionalReferencedDocument).
+        /// </summary>
+        public bool Add_ReferencedFile(iXML.WhichReferencedFile ReferencedFileType, long PositionNO, string FilePath, string IssuerAssignedID, string URIID, string LineID, string TypeCode, [Optional, DefaultParameterValue("")] string Name, [Optional, DefaultParameterValue("")] string ReferenceTypeCode, [Optional, DefaultParameterValue("")] string IssueDateTime, [Optional, DefaultParameterValue("")] string Document_DateFormat, [Optional, DefaultParameterValue("")] string MimeType)
+        {
+            if (!EntryFileExists(FilePath) || !EntryInRange(ZUGFeRDData.TradeItems, PositionNO))
+            {
+                return false;
+            }
+            if (ReferencedFileType != iXML.WhichReferencedFile.LineItem_AdditionalReferencedDocument)
+            {
+                EntryError("Referenced file type not specified");
+                return false;
+            }
+            ZUGFeRDData.TradeItems[PositionNO].TradeAgreement.AdditionalReferencedDocument = new iXML.Attachment { IssuerAssignedID = EntryText(IssuerAssignedID), URIID = EntryText(URIID), LineID = EntryText(LineID), TypeCode = EntryText(TypeCode), ReferenceTypeCode = EntryText(ReferenceTypeCode), Names = EntryBlank(Name) ? null : new[] { Name }, AttachmentBinaryObject = new iXML.DocFile { mimeCode = EntryText(MimeType), FileName = FilePath, MimeType = EntryText(MimeType) }, FormattedIssueDateTime = EntryDate(IssueDateTime, Document_DateFormat) };
+            return true;
+        }
+
+        public bool Add_ReferencedFileVBA(int ReferencedFileType, int PositionNO, string FilePath, string IssuerAssignedID, string URIID, string LineID, string TypeCode, string Name, string ReferenceTypeCode, string IssueDateTime, string Document_DateFormat, string MimeType)
+        {
+            return Add_ReferencedFile((iXML.WhichReferencedFile)ReferencedFileType, PositionNO, FilePath, IssuerAssignedID, URIID, LineID, TypeCode, Name, ReferenceTypeCode, IssueDateTime, Document_DateFormat, MimeType);
+        }
+
+        #endregion
     }
 }

@@ -26,7 +26,12 @@ namespace Security.Tests
             x.WriteBuyerContactPerson("Bert", "", "b@buyer.de");
             int first = x.AddProduct_Comfort(1, "note", "A-1", "2", "H87", "Widget", "", "10.00", "EUR", "", "", false, "", "", "", "10.00", "EUR", "", "", "VAT", "S", "19", "", "20.00", "EUR");
             int second = x.AddProduct_Comfort_Quick("Service", "", "S-1", "", 1, "HUR", 50, "EUR", 0, "", "19", "VAT", "", "S");
+            x.AddTradeTax("13.30", "EUR", "70.00", "EUR", "VAT", "S", "19");
+            x.AddTradeAllowanceCharge(false, "70.00", "EUR", "5.00", "EUR", "VAT", "S", "19", "loyalty");
+            x.AddPaymentMeans("58", "pay", "DE02120300000000202051", "Seller GmbH", "", "BYLADEM1001");
+            x.AddTradePaymentTerms("30 days", "20240301");
             x.WriteTotals(70, 83.3, 83.3, 70, 13.3);
+            Assert.True(x.Add_ReferencedDocument(iXML.WhichReferencedDocument.ContractReferencedDocument, second, "C-5", "1"));
 
             iXML.ZUGFeRD z = x.get_ZUGFeRD_Structure();
             Assert.Equal(new[] { "RE-1", "RE-1", "Rechnung", "20240131", "DE", "Thanks", "EUR" }, new[] { x.get_Document_ID(), z.TradeSettlement.PaymentReference, x.get_Document_Name(), x.get_Document_Date(), x.get_Document_Language(), z.HeaderExchangedDocument.Document_Note[0].Content, z.TradeSettlement.InvoiceCurrencyCode });
@@ -40,6 +45,8 @@ namespace Security.Tests
             Assert.Equal(new[] { "1", "2" }, new[] { z.TradeItems[0].PositionNumber_LineID, x.get_SingleTradeItem(second).PositionNumber_LineID });
             Assert.Equal("Service", x.get_Trade_Item(1).TradeProduct.Name.Value);
             Assert.Equal("note", z.TradeItems[0].Note[0].Content[0]);
+            Assert.Equal(new[] { "19", "70.00", "5.00", "loyalty", "DE02120300000000202051", "30 days", "20240301", "C-5" }, new[] { x.get_TradeTaxPercent(0), x.get_TradeTaxBasisAmount(0), z.TradeSettlement.TradeAllowanceCharge[0].ActualAmount.Value, z.TradeSettlement.TradeAllowanceCharge[0].Reason, z.TradeSettlement.PaymentMeans[0].CreditorFinancialAccount.IBANID, x.get_PaymentTermsDescription(0), x.get_PaymentTermsDate(0), x.get_SingleTradeItem(second).TradeAgreement.ContractReferencedDocument.IssuerAssignedID });
+            Assert.Equal(iXML.Payment_Means.SEPA_credit_transfer, z.TradeSettlement.PaymentMeans[0].TypeCode);
             Assert.Equal(new[] { "83.30", "13.30", "70.00", "EUR" }, new[] { x.GetMonetarySummation(iXML.SummationType.GrandTotalAmount), x.GetMonetarySummation(iXML.SummationType.TaxTotalAmount), z.TradeSettlement.MonetarySummation.LineTotalAmount.Value, z.TradeSettlement.MonetarySummation.DuePayableAmount.CurrencyID });
         }
 
@@ -72,6 +79,33 @@ namespace Security.Tests
             Assert.Equal(-1, AddWidget(x, "1"));
             Assert.Contains("can only exist once per position", x.Last_Error);
             Assert.Single(x.get_ZUGFeRD_Structure().TradeItems);
+        }
+
+        [Fact]
+        public void A_missing_referenced_file_is_refused_with_false()
+        {
+            XML x = new XML();
+            x.Create_Invoice("RE-6");
+            int item = AddWidget(x, "1");
+            string missing = System.IO.Path.Combine(TestCertificates.Folder, "none.pdf");
+            Assert.False(x.Add_AdditionalReferencedFile(missing, "A-1", "", "916"));
+            Assert.False(x.Add_ReferencedFileVBA(1, item, missing, "A-1", "", "1", "916", "", "", "", "", "application/pdf"));
+            Assert.Null(x.get_ZUGFeRD_Structure().Buyer.AdditionalReferencedDocument);
+            Assert.Null(x.get_Trade_Item(item).TradeAgreement.AdditionalReferencedDocument.IssuerAssignedID);
+        }
+
+        [Fact]
+        public void A_tax_index_past_the_end_reads_empty_writes_nothing_and_sets_the_error()
+        {
+            XML x = new XML();
+            x.Create_Invoice("RE-7");
+            x.AddTradeTax("1.90", "EUR", "10.00", "EUR", "VAT", "S", "19");
+            x.Last_Error = "";
+            Assert.Equal("", x.get_TradeTaxPercent(1));
+            Assert.Contains("out of range", x.Last_Error);
+            x.set_TradeTaxCategory(1, "Z");
+            Assert.Single(x.get_ZUGFeRD_Structure().TradeSettlement.TradeTAX);
+            Assert.Equal("S", x.get_TradeTaxCategory(0));
         }
 
         [Fact]
