@@ -86,7 +86,7 @@ namespace AlviNia
                 Ref(e, "ContractReferencedDocument", cr.IssuerAssignedID, "", "", "", "", default, "", cr.Document_Date, cr.Document_DateFormat);
                 foreach (iXML.OrderReferencedDocument d in A(z.Buyer.AdditionalReferencedDocument))
                 {
-                    Ref(e, "AdditionalReferencedDocument", d);
+                    Ref(e, "AdditionalReferencedDocument", d, true);
                 }
                 if (!V1)
                 {
@@ -485,9 +485,10 @@ namespace AlviNia
                 Tax(e, "CategoryTradeTax", t);
         }
 
-        private void Ref(XmlNode Parent, string Name, iXML.OrderReferencedDocument D)
+        // An ID other than the IssuerAssignedID is the URIID (Add_AdditionalReferencedDocument keeps it there).
+        private void Ref(XmlNode Parent, string Name, iXML.OrderReferencedDocument D, bool WithURIID = false)
         {
-            Ref(Parent, Name, Nz(D.IssuerAssignedID, D.ID), "", D.LineID, D.TypeCode, D.Name, D.AttachmentBinaryObject, D.ReferenceTypeCode, D.Document_Date, D.Document_DateFormat);
+            Ref(Parent, Name, Nz(D.IssuerAssignedID, D.ID), WithURIID && Operators.CompareString(D.ID, D.IssuerAssignedID, false) != 0 ? D.ID : "", D.LineID, D.TypeCode, D.Name, D.AttachmentBinaryObject, D.ReferenceTypeCode, D.Document_Date, D.Document_DateFormat);
         }
 
         private void Ref(XmlNode Parent, string Name, iXML.Attachment D)

@@ -19,6 +19,7 @@ namespace Security.Tests
             x.WriteBuyer("Käufer AG", "80331", "München", "Marienplatz 1", "", "DE");
             x.AddProduct_Comfort_Quick("Apfel", "", "A1", "", 2, "C62", 5, "EUR", 0, "", "19", "VAT", "", "S");
             x.AddProduct_Comfort_Quick("Birne", "", "B1", "", 1, "C62", 7.5, "EUR", 0, "", "19", "VAT", "", "S");
+            x.AddTradeTax("3.33", "EUR", "17.50", "EUR", "VAT", "S", "19");
             x.WriteTotals(17.5, 20.83, 20.83, 17.5, 3.33);
             x.ZUGFeRDData.SpecifiedExchangedDocumentContext.GuidelineSpecifiedDocumentContextParameter = Profile;
             return x;
@@ -63,6 +64,8 @@ namespace Security.Tests
                 Assert.Equal(2, lines.Count);
                 Assert.Equal("10.00", lines[0].InnerText);
                 Assert.Equal("7.50", lines[1].InnerText);
+                Assert.Equal("3.33", doc.SelectSingleNode(head + "Settlement/ram:ApplicableTradeTax/ram:CalculatedAmount", ns).InnerText);
+                Assert.Equal("19", doc.SelectSingleNode(head + "Settlement/ram:ApplicableTradeTax/ram:" + (v1 ? "ApplicablePercent" : "RateApplicablePercent"), ns).InnerText);
                 string sum = head + "Settlement/" + (v1 ? "ram:SpecifiedTradeSettlementMonetarySummation/" : "ram:SpecifiedTradeSettlementHeaderMonetarySummation/");
                 XmlElement tax = (XmlElement)doc.SelectSingleNode(sum + "ram:TaxTotalAmount", ns);
                 Assert.Equal("3.33", tax.InnerText);
