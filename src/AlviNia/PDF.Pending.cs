@@ -30,55 +30,6 @@ namespace AlviNia
 
 	internal partial class PDFForms
 	{
-		private bool PDFLoaded(string InputPDF)
-		{
-			this._LastErrorString = "not available yet";
-			return false;
-		}
-
-		public int info()
-		{
-			this._LastErrorString = "not available yet";
-			return 0;
-		}
-		public void GetObjectData(SerializationInfo info, StreamingContext context)
-		{
-			this._LastErrorString = "not available yet";
-		}
-		public bool SealAndFlatten(string OutputPDF, bool OverWriteTarget = false, string InputPDF = "", string LicenseKey = "")
-		{
-			this._LastErrorString = "not available yet";
-			return false;
-		}
-		public void LoadPDF2Mem(string InputPDFPath = "", string LicenseKey = "")
-		{
-			this._LastErrorString = "not available yet";
-		}
-		public string WriteData2XMPField(string XMLFieldName, string FormFieldData)
-		{
-			this._LastErrorString = "not available yet";
-			return "";
-		}
-		public string get_DataFromXMPField(string XMLFieldName)
-		{
-			this._LastErrorString = "not available yet";
-			return "";
-		}
-		public string ReadDataFromFormField(string FormFieldName, [Optional, DefaultParameterValue(-1)] ref int FormFieldType)
-		{
-			this._LastErrorString = "not available yet";
-			return "";
-		}
-		public string WriteData2FormField(string FormFieldName, string FormFieldData, [Optional, DefaultParameterValue(false)] bool SetFormFieldAsReadOnly, [Optional, DefaultParameterValue(-1d)] ref double FontSize, [Optional, DefaultParameterValue(true)] ref bool IncludeFonts, bool ReUseExistingFont = false)
-		{
-			this._LastErrorString = "not available yet";
-			return "";
-		}
-		public bool Save(string OutputPDF = "", bool DoOverWrite = false, string LibraryLicense = "", bool CheckFormFieldFonts = false)
-		{
-			this._LastErrorString = "not available yet";
-			return false;
-		}
 		public bool Sign_And_Save([Optional, DefaultParameterValue("")] string CertificateSerialNumber, [Optional, DefaultParameterValue("")] string OutputPDF, [Optional, DefaultParameterValue(false)] bool DoOverWrite, [Optional, DefaultParameterValue(1)] int SignPage, [Optional, DefaultParameterValue("")] string SignReason, [Optional, DefaultParameterValue("")] string SignContact, [Optional, DefaultParameterValue("")] string SignLocation, [Optional, DefaultParameterValue(2)] int SignatureHashtype, [Optional, DefaultParameterValue("")] string SignatureImagePath, [Optional, DefaultParameterValue(0d)] double SignatureLeft, [Optional, DefaultParameterValue(0d)] double SignatureTop, [Optional, DefaultParameterValue(0d)] double SignatureWidth, [Optional, DefaultParameterValue(0d)] double SignatureHeight, [Optional, DefaultParameterValue("")] string InputPDFPassword, [Optional, DefaultParameterValue("")] string TSAURL, [Optional, DefaultParameterValue(30000)] int signatureLength, [Optional, DefaultParameterValue(false)] bool SizeIsPercent, [Optional, DefaultParameterValue(false)] bool ForceSettingsGUI, [Optional, DefaultParameterValue(false)] bool StopIfCertNotFound, [Optional, DefaultParameterValue(null)] ref object Sign_x509, [Optional, DefaultParameterValue("")] ref string LastSignError, [Optional, DefaultParameterValue(false)] bool DoCAdES, [Optional, DefaultParameterValue(false)] bool IncludeCRL, [Optional, DefaultParameterValue("")] string PIN, [Optional, DefaultParameterValue("")] ref string CertficateEMailAddress, [Optional, DefaultParameterValue("")] string RenderText, [Optional, DefaultParameterValue(false)] bool RenderOnImage, [Optional, DefaultParameterValue(true)] bool StichOnTopOfEachOther, [Optional, DefaultParameterValue(null)] ref object Usedx509, string LibraryLicense = "", bool CheckFormFieldFonts = false, string UseExistingSignatureField = "")
 		{
 			this._LastErrorString = "not available yet";
