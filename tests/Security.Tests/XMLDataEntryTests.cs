@@ -74,7 +74,6 @@ namespace Security.Tests
         {
             XML x = new XML();
             x.Create_Invoice("RE-3");
-            x.Last_Error = "";
             Assert.Equal(0, AddWidget(x, "1"));
             Assert.Equal(-1, AddWidget(x, "1"));
             Assert.Contains("can only exist once per position", x.Last_Error);
