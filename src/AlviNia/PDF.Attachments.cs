@@ -12,6 +12,8 @@ namespace AlviNia
 		{
 			AppDomain.CurrentDomain.UnhandledException += MyHandler;
 			this.pdf = new JalroMex.NET.PDF();
+			this._MaxSignFiles = 10;
+			this.TempSignFolder = Path.Combine(Path.GetTempPath(), "PDFSign");
 		}
 
 		protected PDF(SerializationInfo Info, StreamingContext Context) : this()

@@ -26,7 +26,7 @@ namespace Security.Tests
         static readonly TsaServer Server = new TsaServer(TestCertificates.TsaPfxPath, TestCertificates.Password, new Dictionary<string, string>());
 
         // a PDF of the given objects (object i+1 = objects[i], 1 = catalog), written by hand
-        static byte[] Pdf(string trailer, params string[] objects)
+        internal static byte[] Pdf(string trailer, params string[] objects)
         {
             StringBuilder pdf = new StringBuilder("%PDF-1.4\n");
             List<int> offsets = new List<int>();
@@ -43,9 +43,9 @@ namespace Security.Tests
             return Latin1.GetBytes(pdf.ToString());
         }
 
-        static string Stream(string dictionary, string data) => "<< " + dictionary + " /Length " + data.Length + " >>\nstream\n" + data + "\nendstream";
+        internal static string Stream(string dictionary, string data) => "<< " + dictionary + " /Length " + data.Length + " >>\nstream\n" + data + "\nendstream";
 
-        static string Page(string resources, int contents, string extra = "") => "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 300 300] /Resources << " + resources + " >> /Contents " + contents + " 0 R " + extra + " >>";
+        internal static string Page(string resources, int contents, string extra = "") => "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 300 300] /Resources << " + resources + " >> /Contents " + contents + " 0 R " + extra + " >>";
 
         static string Jpeg(int width, int height)
         {
