@@ -66,7 +66,7 @@ namespace Security.Tests
             return path;
         }
 
-        static T Private<T>(object o, string field) => (T)o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+        internal static T Private<T>(object o, string field) => (T)o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 
         // no method of the library loads a document for these members yet: the engine's LoadFromFile is called through its private wrapper
         static JalroMexNewLib Loaded(string path)
