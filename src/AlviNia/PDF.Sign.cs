@@ -23,7 +23,6 @@ namespace AlviNia
 		{
 			bool result = false;
 			string error = "";
-			string image = "";
 			try
 			{
 				if (!(this.pdf.get_Licensed(this._LicenseKey) | this.get_Licensed(Licensekey) | this._Licensed))
@@ -40,29 +39,58 @@ namespace AlviNia
 					{
 						OutputPDFPath = Strings.Left(InputPDFPath, checked(Strings.Len(InputPDFPath) - 4)) + "_signed.pdf";
 					}
-					X509Certificate2 cert = null;
 					if (File.Exists(OutputPDFPath) && !DoOverWrite)
 					{
 						error = "file exists: " + OutputPDFPath;
 					}
 					else
 					{
-						cert = SignCertificate(CertificateSerialNumber, ForceSettingsGUI, StopIfCertNotFound, ref error);
+						result = this.SignWith(null, InputPDFPath, OutputPDFPath, Licensekey, CertificateSerialNumber, SignatureHashtype, SignReason, SignContact, SignLocation, SignatureImagePath, SignatureLeft, SignatureTop, SignatureWidth, SignatureHeight, SignPage, InputPDFPassword, TSAURL, signatureLength, SizeIsPercent, ForceSettingsGUI, StopIfCertNotFound, DoCAdES, IncludeCRL, PIN, RenderText, RenderOnImage, StichOnTopOfEachOther, "", ref error, ref CertificateEmailAddress, ref Usedx509);
 					}
-					if (cert != null)
+				}
+			}
+			catch (Exception ex)
+			{
+				ProjectData.SetProjectError(ex);
+				error = ex.Message;
+				ProjectData.ClearProjectError();
+			}
+			LastErrorSTR = error;
+			if (!result)
+			{
+				this._LastError = error;
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// The signing after SignPDF's checks, also for PDFForms.SignAndSave: cert, else the one
+		/// SignCertificate finds; the image SignatureImage makes; JalroMexNewLib.SignFile into
+		/// OutputPDFPath (SignatureField: an empty signature field to sign).
+		/// </summary>
+		internal bool SignWith(X509Certificate2 cert, string InputPDFPath, string OutputPDFPath, string Licensekey, string CertificateSerialNumber, int SignatureHashtype, string SignReason, string SignContact, string SignLocation, string SignatureImagePath, double SignatureLeft, double SignatureTop, double SignatureWidth, double SignatureHeight, int SignPage, string InputPDFPassword, string TSAURL, int signatureLength, bool SizeIsPercent, bool ForceSettingsGUI, bool StopIfCertNotFound, bool DoCAdES, bool IncludeCRL, string PIN, string RenderText, bool RenderOnImage, bool StichOnTopOfEachOther, string SignatureField, ref string error, ref string CertificateEmailAddress, ref X509Certificate2 Usedx509)
+		{
+			bool result = false;
+			string image = "";
+			try
+			{
+				if (cert == null)
+				{
+					cert = SignCertificate(CertificateSerialNumber, ForceSettingsGUI, StopIfCertNotFound, ref error);
+				}
+				if (cert != null)
+				{
+					image = SignatureImage(SignatureImagePath, RenderText, RenderOnImage, StichOnTopOfEachOther);
+					EldeRia.EldeRia.JalroMexNewLib lib = new EldeRia.EldeRia.JalroMexNewLib(Licensekey, "", "", true, true);
+					if (lib.SignFile(InputPDFPath, OutputPDFPath, InputPDFPassword, ref cert, (EldeRia.EldeRia.JalroMexNewLib.HashTypes)SignatureHashtype, SignReason, SignContact, SignLocation, image, SignatureLeft, SignatureTop, SignatureWidth, SignatureHeight, SignPage, SizeIsPercent, TSAURL, signatureLength, DoCAdES, IncludeCRL, PIN, SignatureField))
 					{
-						image = SignatureImage(SignatureImagePath, RenderText, RenderOnImage, StichOnTopOfEachOther);
-						EldeRia.EldeRia.JalroMexNewLib lib = new EldeRia.EldeRia.JalroMexNewLib(Licensekey, "", "", true, true);
-						if (lib.SignFile(InputPDFPath, OutputPDFPath, InputPDFPassword, ref cert, (EldeRia.EldeRia.JalroMexNewLib.HashTypes)SignatureHashtype, SignReason, SignContact, SignLocation, image, SignatureLeft, SignatureTop, SignatureWidth, SignatureHeight, SignPage, SizeIsPercent, TSAURL, signatureLength, DoCAdES, IncludeCRL, PIN))
-						{
-							result = true;
-							Usedx509 = cert;
-							CertificateEmailAddress = cert.GetNameInfo(X509NameType.EmailName, false);
-						}
-						else
-						{
-							error = lib.LastError;
-						}
+						result = true;
+						Usedx509 = cert;
+						CertificateEmailAddress = cert.GetNameInfo(X509NameType.EmailName, false);
+					}
+					else
+					{
+						error = lib.LastError;
 					}
 				}
 			}
@@ -78,11 +106,6 @@ namespace AlviNia
 				{
 					File.Delete(image);
 				}
-			}
-			LastErrorSTR = error;
-			if (!result)
-			{
-				this._LastError = error;
 			}
 			return result;
 		}

@@ -11,6 +11,8 @@ using Org.BouncyCastle.Cms;
 using Org.BouncyCastle.Security;
 using Stubs;
 using UglyToad.PdfPig;
+using UglyToad.PdfPig.AcroForms;
+using UglyToad.PdfPig.AcroForms.Fields;
 using UglyToad.PdfPig.Annotations;
 using Xunit;
 
@@ -121,6 +123,39 @@ namespace Security.Tests
             Assert.False(new AlviNia.PDF().SignPDF(input, "NO-KEY", "C3B2A1908F7E6D5C", LastErrorSTR: ref err, CertificateEmailAddress: ref mail, Usedx509: ref used));
             Assert.Equal("Not Licensed", err);
             Assert.Null(used);
+        }
+
+        [Fact]
+        public void Sign_And_Save_licensed_saves_the_filled_form_and_signs_it_into_its_empty_signature_field_with_the_certificate_given()
+        {
+            string input = Path.Combine(Folder, "form.pdf");
+            File.WriteAllBytes(input, JalroMexNewLibTests.Pdf("",
+                "<< /Type /Catalog /Pages 2 0 R /AcroForm << /Fields [5 0 R 6 0 R] /DA (/Helv 0 Tf 0 g) /DR << /Font << /Helv 7 0 R >> >> >> >>",
+                "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
+                JalroMexNewLibTests.Page("", 4, "/Annots [5 0 R 6 0 R]"),
+                JalroMexNewLibTests.Stream("", ""),
+                "<< /Type /Annot /Subtype /Widget /FT /Tx /T (name) /Rect [20 200 220 230] /P 3 0 R /F 4 /DA (/Helv 12 Tf 0 g) >>",
+                "<< /Type /Annot /Subtype /Widget /FT /Sig /T (sig) /Rect [20 100 220 140] /P 3 0 R /F 4 >>",
+                "<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica /Encoding /WinAnsiEncoding >>"));
+            string output = Path.Combine(Folder, "form-signed.pdf");
+            AlviNia.PDFForms form = Licence.Licensed(new AlviNia.PDFForms());
+            form.LoadPDF2Mem(input);
+            double size = -1;
+            bool fonts = true;
+            form.WriteData2FormField("name", "Jürgen Müller", false, ref size, ref fonts);
+            object given = new X509Certificate2(PfxPath, TestCertificates.Password), used = null;
+            string err = "", mail = "";
+
+            Assert.True(form.Sign_And_Save("", output, Sign_x509: ref given, LastSignError: ref err, CertficateEMailAddress: ref mail, Usedx509: ref used, UseExistingSignatureField: "sig"), err);
+
+            Verified(output);
+            Assert.Equal(Cert.Thumbprint, ((X509Certificate2)used).Thumbprint);
+            using (PdfDocument pdf = PdfDocument.Open(output))
+            {
+                Assert.True(pdf.TryGetForm(out AcroForm acro));
+                Assert.Equal("Jürgen Müller", acro.Fields.OfType<AcroTextField>().Single().Value);
+                Assert.Equal(new[] { 20.0, 100, 220, 140 }, pdf.GetPage(1).ExperimentalAccess.GetAnnotations().Where(a => a.Type == AnnotationType.Widget).Select(a => a.Rectangle).Where(r => r.Bottom < 150).SelectMany(r => new[] { r.Left, r.Bottom, r.Right, r.Top }));
+            }
         }
 
         [Fact]
