@@ -1,0 +1,135 @@
+// Part of the PDF engine stand-in (see PDFLibrary.cs): documents loaded from and saved to bytes,
+// files embedded with their PDF/A-3 relationship (/AFRelationship, listed in the catalog's /AF), the
+// XMP packet, the information dictionary, PDF/A mode and the document identifier. PDF/A mode only
+// marks the document in its XMP (pdfaid part and conformance B): it converts no colours or fonts and
+// adds no output intent.
+using System;
+using System.IO;
+using System.Text;
+using System.Xml;
+using iTextSharp.text.pdf;
+
+namespace ComServers
+{
+    public partial class PDFLibrary
+    {
+        private const string RdfNS = "http://www.w3.org/1999/02/22-rdf-syntax-ns#";
+        private const string PdfaidNS = "http://www.aiim.org/pdfa/ns/id/";
+
+        public int LoadFromVariant(byte[] Source, string Password)
+        {
+            try
+            {
+                new PdfReader(Source, Owner(Password)).Close();
+                AddDocument(Source, Password);
+                return 1;
+            }
+            catch (Exception)
+            {
+                return 0;
+            }
+        }
+
+        // What SaveToFile writes, as bytes.
+        public byte[] SaveToVariant()
+        {
+            string path = Path.GetTempFileName();
+            try
+            {
+                return SaveToFile(path) == 1 ? File.ReadAllBytes(path) : null;
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        // Embeds Content under FileName (/F and /UF) with its MIME type as the stream's /Subtype and the
+        // relationship (Source, Data, Alternative, Supplement, Unspecified) as /AFRelationship; the file
+        // specification goes into the /EmbeddedFiles name tree and the catalog's /AF array.
+        public int EmbedRelatedFile(string FileName, byte[] Content, string MIMEType, string AFRelationship) => Edit((d, r, s) =>
+        {
+            PdfFileSpecification spec = PdfFileSpecification.FileEmbedded(s.Writer, null, FileName, Content, MIMEType, null, PdfStream.BEST_COMPRESSION);
+            spec.SetUnicodeFileName(FileName, true);
+            spec.Put(new PdfName("AFRelationship"), new PdfName(AFRelationship));
+            s.AddFileAttachment(FileName, spec);
+            PdfArray af = r.Catalog.GetAsArray(new PdfName("AF")) ?? new PdfArray();
+            af.Add(spec.Reference);
+            r.Catalog.Put(new PdfName("AF"), af);
+        });
+
+        public string GetDocumentMetadata()
+        {
+            byte[] xmp = Selected == null ? null : Reader(Selected).Metadata;
+            return xmp == null ? "" : Encoding.UTF8.GetString(xmp);
+        }
+
+        public int SetDocumentMetadata(string XMP) => Edit((d, r, s) => s.XmpMetadata = Encoding.UTF8.GetBytes(XMP));
+
+        // Keys 1-8 as SetInformation; a value set but not yet saved comes first.
+        public string GetInformation(int Key)
+        {
+            if (Key < 1 || Key > InfoKeys.Length || Selected == null) return "";
+            string name = InfoKeys[Key - 1];
+            return Selected.Info[name] ?? Reader(Selected).Info[name] ?? "";
+        }
+
+        // NewMode 1-3: PDF/A-1b, -2b or -3b, written into the XMP packet (a new packet if there is none).
+        public int SetPDFAMode(int NewMode)
+        {
+            if (NewMode < 1 || NewMode > 3 || Selected == null) return 0;
+            var xmp = new XmlDocument();
+            string packet = GetDocumentMetadata();
+            xmp.LoadXml(packet != "" ? packet : "<?xpacket begin=\"\uFEFF\" id=\"W5M0MpCehiHzreSzNTczkc9d\"?><x:xmpmeta xmlns:x=\"adobe:ns:meta/\"><rdf:RDF xmlns:rdf=\"" + RdfNS + "\"/></x:xmpmeta><?xpacket end=\"w\"?>");
+            foreach (XmlNode old in xmp.SelectNodes("//*[namespace-uri()='" + PdfaidNS + "']")) old.ParentNode.RemoveChild(old);
+            XmlElement description = xmp.CreateElement("rdf", "Description", RdfNS);
+            description.SetAttribute("about", RdfNS, "");
+            description.AppendChild(xmp.CreateElement("pdfaid", "part", PdfaidNS)).InnerText = NewMode.ToString();
+            description.AppendChild(xmp.CreateElement("pdfaid", "conformance", PdfaidNS)).InnerText = "B";
+            xmp.GetElementsByTagName("RDF", RdfNS)[0].AppendChild(description);
+            return SetDocumentMetadata(xmp.OuterXml);
+        }
+
+        // Part 1 or 2 (DocIdentifierType's OrgPermID, OrgChangeID): the first (permanent) or second
+        // (changing) string of the trailer's /ID, given as hex. Written as an appended update whose
+        // trailer carries the new /ID; the objects stay as they are.
+        public int SetDocumentIdentifier(int Part, string NewValue)
+        {
+            Doc d = Selected;
+            if (d == null || Part < 1 || Part > 2) return 0;
+            try
+            {
+                PdfReader reader = Reader(d);
+                var trailer = new PdfDictionary();
+                trailer.Merge(reader.Trailer);
+                trailer.Remove(new PdfName("XRefStm"));
+                trailer.Put(PdfName.Size, new PdfNumber(reader.XrefSize));
+                trailer.Put(PdfName.Prev, new PdfNumber(reader.LastXref));
+                PdfArray old = reader.Trailer.GetAsArray(PdfName.Id);
+                var value = new PdfString(HexBytes(NewValue)).SetHexWriting(true);
+                var id = new PdfArray();
+                for (int i = 0; i < 2; i++) id.Add(i == Part - 1 || old == null || old.Size < 2 ? value : old[i]);
+                trailer.Put(PdfName.Id, id);
+                var ms = new MemoryStream();
+                ms.Write(d.Data, 0, d.Data.Length);
+                long xref = ms.Length + 1;
+                Write(ms, "\nxref\n0 1\n0000000000 65535 f \ntrailer\n");
+                trailer.ToPdf(null, ms);
+                Write(ms, "\nstartxref\n" + xref + "\n%%EOF\n");
+                d.Data = ms.ToArray();
+                return 1;
+            }
+            catch (Exception)
+            {
+                return 0;
+            }
+        }
+
+        private static byte[] HexBytes(string hex)
+        {
+            var bytes = new byte[hex.Length / 2];
+            for (int i = 0; i < bytes.Length; i++) bytes[i] = Convert.ToByte(hex.Substring(2 * i, 2), 16);
+            return bytes;
+        }
+    }
+}
