@@ -9,103 +9,6 @@ namespace AlviNia
     // Placeholders for members that open issues fill; each answers its neutral result.
     internal partial class XML
     {
-        // issue 17
-        public int info()
-        {
-            Last_Error = "not available yet";
-                return 0;
-        }
-
-        public void DoStartupWork()
-        {
-            Last_Error = "not available yet";
-        }
-
-        public bool get_Licensed([System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string LicenseKey)
-        {
-            Last_Error = "not available yet";
-                return false;
-        }
-
-        public void GetObjectData(System.Runtime.Serialization.SerializationInfo Info, System.Runtime.Serialization.StreamingContext Context)
-        {
-            Last_Error = "not available yet";
-        }
-
-        public string get_DateFormat(string DateSTR, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("102")] string DateFormatSTR)
-        {
-            Last_Error = "not available yet";
-                return "";
-        }
-
-        public string get_PaymentMeansCode(iXML.Payment_Means PaymentMeansType)
-        {
-            Last_Error = "not available yet";
-                return "";
-        }
-
-        public string get_VatCategoryCode(iXML.VAT_Category VatType)
-        {
-            Last_Error = "not available yet";
-                return "";
-        }
-
-        public bool Ascii2PDF(string AsciiText, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string OutputFile, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Font_name, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(0.0)] double Font_Size, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(0.0)] double Line_Distance, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string LetterHeadPath, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(false)] bool LetterheadOnFirstPageOnly)
-        {
-            Last_Error = "not available yet";
-                return false;
-        }
-
-        public MemoryStream GetFileAsMemoryStream(ref string FileName)
-        {
-            Last_Error = "not available yet";
-                return null;
-        }
-
-        public byte[] GetStreamAsByteArray(ref Stream InputStream)
-        {
-            Last_Error = "not available yet";
-                return null;
-        }
-
-        public string TempFolder
-        {
-            get
-            {
-                Last_Error = "not available yet";
-                return "";
-            }
-        }
-
-        public bool LoadPDF2Mem(string PDFFilePath, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string OwnwerPass, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string LicenseKey)
-        {
-            Last_Error = "not available yet";
-                return false;
-        }
-
-        public void CloseAll()
-        {
-            Last_Error = "not available yet";
-        }
-
-        public byte[] get_AttachmentBytes(int Index)
-        {
-            Last_Error = "not available yet";
-                return null;
-        }
-
-        public string get_AttachmentName(int Index)
-        {
-            Last_Error = "not available yet";
-                return "";
-        }
-
-        public bool SaveAttachment(string TargetPath, int Index, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(false)] bool DoOverWrite)
-        {
-            Last_Error = "not available yet";
-                return false;
-        }
-
         // issue 18
         public iXML.TradeItem get_SingleTradeItem(int Trade_Item_ID)
         {
@@ -558,18 +461,6 @@ namespace AlviNia
         }
 
         // issue 22
-        public byte[] SignXML(string XMLPath, string CertHash, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(null)] ref XmlElement XMLData, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Licensekey)
-        {
-            Last_Error = "not available yet";
-                return null;
-        }
-
-        public bool Sign_XML(string XMLInputPath, string XMLOutPutPath, string CertHash, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(false)] bool DoOverWrite, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string LicenseKey)
-        {
-            Last_Error = "not available yet";
-                return false;
-        }
-
         public bool CreateDocFromXML(string XMLPath, string OutputDocPath, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] ref string DocxTemplatePath, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string Licensekey, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(true)] bool DoOverWrite, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string AdditionalAttachment)
         {
             Last_Error = "not available yet";
