@@ -49,7 +49,7 @@ namespace ComServers
         // specification goes into the /EmbeddedFiles name tree and the catalog's /AF array.
         public int EmbedRelatedFile(string FileName, byte[] Content, string MIMEType, string AFRelationship) => Edit((d, r, s) =>
         {
-            PdfFileSpecification spec = PdfFileSpecification.FileEmbedded(s.Writer, null, FileName, Content, MIMEType, null, PdfStream.BEST_COMPRESSION);
+            PdfFileSpecification spec = PdfFileSpecification.FileEmbedded(s.Writer, FileName, FileName, Content, MIMEType, null, PdfStream.BEST_COMPRESSION);
             spec.SetUnicodeFileName(FileName, true);
             spec.Put(new PdfName("AFRelationship"), new PdfName(AFRelationship));
             s.AddFileAttachment(FileName, spec);
@@ -100,22 +100,18 @@ namespace ComServers
             try
             {
                 PdfReader reader = Reader(d);
-                var trailer = new PdfDictionary();
-                trailer.Merge(reader.Trailer);
-                trailer.Remove(new PdfName("XRefStm"));
-                trailer.Put(PdfName.Size, new PdfNumber(reader.XrefSize));
-                trailer.Put(PdfName.Prev, new PdfNumber(reader.LastXref));
                 PdfArray old = reader.Trailer.GetAsArray(PdfName.Id);
-                var value = new PdfString(HexBytes(NewValue)).SetHexWriting(true);
-                var id = new PdfArray();
-                for (int i = 0; i < 2; i++) id.Add(i == Part - 1 || old == null || old.Size < 2 ? value : old[i]);
-                trailer.Put(PdfName.Id, id);
+                string[] id = { NewValue, NewValue };
+                for (int i = 0; old != null && old.Size == 2 && i < 2; i++) if (i != Part - 1) id[i] = BitConverter.ToString(((PdfString)old[i]).GetOriginalBytes()).Replace("-", "");
+                var trailer = new StringBuilder("<</Size " + reader.XrefSize + "/Prev " + reader.LastXref);
+                foreach (PdfName key in new[] { PdfName.Root, PdfName.Info, PdfName.Encrypt })
+                {
+                    if (reader.Trailer.Get(key) != null) trailer.Append(key + " " + reader.Trailer.Get(key));
+                }
                 var ms = new MemoryStream();
                 ms.Write(d.Data, 0, d.Data.Length);
                 long xref = ms.Length + 1;
-                Write(ms, "\nxref\n0 1\n0000000000 65535 f \ntrailer\n");
-                trailer.ToPdf(null, ms);
-                Write(ms, "\nstartxref\n" + xref + "\n%%EOF\n");
+                Write(ms, "\nxref\n0 1\n0000000000 65535 f \ntrailer\n" + trailer + "/ID [<" + id[0] + "><" + id[1] + ">]>>\nstartxref\n" + xref + "\n%%EOF\n");
                 d.Data = ms.ToArray();
                 return 1;
             }
@@ -123,13 +119,6 @@ namespace ComServers
             {
                 return 0;
             }
-        }
-
-        private static byte[] HexBytes(string hex)
-        {
-            var bytes = new byte[hex.Length / 2];
-            for (int i = 0; i < bytes.Length; i++) bytes[i] = Convert.ToByte(hex.Substring(2 * i, 2), 16);
-            return bytes;
         }
     }
 }
