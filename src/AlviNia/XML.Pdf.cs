@@ -123,7 +123,7 @@ namespace AlviNia
             {
                 return false;
             }
-            bool ok = EmbedInvoice(lib, File.ReadAllBytes(XMLPath), AdditionalFile) && lib.Save(PDFOutputPath);
+            bool ok = EmbedInvoice(lib, File.ReadAllBytes(XMLPath), AdditionalFile) && lib.SaveDocument(PDFOutputPath);
             lib.Close();
             return ok;
         }
@@ -197,7 +197,7 @@ namespace AlviNia
                 return false;
             }
             JalroMexNewLib lib = OpenPDF(InputPDF, Licensekey);
-            bool ok = lib != null && EmbedFiles(lib, AttachmentFileList ?? new string[0], "Unspecified") && lib.Save(OutPutPDF);
+            bool ok = lib != null && EmbedFiles(lib, AttachmentFileList ?? new string[0], "Unspecified") && lib.SaveDocument(OutPutPDF);
             lib?.Close();
             return ok;
         }
@@ -303,7 +303,7 @@ namespace AlviNia
         public bool ConvertPDF2PDFA(string InputPDF, string OutputPDF, string Licensekey)
         {
             JalroMexNewLib lib = CheckLicense(Licensekey) ? OpenPDF(InputPDF, Licensekey) : null;
-            bool ok = lib != null && lib.SetPDFA(3) && lib.Save(OutputPDF);
+            bool ok = lib != null && lib.SetPDFA(3) && lib.SaveDocument(OutputPDF);
             lib?.Close();
             return ok;
         }

@@ -1,21 +1,17 @@
 // Part of the PDF engine stand-in (see PDFLibrary.cs): documents loaded from and saved to bytes,
 // files embedded with their PDF/A-3 relationship (/AFRelationship, listed in the catalog's /AF), the
-// XMP packet, the information dictionary, PDF/A mode and the document identifier. PDF/A mode only
-// marks the document in its XMP (pdfaid part and conformance B): it converts no colours or fonts and
-// adds no output intent.
+// information dictionary and the document identifier. (The XMP packet and PDF/A mode are in
+// PDFLibrary.Forms.cs: PDF/A mode only marks the document in its XMP, pdfaid part and conformance B;
+// it converts no colours or fonts and adds no output intent.)
 using System;
 using System.IO;
 using System.Text;
-using System.Xml;
 using iTextSharp.text.pdf;
 
 namespace ComServers
 {
     public partial class PDFLibrary
     {
-        private const string RdfNS = "http://www.w3.org/1999/02/22-rdf-syntax-ns#";
-        private const string PdfaidNS = "http://www.aiim.org/pdfa/ns/id/";
-
         public int LoadFromVariant(byte[] Source, string Password)
         {
             try
@@ -58,36 +54,12 @@ namespace ComServers
             r.Catalog.Put(new PdfName("AF"), af);
         });
 
-        public string GetDocumentMetadata()
-        {
-            byte[] xmp = Selected == null ? null : Reader(Selected).Metadata;
-            return xmp == null ? "" : Encoding.UTF8.GetString(xmp);
-        }
-
-        public int SetDocumentMetadata(string XMP) => Edit((d, r, s) => s.XmpMetadata = Encoding.UTF8.GetBytes(XMP));
-
         // Keys 1-8 as SetInformation; a value set but not yet saved comes first.
         public string GetInformation(int Key)
         {
             if (Key < 1 || Key > InfoKeys.Length || Selected == null) return "";
             string name = InfoKeys[Key - 1];
             return Selected.Info[name] ?? Reader(Selected).Info[name] ?? "";
-        }
-
-        // NewMode 1-3: PDF/A-1b, -2b or -3b, written into the XMP packet (a new packet if there is none).
-        public int SetPDFAMode(int NewMode)
-        {
-            if (NewMode < 1 || NewMode > 3 || Selected == null) return 0;
-            var xmp = new XmlDocument();
-            string packet = GetDocumentMetadata();
-            xmp.LoadXml(packet != "" ? packet : "<?xpacket begin=\"\uFEFF\" id=\"W5M0MpCehiHzreSzNTczkc9d\"?><x:xmpmeta xmlns:x=\"adobe:ns:meta/\"><rdf:RDF xmlns:rdf=\"" + RdfNS + "\"/></x:xmpmeta><?xpacket end=\"w\"?>");
-            foreach (XmlNode old in xmp.SelectNodes("//*[namespace-uri()='" + PdfaidNS + "']")) old.ParentNode.RemoveChild(old);
-            XmlElement description = xmp.CreateElement("rdf", "Description", RdfNS);
-            description.SetAttribute("about", RdfNS, "");
-            description.AppendChild(xmp.CreateElement("pdfaid", "part", PdfaidNS)).InnerText = NewMode.ToString();
-            description.AppendChild(xmp.CreateElement("pdfaid", "conformance", PdfaidNS)).InnerText = "B";
-            xmp.GetElementsByTagName("RDF", RdfNS)[0].AppendChild(description);
-            return SetDocumentMetadata(xmp.OuterXml);
         }
 
         // Part 1 or 2 (DocIdentifierType's OrgPermID, OrgChangeID): the first (permanent) or second

@@ -33,29 +33,6 @@ namespace EldeRia.EldeRia
         }
 
         /// <summary>
-        /// The XMP packet of the loaded PDF ("" when it has none).
-        /// </summary>
-        public string GetXMP()
-        {
-            LastXMPMetaData = pdf.GetDocumentMetadata();
-            return LastXMPMetaData;
-        }
-
-        public bool SetXMP(string XMP)
-        {
-            return pdf.SetDocumentMetadata(XMP) == 1;
-        }
-
-        /// <summary>
-        /// The engine's PDF/A mode for the loaded PDF: 1-3 for PDF/A-1b, -2b, -3b.
-        /// </summary>
-        public bool SetPDFA(int Mode)
-        {
-            IsPDFA = pdf.SetPDFAMode(Mode);
-            return IsPDFA;
-        }
-
-        /// <summary>
         /// An entry of the document information: 1 Author, 2 Title, 3 Subject, 4 Keywords, 5 Creator,
         /// 6 Producer, 7 CreationDate, 8 ModDate.
         /// </summary>
@@ -73,11 +50,6 @@ namespace EldeRia.EldeRia
             return pdf.SetDocumentIdentifier((int)DocIdentifierType.OrgChangeID, LastFingerPrint) == 1;
         }
 
-        public bool Save(string OutputPDF)
-        {
-            return pdf.SaveToFile(OutputPDF) == 1;
-        }
-
         /// <summary>
         /// The loaded PDF as saved; null on failure.
         /// </summary>
@@ -91,11 +63,6 @@ namespace EldeRia.EldeRia
             public int EmbedRelatedFile(string FileName, byte[] Content, string MIMEType, string AFRelationship)
             {
                 return Conversions.ToInteger(comType.InvokeMember("EmbedRelatedFile", BindingFlags.InvokeMethod, null, comObject, new object[] { FileName, Content, MIMEType, AFRelationship }));
-            }
-
-            public int SetDocumentMetadata(string XMP)
-            {
-                return Conversions.ToInteger(comType.InvokeMember("SetDocumentMetadata", BindingFlags.InvokeMethod, null, comObject, new object[] { XMP }));
             }
 
             public int SetDocumentIdentifier(int Part, string NewValue)
