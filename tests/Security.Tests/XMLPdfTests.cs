@@ -10,16 +10,13 @@ namespace Security.Tests
     // AlviNia.XML and PDFs: the invoice embedded into a PDF/A-3 and extracted again, attachments, metadata
     public class XMLPdfTests
     {
-        static string Invoice(string name, string rootNS, string guideline, string root = "CrossIndustryInvoice")
+        // an invoice made with the data-entry members and saved with SaveXML
+        static string Invoice(string name, iXML.ZUGFeRDVersion version = iXML.ZUGFeRDVersion.xInvoice)
         {
             string path = AlviNiaPdfTests.NewPath(name);
-            File.WriteAllText(path, "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n<rsm:" + root + " xmlns:rsm=\"" + rootNS + "\" xmlns:ram=\"urn:un:unece:uncefact:data:standard:ReusableAggregateBusinessInformationEntity:100\">"
-                + "<rsm:ExchangedDocumentContext><ram:GuidelineSpecifiedDocumentContextParameter><ram:ID>" + guideline + "</ram:ID></ram:GuidelineSpecifiedDocumentContextParameter></rsm:ExchangedDocumentContext>"
-                + "<rsm:ExchangedDocument><ram:ID>R-4711</ram:ID><ram:TypeCode>380</ram:TypeCode></rsm:ExchangedDocument></rsm:" + root + ">\n", new UTF8Encoding(false));
+            Assert.True(XMLSaveTests.Invoice().SaveXML(path, "", ref version));
             return path;
         }
-
-        static string Invoice2(string name) => Invoice(name, "urn:un:unece:uncefact:data:standard:CrossIndustryInvoice:100", "urn:cen.eu:en16931:2017");
 
         static string PageText(byte[] pdf)
         {
@@ -30,7 +27,7 @@ namespace Security.Tests
         [Fact]
         public void Licensed_MergeXMLIntoTargetPDF_embeds_the_invoice_as_PDF_A_3_alternative_with_ZUGFeRD_metadata_and_the_added_file()
         {
-            string invoice = Invoice2("invoice.xml");
+            string invoice = Invoice("invoice.xml");
             string extra = AlviNiaPdfTests.NewPath("extra.txt");
             File.WriteAllText(extra, "delivery note");
             string output = AlviNiaPdfTests.NewPath("zugferd.pdf");
@@ -53,7 +50,7 @@ namespace Security.Tests
         [Fact]
         public void Licensed_ZUGFeRD_1_invoice_is_embedded_under_its_own_name_and_found_in_any_letter_case()
         {
-            string invoice = Invoice("invoice1.xml", "urn:ferd:CrossIndustryDocument:invoice:1p0", "urn:ferd:CrossIndustryDocument:invoice:1p0:comfort", "CrossIndustryDocument");
+            string invoice = Invoice("invoice1.xml", iXML.ZUGFeRDVersion.ZUGFeRD);
             string output = AlviNiaPdfTests.NewPath("zugferd1.pdf");
             XML xml = Licence.Licensed(new XML());
             Assert.True(xml.MergeXMLIntoPDF(invoice, AlviNiaPdfTests.MakePdf("plain1.pdf", false), output, true));
@@ -66,7 +63,7 @@ namespace Security.Tests
         [Fact]
         public void Licensed_stream_merge_and_extraction_give_back_the_invoice()
         {
-            string invoice = Invoice2("stream.xml");
+            string invoice = Invoice("stream.xml");
             XML xml = Licence.Licensed(new XML());
             Stream merged = null;
             Assert.True(xml.MergeXMLStreamIntoPDFStream(new MemoryStream(File.ReadAllBytes(invoice)), File.OpenRead(AlviNiaPdfTests.MakePdf("plain2.pdf", false)), ref merged));
@@ -78,7 +75,7 @@ namespace Security.Tests
         [Fact]
         public void Licensed_ExportZUGFeRDXML2Disk_writes_the_invoice_and_replaces_a_file_only_with_DoOverwrite()
         {
-            string invoice = Invoice2("export.xml");
+            string invoice = Invoice("export.xml");
             string pdf = AlviNiaPdfTests.NewPath("export.pdf");
             string target = AlviNiaPdfTests.NewPath("exported.xml");
             File.Delete(target);
@@ -125,12 +122,12 @@ namespace Security.Tests
             Assert.Null(xml.GetZUGFeRD_XMLfromPDF(plain));
             Assert.Contains("zugferd-invoice.xml", xml.Last_Error);
             xml.Last_Error = "";
-            Assert.False(xml.MergeXMLIntoTargetPDF(Invoice2("missing.xml"), AlviNiaPdfTests.NewPath("missing.pdf"), AlviNiaPdfTests.NewPath("out.pdf"), true));
+            Assert.False(xml.MergeXMLIntoTargetPDF(Invoice("missing.xml"), AlviNiaPdfTests.NewPath("missing.pdf"), AlviNiaPdfTests.NewPath("out.pdf"), true));
             Assert.Contains("missing.pdf", xml.Last_Error);
             xml.Last_Error = "";
             string output = AlviNiaPdfTests.NewPath("attached.pdf");
             File.Delete(output);
-            Assert.False(xml.AddAttachments2PDF(plain, new[] { Invoice2("attach.xml"), AlviNiaPdfTests.NewPath("none.txt") }, output, true, ""));
+            Assert.False(xml.AddAttachments2PDF(plain, new[] { Invoice("attach.xml"), AlviNiaPdfTests.NewPath("none.txt") }, output, true, ""));
             Assert.Contains("none.txt", xml.Last_Error);
             Assert.False(File.Exists(output));
         }
@@ -140,7 +137,7 @@ namespace Security.Tests
         {
             string pdf = AlviNiaPdfTests.MakePdf("unlicensed-merge.pdf", false);
             XML xml = new XML();
-            Assert.False(xml.MergeXMLIntoPDF(Invoice2("unlicensed.xml"), pdf, AlviNiaPdfTests.NewPath("unlicensed-out.pdf"), true));
+            Assert.False(xml.MergeXMLIntoPDF(Invoice("unlicensed.xml"), pdf, AlviNiaPdfTests.NewPath("unlicensed-out.pdf"), true));
             Assert.Equal("Not Licensed", xml.Last_Error);
             XML other = new XML();
             Assert.Equal("", other.get_PDFMetaData_STR(pdf));
