@@ -11,7 +11,7 @@ namespace Security.Tests
         static readonly string Folder = Directory.CreateDirectory(Path.Combine(TestCertificates.Folder, "xmlsave")).FullName;
 
         // An invoice built with the data-entry members: two lines of 10.00 and 7.50, 19 % VAT.
-        static XML Invoice(iXML.ZUGFeRDProfile Profile = iXML.ZUGFeRDProfile.comfort)
+        internal static XML Invoice(iXML.ZUGFeRDProfile Profile = iXML.ZUGFeRDProfile.comfort)
         {
             XML x = Licence.Licensed(new XML());
             x.Create_Invoice("R-1", "Danke", "20240131", "102", "", "DE", "EUR");
