@@ -141,7 +141,7 @@ namespace AlviNia
             Z.Buyer.BuyerReference = T(agr, "ram:BuyerReference");
             Z.Buyer.OrderReferencedDocument = RefDoc(N(agr, "ram:BuyerOrderReferencedDocument"));
             Z.Buyer.AdditionalReferencedDocument = All(agr, "ram:AdditionalReferencedDocument", RefDoc);
-            Z.Buyer.UltimateCustomerOrderReferencedDocument = All(agr, "ram:UltimateCustomerOrderReferencedDocument", RefDoc);
+            Z.Buyer.UltimateCustomerOrderReferencedDocument = All(agr, RdV1 ? "ram:CustomerOrderReferencedDocument" : "ram:UltimateCustomerOrderReferencedDocument", RefDoc);
             iXML.Buyer s = Party(N(agr, "ram:SellerTradeParty"));
             Z.Seller = new iXML.Seller { ID = s.ID, GlobalID = s.GlobalID, Name = s.Name, PersonName = s.PersonName, Department = s.Department, Telephone = s.Telephone, FAX = s.FAX, email = s.email, PostCode = s.PostCode, AddressLine1 = s.AddressLine1, AddressLine2 = s.AddressLine2, AddressLine3 = s.AddressLine3, City = s.City, Country = s.Country, CountrySubDivisionName = s.CountrySubDivisionName, TAX = s.TAX, URIUniversalCommunication = s.URIUniversalCommunication, OrderReferencedDocument = RefDoc(N(agr, "ram:SellerOrderReferencedDocument")) };
             iXML.OrderReferencedDocument c = RefDoc(N(agr, "ram:ContractReferencedDocument"));
@@ -165,7 +165,7 @@ namespace AlviNia
                 TypeCode = (iXML.Payment_Means)(int)Conversion.Val(T(n, "ram:TypeCode")),
                 Information = All(n, "ram:Information", i => i.InnerText),
                 DirectDebitID = T(n, "ram:ID"),
-                DirectDebitAgencyID = T(n, "ram:PayeeSpecifiedCreditorFinancialInstitution/ram:ID"),
+                DirectDebitAgencyID = At(n, "ram:ID", "schemeAgencyID"),
                 SettlementFinancialCard = new iXML.FinancialCard { ID = T(n, "ram:ApplicableTradeSettlementFinancialCard/ram:ID"), CardholderName = T(n, "ram:ApplicableTradeSettlementFinancialCard/ram:CardholderName") },
                 DebtorFinancialAccount = Account(n, "Payer", "Debtor"),
                 CreditorFinancialAccount = Account(n, "Payee", "Creditor"),
@@ -181,8 +181,8 @@ namespace AlviNia
                 TypeCode = T(n, "ram:TypeCode"),
                 ApplicablePercent = T(n, "ram:ApplicablePercent"),
                 RateApplicablePercent = T(n, "ram:RateApplicablePercent"),
-                TaxPointDate = T(n, "ram:TaxPointDate/udt:DateString"),
-                TaxPointDateFormat = At(n, "ram:TaxPointDate/udt:DateString", "format"),
+                TaxPointDate = DateOf(n, "ram:TaxPointDate", "udt:DateString").Document_Date,
+                TaxPointDateFormat = DateOf(n, "ram:TaxPointDate", "udt:DateString").Document_DateFormat,
                 DueDateTypeCode = T(n, "ram:DueDateTypeCode"),
             });
             Z.TradeSettlement.BillingSpecifiedPeriod = Period(N(stl, "ram:BillingSpecifiedPeriod"));
@@ -205,6 +205,7 @@ namespace AlviNia
                 DueDate = DateOf(n, "ram:DueDateDateTime"),
                 PartialPaymentAmount = All(n, "ram:PartialPaymentAmount", a => new iXML.Amount { Value = a.InnerText, CurrencyID = ((XmlElement)a).GetAttribute("currencyID") }),
                 DirectDebitMandateID = T(n, "ram:DirectDebitMandateID"),
+                ApplicableTradePaymentDiscountTerms = new iXML.ApplicableTradePaymentDiscountTerms { BasisDateTime = DateOf(n, "ram:ApplicableTradePaymentDiscountTerms/ram:BasisDateTime"), BasisPeriod = T(n, "ram:ApplicableTradePaymentDiscountTerms/ram:BasisPeriodMeasure"), UnitCode = At(n, "ram:ApplicableTradePaymentDiscountTerms/ram:BasisPeriodMeasure", "unitCode"), CalculationPercent = T(n, "ram:ApplicableTradePaymentDiscountTerms/ram:CalculationPercent"), ActualDiscountAmount = T(n, "ram:ApplicableTradePaymentDiscountTerms/ram:ActualDiscountAmount") },
             });
             XmlNode sum = N(stl, RdV1 ? "ram:SpecifiedTradeSettlementMonetarySummation" : "ram:SpecifiedTradeSettlementHeaderMonetarySummation");
             Z.TradeSettlement.MonetarySummation = new iXML.MonetarySummation
@@ -231,6 +232,12 @@ namespace AlviNia
             XmlNode stl = N(li, "ram:Specified" + L + "TradeSettlement");
             XmlNode prd = N(li, "ram:SpecifiedTradeProduct");
             XmlNode gross = N(agr, "ram:GrossPriceProductTradePrice");
+            iXML.AppliedTradeAllowanceCharge[] ac = All(gross, "ram:AppliedTradeAllowanceCharge", n => new iXML.AppliedTradeAllowanceCharge { ChargeIndicator = Bool(n, "ram:ChargeIndicator"), ActualAmount = Amt(n, "ram:ActualAmount"), BasisAmount = Amt(n, "ram:BasisAmount"), Reason = T(n, "ram:Reason"), ReasonCode = T(n, "ram:ReasonCode"), CalculationPercent = T(n, "ram:CalculationPercent") });
+            if (ac != null)
+            {
+                // SaveXML writes the gross price's basis quantity from the first allowance's
+                ac[0].BasisQuantity = Qty(gross, "ram:BasisQuantity");
+            }
             iXML.TradeItem t = new iXML.TradeItem();
             t.PositionNumber_LineID = T(li, "ram:AssociatedDocumentLineDocument/ram:LineID");
             t.Note = All(li, "ram:AssociatedDocumentLineDocument/ram:IncludedNote", n => new iXML.TradeItemNote { ContentCode = T(n, "ram:ContentCode"), Content = All(n, "ram:Content", x => x.InnerText), SubjectCode = T(n, "ram:SubjectCode") });
@@ -248,13 +255,9 @@ namespace AlviNia
                 BuyerOrderReferencedDocument = RefDoc(N(agr, "ram:BuyerOrderReferencedDocument")),
                 QuotationReferencedDocument = RefDoc(N(agr, "ram:QuotationReferencedDocument")),
                 ContractReferencedDocument = RefDoc(N(agr, "ram:ContractReferencedDocument")),
-                UltimateCustomerOrderReferencedDocument = RefDoc(N(agr, "ram:UltimateCustomerOrderReferencedDocument")),
+                UltimateCustomerOrderReferencedDocument = RefDoc(N(agr, RdV1 ? "ram:CustomerOrderReferencedDocument" : "ram:UltimateCustomerOrderReferencedDocument")),
                 AdditionalReferencedDocument = Attached(N(agr, "ram:AdditionalReferencedDocument")),
-                GrossPriceProductTradePrice = new iXML.GrossPriceProductTradePrice
-                {
-                    ChargeAmount = Amt(gross, "ram:ChargeAmount"),
-                    AppliedTradeAllowanceCharge = All(gross, "ram:AppliedTradeAllowanceCharge", n => new iXML.AppliedTradeAllowanceCharge { ChargeIndicator = Bool(n, "ram:ChargeIndicator"), BasisQuantity = Qty(n, "ram:BasisQuantity"), ActualAmount = Amt(n, "ram:ActualAmount"), BasisAmount = Amt(n, "ram:BasisAmount"), Reason = T(n, "ram:Reason"), ReasonCode = T(n, "ram:ReasonCode"), CalculationPercent = T(n, "ram:CalculationPercent") }),
-                },
+                GrossPriceProductTradePrice = new iXML.GrossPriceProductTradePrice { ChargeAmount = Amt(gross, "ram:ChargeAmount"), AppliedTradeAllowanceCharge = ac },
                 NetPriceProductTradePrice = new iXML.NetPriceProductTradePrice { ChargeAmount = Amt(agr, "ram:NetPriceProductTradePrice/ram:ChargeAmount"), BasisQuantity = Qty(agr, "ram:NetPriceProductTradePrice/ram:BasisQuantity") },
             };
             t.TradeDelivery = new iXML.TradeDelivery { BilledQuantity = Qty(li, "ram:Specified" + L + "TradeDelivery/ram:BilledQuantity"), PackageQuantity = Qty(li, "ram:Specified" + L + "TradeDelivery/ram:PackageQuantity") };
@@ -289,28 +292,36 @@ namespace AlviNia
             };
         }
 
-        // A referenced document: 1.0 writes ram:IssueDateTime, 2.x ram:FormattedIssueDateTime/qdt:DateTimeString.
+        // A referenced document. 1.0: ram:ID (the issuer's ID), ram:IssueDateTime as text; 2.x: ram:IssuerAssignedID,
+        // ram:URIID (kept in ID), ram:FormattedIssueDateTime/qdt:DateTimeString; an embedded file goes to TempFolder.
         private iXML.OrderReferencedDocument RefDoc(XmlNode d)
         {
-            iXML.DocumentDate dt = RdV1 ? new iXML.DocumentDate { Document_Date = T(d, "ram:IssueDateTime"), Document_DateFormat = At(d, "ram:IssueDateTime", "format") } : new iXML.DocumentDate { Document_Date = T(d, "ram:FormattedIssueDateTime/qdt:DateTimeString"), Document_DateFormat = At(d, "ram:FormattedIssueDateTime/qdt:DateTimeString", "format") };
+            iXML.DocumentDate dt = RdV1 ? new iXML.DocumentDate { Document_Date = T(d, "ram:IssueDateTime"), Document_DateFormat = "" } : DateOf(d, "ram:FormattedIssueDateTime", "qdt:DateTimeString");
+            XmlElement bin = N(d, "ram:AttachmentBinaryObject") as XmlElement;
+            string file = "";
+            if (bin != null && Strings.Len(bin.GetAttribute("filename")) > 0)
+            {
+                file = Path.Combine(Directory.CreateDirectory(Path.Combine(TempFolder, Guid.NewGuid().ToString("N"))).FullName, Path.GetFileName(bin.GetAttribute("filename")));
+                File.WriteAllBytes(file, Convert.FromBase64String(bin.InnerText));
+            }
             return new iXML.OrderReferencedDocument
             {
-                ID = T(d, "ram:ID"),
-                IssuerAssignedID = T(d, "ram:IssuerAssignedID"),
+                ID = T(d, RdV1 ? "ram:ID" : "ram:URIID"),
+                IssuerAssignedID = T(d, RdV1 ? "ram:ID" : "ram:IssuerAssignedID"),
                 LineID = T(d, "ram:LineID"),
                 Name = T(d, "ram:Name"),
                 TypeCode = T(d, "ram:TypeCode"),
                 ReferenceTypeCode = T(d, "ram:ReferenceTypeCode"),
                 Document_Date = dt.Document_Date,
                 Document_DateFormat = dt.Document_DateFormat,
-                AttachmentBinaryObject = new iXML.DocFile { mimeCode = At(d, "ram:AttachmentBinaryObject", "mimeCode"), FileName = At(d, "ram:AttachmentBinaryObject", "filename") },
+                AttachmentBinaryObject = new iXML.DocFile { mimeCode = At(d, "ram:AttachmentBinaryObject", "mimeCode"), FileName = file },
             };
         }
 
         private iXML.Attachment Attached(XmlNode d)
         {
             iXML.OrderReferencedDocument r = RefDoc(d);
-            return new iXML.Attachment { IssuerAssignedID = r.IssuerAssignedID, URIID = T(d, "ram:URIID"), LineID = r.LineID, TypeCode = r.TypeCode, ReferenceTypeCode = r.ReferenceTypeCode, Names = All(d, "ram:Name", n => n.InnerText), AttachmentBinaryObject = r.AttachmentBinaryObject, FormattedIssueDateTime = new iXML.DocumentDate { Document_Date = r.Document_Date, Document_DateFormat = r.Document_DateFormat } };
+            return new iXML.Attachment { IssuerAssignedID = r.IssuerAssignedID, URIID = RdV1 ? "" : r.ID, LineID = r.LineID, TypeCode = r.TypeCode, ReferenceTypeCode = r.ReferenceTypeCode, Names = All(d, "ram:Name", n => n.InnerText), AttachmentBinaryObject = r.AttachmentBinaryObject, FormattedIssueDateTime = new iXML.DocumentDate { Document_Date = r.Document_Date, Document_DateFormat = r.Document_DateFormat } };
         }
 
         private iXML.FinancialAccount Account(XmlNode pm, string Party, string Role)
@@ -363,9 +374,9 @@ namespace AlviNia
             return new iXML.Quantity { BasisQuantity = T(n, path), UnitCode = At(n, path, "unitCode") };
         }
 
-        private iXML.DocumentDate DateOf(XmlNode n, string path)
+        private iXML.DocumentDate DateOf(XmlNode n, string path, string child = "udt:DateTimeString")
         {
-            return new iXML.DocumentDate { Document_Date = T(n, path + "/udt:DateTimeString"), Document_DateFormat = At(n, path + "/udt:DateTimeString", "format") };
+            return new iXML.DocumentDate { Document_Date = T(n, path + "/" + child), Document_DateFormat = At(n, path + "/" + child, "format") };
         }
 
         // every node on the path mapped, or null when there is none (as the struct's arrays start)
