@@ -21,15 +21,25 @@ namespace AlviNia
 		/// </summary>
 		public bool SignPDF(string InputPDFPath, string Licensekey, [Optional, DefaultParameterValue("")] string CertificateSerialNumber, [Optional, DefaultParameterValue(2)] int SignatureHashtype, [Optional, DefaultParameterValue("I have seen this document")] string SignReason, [Optional, DefaultParameterValue("")] string SignContact, [Optional, DefaultParameterValue("")] string SignLocation, [Optional, DefaultParameterValue("")] string OutputPDFPath, [Optional, DefaultParameterValue("")] string SignatureImagePath, [Optional, DefaultParameterValue(0d)] double SignatureLeft, [Optional, DefaultParameterValue(0d)] double SignatureTop, [Optional, DefaultParameterValue(0d)] double SignatureWidth, [Optional, DefaultParameterValue(0d)] double SignatureHeight, [Optional, DefaultParameterValue(1)] int SignPage, [Optional, DefaultParameterValue("")] string InputPDFPassword, [Optional, DefaultParameterValue(true)] bool DoOverWrite, [Optional, DefaultParameterValue("")] string TSAURL, [Optional, DefaultParameterValue(30000)] int signatureLength, [Optional, DefaultParameterValue(false)] bool SizeIsPercent, [Optional, DefaultParameterValue(false)] bool ForceSettingsGUI, [Optional, DefaultParameterValue(false)] bool StopIfCertNotFound, [Optional, DefaultParameterValue("")] ref string LastErrorSTR, [Optional, DefaultParameterValue(false)] bool DoCAdES, [Optional, DefaultParameterValue(false)] bool IncludeCRL, [Optional, DefaultParameterValue("")] string PIN, [Optional, DefaultParameterValue("")] ref string CertificateEmailAddress, [Optional, DefaultParameterValue("")] string RenderText, [Optional, DefaultParameterValue(false)] bool RenderOnImage, [Optional, DefaultParameterValue(true)] bool StichOnTopOfEachOther, [Optional, DefaultParameterValue(null)] ref X509Certificate2 Usedx509)
 		{
+			if (!(this.pdf.get_Licensed(this._LicenseKey) | this.get_Licensed(Licensekey) | this._Licensed))
+			{
+				LastErrorSTR = "Not Licensed";
+				this._LastError = LastErrorSTR;
+				return false;
+			}
+			return this.SignLicensed(InputPDFPath, Licensekey, CertificateSerialNumber, SignatureHashtype, SignReason, SignContact, SignLocation, OutputPDFPath, SignatureImagePath, SignatureLeft, SignatureTop, SignatureWidth, SignatureHeight, SignPage, InputPDFPassword, DoOverWrite, TSAURL, signatureLength, SizeIsPercent, ForceSettingsGUI, StopIfCertNotFound, ref LastErrorSTR, DoCAdES, IncludeCRL, PIN, ref CertificateEmailAddress, RenderText, RenderOnImage, StichOnTopOfEachOther, ref Usedx509);
+		}
+
+		/// <summary>
+		/// SignPDF after its licence check; AlviNia.XML.SignPDF calls it after its own.
+		/// </summary>
+		internal bool SignLicensed(string InputPDFPath, string Licensekey, string CertificateSerialNumber, int SignatureHashtype, string SignReason, string SignContact, string SignLocation, string OutputPDFPath, string SignatureImagePath, double SignatureLeft, double SignatureTop, double SignatureWidth, double SignatureHeight, int SignPage, string InputPDFPassword, bool DoOverWrite, string TSAURL, int signatureLength, bool SizeIsPercent, bool ForceSettingsGUI, bool StopIfCertNotFound, ref string LastErrorSTR, bool DoCAdES, bool IncludeCRL, string PIN, ref string CertificateEmailAddress, string RenderText, bool RenderOnImage, bool StichOnTopOfEachOther, ref X509Certificate2 Usedx509)
+		{
 			bool result = false;
 			string error = "";
 			try
 			{
-				if (!(this.pdf.get_Licensed(this._LicenseKey) | this.get_Licensed(Licensekey) | this._Licensed))
-				{
-					error = "Not Licensed";
-				}
-				else if (!File.Exists(InputPDFPath))
+				if (!File.Exists(InputPDFPath))
 				{
 					error = "file not found: " + InputPDFPath;
 				}

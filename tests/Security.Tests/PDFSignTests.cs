@@ -28,7 +28,7 @@ namespace Security.Tests
         static readonly string Folder = Directory.CreateDirectory(Path.Combine(TestCertificates.Folder, "sign")).FullName;
 
         // a one-page PDF (300 x 300 points)
-        static string Input(string name, string folder = null)
+        internal static string Input(string name, string folder = null)
         {
             string path = Path.Combine(folder ?? Folder, name);
             File.WriteAllBytes(path, JalroMexNewLibTests.Pdf("",
@@ -40,7 +40,7 @@ namespace Security.Tests
         }
 
         // the file's last signature: its byte range covers the whole file but /Contents, and its CMS verifies over it
-        static SignerInformation Verified(string path)
+        internal static SignerInformation Verified(string path)
         {
             byte[] file = File.ReadAllBytes(path);
             string text = Latin1.GetString(file);

@@ -65,5 +65,18 @@ namespace Security.Tests
             Assert.Empty(xml.SignXML(Invoice("unlicensed.xml"), Cert.Thumbprint, ref signature, "some key"));
             Assert.Equal("Not Licensed", xml.Last_Error);
         }
+
+        [Fact]
+        public void Licensed_XML_SignPDF_hands_on_to_AlviNia_PDF_and_the_signature_verifies()
+        {
+            string err = "", mail = "";
+            X509Certificate2 used = null;
+            string output = Path.Combine(Path.GetDirectoryName(PDFSignTests.Input("xml-sign.pdf")), "xml-signed.pdf");
+            Assert.True(Licence.Licensed(new XML()).SignPDF(PDFSignTests.Input("xml-sign.pdf"), "", "C3B2A1908F7E6D5C", OutputPDFPath: output, LastErrorSTR: ref err, CertificateEmailAddress: ref mail, Usedx509: ref used), err);
+            PDFSignTests.Verified(output);
+            Assert.Equal("00C3B2A1908F7E6D5C", used.SerialNumber);
+            Assert.False(new XML().SignPDF(PDFSignTests.Input("xml-unlicensed.pdf"), "some key", "C3B2A1908F7E6D5C", LastErrorSTR: ref err, CertificateEmailAddress: ref mail, Usedx509: ref used));
+            Assert.Equal("Not Licensed", err);
+        }
     }
 }
