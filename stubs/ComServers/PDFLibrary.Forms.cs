@@ -1,6 +1,7 @@
 // Part of the PDF engine stand-in (see PDFLibrary.cs): the form fields of the selected document
 // (1-based in the order FindFormFieldByTitle counts them), their fonts and flattening, and the
 // document's XMP metadata, through iTextSharp's AcroFields, PdfStamper.FormFlattening and XmpMetadata.
+// Its PDF/A mode only marks the document PDF/A in the XMP: no colour or font conversion.
 using System;
 using System.Collections.Generic;
 using System.Linq;
