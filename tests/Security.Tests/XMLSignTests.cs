@@ -3,7 +3,11 @@ using System.Security.Cryptography.X509Certificates;
 using System.Security.Cryptography.Xml;
 using System.Text;
 using System.Xml;
+using System.Linq;
 using AlviNia;
+using DocumentFormat.OpenXml.Packaging;
+using UglyToad.PdfPig;
+using W = DocumentFormat.OpenXml.Wordprocessing;
 using Xunit;
 
 namespace Security.Tests
@@ -77,6 +81,47 @@ namespace Security.Tests
             Assert.Equal("00C3B2A1908F7E6D5C", used.SerialNumber);
             Assert.False(new XML().SignPDF(PDFSignTests.Input("xml-unlicensed.pdf"), "some key", "C3B2A1908F7E6D5C", LastErrorSTR: ref err, CertificateEmailAddress: ref mail, Usedx509: ref used));
             Assert.Equal("Not Licensed", err);
+        }
+
+        static string DocxText(string path)
+        {
+            using (WordprocessingDocument docx = WordprocessingDocument.Open(path, false))
+                return string.Join("|", docx.MainDocumentPart.Document.Body.Descendants<W.Paragraph>().Select(p => p.InnerText));
+        }
+
+        [Fact]
+        public void Licensed_CreateDocFromXML_fills_the_internal_and_an_own_template_and_ConvertDOCX2PDF_makes_a_PDF_of_it()
+        {
+            XML xml = XMLSaveTests.Invoice();
+            string invoice = AlviNiaPdfTests.NewPath("doc-invoice.xml");
+            iXML.ZUGFeRDVersion version = iXML.ZUGFeRDVersion.xInvoice;
+            Assert.True(xml.SaveXML(invoice, "", ref version), xml.Last_Error);
+
+            string template = "", docx = AlviNiaPdfTests.NewPath("internal.docx");
+            Assert.True(xml.CreateDocFromXML(invoice, docx, ref template), xml.Last_Error);
+            Assert.True(File.Exists(template));
+            string text = DocxText(docx);
+            foreach (string value in new[] { "R-1", "Apfel", "Birne", "20.83" })
+                Assert.Contains(value, text);
+
+            string own = AlviNiaPdfTests.NewPath("own-template.docx");
+            using (WordprocessingDocument doc = WordprocessingDocument.Create(own, DocumentFormat.OpenXml.WordprocessingDocumentType.Document))
+                doc.AddMainDocumentPart().Document = new W.Document(new W.Body(
+                    new W.Paragraph(new W.Run(new W.Text("Number ")), new W.SimpleField { Instruction = " MERGEFIELD InvoiceNumber " }),
+                    new W.Table(new W.TableRow(new W.TableCell(new W.Paragraph(new W.SimpleField { Instruction = " MERGEFIELD ItemName " }))))));
+            string filled = AlviNiaPdfTests.NewPath("own.docx");
+            Assert.True(xml.CreateDocFromXML(invoice, filled, ref own), xml.Last_Error);
+            Assert.Equal("Number R-1|Apfel|Birne", DocxText(filled));
+
+            string pdf = "";
+            Assert.True(xml.ConvertDOCX2PDF(filled, ref pdf), xml.Last_Error);
+            Assert.Equal(Path.ChangeExtension(filled, ".pdf"), pdf);
+            using (PdfDocument read = PdfDocument.Open(pdf))
+                Assert.Contains("Number R-1", string.Concat(read.GetPages().Select(p => p.Text)));
+            Assert.False(xml.ConvertDOCX2PDF(filled, ref pdf, false));
+            XML unlicensed = new XML();
+            Assert.False(unlicensed.CreateDocFromXML(invoice, filled, ref own, "some key"));
+            Assert.Equal("Not Licensed", unlicensed.Last_Error);
         }
     }
 }
