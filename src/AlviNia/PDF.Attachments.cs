@@ -64,14 +64,26 @@ namespace AlviNia
 		}
 
 		/// <summary>
+		/// The gate of get_AttachmentCount; "Not Licensed" in _LastError when it fails.
+		/// </summary>
+		private bool CheckLicense(string LicenseKey)
+		{
+			if (this.pdf.get_Licensed(this._LicenseKey) | this.get_Licensed(LicenseKey) | this._Licensed)
+			{
+				return true;
+			}
+			this._LastError = "Not Licensed";
+			return false;
+		}
+
+		/// <summary>
 		/// Opens the PDF through the engine with the owner password; on success the path and the
 		/// password are kept for the attachment members.
 		/// </summary>
 		public bool LoadPDF2Mem(string PDFFilePath, string OwnwerPass = "", string LicenseKey = "")
 		{
-			if (!(this.pdf.get_Licensed(this._LicenseKey) | this.get_Licensed(LicenseKey) | this._Licensed))
+			if (!this.CheckLicense(LicenseKey))
 			{
-				this._LastError = "Not Licensed";
 				return false;
 			}
 			if (!Opens(PDFFilePath, OwnwerPass, LicenseKey, ref this._LastError))

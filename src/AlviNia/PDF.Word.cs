@@ -9,10 +9,9 @@ namespace AlviNia
 	{
 		public bool ConvertDOC2PDFA(string InputDOC, string OutputPDF, string Licensekey, [Optional, DefaultParameterValue("")] ref string FunctionError)
 		{
-			if (!(this.pdf.get_Licensed(this._LicenseKey) | this.get_Licensed(Licensekey) | this._Licensed))
+			if (!this.CheckLicense(Licensekey))
 			{
-				this._LastError = "Not Licensed";
-				FunctionError = "Not Licensed";
+				FunctionError = this._LastError;
 				return false;
 			}
 			if (!WordToPDFA(InputDOC, OutputPDF, ref FunctionError))

@@ -69,22 +69,13 @@ namespace AlviNia
             return new iXML.OrderReferencedDocument { ID = EntryText(ID), IssuerAssignedID = EntryBlank(IssuerAssignedID) ? EntryText(ID) : IssuerAssignedID, LineID = EntryText(LineID), Name = "", TypeCode = "", ReferenceTypeCode = EntryText(ReferenceTypeCode), Document_Date = D.Document_Date, Document_DateFormat = D.Document_DateFormat };
         }
 
-        // The first error is kept.
-        private void EntryError(string Message)
-        {
-            if (EntryBlank(Last_Error))
-            {
-                Last_Error = Message;
-            }
-        }
-
         private bool EntryInRange(Array Items, long Index)
         {
             if (Items != null && Index >= 0 && Index < Items.Length)
             {
                 return true;
             }
-            EntryError("Index " + Conversions.ToString(Index) + " is out of range");
+            SetError("Index " + Conversions.ToString(Index) + " is out of range");
             return false;
         }
 
@@ -178,7 +169,7 @@ namespace AlviNia
             catch (Exception exc)
             {
                 ProjectData.SetProjectError(exc);
-                EntryError(exc.Message);
+                SetError(exc.Message);
                 ProjectData.ClearProjectError();
             }
         }
@@ -335,7 +326,7 @@ namespace AlviNia
             }
             if (LineIDs.Contains(PositionID))
             {
-                EntryError("LineID " + PositionID + " can only exist once per position");
+                SetError("LineID " + PositionID + " can only exist once per position");
                 return -1;
             }
 
@@ -726,7 +717,7 @@ namespace AlviNia
             {
                 return true;
             }
-            EntryError("File not found: " + EntryText(FilePath));
+            SetError("File not found: " + EntryText(FilePath));
             return false;
         }
 
@@ -764,7 +755,7 @@ namespace AlviNia
                 case iXML.WhichReferencedDocument.ContractReferencedDocument: A.ContractReferencedDocument = D; break;
                 case iXML.WhichReferencedDocument.UltimateCustomerOrderReferencedDocument: A.UltimateCustomerOrderReferencedDocument = D; break;
                 default:
-                    EntryError("Referenced document type not specified");
+                    SetError("Referenced document type not specified");
                     return false;
             }
             return true;
@@ -786,7 +777,7 @@ namespace AlviNia
             }
             if (ReferencedFileType != iXML.WhichReferencedFile.LineItem_AdditionalReferencedDocument)
             {
-                EntryError("Referenced file type not specified");
+                SetError("Referenced file type not specified");
                 return false;
             }
             ZUGFeRDData.TradeItems[PositionNO].TradeAgreement.AdditionalReferencedDocument = new iXML.Attachment { IssuerAssignedID = EntryText(IssuerAssignedID), URIID = EntryText(URIID), LineID = EntryText(LineID), TypeCode = EntryText(TypeCode), ReferenceTypeCode = EntryText(ReferenceTypeCode), Names = EntryBlank(Name) ? null : new[] { Name }, AttachmentBinaryObject = new iXML.DocFile { mimeCode = EntryText(MimeType), FileName = FilePath, MimeType = EntryText(MimeType) }, FormattedIssueDateTime = EntryDate(IssueDateTime, Document_DateFormat) };

@@ -74,6 +74,26 @@ namespace AlviNia
             return _licensed;
         }
 
+        // The gate of get_AttachmentCount.
+        private bool CheckLicense(string LicenseKey)
+        {
+            if (pdf.get_Licensed(LicenseString) | get_Licensed(LicenseKey) | _licensed)
+            {
+                return true;
+            }
+            LastError = "Not Licensed";
+            return false;
+        }
+
+        // The first error is kept.
+        private void SetError(string Message)
+        {
+            if (Operators.CompareString(Last_Error ?? "", "", false) == 0)
+            {
+                Last_Error = Message;
+            }
+        }
+
         public string TempFolder
         {
             get
@@ -84,9 +104,8 @@ namespace AlviNia
 
         public bool LoadPDF2Mem(string PDFFilePath, [Optional, DefaultParameterValue("")] string OwnwerPass, [Optional, DefaultParameterValue("")] string LicenseKey)
         {
-            if (!(pdf.get_Licensed(LicenseString) | get_Licensed(LicenseKey) | _licensed))
+            if (!CheckLicense(LicenseKey))
             {
-                LastError = "Not Licensed";
                 return false;
             }
             if (!PDF.Opens(PDFFilePath, OwnwerPass, LicenseKey, ref Last_Error))

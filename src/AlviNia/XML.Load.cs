@@ -16,9 +16,8 @@ namespace AlviNia
 
         public XmlDocument LoadXML(string XMLPath, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string LicenseKey)
         {
-            if (!(pdf.get_Licensed(LicenseString) | get_Licensed(LicenseKey) | _licensed))
+            if (!CheckLicense(LicenseKey))
             {
-                LastError = "Not Licensed";
                 return null;
             }
             return FillInvoice(XMLPath);

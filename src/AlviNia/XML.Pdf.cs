@@ -19,26 +19,6 @@ namespace AlviNia
         private const string XMPZUGFeRD2 = "urn:zugferd:pdfa:CrossIndustryDocument:invoice:2p0#";
         private const string RDFURI = "http://www.w3.org/1999/02/22-rdf-syntax-ns#";
 
-        // The gate of get_AttachmentCount.
-        private bool CheckLicense(string LicenseKey)
-        {
-            if (pdf.get_Licensed(LicenseString) | get_Licensed(LicenseKey) | _licensed)
-            {
-                return true;
-            }
-            LastError = "Not Licensed";
-            return false;
-        }
-
-        // The first error is kept.
-        private void SetError(string Message)
-        {
-            if (Operators.CompareString(Last_Error ?? "", "", false) == 0)
-            {
-                Last_Error = Message;
-            }
-        }
-
         private JalroMexNewLib OpenPDF(string InputPDF, string LicenseKey)
         {
             JalroMexNewLib lib = new JalroMexNewLib(LicenseKey, "", "", true, true);

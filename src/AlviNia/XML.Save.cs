@@ -13,9 +13,8 @@ namespace AlviNia
     {
         public bool SaveXML(string XMLPath, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string LicenseKey, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(iXML.ZUGFeRDVersion.auto)] ref iXML.ZUGFeRDVersion ZUGFeRDInvoiceStandard)
         {
-            if (!(pdf.get_Licensed(LicenseString) | get_Licensed(LicenseKey) | _licensed))
+            if (!CheckLicense(LicenseKey))
             {
-                LastError = "Not Licensed";
                 return false;
             }
             if (EntryBlank(XMLPath))

@@ -17,9 +17,8 @@ namespace AlviNia
         /// </summary>
         public byte[] SignXML(string XMLPath, string CertHash, [Optional, DefaultParameterValue(null)] ref XmlElement XMLData, [Optional, DefaultParameterValue("")] string Licensekey)
         {
-            if (!(pdf.get_Licensed(LicenseString) | get_Licensed(Licensekey) | _licensed))
+            if (!CheckLicense(Licensekey))
             {
-                LastError = "Not Licensed";
                 return new byte[0];
             }
             try
@@ -91,9 +90,8 @@ namespace AlviNia
         /// </summary>
         public bool SignPDF(string InputPDFPath, string Licensekey, [Optional, DefaultParameterValue("")] string CertificateSerialNumber, [Optional, DefaultParameterValue(2)] int SignatureHashtype, [Optional, DefaultParameterValue("I have seen this document")] string SignReason, [Optional, DefaultParameterValue("")] string SignContact, [Optional, DefaultParameterValue("")] string SignLocation, [Optional, DefaultParameterValue("")] string OutputPDFPath, [Optional, DefaultParameterValue("")] string SignatureImagePath, [Optional, DefaultParameterValue(0d)] double SignatureLeft, [Optional, DefaultParameterValue(0d)] double SignatureTop, [Optional, DefaultParameterValue(0d)] double SignatureWidth, [Optional, DefaultParameterValue(0d)] double SignatureHeight, [Optional, DefaultParameterValue(1)] int SignPage, [Optional, DefaultParameterValue("")] string InputPDFPassword, [Optional, DefaultParameterValue(true)] bool DoOverWrite, [Optional, DefaultParameterValue("")] string TSAURL, [Optional, DefaultParameterValue(30000)] int signatureLength, [Optional, DefaultParameterValue(false)] bool SizeIsPercent, [Optional, DefaultParameterValue(false)] bool ForceSettingsGUI, [Optional, DefaultParameterValue(false)] bool StopIfCertNotFound, [Optional, DefaultParameterValue("")] ref string LastErrorSTR, [Optional, DefaultParameterValue(false)] bool DoCAdES, [Optional, DefaultParameterValue(false)] bool IncludeCRL, [Optional, DefaultParameterValue("")] string PIN, [Optional, DefaultParameterValue("")] ref string CertificateEmailAddress, [Optional, DefaultParameterValue("")] string RenderText, [Optional, DefaultParameterValue(false)] bool RenderOnImage, [Optional, DefaultParameterValue(true)] bool StichOnTopOfEachOther, [Optional, DefaultParameterValue(null)] ref X509Certificate2 Usedx509)
         {
-            if (!(pdf.get_Licensed(LicenseString) | get_Licensed(Licensekey) | _licensed))
+            if (!CheckLicense(Licensekey))
             {
-                LastError = "Not Licensed";
                 LastErrorSTR = Last_Error;
                 return false;
             }

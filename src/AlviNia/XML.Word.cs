@@ -42,9 +42,8 @@ namespace AlviNia
         /// </summary>
         public bool CreateDocFromXML(string XMLPath, string OutputDocPath, [Optional, DefaultParameterValue("")] ref string DocxTemplatePath, [Optional, DefaultParameterValue("")] string Licensekey, [Optional, DefaultParameterValue(true)] bool DoOverWrite, [Optional, DefaultParameterValue("")] string AdditionalAttachment)
         {
-            if (!(pdf.get_Licensed(LicenseString) | get_Licensed(Licensekey) | _licensed))
+            if (!CheckLicense(Licensekey))
             {
-                LastError = "Not Licensed";
                 return false;
             }
             try
@@ -103,9 +102,8 @@ namespace AlviNia
         /// </summary>
         public bool ConvertDOCX2PDF(string Input_DOCX_Path, [Optional, DefaultParameterValue("")] ref string Output_PDF_Path, [Optional, DefaultParameterValue(true)] bool DoOverWrite, [Optional, DefaultParameterValue("")] string Licensekey)
         {
-            if (!(pdf.get_Licensed(LicenseString) | get_Licensed(Licensekey) | _licensed))
+            if (!CheckLicense(Licensekey))
             {
-                LastError = "Not Licensed";
                 return false;
             }
             if (string.IsNullOrEmpty(Output_PDF_Path))
