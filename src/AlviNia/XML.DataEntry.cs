@@ -575,6 +575,8 @@ namespace AlviNia
             if (isDirectDebit)
             {
                 P.DebtorFinancialAccount = A;
+                if (!EntryBlank(DirectDebitID))
+                    ZUGFeRDData.TradeSettlement.CreditorReferenceID = EntryText(DirectDebitID);
             }
             else
             {

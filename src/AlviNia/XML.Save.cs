@@ -128,7 +128,7 @@ namespace AlviNia
                         Add(card, "ID", m.SettlementFinancialCard.ID);
                         Add(card, "CardholderName", m.SettlementFinancialCard.CardholderName);
                     }
-                    Account(pm, "PayerPartyDebtorFinancialAccount", m.DebtorFinancialAccount);
+                    Account(pm, "PayerPartyDebtorFinancialAccount", V1 ? m.DebtorFinancialAccount : new iXML.FinancialAccount { IBANID = m.DebtorFinancialAccount.IBANID });
                     Account(pm, "PayeePartyCreditorFinancialAccount", m.CreditorFinancialAccount);
                     if (V1)
                         Institution(pm, "PayerSpecifiedDebtorFinancialInstitution", m.DebtorFinancialAccount.FinancialInstitution);
@@ -187,7 +187,7 @@ namespace AlviNia
                 Amt(su, "AllowanceTotalAmount", ms.AllowanceTotalAmount);
                 Amt(su, "TaxBasisTotalAmount", ms.TaxBasisTotalAmount);
                 Amt(su, "TaxTotalAmount", ms.TaxTotalAmount.Value, ms.TaxTotalAmount.CurrencyID, true);
-                if (!V1)
+                if (!V1 && !SpecifiedDocumentContextParameterSTR.EndsWith(":factur-x.eu:1p0:basic"))
                     Amt(su, "RoundingAmount", ms.RoundingAmount);
                 Amt(su, "GrandTotalAmount", ms.GrandTotalAmount);
                 Amt(su, "TotalPrepaidAmount", ms.TotalPrepaidAmount);

@@ -84,10 +84,13 @@ namespace Security.Tests
             XmlNamespaceManager ns = Save(Invoice(iXML.ZUGFeRDProfile.basic), ref written, out XmlDocument doc);
             Assert.Equal(iXML.ZUGFeRDVersion.xInvoice, written);
             Assert.Equal("urn:cen.eu:en16931:2017#compliant#urn:factur-x.eu:1p0:basic", Guideline(doc, ns));
+            // BASIC has no RoundingAmount; EN16931, EXTENDED and XRechnung keep it
+            Assert.Null(doc.SelectSingleNode("//ram:RoundingAmount", ns));
 
             written = iXML.ZUGFeRDVersion.xInvoice;
             ns = Save(Invoice(iXML.ZUGFeRDProfile.extended), ref written, out doc);
             Assert.Equal("urn:cen.eu:en16931:2017#conformant#urn:factur-x.eu:1p0:extended", Guideline(doc, ns));
+            Assert.NotNull(doc.SelectSingleNode("//ram:RoundingAmount", ns));
 
             XML x = Invoice();
             x.ZUGFeRDData.VersionProperties.IsXRechnung = true;
@@ -97,6 +100,25 @@ namespace Security.Tests
             written = iXML.ZUGFeRDVersion.ZUGFeRD;
             ns = Save(Invoice(iXML.ZUGFeRDProfile.extended), ref written, out doc);
             Assert.Equal("urn:ferd:CrossIndustryDocument:invoice:1p0:extended", Guideline(doc, ns));
+        }
+
+        [Fact]
+        public void SaveXML_licensed_2x_direct_debit_writes_the_creditor_ID_read_back_and_only_the_payer_IBAN()
+        {
+            XML x = Invoice();
+            x.AddPaymentMeans(iXML.Payment_Means.SEPA_direct_debit, "Lastschrift", "DE02120300000000202051", "Käufer AG", "4711", isDirectDebit: true, DirectDebitID: "DE98ZZZ09999999999");
+            iXML.ZUGFeRDVersion written = iXML.ZUGFeRDVersion.xInvoice;
+            XmlNamespaceManager ns = Save(x, ref written, out XmlDocument doc);
+            string stl = "//ram:ApplicableHeaderTradeSettlement/";
+            Assert.Equal("DE98ZZZ09999999999", doc.SelectSingleNode(stl + "ram:CreditorReferenceID", ns).InnerText);
+            XmlNode debtor = doc.SelectSingleNode(stl + "ram:SpecifiedTradeSettlementPaymentMeans/ram:PayerPartyDebtorFinancialAccount", ns);
+            Assert.Equal("<ram:IBANID xmlns:ram=\"" + ns.LookupNamespace("ram") + "\">DE02120300000000202051</ram:IBANID>", debtor.InnerXml);
+
+            string path = Path.Combine(Folder, "debit.xml");
+            doc.Save(path);
+            XML y = Licence.Licensed(new XML());
+            Assert.NotNull(y.LoadXML(path));
+            Assert.Equal("DE98ZZZ09999999999", y.ZUGFeRDData.TradeSettlement.CreditorReferenceID);
         }
 
         [Fact]
