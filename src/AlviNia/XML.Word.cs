@@ -126,7 +126,35 @@ namespace AlviNia
 
         private static IEnumerable<string> MergeFieldNames(OpenXmlElement Root)
         {
-            return Root.Descendants<SimpleField>().Select(f => MergeFieldName(f.Instruction?.Value)).Concat(Root.Descendants<FieldCode>().Select(c => MergeFieldName(c.Text))).Where(n => n != null);
+            return Root.Descendants<SimpleField>().Select(f => MergeFieldName(f.Instruction?.Value)).Concat(ComplexFields(Root).Select(f => MergeFieldName(f.Key))).Where(n => n != null);
+        }
+
+        /// <summary>
+        /// The complex fields under Root: each the runs from its begin to its end mark, keyed by its
+        /// code, the text of all its instrText runs before the separate mark (Word may split it).
+        /// </summary>
+        private static List<KeyValuePair<string, List<Run>>> ComplexFields(OpenXmlElement Root)
+        {
+            List<KeyValuePair<string, List<Run>>> fields = new List<KeyValuePair<string, List<Run>>>();
+            foreach (FieldChar begin in Root.Descendants<FieldChar>().Where(c => c.FieldCharType?.Value == FieldCharValues.Begin))
+            {
+                List<Run> runs = new List<Run>();
+                string code = "";
+                bool separated = false;
+                for (Run run = begin.Parent as Run; run != null; run = run.NextSibling<Run>())
+                {
+                    runs.Add(run);
+                    FieldCharValues? mark = run.GetFirstChild<FieldChar>()?.FieldCharType?.Value;
+                    separated |= mark == FieldCharValues.Separate;
+                    code += separated ? "" : string.Concat(run.Elements<FieldCode>().Select(c => c.Text));
+                    if (mark == FieldCharValues.End)
+                    {
+                        break;
+                    }
+                }
+                fields.Add(new KeyValuePair<string, List<Run>>(code, runs));
+            }
+            return fields;
         }
 
         /// <summary>
@@ -143,29 +171,15 @@ namespace AlviNia
                     field.Parent.ReplaceChild(ValueRun(Invoice, Item, name), field);
                 }
             }
-            foreach (FieldCode code in Root.Descendants<FieldCode>().ToList())
+            foreach (KeyValuePair<string, List<Run>> field in ComplexFields(Root))
             {
-                string name = MergeFieldName(code.Text);
-                if (name == null || !(code.Parent is Run codeRun))
+                string name = MergeFieldName(field.Key);
+                if (name == null || field.Value[0].Parent == null)
                 {
                     continue;
                 }
-                Run first = codeRun;
-                while (first.PreviousSibling<Run>() != null && first.GetFirstChild<FieldChar>()?.FieldCharType?.Value != FieldCharValues.Begin)
-                {
-                    first = first.PreviousSibling<Run>();
-                }
-                Run last = codeRun;
-                while (last.NextSibling<Run>() != null && last.GetFirstChild<FieldChar>()?.FieldCharType?.Value != FieldCharValues.End)
-                {
-                    last = last.NextSibling<Run>();
-                }
-                first.InsertBeforeSelf(ValueRun(Invoice, Item, name));
-                for (Run run = first, next; run != null && run != last.NextSibling<Run>(); run = next)
-                {
-                    next = run.NextSibling<Run>();
-                    run.Remove();
-                }
+                field.Value[0].InsertBeforeSelf(ValueRun(Invoice, Item, name));
+                field.Value.ForEach(run => run.Remove());
             }
         }
 

@@ -104,14 +104,21 @@ namespace Security.Tests
             foreach (string value in new[] { "R-1", "Apfel", "Birne", "20.83" })
                 Assert.Contains(value, text);
 
+            // a complex field as Word writes it: begin, its code (maybe split over several runs), separate, result, end
+            System.Func<string, string[], W.Run[]> complex = (result, code) => new[] { new W.Run(new W.FieldChar { FieldCharType = W.FieldCharValues.Begin }) }
+                .Concat(code.Select(c => new W.Run(new W.FieldCode(c) { Space = DocumentFormat.OpenXml.SpaceProcessingModeValues.Preserve })))
+                .Concat(new[] { new W.Run(new W.FieldChar { FieldCharType = W.FieldCharValues.Separate }), new W.Run(new W.Text(result)), new W.Run(new W.FieldChar { FieldCharType = W.FieldCharValues.End }) }).ToArray();
             string own = AlviNiaPdfTests.NewPath("own-template.docx");
             using (WordprocessingDocument doc = WordprocessingDocument.Create(own, DocumentFormat.OpenXml.WordprocessingDocumentType.Document))
                 doc.AddMainDocumentPart().Document = new W.Document(new W.Body(
                     new W.Paragraph(new W.Run(new W.Text("Number ")), new W.SimpleField { Instruction = " MERGEFIELD InvoiceNumber " }),
+                    new W.Paragraph(new[] { new W.Run(new W.Text("Total: ") { Space = DocumentFormat.OpenXml.SpaceProcessingModeValues.Preserve }) }
+                        .Concat(complex("«GrandTotal»", new[] { " MERGEFIELD ", "GrandTotal \\* MERGEFORMAT " })).Concat(new[] { new W.Run(new W.Text(" ") { Space = DocumentFormat.OpenXml.SpaceProcessingModeValues.Preserve }) })
+                        .Concat(complex("«Currency»", new[] { " MERGEFIELD Currency " })).Concat(new[] { new W.Run(new W.Text(" due soon") { Space = DocumentFormat.OpenXml.SpaceProcessingModeValues.Preserve }) })),
                     new W.Table(new W.TableRow(new W.TableCell(new W.Paragraph(new W.SimpleField { Instruction = " MERGEFIELD ItemName " }))))));
             string filled = AlviNiaPdfTests.NewPath("own.docx");
             Assert.True(xml.CreateDocFromXML(invoice, filled, ref own), xml.Last_Error);
-            Assert.Equal("Number R-1|Apfel|Birne", DocxText(filled));
+            Assert.Equal("Number R-1|Total: 20.83 EUR due soon|Apfel|Birne", DocxText(filled));
 
             string pdf = "";
             Assert.True(xml.ConvertDOCX2PDF(filled, ref pdf), xml.Last_Error);
