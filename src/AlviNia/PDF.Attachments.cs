@@ -77,8 +77,9 @@ namespace AlviNia
 		}
 
 		/// <summary>
-		/// Opens the PDF through the engine with the owner password; on success the path and the
-		/// password are kept for the attachment members.
+		/// Opens the PDF through the engine with the owner password; the path and the password are
+		/// kept for the attachment members even when it does not open, so a later owner password
+		/// reads it and a failed load never leaves an earlier PDF's files.
 		/// </summary>
 		public bool LoadPDF2Mem(string PDFFilePath, string OwnwerPass = "", string LicenseKey = "")
 		{
@@ -86,13 +87,9 @@ namespace AlviNia
 			{
 				return false;
 			}
-			if (!Opens(PDFFilePath, OwnwerPass, LicenseKey, ref this._LastError))
-			{
-				return false;
-			}
 			this.PDFFileName = PDFFilePath;
 			this._OwnerPass = OwnwerPass;
-			return true;
+			return Opens(PDFFilePath, OwnwerPass, LicenseKey, ref this._LastError);
 		}
 
 		public void CloseAll()

@@ -213,9 +213,11 @@ namespace AlviNia
 					string prefix = XMLFieldName.Contains(":") ? Strings.Left(XMLFieldName, XMLFieldName.IndexOf(':')) : "";
 					field = (XmlElement)description.AppendChild(this._XMPXML.CreateElement(XMLFieldName, description.GetNamespaceOfPrefix(prefix)));
 				}
-				field.InnerText = FormFieldData;
+				// A container (rdf:Alt, rdf:Seq, rdf:Bag) keeps its structure: the value goes into its first rdf:li.
+				XmlNode value = field.GetElementsByTagName("li", "http://www.w3.org/1999/02/22-rdf-syntax-ns#")[0] ?? field;
+				value.InnerText = FormFieldData;
 				this._XMPEdited = true;
-				return field.InnerText;
+				return value.InnerText;
 			}
 			catch (Exception ex)
 			{

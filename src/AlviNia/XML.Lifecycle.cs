@@ -108,13 +108,11 @@ namespace AlviNia
             {
                 return false;
             }
-            if (!PDF.Opens(PDFFilePath, OwnwerPass, LicenseKey, ref Last_Error))
-            {
-                return false;
-            }
+            // The named PDF is the loaded one even when it does not open without a password, so a
+            // later owner password reads it and a failed load never leaves an earlier PDF's files.
             PDFFileName = PDFFilePath;
             _OwnerPass = OwnwerPass;
-            return true;
+            return PDF.Opens(PDFFilePath, OwnwerPass, LicenseKey, ref Last_Error);
         }
 
         public void CloseAll()

@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using iTextSharp.text.pdf;
 
 namespace ComServers
@@ -135,12 +136,15 @@ namespace ComServers
 
         public int SetDocumentMetadata(string XMP) => Edit((d, r, s) => s.XmpMetadata = Encoding.UTF8.GetBytes(XMP));
 
-        // Modes 1-3: the XMP claims PDF/A-1b, -2b or -3b (an identification only; nothing is converted).
+        // Modes 1-3: the XMP claims PDF/A-1b, -2b or -3b (an identification only; nothing is converted),
+        // replacing a part and conformance already claimed.
         public int SetPDFAMode(int NewMode)
         {
             if (NewMode < 0 || NewMode > 3 || Selected == null) return 0;
             string xmp = GetDocumentMetadata();
-            if (NewMode == 0 || xmp.Contains("http://www.aiim.org/pdfa/ns/id/")) return 1;
+            if (NewMode == 0) return 1;
+            if (xmp.Contains("http://www.aiim.org/pdfa/ns/id/"))
+                return SetDocumentMetadata(Regex.Replace(Regex.Replace(xmp, "(pdfaid:part(?:>|=\"))\\d", "${1}" + NewMode), "(pdfaid:conformance(?:>|=\"))[A-Za-z]", "${1}B"));
             string pdfaid = "<rdf:Description rdf:about=\"\" xmlns:pdfaid=\"http://www.aiim.org/pdfa/ns/id/\"><pdfaid:part>" + NewMode
                 + "</pdfaid:part><pdfaid:conformance>B</pdfaid:conformance></rdf:Description>";
             if (xmp == "")

@@ -82,6 +82,26 @@ namespace Security.Tests
             Assert.True(pdf.LoadPDF2Mem(encrypted, "owner"));
         }
 
+        // the PDF named to get_AttachmentCount is counted, opened with the owner password of the call, never an earlier one
+        [Fact]
+        public void Licensed_AttachmentCount_reads_the_named_PDF_with_its_owner_password_and_0_for_a_missing_one()
+        {
+            string none = MakePdf("none.pdf", false), encrypted = MakePdf("encrypted-two.pdf", true, "Chef-2025"), missing = NewPath("fehlt.pdf");
+            AlviNia.PDF pdf = Licence.Licensed(new AlviNia.PDF());
+            Assert.True(pdf.LoadPDF2Mem(none));
+            Assert.Equal(2, pdf.get_AttachmentCount(encrypted, "Chef-2025"));
+            Assert.Equal("second.bin", pdf.get_AttachmentName(1));
+            Assert.Equal(0, pdf.get_AttachmentCount(missing));
+            Assert.Contains("fehlt.pdf", (string)typeof(AlviNia.PDF).GetField("_LastError", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pdf));
+
+            XML xml = Licence.Licensed(new XML());
+            Assert.True(xml.LoadPDF2Mem(none));
+            Assert.Equal(2, xml.get_AttachmentCount(encrypted, "Chef-2025"));
+            Assert.Equal("first.txt", xml.get_AttachmentName(0));
+            Assert.Equal(0, xml.get_AttachmentCount(missing));
+            Assert.Contains("fehlt.pdf", xml.Last_Error);
+        }
+
         [Fact]
         public void Licensed_XML_reads_the_attachments_and_unlicensed_says_Not_Licensed()
         {

@@ -13,7 +13,8 @@ namespace Security.Tests
     public class PDFFormsTests
     {
         const string Xmp = "<?xpacket begin=\"\" id=\"W5M0MpCehiHzreSzNTczkc9d\"?><x:xmpmeta xmlns:x=\"adobe:ns:meta/\"><rdf:RDF xmlns:rdf=\"http://www.w3.org/1999/02/22-rdf-syntax-ns#\">"
-            + "<rdf:Description rdf:about=\"\" xmlns:xmp=\"http://ns.adobe.com/xap/1.0/\"><xmp:CreatorTool>Hand</xmp:CreatorTool></rdf:Description></rdf:RDF></x:xmpmeta><?xpacket end=\"w\"?>";
+            + "<rdf:Description rdf:about=\"\" xmlns:xmp=\"http://ns.adobe.com/xap/1.0/\"><xmp:CreatorTool>Hand</xmp:CreatorTool></rdf:Description>"
+            + "<rdf:Description rdf:about=\"\" xmlns:dc=\"http://purl.org/dc/elements/1.1/\"><dc:title><rdf:Alt><rdf:li xml:lang=\"x-default\">Entwurf</rdf:li></rdf:Alt></dc:title></rdf:Description></rdf:RDF></x:xmpmeta><?xpacket end=\"w\"?>";
 
         static string Form(string name)
         {
@@ -79,11 +80,21 @@ namespace Security.Tests
 
             Assert.Equal("Forms", form.WriteData2XMPField("xmp:CreatorTool", "Forms"));
             Assert.Equal("4711", form.WriteData2XMPField("InvoiceNumber", "4711"));
+            Assert.Equal("Rechnung", form.WriteData2XMPField("dc:title", "Rechnung"));
             Assert.True(form.Save(output));
 
             PDFForms reopened = Loaded(output);
             Assert.Equal("Forms", reopened.get_DataFromXMPField("CreatorTool"));
             Assert.Equal("4711", reopened.get_DataFromXMPField("InvoiceNumber"));
+            Assert.Equal("Rechnung", reopened.get_DataFromXMPField("dc:title"));
+            // dc:title stays a language alternative
+            System.Xml.XmlDocument xmp = new System.Xml.XmlDocument();
+            using (iTextSharp.text.pdf.PdfReader reader = new iTextSharp.text.pdf.PdfReader(output))
+                xmp.LoadXml(System.Text.Encoding.UTF8.GetString(reader.Metadata).TrimStart('\uFEFF'));
+            System.Xml.XmlNamespaceManager ns = new System.Xml.XmlNamespaceManager(xmp.NameTable);
+            ns.AddNamespace("rdf", "http://www.w3.org/1999/02/22-rdf-syntax-ns#");
+            ns.AddNamespace("dc", "http://purl.org/dc/elements/1.1/");
+            Assert.Equal("Rechnung", xmp.SelectSingleNode("//dc:title/rdf:Alt/rdf:li", ns).InnerText);
         }
 
         [Fact]

@@ -103,11 +103,20 @@ namespace Security.Tests
         }
 
         [Fact]
-        public void Licensed_ConvertPDF2PDFA_output_claims_PDF_A_and_keeps_the_text()
+        public void Licensed_ConvertPDF2PDFA_output_claims_PDF_A_3_also_over_a_PDF_A_1b_claim_and_keeps_the_text()
         {
             string input = AlviNiaPdfTests.MakePdf("convert.pdf", false);
-            string output = AlviNiaPdfTests.NewPath("converted.pdf");
+            string output = AlviNiaPdfTests.NewPath("converted.pdf"), claimed = AlviNiaPdfTests.NewPath("claims-1b.pdf");
+            using (PdfReader reader = new PdfReader(input))
+            using (FileStream fs = File.Create(claimed))
+            {
+                PdfStamper stamper = new PdfStamper(reader, fs);
+                stamper.XmpMetadata = Encoding.UTF8.GetBytes("<x:xmpmeta xmlns:x=\"adobe:ns:meta/\"><rdf:RDF xmlns:rdf=\"http://www.w3.org/1999/02/22-rdf-syntax-ns#\"><rdf:Description rdf:about=\"\" xmlns:pdfaid=\"http://www.aiim.org/pdfa/ns/id/\"><pdfaid:part>1</pdfaid:part><pdfaid:conformance>B</pdfaid:conformance></rdf:Description></rdf:RDF></x:xmpmeta>");
+                stamper.Close();
+            }
             XML xml = Licence.Licensed(new XML());
+            Assert.True(xml.ConvertPDF2PDFA(claimed, output, ""));
+            Assert.Equal("3", xml.get_PDFMetaData_XML(output).GetElementsByTagName("part", "http://www.aiim.org/pdfa/ns/id/")[0].InnerText);
             Assert.True(xml.ConvertPDF2PDFA(input, output, ""));
             Assert.Equal("3", xml.get_PDFMetaData_XML(output).GetElementsByTagName("part", "http://www.aiim.org/pdfa/ns/id/")[0].InnerText);
             Assert.Equal(PageText(File.ReadAllBytes(input)), PageText(File.ReadAllBytes(output)));
