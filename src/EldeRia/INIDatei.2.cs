@@ -11,10 +11,19 @@ namespace EldeRia
 {
     partial class INIDatei
     {
-        // WritePrivateProfileStringA with a NULL value (deletes the key), declared like
-        // DeletePrivateProfileSection: Mono cannot hand a null VBByRefStr back
+        // The ANSI profile functions with plain string arguments. Mono copies a VBByRefStr back after
+        // the call by decoding as many bytes as the string has characters as UTF-8, which throws when
+        // that cut falls inside a character such as ß (after the file was written). Plain strings go
+        // in as UTF-8 and are not copied back; the text read comes back in a buffer decoded after the call.
+        [DllImport("kernel32", EntryPoint = "GetPrivateProfileStringA", ExactSpelling = true, CharSet = CharSet.Ansi, SetLastError = true)]
+        private static extern int GetPrivateProfileStringAnsi(string lpApplicationName, string lpSchlüsselName, string lpDefault, byte[] lpReturnedString, int nSize, string lpFileName);
+
         [DllImport("kernel32", EntryPoint = "WritePrivateProfileStringA", ExactSpelling = true, CharSet = CharSet.Ansi, SetLastError = true)]
-        private static extern int DeletePrivateProfileKey([MarshalAs(UnmanagedType.VBByRefStr)] ref string Section, [MarshalAs(UnmanagedType.VBByRefStr)] ref string Key, int NoSetting, [MarshalAs(UnmanagedType.VBByRefStr)] ref string FileName);
+        private static extern int WritePrivateProfileStringAnsi(string lpApplicationName, string lpKeyName, string lpString, string lpFileName);
+
+        // WritePrivateProfileStringA with a NULL value (deletes the key)
+        [DllImport("kernel32", EntryPoint = "WritePrivateProfileStringA", ExactSpelling = true, CharSet = CharSet.Ansi, SetLastError = true)]
+        private static extern int DeletePrivateProfileKey(string Section, string Key, int NoSetting, string FileName);
 
         public INIDatei()
         {
@@ -85,7 +94,9 @@ namespace EldeRia
                     }
                     else
                     {
-                        iLänge = GetPrivateProfileStringA(ref sSektion, ref sSchlüssel, ref sDefault, ref sPuffer, BufferSize, ref sPfad);
+                        byte[] aPuffer = new byte[BufferSize];
+                        iLänge = GetPrivateProfileStringAnsi(Sektion, Schlüssel, Default, aPuffer, BufferSize, Pfad);
+                        sPuffer = Encoding.UTF8.GetString(aPuffer, 0, iLänge);
                     }
                     sWert = Strings.Left(sPuffer, iLänge);
                     // Mono counts the length in bytes, the text ends at the first NUL
@@ -113,7 +124,7 @@ namespace EldeRia
             int iErgebnis;
             if (Wert == null)
             {
-                iErgebnis = DeletePrivateProfileKey(ref sSektion, ref sSchlüssel, 0, ref sPfad);
+                iErgebnis = DeletePrivateProfileKey(Sektion, Schlüssel, 0, Pfad);
             }
             else if (UseUniCode | string.Compare(ForceUnicode, "1", false) == 0 | IniFileCache.DoForceUniCode)
             {
@@ -121,7 +132,7 @@ namespace EldeRia
             }
             else
             {
-                iErgebnis = WritePrivateProfileStringA(ref sSektion, ref sSchlüssel, ref sWert, ref sPfad);
+                iErgebnis = WritePrivateProfileStringAnsi(Sektion, Schlüssel, Wert, Pfad);
             }
             if (iErgebnis == 0)
             {

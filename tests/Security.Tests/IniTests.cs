@@ -88,6 +88,19 @@ namespace Security.Tests
             Write(ini, "K", "U", "äöüß€");
             Assert.Equal(müller.Concat(new byte[] { 0x55, 0x3D, 0xE4, 0xF6, 0xFC, 0xDF, 0x80, 0x0D, 0x0A }), File.ReadAllBytes(path));
             Assert.Equal("äöüß€", Read(ini, "K", "U"));
+
+            // values whose UTF-8 bytes a character count cuts inside a character: no error, no lock left
+            path = NewPath("grüße.ini");
+            File.WriteAllText(path, "[K]\r\n");
+            ini = Plain(path);
+            Write(ini, "K", "G", "Grüße");
+            Write(ini, "K", "Größe", "Maß");
+            Assert.Equal("", ini.LastError);
+            Assert.False(File.Exists(path + ".lock"));
+            Assert.Equal(Encoding.GetEncoding(1252).GetBytes("[K]\r\nG=Grüße\r\nGröße=Maß\r\n"), File.ReadAllBytes(path));
+            Assert.Equal("Maß", Read(ini, "K", "Größe"));
+            Assert.Equal("Grüße", Read(ini, "K", "fehlt", "Grüße"));
+            Assert.Equal("", ini.LastError);
         }
 
         [Fact]
