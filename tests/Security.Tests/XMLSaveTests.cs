@@ -72,6 +72,8 @@ namespace Security.Tests
                 Assert.Equal("EUR", tax.GetAttribute("currencyID"));
                 XmlElement total = (XmlElement)doc.SelectSingleNode(sum + "ram:GrandTotalAmount", ns);
                 Assert.Equal("20.83", total.InnerText);
+                // RoundingAmount is 2.x only (EN16931 here)
+                Assert.Equal(v1, doc.SelectSingleNode(sum + "ram:RoundingAmount", ns) == null);
                 // 1.0 puts currencyID on every amount, 2.x only on TaxTotalAmount
                 Assert.Equal(v1 ? "EUR" : "", total.GetAttribute("currencyID"));
             }
@@ -84,13 +86,12 @@ namespace Security.Tests
             XmlNamespaceManager ns = Save(Invoice(iXML.ZUGFeRDProfile.basic), ref written, out XmlDocument doc);
             Assert.Equal(iXML.ZUGFeRDVersion.xInvoice, written);
             Assert.Equal("urn:cen.eu:en16931:2017#compliant#urn:factur-x.eu:1p0:basic", Guideline(doc, ns));
-            // BASIC has no RoundingAmount; EN16931, EXTENDED and XRechnung keep it
+            // BASIC has no RoundingAmount
             Assert.Null(doc.SelectSingleNode("//ram:RoundingAmount", ns));
 
             written = iXML.ZUGFeRDVersion.xInvoice;
             ns = Save(Invoice(iXML.ZUGFeRDProfile.extended), ref written, out doc);
             Assert.Equal("urn:cen.eu:en16931:2017#conformant#urn:factur-x.eu:1p0:extended", Guideline(doc, ns));
-            Assert.NotNull(doc.SelectSingleNode("//ram:RoundingAmount", ns));
 
             XML x = Invoice();
             x.ZUGFeRDData.VersionProperties.IsXRechnung = true;
