@@ -11,15 +11,22 @@ namespace EldeRia
 {
     partial class INIDatei
     {
-        // The ANSI profile functions with plain string arguments. Mono copies a VBByRefStr back after
-        // the call by decoding as many bytes as the string has characters as UTF-8, which throws when
-        // that cut falls inside a character such as ß (after the file was written). Plain strings go
-        // in as UTF-8 and are not copied back; the text read comes back in a buffer decoded after the call.
+        // The profile functions with plain string arguments. Mono copies a VBByRefStr back after the
+        // call by decoding as many bytes as the string has characters as UTF-8, which throws when that
+        // cut falls inside a character such as ß or 東 (after the file was written). Plain strings go in
+        // as UTF-8 (A) or UTF-16 (W, CharSet.Unicode) and are not copied back; the text read comes back
+        // in a buffer decoded after the call.
         [DllImport("kernel32", EntryPoint = "GetPrivateProfileStringA", ExactSpelling = true, CharSet = CharSet.Ansi, SetLastError = true)]
         private static extern int GetPrivateProfileStringAnsi(string lpApplicationName, string lpSchlüsselName, string lpDefault, byte[] lpReturnedString, int nSize, string lpFileName);
 
         [DllImport("kernel32", EntryPoint = "WritePrivateProfileStringA", ExactSpelling = true, CharSet = CharSet.Ansi, SetLastError = true)]
         private static extern int WritePrivateProfileStringAnsi(string lpApplicationName, string lpKeyName, string lpString, string lpFileName);
+
+        [DllImport("kernel32", EntryPoint = "GetPrivateProfileStringW", ExactSpelling = true, CharSet = CharSet.Unicode, SetLastError = true)]
+        private static extern int GetPrivateProfileStringUnicode(string lpApplicationName, string lpSchlüsselName, string lpDefault, byte[] lpReturnedString, int nSize, string lpFileName);
+
+        [DllImport("kernel32", EntryPoint = "WritePrivateProfileStringW", ExactSpelling = true, CharSet = CharSet.Unicode, SetLastError = true)]
+        private static extern int WritePrivateProfileStringUnicode(string lpApplicationName, string lpKeyName, string lpString, string lpFileName);
 
         // WritePrivateProfileStringA with a NULL value (deletes the key)
         [DllImport("kernel32", EntryPoint = "WritePrivateProfileStringA", ExactSpelling = true, CharSet = CharSet.Ansi, SetLastError = true)]
@@ -85,24 +92,18 @@ namespace EldeRia
                 }
                 else
                 {
-                    string sSektion = Sektion, sSchlüssel = Schlüssel, sDefault = Default, sPfad = Pfad;
-                    string sPuffer = new string('\0', BufferSize);
                     int iLänge;
                     if (UseUniCode | string.Compare(ForceUnicode, "1", false) == 0 | IniFileCache.DoForceUniCode)
                     {
-                        iLänge = GetPrivateProfileStringW(ref sSektion, ref sSchlüssel, ref sDefault, ref sPuffer, BufferSize, ref sPfad);
+                        byte[] aPuffer = new byte[2 * BufferSize];
+                        iLänge = GetPrivateProfileStringUnicode(Sektion, Schlüssel, Default, aPuffer, BufferSize, Pfad);
+                        sWert = Encoding.Unicode.GetString(aPuffer, 0, 2 * iLänge);
                     }
                     else
                     {
                         byte[] aPuffer = new byte[BufferSize];
                         iLänge = GetPrivateProfileStringAnsi(Sektion, Schlüssel, Default, aPuffer, BufferSize, Pfad);
-                        sPuffer = Encoding.UTF8.GetString(aPuffer, 0, iLänge);
-                    }
-                    sWert = Strings.Left(sPuffer, iLänge);
-                    // Mono counts the length in bytes, the text ends at the first NUL
-                    if (Strings.InStr(sWert, "\0") > 0)
-                    {
-                        sWert = Strings.Left(sWert, Strings.InStr(sWert, "\0") - 1);
+                        sWert = Encoding.UTF8.GetString(aPuffer, 0, iLänge);
                     }
                 }
                 sWert = Strings.Replace(sWert, "@@chr34@@", "\"", 1, -1, CompareMethod.Binary);
@@ -120,7 +121,6 @@ namespace EldeRia
         /// <summary>Writes (Wert null: deletes) the key through the profile API, W when Unicode is wanted.</summary>
         private void WritePrivateProfileString(string Sektion, string Schlüssel, string Wert, string Pfad, ref string ForceUnicode)
         {
-            string sSektion = Sektion, sSchlüssel = Schlüssel, sWert = Wert, sPfad = Pfad;
             int iErgebnis;
             if (Wert == null)
             {
@@ -128,7 +128,7 @@ namespace EldeRia
             }
             else if (UseUniCode | string.Compare(ForceUnicode, "1", false) == 0 | IniFileCache.DoForceUniCode)
             {
-                iErgebnis = WritePrivateProfileStringW(ref sSektion, ref sSchlüssel, ref sWert, ref sPfad);
+                iErgebnis = WritePrivateProfileStringUnicode(Sektion, Schlüssel, Wert, Pfad);
             }
             else
             {

@@ -5,7 +5,8 @@
    - the mutex, file mapping and handle functions of Win32Mutex and Win32Cache: CreateMutexA,
      WaitForSingleObject, ReleaseMutex, CreateFileMappingA, OpenFileMappingA, MapViewOfFile,
      UnmapViewOfFile, CloseHandle, and FormatMessage for the messages of the error codes set here.
-   Mono passes VBByRefStr strings as UTF-8 to A and W entries alike, so both take char *. An INI file
+   The A entries take UTF-8 (as Mono passes CharSet.Ansi strings), the W entries UTF-16 as Windows'
+   do; they convert to and from UTF-8 and run the A code, with sizes and lengths in UTF-16 units. An INI file
    without the UTF-16LE mark FF FE is in the ANSI code page, Windows-1252, as Windows keeps it: its text
    is converted to UTF-8 on reading and back on writing (glibc iconv). Errors are
    left in errno as Windows codes: Mono hands errno to Marshal.GetLastWin32Error(). */
@@ -321,10 +322,53 @@ int GetPrivateProfileStringA(const char *sec, const char *key, const char *def, 
     return (int)n;
 }
 
-int GetPrivateProfileStringW(const char *sec, const char *key, const char *def, char *buf, int size,
-                             const char *file)
+/* A UTF-16 string as a new NUL-terminated UTF-8 string; NULL stays NULL. */
+static char *utf8_of_w(const uint16_t *s)
 {
-    return GetPrivateProfileStringA(sec, key, def, buf, size, file);
+    size_t n = 0, out_n;
+    char *o;
+    if (!s)
+        return NULL;
+    while (s[n])
+        n++;
+    o = utf8_of_utf16((const unsigned char *)s, 2 * n, &out_n);
+    if (o)
+        o[out_n] = 0;
+    return o;
+}
+
+int GetPrivateProfileStringW(const uint16_t *sec, const uint16_t *key, const uint16_t *def, uint16_t *buf,
+                             int size, const uint16_t *file)
+{
+    char *a[4] = { utf8_of_w(sec), utf8_of_w(key), utf8_of_w(def), utf8_of_w(file) };
+    size_t room = size > 0 ? 3 * (size_t)size + 4 : 1, n = 0;
+    char *v = malloc(room);
+    unsigned char *u = NULL;
+    int e = ERROR_NOT_ENOUGH_MEMORY;
+    if (v) {
+        n = GetPrivateProfileStringA(a[0], a[1], a[2], v, (int)room, a[3]);
+        e = errno;
+        u = utf16_of_utf8(v, n, &n);
+        n = u ? n / 2 - 1 : 0;                  /* UTF-16 units behind the BOM */
+    }
+    if (size <= 0) {
+        n = 0;
+    } else {
+        if (n > (size_t)size - 1) {
+            n = size - 1;
+            if (n > 0 && (u[2 * n] | u[2 * n + 1] << 8) >= 0xD800 && (u[2 * n] | u[2 * n + 1] << 8) < 0xDC00)
+                n--;                            /* keep a surrogate pair whole */
+        }
+        if (n > 0)
+            memcpy(buf, u + 2, 2 * n);
+        buf[n] = 0;
+    }
+    free(u);
+    free(v);
+    for (int i = 0; i < 4; i++)
+        free(a[i]);
+    errno = e;
+    return (int)n;
 }
 
 /* Writes key=value (replacing the key's line, at the end of its section, or in a new section at the
@@ -403,9 +447,15 @@ int WritePrivateProfileStringA(const char *sec, const char *key, const char *val
     return e == 0;
 }
 
-int WritePrivateProfileStringW(const char *sec, const char *key, const char *val, const char *file)
+int WritePrivateProfileStringW(const uint16_t *sec, const uint16_t *key, const uint16_t *val,
+                               const uint16_t *file)
 {
-    return WritePrivateProfileStringA(sec, key, val, file);
+    char *a[4] = { utf8_of_w(sec), utf8_of_w(key), utf8_of_w(val), utf8_of_w(file) };
+    int ok = WritePrivateProfileStringA(a[0], a[1], a[2], a[3]), e = errno;
+    for (int i = 0; i < 4; i++)
+        free(a[i]);
+    errno = e;
+    return ok;
 }
 
 /* ---- Mutexes, file mappings, handles ---- */

@@ -104,6 +104,22 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void Plain_mode_in_Unicode_writes_and_reads_Tokyo_and_Maß_as_UTF_16_without_an_error_or_a_left_over_lock()
+        {
+            string path = NewPath("unicode.ini");
+            INIDatei ini = Plain(path, true);
+            Write(ini, "K", "Stadt", "東京");
+            Write(ini, "K", "Größe", "Maß");
+            Assert.Equal("", ini.LastError);
+            Assert.False(File.Exists(path + ".lock"));
+            Assert.Equal(AsWindowsWrites("[K]\r\nStadt=東京\r\nGröße=Maß\r\n", true), File.ReadAllBytes(path));
+            Assert.Equal("東京", Read(ini, "K", "Stadt"));
+            Assert.Equal("Maß", Read(ini, "K", "Größe"));
+            Assert.Equal("東京", Read(ini, "K", "fehlt", "東京"));
+            Assert.Equal("", ini.LastError);
+        }
+
+        [Fact]
         public void BackupAnlegen_copies_the_file_and_DateiLöschen_deletes_it_once()
         {
             string path = NewPath("backup.ini");
