@@ -358,9 +358,7 @@ namespace AlviNia
 		[Serializable]
 		public struct BillingPeriod
 		{
-			[MarshalAs(UnmanagedType.SafeArray, SafeArraySubType = VarEnum.VT_EMPTY)]
 			public DocumentDate StartDateTime;
-			[MarshalAs(UnmanagedType.SafeArray, SafeArraySubType = VarEnum.VT_EMPTY)]
 			public DocumentDate EndDateTime;
 		}
 
@@ -668,8 +666,8 @@ namespace AlviNia
 			public string[] Information;
 			[MarshalAs(UnmanagedType.BStr)]
 			public string DirectDebitID;
-			[MarshalAs(UnmanagedType.BStr)]
 			public FinancialCard SettlementFinancialCard;
+			[MarshalAs(UnmanagedType.BStr)]
 			public string DirectDebitAgencyID;
 			public FinancialAccount DebtorFinancialAccount;
 			public FinancialAccount CreditorFinancialAccount;
@@ -845,7 +843,6 @@ namespace AlviNia
 			public string SequenceNumeric;
 			[MarshalAs(UnmanagedType.BStr)]
 			public string CalculationPercent;
-			[MarshalAs(UnmanagedType.BStr)]
 			public Amount BasisAmount;
 			public Quantity BasisQuantity;
 			public Amount ActualAmount;
