@@ -199,9 +199,10 @@ namespace AlviNia
 				x509Store.Open(OpenFlags.OpenExistingOnly);
 				foreach (X509Certificate2 x509Certificate in x509Store.Certificates)
 				{
-					// A match needs both the same public key and an associated private key, so
+					// A match needs an RSA key (the card's is one; reading another kind of key
+					// throws), the same public key and an associated private key, so
 					// certificates that only carry the public half are skipped.
-					if (Operators.CompareString(x509Certificate.PublicKey.Key.ToXmlString(false), xmlString, false) == 0 && x509Certificate.HasPrivateKey)
+					if (Operators.CompareString(x509Certificate.PublicKey.Oid.Value, "1.2.840.113549.1.1.1", false) == 0 && Operators.CompareString(x509Certificate.PublicKey.Key.ToXmlString(false), xmlString, false) == 0 && x509Certificate.HasPrivateKey)
 					{
 						result = x509Certificate;
 						// The first match in store enumeration order wins; when several

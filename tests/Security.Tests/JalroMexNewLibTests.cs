@@ -174,6 +174,30 @@ namespace Security.Tests
                 Assert.Equal(new[] { "Plain" }, Lines(pdf.GetPage(1)));
         }
 
+        static class NoConverter
+        {
+            public static void Run() => AppDomain.CurrentDomain.SetData("made", new JalroMex.NET.PDF().Ascii2PDF("Plain", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "plain.pdf")));
+        }
+
+        [Fact]
+        public void Ascii2PDF_is_false_when_the_converter_cannot_be_created()
+        {
+            // a folder of the test's assemblies without the stand-ins of ComServers.dll
+            string bin = AppDomain.CurrentDomain.BaseDirectory, dir = Directory.CreateDirectory(Path.Combine(TestCertificates.Folder, "noconverter")).FullName;
+            foreach (string f in Directory.GetFiles(bin, "*.dll").Append(Path.Combine(bin, "Security.Tests.exe")).Where(f => !f.EndsWith("ComServers.dll")))
+                File.Copy(f, Path.Combine(dir, Path.GetFileName(f)), true);
+            AppDomain domain = AppDomain.CreateDomain("noconverter", null, new AppDomainSetup { ApplicationBase = dir });
+            try
+            {
+                domain.DoCallBack(NoConverter.Run);
+                Assert.Equal(false, domain.GetData("made"));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
         [Fact]
         public void GetTextBlockHeight_gives_the_height_of_the_block_with_that_text_and_0_for_other_text()
         {
@@ -270,6 +294,10 @@ namespace Security.Tests
             AssertWritten(cms, Written(input, input + ".b64.pdf", start));
             Assert.True(lib.ApplySignature2PreparedPDF(input, BitConverter.ToString(cms).Replace("-", ""), input + ".hex.pdf"));
             AssertWritten(cms, Written(input, input + ".hex.pdf", start));
+            // an output file already there is replaced by the copy
+            File.WriteAllText(input + ".old.pdf", "old");
+            Assert.True(lib.ApplySignature2PreparedPDF(input, Convert.ToBase64String(cms), input + ".old.pdf"));
+            AssertWritten(cms, Written(input, input + ".old.pdf", start));
         }
 
         [Fact]

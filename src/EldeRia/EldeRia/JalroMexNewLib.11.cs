@@ -209,14 +209,10 @@ namespace EldeRia.EldeRia
 				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
 			}
 
-			/// <summary>
-			/// The name sent to the toolkit is "SetObjectFromVariant", so this call reaches the
-			/// same toolkit member as the method above with the same two arguments.
-			/// </summary>
 			public int SetObjectFromString(int ObjectNumber, byte[] NewValue)
 			{
 				Type type = comType;
-				string name = "SetObjectFromVariant";
+				string name = "SetObjectFromString";
 				int invokeAttr = 256;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[2] { ObjectNumber, NewValue };

@@ -439,11 +439,7 @@ namespace EldeRia.EldeRia
             OrgPermID    = 1,
             OrgChangeID  = 2,
             PermID       = 3,
-            /// <summary>
-            /// ChangeID equals PermID (both 3). A switch cannot hold both labels, and ToString on 3
-            /// may return either name.
-            /// </summary>
-            ChangeID     = PermID
+            ChangeID     = 4
         }
 
         /// <summary>

@@ -174,9 +174,7 @@ namespace EldeRia.EldeRia
                             {
                                 try
                                 {
-                                    // This retry asks for the advanced form although the failed
-                                    // call above asked for the basic form.
-                                    AllDataSignature = Burg.CAdESSign(ref x509Cert, Data, TSAURL, HashAlg, QuavaVan.SignatureStandard.AdvancedSignature, "", "", ref ext_err, IncludeCRL, false, "");
+                                    AllDataSignature = Burg.CAdESSign(ref x509Cert, Data, TSAURL, HashAlg, QuavaVan.SignatureStandard.BasicSignature, "", "", ref ext_err, IncludeCRL, false, "");
                                 }
                                 catch (Exception ex2)
                                 {

@@ -51,7 +51,7 @@ namespace EldeRia.EldeRia
                 // The explicit byte[] cast passes a null result through unchanged as null. Any
                 // other non-byte-array result throws InvalidCastException, so callers must handle
                 // a null array as well as an empty one.
-                return (byte[])comType.InvokeMember("GetObjectToVariant", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] { ObjectNumber });
+                return (byte[])comType.InvokeMember("GetObjectToString", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] { ObjectNumber });
             }
             public byte[] GetObjectToVariant(int ObjectNumber)
             {

@@ -198,6 +198,8 @@ namespace EldeRia.EldeRia {
                                 } catch (Exception) {
                                     ProjectData.ClearProjectError();
                                 }
+                            } else {
+                                this.pdf.DACloseFile(id);
                             }
                         }
                     }
@@ -414,10 +416,10 @@ namespace EldeRia.EldeRia {
             // signature alone.
             if (Operators.CompareString(InputPDFFile, "", false) != 0 && this.DoesFileExist(InputPDFFile) && SignedbytesStartPos > 0L & SignedbytesEndPos > 0L) {
                 try {
-                    File.Copy(InputPDFFile, OutputPDFFile);
+                    File.Copy(InputPDFFile, OutputPDFFile, true);
                 } catch (Exception) {
                     try {
-                        Win32Functions.CopyFile(InputPDFFile, OutputPDFFile, true);
+                        Win32Functions.CopyFile(InputPDFFile, OutputPDFFile, false);
                     } catch (Exception) {
                         ProjectData.ClearProjectError();
                     }

@@ -217,12 +217,28 @@ namespace JalroMex.NET
                 if (Information.Err().Number != 0 | AlohaObj == null)
                 {
                     Information.Err().Clear();
-                    AlohaObj = Interaction.CreateObject("jalromex.edit");
+                    try
+                    {
+                        AlohaObj = Interaction.CreateObject("jalromex.edit");
+                    }
+                    catch (Exception ex)
+                    {
+                        ProjectData.SetProjectError(ex);
+                        ProjectData.ClearProjectError();
+                    }
                 }
             }
             else
             {
-                AlohaObj = Interaction.CreateObject("jalromex.edit");
+                try
+                {
+                    AlohaObj = Interaction.CreateObject("jalromex.edit");
+                }
+                catch (Exception ex)
+                {
+                    ProjectData.SetProjectError(ex);
+                    ProjectData.ClearProjectError();
+                }
                 if (Information.Err().Number != 0 | AlohaObj == null)
                 {
                     Information.Err().Clear();
