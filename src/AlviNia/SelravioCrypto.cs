@@ -337,8 +337,8 @@ namespace AlviNia
         }
 
         /// <summary>
-        /// The same key resolution is used as for decryption, including the first-certificate
-        /// fallback. DoNotUsePKCS1 selects OAEP padding when true.
+        /// Encrypts with the certificate's public key, after the same first-certificate fallback
+        /// as for decryption. DoNotUsePKCS1 selects OAEP padding when true.
         /// </summary>
         public byte[] get_EncryptPublicKeyBA(string SerialNumber, string FingerPrint, byte[] InputData, [Optional][DefaultParameterValue(false)] bool DoNotUsePKCS1)
         {
@@ -350,7 +350,7 @@ namespace AlviNia
                 SerialNumber = get_SerialNumberFirstCert("", "", "", true);
             if (Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0 & Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0)
                 SerialNumber = get_SerialNumberFirstCert("", "", "", false);
-            if (GetPrivateKey(SerialNumber, FingerPrint, ref Cert, ref RSA))
+            if (GetPublicKey(SerialNumber, FingerPrint, ref Cert, ref RSA))
             {
                 try
                 {

@@ -485,8 +485,8 @@ namespace EldeRia
         }
 
         /// <summary>
-        /// Encrypts with the key object that GetPrivateKey returns, and the padding flag has the
-        /// same meaning as in the decrypt method above. Failures return an empty array.
+        /// Encrypts with the certificate's public key that GetPublicKey returns, and the padding flag
+        /// has the same meaning as in the decrypt method above. Failures return an empty array.
         /// </summary>
         public byte[] get_EncryptPublicKeyBA(string SerialNumber, string FingerPrint, byte[] InputData, bool DoNotUsePKCS1 = false)
         {
@@ -498,7 +498,7 @@ namespace EldeRia
                 SerialNumber = get_SerialNumberFirstCert("", "", "", true);
             if (Operators.CompareString(Strings.Trim(SerialNumber).Replace(" ", ""), "", false) == 0 & Operators.CompareString(Strings.Trim(FingerPrint).Replace(" ", ""), "", false) == 0)
                 SerialNumber = get_SerialNumberFirstCert("", "", "", false);
-            if (GetPrivateKey(SerialNumber, FingerPrint, ref tmpCert, ref tmpSignKey))
+            if (GetPublicKey(SerialNumber, FingerPrint, ref tmpCert, ref tmpSignKey))
             {
                 try
                 {

@@ -67,6 +67,22 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void Encrypts_to_a_stored_certificate_whose_private_key_is_elsewhere()
+        {
+            X509Certificate2 recipient = TestCertificates.Signer();
+            using (X509Store store = new X509Store(StoreName.My, StoreLocation.CurrentUser))
+            {
+                store.Open(OpenFlags.ReadWrite);
+                store.Add(new X509Certificate2(recipient.RawData));
+            }
+            byte[] secret = Encoding.UTF8.GetBytes("for the recipient only");
+
+            byte[] encrypted = new SelravioCrypto().get_EncryptPublicKeyBA("", recipient.Thumbprint, secret);
+
+            Assert.Equal(secret, ((RSACryptoServiceProvider)recipient.PrivateKey).Decrypt(encrypted, false));
+        }
+
+        [Fact]
         public void Exports_the_certificate_as_DER_and_object_and_reads_the_serial_of_a_PFX()
         {
             SelravioCrypto crypto = new SelravioCrypto();
