@@ -89,12 +89,13 @@ namespace EldeRia.QuavaVan.CAdES
             signingDate = DateTime.MinValue;
             HashAlgorithm = global::EldeRia.QuavaVan.HashAlgorithm.SHA256;
             SignatureStandard = global::EldeRia.QuavaVan.SignatureStandard.AdvancedSignature;
-            // Every instance adds its own handler to the AppDomain's UnhandledException event, so
-            // creating several instances registers the handler several times.
+            // The handler is static and taken off before it is added, so it is registered once
+            // however many instances are created, and it keeps no instance alive.
+            AppDomain.CurrentDomain.UnhandledException -= new UnhandledExceptionEventHandler(MyHandler);
             AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(MyHandler);
         }
         //ignore errors
-        public void MyHandler(Object sender, UnhandledExceptionEventArgs args)
+        public static void MyHandler(Object sender, UnhandledExceptionEventArgs args)
         {
             Information.Err().Clear();
         }
@@ -104,12 +105,15 @@ namespace EldeRia.QuavaVan.CAdES
             byte[] sig = new byte[0];
             try
             {
-                // Both of these checks only set LastError and do not return. Reading the file
-                // below then throws, and that exception's message replaces the earlier one.
+                // The file check only sets LastError and does not return. Reading the file below
+                // then throws, and that exception's message replaces the earlier one.
                 if (File.Exists(inputFile) == false)
                     LastError = "File not found: " + inputFile;
                 if (DigitalSignatureCertificate == null)
+                {
                     LastError = "Certificate not defined";
+                    return sig;
+                }
                 // The document name defaults to the last '\' segment of the path. For example,
                 // "C:\docs\a.pdf" becomes "a.pdf".
                 if ((DocumentName == null | (DocumentName == "")) && (!string.IsNullOrEmpty(inputFile)) && (inputFile.IndexOf("\\", 0) >= 0))
@@ -154,7 +158,7 @@ namespace EldeRia.QuavaVan.CAdES
             byte[] sig = new byte[0];
             try
             {
-                // Unlike the file overload, a missing certificate returns an empty result at once.
+                // As in the file overload, a missing certificate returns an empty result at once.
                 if (DigitalSignatureCertificate == null)
                 {
                     LastError = "Certificate not defined";
@@ -199,7 +203,7 @@ namespace EldeRia.QuavaVan.CAdES
                 // BouncyCastle. A failure here ends the method with LastError set.
                 x509CertificateParser.ReadCertificate(signerCert.RawData);
                 System.Security.Cryptography.X509Certificates.X509Chain chain = GetChain(signerCert);
-                var chainLength = (int)chain.ChainElements.Count;
+                var chainLength = chain == null ? 0 : (int)chain.ChainElements.Count;
                 IList arrayList = new ArrayList();
                 if (chain == null)
                 {
@@ -627,14 +631,14 @@ namespace EldeRia.QuavaVan.CAdES
                     global::EldeRia.QuavaVan.Certificates.DigitalCertificate.SmartCardPin = "";
                 }
                 // Only the non-advanced standard tries the .NET SignedCms path first. The
-                // BouncyCastle path is tried only if that throws. Pkcs7NetSignature catches its
-                // own errors, so the fallback runs only on failures outside its try block.
+                // BouncyCastle path is tried when that gives no signature: Pkcs7NetSignature
+                // catches its own errors and leaves them in LastError, which is thrown on here.
                 if ((SignatureStandard != SignatureStandard.AdvancedSignature))
                 {
                     try
                     {
                         ret = Pkcs7NetSignature(msg, ref signerCert, DocumentName, DocumentDescription, ref LastError, Encapsulate);
-                        if (ret.Length > 0) LastError = ""; // an empty result keeps the signer's error
+                        if (ret.Length > 0) LastError = ""; else throw new Exception(LastError);
                     }
                     catch (Exception ex)
                     {
@@ -642,7 +646,7 @@ namespace EldeRia.QuavaVan.CAdES
                         try
                         {
                             ret = CadesBouncyCastleSignature(msg, signerCert, ref LastError, IncludeCRL, Encapsulate);
-                            LastError = "";
+                            LastError = ret.Length > 0 ? "" : ex1.Message;
                         }
                         catch (Exception ex2)
                         {
@@ -797,10 +801,11 @@ namespace EldeRia.QuavaVan.CAdES
                                 // The token is produced locally from the PFX file at TSA_PFXPath
                                 // rather than fetched from a server. Errors from that call are
                                 // reported through LastError.
-                                tsa = global::EldeRia.QuavaVan.Timestamping.CreateTimestamp.CreateTimeStamp(rawRequest, TSA_PFXPath, "", TSA_PFX_Password, ref LastError, true);
+                                tsa = global::EldeRia.QuavaVan.Timestamping.CreateTimestamp.CreateTimeStamp(rawRequest, TSA_PFXPath, tsaPolicyOID, TSA_PFX_Password, ref LastError, true);
                             }
                             catch (Exception ex)
                             {
+                                LastError = ex.Message;
                             }
                             // Tokens of 10 bytes or fewer are treated as a failed stamp, and the
                             // result stays empty.
@@ -808,42 +813,36 @@ namespace EldeRia.QuavaVan.CAdES
                             {
                                 try
                                 {
-                                    // The same token bytes are read twice through separate
-                                    // streams, so that each of the two unsigned attributes gets
-                                    // its own parsed sequence.
+                                    // The token is added as the signature time stamp to the
+                                    // unsigned attributes the signer already has (counter-
+                                    // signatures, earlier time stamps).
                                     Org.BouncyCastle.Asn1.Asn1InputStream readerA = new Org.BouncyCastle.Asn1.Asn1InputStream(new MemoryStream(tsa));
-                                    Org.BouncyCastle.Asn1.Asn1EncodableVector unsignedAttrA = new Org.BouncyCastle.Asn1.Asn1EncodableVector();
+                                    Org.BouncyCastle.Asn1.Asn1EncodableVector unsignedAttrA = cSigner.UnsignedAttributes == null ? new Org.BouncyCastle.Asn1.Asn1EncodableVector() : cSigner.UnsignedAttributes.ToAsn1EncodableVector();
                                     Org.BouncyCastle.Asn1.Asn1EncodableVector vA = new Org.BouncyCastle.Asn1.Asn1EncodableVector();
                                     vA.Add(new Org.BouncyCastle.Asn1.DerObjectIdentifier(_ID_TIME_STAMP_TOKEN_)); // (id-aa-signatureTimeStampToken)
                                     var xA = (Org.BouncyCastle.Asn1.Asn1Sequence)readerA.ReadObject();
                                     vA.Add(new Org.BouncyCastle.Asn1.DerSet(xA));
                                     unsignedAttrA.Add(new Org.BouncyCastle.Asn1.DerSequence(vA));
-                                    Org.BouncyCastle.Asn1.Asn1InputStream readerB = new Org.BouncyCastle.Asn1.Asn1InputStream(new MemoryStream(tsa));
-                                    Org.BouncyCastle.Asn1.Asn1EncodableVector vB = new Org.BouncyCastle.Asn1.Asn1EncodableVector();
-                                    vB.Add(new Org.BouncyCastle.Asn1.DerObjectIdentifier("1.2.840.113549.1.9.16.2.25"));
-                                    var xB = (Org.BouncyCastle.Asn1.Asn1Sequence)readerB.ReadObject();
-                                    vB.Add(new Org.BouncyCastle.Asn1.DerSet(xB));
-                                    unsignedAttrA.Add(new Org.BouncyCastle.Asn1.DerSequence(vB));
                                     // The signer is removed before its replacement is added.
                                     // SignerInformation objects are immutable, so
                                     // ReplaceUnsignedAttributes returns a new instance and the old
                                     // one would otherwise stay in the list as a duplicate.
                                     singnedInfosArray.Remove(cSigner);
-                                    // This replaces the whole unsigned attribute table. Any
-                                    // unsigned attributes the signer already had are dropped, not
-                                    // merged.
+                                    // The new table holds the signer's earlier unsigned
+                                    // attributes and the time stamp.
                                     cSigner = Org.BouncyCastle.Cms.SignerInformation.ReplaceUnsignedAttributes(cSigner, new Org.BouncyCastle.Asn1.Cms.AttributeTable(unsignedAttrA));
                                     singnedInfosArray.Add(cSigner);
                                     bcSingedData = Org.BouncyCastle.Cms.CmsSignedData.ReplaceSigners(bcSingedData, new Org.BouncyCastle.Cms.SignerInformationStore(singnedInfosArray));
                                     byte[] cmsEncoded = bcSingedData.GetEncoded();
                                     // The result is returned only if encoding produced bytes.
-                                    // Every failure path in this method yields an empty array, and
-                                    // LastError is set only by the local timestamp call.
+                                    // Every failure path in this method yields an empty array;
+                                    // building the request or the CMS reports its error.
                                     if ((cmsEncoded != null && cmsEncoded.Length > 0))
                                         ret = cmsEncoded;
                                 }
                                 catch (Exception ex)
                                 {
+                                    LastError = ex.Message;
                                 }
                             }
                         }
@@ -895,13 +894,7 @@ namespace EldeRia.QuavaVan.CAdES
                 var x = (Org.BouncyCastle.Asn1.Asn1Sequence)readerA.ReadObject();
                 v.Add(new Org.BouncyCastle.Asn1.DerSet(x));
                 unsignedAttributes.Add(new Org.BouncyCastle.Asn1.DerSequence(v));
-                Org.BouncyCastle.Asn1.Asn1InputStream readerB = new Org.BouncyCastle.Asn1.Asn1InputStream(new MemoryStream(tsa));
-                Org.BouncyCastle.Asn1.Asn1EncodableVector vB = new Org.BouncyCastle.Asn1.Asn1EncodableVector();
-                vB.Add(new Org.BouncyCastle.Asn1.DerObjectIdentifier("1.2.840.113549.1.9.16.2.25"));
-                var xB = (Org.BouncyCastle.Asn1.Asn1Sequence)readerB.ReadObject();
-                vB.Add(new Org.BouncyCastle.Asn1.DerSet(xB));
-                unsignedAttributes.Add(new Org.BouncyCastle.Asn1.DerSequence(vB));
-                // As above, the new table replaces any unsigned attributes that SignMsg produced.
+                // The new table replaces the signer's unsigned attributes; SignMsg produces none.
                 cSigner = Org.BouncyCastle.Cms.SignerInformation.ReplaceUnsignedAttributes(cSigner, new Org.BouncyCastle.Asn1.Cms.AttributeTable(unsignedAttributes));
                 // The stamped signer is appended after the other signers, so signer order in the
                 // output may differ from the input.

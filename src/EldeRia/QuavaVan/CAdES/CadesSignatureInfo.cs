@@ -114,11 +114,14 @@ namespace EldeRia.QuavaVan.CAdES
             _SignatureIsValid = false;
             _SignatureReason = "";
             _SignatureTime = new DateTime();
+            // static and taken off before it is added: registered once, keeping no instance alive
+            AppDomain.CurrentDomain.UnhandledException -=
+                new UnhandledExceptionEventHandler(MyHandler);
             AppDomain.CurrentDomain.UnhandledException +=
                 new UnhandledExceptionEventHandler(MyHandler);
         }
         //ignore errors
-        public void MyHandler(Object sender, UnhandledExceptionEventArgs args)
+        public static void MyHandler(Object sender, UnhandledExceptionEventArgs args)
         {
             Information.Err().Clear();
         }

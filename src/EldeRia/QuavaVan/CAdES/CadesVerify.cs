@@ -67,6 +67,9 @@ namespace EldeRia.QuavaVan.CAdES
         /// <remarks></remarks>
         public CadesVerify(string signedFile)
         {
+            // static and taken off before it is added: registered once, keeping no verifier alive
+            AppDomain.CurrentDomain.UnhandledException -=
+                new UnhandledExceptionEventHandler(MyHandler);
             AppDomain.CurrentDomain.UnhandledException +=
                 new UnhandledExceptionEventHandler(MyHandler);
             if (Path.GetFileNameWithoutExtension(signedFile).Contains("."))
@@ -97,11 +100,13 @@ namespace EldeRia.QuavaVan.CAdES
         public CadesVerify(byte[] signedArray)
         {
             processSignedFile(signedArray);
+            AppDomain.CurrentDomain.UnhandledException -=
+                new UnhandledExceptionEventHandler(MyHandler);
             AppDomain.CurrentDomain.UnhandledException +=
                 new UnhandledExceptionEventHandler(MyHandler);
         }
         //ignore errors
-        public void MyHandler(Object sender, UnhandledExceptionEventArgs args)
+        public static void MyHandler(Object sender, UnhandledExceptionEventArgs args)
         {
             Information.Err().Clear();
         }
@@ -114,6 +119,9 @@ namespace EldeRia.QuavaVan.CAdES
             catch (Exception ex)
             {
                 CmsProcessableByteArray cmsSignedContent = new CmsProcessableByteArray(signedArray);
+                // no CMS signed data: no signatures
+                signatureInfos = new List<CadesSignatureInfo>();
+                return;
             }
             try
             {

@@ -156,6 +156,7 @@ namespace EldeRia.QuavaVan.Timestamping
                     catch (Exception ex)
                     {
                         LastError = ex.Message;
+                        return returnBytes;
                     }
 
                     // check to see if the incoming request wants the certificates back, if so honor the request and return the certificates
@@ -163,14 +164,12 @@ namespace EldeRia.QuavaVan.Timestamping
                     try 
                     {
                         if (tsRequest.CertReq) 
-                        {
                             requestCerts = true;
-                            byte[] imprintDigest = tsRequest.GetMessageImprintDigest();
-                            string HashAlgOID = tsRequest.MessageImprintAlgOid;
-                            if (Microsoft.VisualBasic.Strings.Trim(HashAlgOID) != "")
-                            {
-                                hashID = HashAlgOID;
-                            }
+                        byte[] imprintDigest = tsRequest.GetMessageImprintDigest();
+                        string HashAlgOID = tsRequest.MessageImprintAlgOid;
+                        if (Microsoft.VisualBasic.Strings.Trim(HashAlgOID) != "")
+                        {
+                            hashID = HashAlgOID;
                         }
                     }
                     catch (Exception ex) 
@@ -237,6 +236,7 @@ namespace EldeRia.QuavaVan.Timestamping
                 catch (Exception ex)
                 {
                     LastError = ex.Message;
+                    return returnBytes;
                 }
 
                 // if forcing cert request is true or request contained a cert request, we will
