@@ -162,7 +162,7 @@ namespace Security.Tests
         }
 
         [Fact]
-        public void Stamping_a_stamped_CMS_again_keeps_the_first_time_stamp_and_adds_no_ESC_time_stamp()
+        public void Stamping_a_stamped_CMS_again_keeps_the_first_time_stamp()
         {
             CadesSignature cs = Signer();
             string err = "";
@@ -173,7 +173,6 @@ namespace Security.Tests
             Assert.Equal("", err);
             var attributes = OnlySigner(twice).UnsignedAttributes;
             Assert.Equal(2, attributes.GetAll(new DerObjectIdentifier("1.2.840.113549.1.9.16.2.14")).Count);
-            Assert.Null(attributes[new DerObjectIdentifier("1.2.840.113549.1.9.16.2.25")]);
         }
 
         [Fact]

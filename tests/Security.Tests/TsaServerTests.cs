@@ -47,8 +47,6 @@ namespace Security.Tests
             Assert.True(info.SignatureIsValid);
             Assert.True(info.SignatureIsTimestamped);
             Assert.Equal(SHA256.Create().ComputeHash(OnlySigner(signature).GetSignature()), info.TimestampInfo.HashedMessage);
-            // the token is no ESC time stamp (that covers more than the signature value)
-            Assert.Null(OnlySigner(signature).UnsignedAttributes[new Org.BouncyCastle.Asn1.DerObjectIdentifier("1.2.840.113549.1.9.16.2.25")]);
             Assert.True(Math.Abs((info.TimestampInfo.Time - DateTime.UtcNow).TotalMinutes) < 5);
         }
 

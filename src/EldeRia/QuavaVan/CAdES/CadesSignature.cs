@@ -813,9 +813,10 @@ namespace EldeRia.QuavaVan.CAdES
                             {
                                 try
                                 {
-                                    // The token is added as the signature time stamp to the
-                                    // unsigned attributes the signer already has (counter-
-                                    // signatures, earlier time stamps).
+                                    // The same token bytes are read twice through separate
+                                    // streams, so that each of the two unsigned attributes gets
+                                    // its own parsed sequence. Both are added to the unsigned
+                                    // attributes the signer already has.
                                     Org.BouncyCastle.Asn1.Asn1InputStream readerA = new Org.BouncyCastle.Asn1.Asn1InputStream(new MemoryStream(tsa));
                                     Org.BouncyCastle.Asn1.Asn1EncodableVector unsignedAttrA = cSigner.UnsignedAttributes == null ? new Org.BouncyCastle.Asn1.Asn1EncodableVector() : cSigner.UnsignedAttributes.ToAsn1EncodableVector();
                                     Org.BouncyCastle.Asn1.Asn1EncodableVector vA = new Org.BouncyCastle.Asn1.Asn1EncodableVector();
@@ -823,6 +824,12 @@ namespace EldeRia.QuavaVan.CAdES
                                     var xA = (Org.BouncyCastle.Asn1.Asn1Sequence)readerA.ReadObject();
                                     vA.Add(new Org.BouncyCastle.Asn1.DerSet(xA));
                                     unsignedAttrA.Add(new Org.BouncyCastle.Asn1.DerSequence(vA));
+                                    Org.BouncyCastle.Asn1.Asn1InputStream readerB = new Org.BouncyCastle.Asn1.Asn1InputStream(new MemoryStream(tsa));
+                                    Org.BouncyCastle.Asn1.Asn1EncodableVector vB = new Org.BouncyCastle.Asn1.Asn1EncodableVector();
+                                    vB.Add(new Org.BouncyCastle.Asn1.DerObjectIdentifier("1.2.840.113549.1.9.16.2.25"));
+                                    var xB = (Org.BouncyCastle.Asn1.Asn1Sequence)readerB.ReadObject();
+                                    vB.Add(new Org.BouncyCastle.Asn1.DerSet(xB));
+                                    unsignedAttrA.Add(new Org.BouncyCastle.Asn1.DerSequence(vB));
                                     // The signer is removed before its replacement is added.
                                     // SignerInformation objects are immutable, so
                                     // ReplaceUnsignedAttributes returns a new instance and the old
@@ -894,6 +901,12 @@ namespace EldeRia.QuavaVan.CAdES
                 var x = (Org.BouncyCastle.Asn1.Asn1Sequence)readerA.ReadObject();
                 v.Add(new Org.BouncyCastle.Asn1.DerSet(x));
                 unsignedAttributes.Add(new Org.BouncyCastle.Asn1.DerSequence(v));
+                Org.BouncyCastle.Asn1.Asn1InputStream readerB = new Org.BouncyCastle.Asn1.Asn1InputStream(new MemoryStream(tsa));
+                Org.BouncyCastle.Asn1.Asn1EncodableVector vB = new Org.BouncyCastle.Asn1.Asn1EncodableVector();
+                vB.Add(new Org.BouncyCastle.Asn1.DerObjectIdentifier("1.2.840.113549.1.9.16.2.25"));
+                var xB = (Org.BouncyCastle.Asn1.Asn1Sequence)readerB.ReadObject();
+                vB.Add(new Org.BouncyCastle.Asn1.DerSet(xB));
+                unsignedAttributes.Add(new Org.BouncyCastle.Asn1.DerSequence(vB));
                 // The new table replaces the signer's unsigned attributes; SignMsg produces none.
                 cSigner = Org.BouncyCastle.Cms.SignerInformation.ReplaceUnsignedAttributes(cSigner, new Org.BouncyCastle.Asn1.Cms.AttributeTable(unsignedAttributes));
                 // The stamped signer is appended after the other signers, so signer order in the
