@@ -542,7 +542,7 @@ namespace EldeRia
                         return;
                     }
                     WaitForLock(Pfad);
-                    System.IO.File.Copy(this.Pfad, Zielpfad);
+                    System.IO.File.Copy(this.Pfad, Zielpfad, true);
                     RemoveLockFile(Pfad);
 
                 }
@@ -785,7 +785,7 @@ namespace EldeRia
                                                     {
 
 
-                                                        System.IO.File.WriteAllText(scaPathMem, sText);
+                                                        System.IO.File.Copy(Pfad, scaPathMem, true);
                                                     }
                                                 }
                                             }
@@ -851,6 +851,8 @@ namespace EldeRia
             private bool DoNotUseMemCache;
             private IniSection lastSection;
             private IniSection.IniKey lastKey;
+            // the encoding the file was read in (by its byte order mark, else the ANSI code page), written back the same
+            private System.Text.Encoding FileEncoding = System.Text.Encoding.GetEncoding(1252);
 
             public void ClearCaches()
             {
@@ -867,6 +869,7 @@ namespace EldeRia
                 int iThreadID = System.Threading.Thread.CurrentThread.ManagedThreadId;
                 bool bDoFileLoad = false, bDataLoaded = false;
                 string sError = "", SavedMemCache = "";
+                System.IO.StreamReader sr11 = null;
                 try
                 {
                     string sCurSection = "", sTemplate = "", sLastContent = "";
@@ -1032,8 +1035,6 @@ namespace EldeRia
                         }
                         else { filesize0 = true; }
 
-                        System.IO.StreamReader sr11 = null;
-
                         FileExistedOnOpen = true;
 
                         Information.Err().Clear();
@@ -1064,7 +1065,7 @@ namespace EldeRia
                                 }
                                 if (string.Compare(sText2, "", false) != 0)
                                 {
-                                    System.IO.File.WriteAllText(sFileName, sText2);
+                                    System.IO.File.Copy(sFileName + ".backup", sFileName, true);
                                 }
                                 else if (AllowNewFile == true)
                                 {
@@ -1103,7 +1104,16 @@ namespace EldeRia
                                 }
 
                                 Information.Err().Clear();
-                                sr11 = new System.IO.StreamReader(sFileName, System.Text.Encoding.ASCII);
+                                try
+                                {
+                                    sr11 = new System.IO.StreamReader(sFileName, System.Text.Encoding.GetEncoding(1252));
+                                }
+                                catch (Exception ex1)
+                                {
+                                    ProjectData.SetProjectError(ex1);
+                                    sr11 = null;
+                                    ProjectData.ClearProjectError();
+                                }
                                 if (sr11 != null && Information.Err().Number == 0)
                                 {
                                     break;
@@ -1188,6 +1198,7 @@ namespace EldeRia
                                         }
                                     }
                                 }
+                                FileEncoding = sr11.CurrentEncoding;
                                 sr11.Close();
                                 if (DoNotUseMemCache == false && ((string.Compare(Strings.Trim(Strings.LCase(LastAddedMemcache)), "", false) == 0) | (string.Compare(Strings.Trim(Strings.LCase(LastAddedMemcache)), Strings.Trim(Strings.LCase(sLastContent)), false) != 0)))
                                 {
@@ -1211,6 +1222,10 @@ namespace EldeRia
                 {
                     ProjectData.SetProjectError(ex2);
                     Exception e = ex2;
+                    if (sr11 != null)
+                    {
+                        sr11.Close();
+                    }
 
                     sError = e.Message;
 
@@ -1307,7 +1322,16 @@ namespace EldeRia
 
                                         Information.Err().Clear();
 
-                                        sw1 = new System.IO.StreamWriter(sFileName2, false, System.Text.Encoding.ASCII);
+                                        try
+                                        {
+                                            sw1 = new System.IO.StreamWriter(sFileName2, false, FileEncoding);
+                                        }
+                                        catch (Exception ex1)
+                                        {
+                                            ProjectData.SetProjectError(ex1);
+                                            sw1 = null;
+                                            ProjectData.ClearProjectError();
+                                        }
                                         if ( sw1 != null && Information.Err().Number == 0)
                                         {
                                             break;
@@ -1870,6 +1894,7 @@ namespace EldeRia
                     {
                         throw (new Exception("ReleaseMutex failed: " + System.Runtime.InteropServices.Marshal.GetLastWin32Error()));
                     }
+                    INIDatei.ApiHelper.CloseHandle(new System.IntPtr(this.mMutex));
                     this.mMutex = 0;
                 }
             }
@@ -2056,7 +2081,7 @@ namespace EldeRia
                     Exception e = ex;
                     string sError = e.Message;
 
-                    ProjectData.ClearProjectError();
+                    throw;
                 }
                 finally
                 {
@@ -2183,7 +2208,7 @@ namespace EldeRia
 
                         memStream.Seek(0L, System.IO.SeekOrigin.Begin);
 
-                        object localls = RuntimeHelpers.GetObjectValue(new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(memStream));
+                        object localls = RuntimeHelpers.GetObjectValue(new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter() { Binder = new CacheValueBinder() }.Deserialize(memStream));
 
                         memStream.Close();
 
@@ -2257,6 +2282,7 @@ namespace EldeRia
             {
 
                 GC.SuppressFinalize(this);
+                Dispose(true);
 
             }
 
@@ -2273,7 +2299,7 @@ namespace EldeRia
                         int i = default(int);
                         int loopTo = cacheKeys.Length - 1;
                         for (i = 0; i <= loopTo; i++)
-                            this.Remove(cacheKeys[i]);
+                            this.Remove(Strings.Mid(cacheKeys[i], Strings.Len(m_strCacheName + "mmf_") + 1));
                     }
                 }
                 finally
@@ -2293,6 +2319,20 @@ namespace EldeRia
                 FormatLKEY(ref lcKey);
                 return m_strCacheName + "mutex_" + lcKey;
 
+            }
+
+            // lässt beim Lesen aus dem gemeinsamen Speicher nur einfache Werte zu
+            private sealed class CacheValueBinder : System.Runtime.Serialization.SerializationBinder
+            {
+                public override Type BindToType(string assemblyName, string typeName)
+                {
+                    Type found = Type.GetType(typeName + ", " + assemblyName, false);
+                    if (found != null && (found.IsPrimitive || found == typeof(string) || found == typeof(decimal) || found == typeof(DateTime)))
+                    {
+                        return found;
+                    }
+                    throw new System.Runtime.Serialization.SerializationException("Type not allowed in cache: " + typeName);
+                }
             }
 
         }

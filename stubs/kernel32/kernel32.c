@@ -468,7 +468,8 @@ struct shared_mutex { pthread_mutex_t m; int ready; };
 enum { FREE, MUTEX, MAPPING };
 
 /* Handles are indexes + 1 into this table (the code keeps them in int). A process keeps one handle
-   per mutex name for its lifetime: Win32Mutex drops its handles without closing them. */
+   per mutex name for its lifetime: CreateMutexA hands it to every caller of the process, so
+   CloseHandle, which Win32Mutex calls after each release, leaves it open. */
 struct handle {
     int kind, fd, created;
     char *name;

@@ -170,6 +170,27 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void Object_mode_keeps_umlauts_of_an_ANSI_file_it_restores_and_writes_and_Tokyo_of_a_Unicode_file()
+        {
+            string path = NewPath("ansi.ini");
+            File.WriteAllText(path, "");
+            File.WriteAllBytes(path + ".backup", Encoding.GetEncoding(1252).GetBytes("[Selravio]\r\nLastSecond=1\r\n[K]\r\nF=Müller\r\n"));
+            INIDatei.IniFile content = new INIDatei.IniFile();
+            INIDatei ini = new INIDatei(path, false, false, ref content);
+            Assert.Equal("Müller", Read(ini, "K", "F"));
+            Write(ini, "K", "G", "Grüße");
+            Assert.Equal("Müller", Read(Plain(path), "K", "F"));
+            Assert.Equal("Grüße", Read(Plain(path), "K", "G"));
+
+            path = NewPath("unicode.ini");
+            Write(Plain(path, true), "K", "Stadt", "東京");
+            content = new INIDatei.IniFile();
+            Write(new INIDatei(path, false, false, ref content), "K", "G", "Maß");
+            Assert.Equal("東京", Read(Plain(path, true), "K", "Stadt"));
+            Assert.Equal("Maß", Read(Plain(path, true), "K", "G"));
+        }
+
+        [Fact]
         public void Sigobject_start_and_end_read_as_ApplySignature2PreparedPDF_reads_them_and_0_when_missing()
         {
             string path = NewPath("hash.ini");
@@ -204,6 +225,16 @@ namespace Security.Tests
                 service.Kill();
                 service.WaitForExit();
             }
+        }
+
+        [Fact]
+        public void Win32Cache_gives_back_a_string_and_refuses_to_read_an_object_of_another_type()
+        {
+            INIDatei.Win32Cache cache = new INIDatei.Win32Cache("IniTests.Cache_");
+            cache.Assign("wert", "Maß");
+            Assert.Equal("Maß", cache.Contents("wert"));
+            cache.Assign("liste", new System.Collections.ArrayList { "Maß" });
+            Assert.Throws<System.Runtime.Serialization.SerializationException>(() => cache.Contents("liste"));
         }
 
         // get_MemProperty in a second process: this assembly's Main
