@@ -586,7 +586,7 @@ namespace AlviNia
                         else
                         {
                             WaitForLock(Pfad);
-                            File.Copy(Pfad, Zielpfad);
+                            File.Copy(Pfad, Zielpfad, true);
                             RemoveLockFile(Pfad);
                         }
                     }
@@ -845,7 +845,7 @@ namespace AlviNia
                                                 // schaue ob es etwas zu sichern gibt.
                                                 if (Operators.CompareString(Strings.Trim(sTempNND), "", false) != 0)
                                                 {
-                                                    File.WriteAllText(sTempNNDbak, sTempNND);
+                                                    File.Copy(Pfad, sTempNNDbak, true);
                                                 }
                                             }
 
@@ -905,6 +905,9 @@ namespace AlviNia
 
             private Hashtable m_sections;
 
+            // the encoding the file was read in (by its byte order mark, else the ANSI code page), written back the same
+            private Encoding FileEncoding = Encoding.GetEncoding(1252);
+
             public void ClearCaches()
             {
                 // setzt die schnellzugriffe auf letzten INI schlüssel auf null 
@@ -926,6 +929,7 @@ namespace AlviNia
                 string sTempX = "";
                 string NewMemCon = "";
                 string MemCon = "";
+                StreamReader objStream = null;
 
 
                 try
@@ -1148,7 +1152,6 @@ namespace AlviNia
                             blnLoaded = true;
 
 
-                        StreamReader objStream = null;
                         FileExistedOnOpen = true;
 
                         Information.Err().Clear();
@@ -1173,7 +1176,7 @@ namespace AlviNia
 
                                     if (Strings.InStr(Strings.LCase(ContentBackup), Strings.LCase("[Selravio]"), CompareMethod.Binary) > 0)
                                     {
-                                        if ((Strings.InStr(Strings.LCase(ContentBackup), Strings.LCase("[LastSecond]"), CompareMethod.Binary) <= 0) == true)
+                                        if ((Strings.InStr(Strings.LCase(ContentBackup), Strings.LCase("LastSecond="), CompareMethod.Binary) <= 0) == true)
                                         {
                                             // sicherung muss ungültig sein
                                             ContentBackup = "";
@@ -1188,7 +1191,7 @@ namespace AlviNia
 
                                 if (Operators.CompareString(ContentBackup, "", false) != 0)
                                 {
-                                    File.WriteAllText(sFileName, ContentBackup);
+                                    File.Copy(sFileName + ".backup", sFileName, true);
                                 }
                                 else if (true == (AllowNewFile))
                                 {
@@ -1241,7 +1244,16 @@ namespace AlviNia
                                 }
                                 Information.Err().Clear();
 
-                                objStream = new StreamReader(sFileName, Encoding.ASCII);
+                                try
+                                {
+                                    objStream = new StreamReader(sFileName, Encoding.GetEncoding(1252));
+                                }
+                                catch (Exception ex1)
+                                {
+                                    ProjectData.SetProjectError(ex1);
+                                    objStream = null;
+                                    ProjectData.ClearProjectError();
+                                }
                                 //try to solve locking problems
                                 if (objStream != null & Information.Err().Number == 0)
                                 {
@@ -1351,6 +1363,7 @@ namespace AlviNia
                                     }
                                 }
 
+                                FileEncoding = objStream.CurrentEncoding;
                                 objStream.Close();
 
                                 if (((DoNotUseMemCache == false) && ((Operators.CompareString(Strings.Trim(Strings.LCase(LastAddedMemcache)), "", false) == 0) || !(Operators.CompareString(Strings.Trim(Strings.LCase(LastAddedMemcache)), Strings.Trim(Strings.LCase(NewMemCon)), false) == 0))))
@@ -1384,6 +1397,10 @@ namespace AlviNia
                 catch (Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
+                    if (objStream != null)
+                    {
+                        objStream.Close();
+                    }
                     // neu, damit wir im Fehlerfall ein Backup erhalten!
                     PlainHelper.set_RegistryRW_STR(@"HKLM\Software\Selravio\Solar\restart", true, true, "1");
                     string x = ex.Message;
@@ -1520,7 +1537,16 @@ namespace AlviNia
                                         Information.Err().Clear();
 
 
-                                        objStream = new StreamWriter(TMPFilePath, false, Encoding.ASCII);
+                                        try
+                                        {
+                                            objStream = new StreamWriter(TMPFilePath, false, FileEncoding);
+                                        }
+                                        catch (Exception ex1)
+                                        {
+                                            ProjectData.SetProjectError(ex1);
+                                            objStream = null;
+                                            ProjectData.ClearProjectError();
+                                        }
 
 
                                         //try to solve locking problems

@@ -159,14 +159,14 @@ namespace AlviNia
 
             // Hilfe-Methoden 
             // ''' <summary>
-            // ''' gibt die Adresse einer Variablen zurück
+            // ''' gibt die Adresse einer festgehaltenen Kopie der Variablen zurück;
+            // ''' der Aufrufer gibt res nach dem API-Aufruf frei
             // ''' </summary>
-            internal static int VarPtr(object o)
+            internal static int VarPtr(object o, out GCHandle res)
             {
-                GCHandle res = GCHandle.Alloc(o, GCHandleType.Pinned);
+                res = GCHandle.Alloc(o, GCHandleType.Pinned);
                 IntPtr addr = res.AddrOfPinnedObject();
                 int ret = addr.ToInt32();
-                res.Free();
                 return ret;
             }
 
@@ -231,9 +231,11 @@ namespace AlviNia
                 lpSecurityAttributes = new ApiHelper.SECURITY_ATTRIBUTES();
                 lpSecurityAttributes.nLength = Marshal.SizeOf(lpSecurityAttributes);
                 lpSecurityAttributes.bInheritHandle = 0;
-                lpSecurityAttributes.lpSecurityDescriptor = ApiHelper.VarPtr(ApiSecDesc);
+                GCHandle pinSecDesc;
+                lpSecurityAttributes.lpSecurityDescriptor = ApiHelper.VarPtr(ApiSecDesc, out pinSecDesc);
 
                 mMutex = ApiHelper.CreateMutex(ref lpSecurityAttributes, /* bInitialOwner */0, ref mName);
+                pinSecDesc.Free();
 
                 if ((mMutex == 0))
                 {
@@ -279,6 +281,7 @@ namespace AlviNia
                     {
                         throw new System.Exception("ReleaseMutex failed: " + Marshal.GetLastWin32Error());
                     }
+                    ApiHelper.CloseHandle(new System.IntPtr(mMutex));
                     mMutex = 0;
                 }
             }
@@ -452,13 +455,15 @@ namespace AlviNia
                     ApiHelper.SECURITY_ATTRIBUTES lpSecurityAttributes = new ApiHelper.SECURITY_ATTRIBUTES();
                     lpSecurityAttributes.nLength = Marshal.SizeOf(lpSecurityAttributes);
                     lpSecurityAttributes.bInheritHandle = 0;
-                    lpSecurityAttributes.lpSecurityDescriptor = ApiHelper.VarPtr(ApiSecDesc);
+                    GCHandle pinSecDesc;
+                    lpSecurityAttributes.lpSecurityDescriptor = ApiHelper.VarPtr(ApiSecDesc, out pinSecDesc);
 
 
                     // INVALID_HANDLE_VALUE (-1): Mapping im PageFile
                     aclPtr = new System.IntPtr(-1);
 
                     m_pFileMap_FileMappingCache = ApiHelper.CreateFileMapping(aclPtr, ref lpSecurityAttributes, ApiHelper.PAGE_READWRITE, 0, Convert.ToInt32(objMem.Length + 4), ref FileMappingName);
+                    pinSecDesc.Free();
 
                     // Falsche Handles werden von Mappping abgelehnt -> returns Zero 0
                     if ((m_pFileMap_FileMappingCache == 0))
@@ -512,7 +517,7 @@ namespace AlviNia
                 {
                     ProjectData.SetProjectError(ex);
                     string sErrMsg = ex.Message;
-                    ProjectData.ClearProjectError();
+                    throw;
 
                 }
 
@@ -638,6 +643,7 @@ namespace AlviNia
                             {
                                 ahndlNewMemFile = new IntPtr(m_pFileMap_FileMappingCache);
                                 ApiHelper.CloseHandle(ahndlNewMemFile);
+                                m_pFileMap_FileMappingCache = 0;
                                 int e3 = Marshal.GetLastWin32Error();
                                 throw new System.IO.IOException(e3.ToString());
                             }
@@ -728,6 +734,7 @@ namespace AlviNia
             public void Dispose()
             {
                 GC.SuppressFinalize(this);
+                Dispose(true);
             }
 
 
@@ -744,7 +751,7 @@ namespace AlviNia
                         int uppBnd = laCacheKeys.GetUpperBound(0);
                         for (int iF = 0; iF <= uppBnd; iF++)
                         {
-                            Remove(laCacheKeys[iF]);
+                            Remove(Strings.Mid(laCacheKeys[iF], Strings.Len(m_strCacheName + "mmf_") + 1));
                         }
                     }
                 }
