@@ -236,7 +236,7 @@ namespace EldeRia
             try
             {
                 string sPfadBevorSchreiben = "";
-                string Filename_BakTmp2 = "";
+                string sBakPfad = "";
                 if (UseObjectCache == true)
                 {
                     FlushObject2Disk();
@@ -260,18 +260,18 @@ namespace EldeRia
                         {
 
 
-                            Filename_BakTmp2 = sPfadBevorSchreiben + ".backup";
-                            if (System.IO.File.Exists(Filename_BakTmp2) == true)
+                            sBakPfad = sPfadBevorSchreiben + ".backup";
+                            if (System.IO.File.Exists(sBakPfad) == true)
                             {
-                                System.IO.File.Delete(Filename_BakTmp2);
+                                System.IO.File.Delete(sBakPfad);
 
                             }
-                            System.IO.File.Move(sPfadBevorSchreiben, Filename_BakTmp2);
+                            System.IO.File.Move(sPfadBevorSchreiben, sBakPfad);
                         }
                         FlushStream2Disk(ref LastStream, sPfadBevorSchreiben);
-                        if (string.Compare(Filename_BakTmp2, "", false) != 0 & System.IO.File.Exists(sPfadBevorSchreiben) == false & System.IO.File.Exists(Filename_BakTmp2) == true)
+                        if (string.Compare(sBakPfad, "", false) != 0 & System.IO.File.Exists(sPfadBevorSchreiben) == false & System.IO.File.Exists(sBakPfad) == true)
                         {
-                            System.IO.File.Move(Filename_BakTmp2, sPfadBevorSchreiben);
+                            System.IO.File.Move(sBakPfad, sPfadBevorSchreiben);
                         }
                         LastStream.Close();
                         LastStream = null;
@@ -607,13 +607,13 @@ namespace EldeRia
         public IniFile FlushObject2Disk()
         {
             int jReTry = 0;
-            bool DataChanged1 = false;
+            bool bDataChanged = false;
             try
             {
                 if (string.Compare(Pfad, "", false) != 0)
                 {
 
-                    DataChanged1 = false;
+                    bDataChanged = false;
                     jReTry = 1;
                     do
                     {
@@ -621,18 +621,18 @@ namespace EldeRia
                         {
 
 
-                            DataChanged1 = this.DataChanged;
+                            bDataChanged = this.DataChanged;
 
                         }
                         catch (Exception ex9)
                         {
                             ProjectData.SetProjectError(ex9);
                             Exception ex4 = ex9;
-                            DataChanged1 = false;
+                            bDataChanged = false;
                             ProjectData.ClearProjectError();
                         }
 
-                        if (DataChanged1 == true)
+                        if (bDataChanged == true)
                         {
                             try
                             {
@@ -669,7 +669,7 @@ namespace EldeRia
 
         private void FlushObject2DiskTHREAD()
         {
-            int bav = 0;
+            int iReTry = 0;
             string sTxt = "";
             try
             {
@@ -696,7 +696,7 @@ namespace EldeRia
                 }
                 if (TestPfad == true)
                 {
-                    bav = 1;
+                    iReTry = 1;
                     do
                     {
                         try
@@ -718,9 +718,9 @@ namespace EldeRia
                             break;
                         }
                         Thread.Sleep(19);
-                        bav = checked(bav + 1);
+                        iReTry = checked(iReTry + 1);
                     }
-                    while (bav <= 50);
+                    while (iReTry <= 50);
                 }
             }
 
@@ -736,7 +736,6 @@ namespace EldeRia
 
         private bool Flush_Object2Disk()
         {
-            string sBakPfad = "";
             bool Flush_Object2Disk = true;
 
             if (this.DataChanged == false)
@@ -760,7 +759,7 @@ namespace EldeRia
                 FlushObject2Disk_Lock = true;
                 if (DataChanged == true)
                 {
-                    string scaPathMem = "";
+                    string sBakPfad = "";
                     int bv_to = 0;
                     if (this.UseObjectCache == true)
                     {
@@ -770,22 +769,22 @@ namespace EldeRia
                             {
                                 try
                                 {
-                                    scaPathMem = Pfad + ".backup";
+                                    sBakPfad = Pfad + ".backup";
 
-                                    if (System.IO.File.Exists(scaPathMem) == false)
+                                    if (System.IO.File.Exists(sBakPfad) == false)
                                     {
                                         if (System.IO.File.Exists(Pfad) == true)
                                         {
                                             if (new System.IO.FileInfo(Pfad).Length > 0L)
                                             {
-                                                if (System.IO.File.Exists(scaPathMem) == false)
+                                                if (System.IO.File.Exists(sBakPfad) == false)
                                                 {
                                                     string sText = System.IO.File.ReadAllText(Pfad);
                                                     if (string.Compare(Strings.Trim(sText), "", false) != 0)
                                                     {
 
 
-                                                        System.IO.File.Copy(Pfad, scaPathMem, true);
+                                                        System.IO.File.Copy(Pfad, sBakPfad, true);
                                                     }
                                                 }
                                             }
@@ -794,11 +793,11 @@ namespace EldeRia
                                     else
                                     {
                                         Information.Err().Clear();
-                                        if (new System.IO.FileInfo(scaPathMem).Length == 0 & Information.Err().Number == 0 & System.IO.File.Exists(Pfad) == true)
+                                        if (new System.IO.FileInfo(sBakPfad).Length == 0 & Information.Err().Number == 0 & System.IO.File.Exists(Pfad) == true)
                                         {
                                             if (new System.IO.FileInfo(Pfad).Length > 0)
                                             {
-                                                System.IO.File.Copy(Pfad, scaPathMem, true);
+                                                System.IO.File.Copy(Pfad, sBakPfad, true);
                                             }
                                         }
                                     }
@@ -812,8 +811,8 @@ namespace EldeRia
                                 catch (Exception ex82)
                                 {
                                     ProjectData.SetProjectError(ex82);
-                                    Exception exGu = ex82;
-                                    string sGra = exGu.Message;
+                                    Exception ex = ex82;
+                                    string sError = ex.Message;
                                     Flush_Object2Disk = false;
                                     ProjectData.ClearProjectError();
                                 }
@@ -1041,29 +1040,29 @@ namespace EldeRia
 
                         if (filesize0)
                         {
-                            string sText2 = "";
+                            string sBakInhalt = "";
                             if (System.IO.File.Exists(sFileName + ".backup") == true)
                             {
-                                sText2 = System.IO.File.ReadAllText(sFileName + ".backup");
-                                if (sText2 == null)
+                                sBakInhalt = System.IO.File.ReadAllText(sFileName + ".backup");
+                                if (sBakInhalt == null)
                                 {
-                                    sText2 = "";
+                                    sBakInhalt = "";
                                 }
-                                if (string.Compare(sText2, "", false) != 0)
+                                if (string.Compare(sBakInhalt, "", false) != 0)
                                 {
-                                    if (Strings.InStr(Strings.LCase(sText2), Strings.LCase("[Selravio]"), CompareMethod.Binary) > 0)
+                                    if (Strings.InStr(Strings.LCase(sBakInhalt), Strings.LCase("[Selravio]"), CompareMethod.Binary) > 0)
                                     {
-                                        if (Strings.InStr(Strings.LCase(sText2), Strings.LCase("LastSecond="), CompareMethod.Binary) <= 0)
+                                        if (Strings.InStr(Strings.LCase(sBakInhalt), Strings.LCase("LastSecond="), CompareMethod.Binary) <= 0)
                                         {
-                                            sText2 = "";
+                                            sBakInhalt = "";
                                         }
                                     }
                                     else
                                     {
-                                        sText2 = "";
+                                        sBakInhalt = "";
                                     }
                                 }
-                                if (string.Compare(sText2, "", false) != 0)
+                                if (string.Compare(sBakInhalt, "", false) != 0)
                                 {
                                     System.IO.File.Copy(sFileName + ".backup", sFileName, true);
                                 }
@@ -1299,13 +1298,13 @@ namespace EldeRia
                         }
                         else
                         {
-                            string GUID22 = PlainHelper.GUIDstr;
-                            GUID22 = Strings.Replace(GUID22, " ", "", 1, -1, CompareMethod.Binary);
-                            GUID22 = Strings.Replace(GUID22, "-", "", 1, -1, CompareMethod.Binary);
-                            string sFileName2 = sFileName + "." + GUID22;
+                            string sGuid = PlainHelper.GUIDstr;
+                            sGuid = Strings.Replace(sGuid, " ", "", 1, -1, CompareMethod.Binary);
+                            sGuid = Strings.Replace(sGuid, "-", "", 1, -1, CompareMethod.Binary);
+                            string sTmpFileName = sFileName + "." + sGuid;
                             try
                             {
-                                CleanupFolder(ref sFileName2);
+                                CleanupFolder(ref sTmpFileName);
 
                                 if (System.IO.Path.IsPathRooted(sFileName))
                                 {
@@ -1324,7 +1323,7 @@ namespace EldeRia
 
                                         try
                                         {
-                                            sw1 = new System.IO.StreamWriter(sFileName2, false, FileEncoding);
+                                            sw1 = new System.IO.StreamWriter(sTmpFileName, false, FileEncoding);
                                         }
                                         catch (Exception ex1)
                                         {
@@ -1350,11 +1349,11 @@ namespace EldeRia
                                     {
                                         sw1.BaseStream.Seek(0L, System.IO.SeekOrigin.Begin);
                                         Information.Err().Clear();
-                                        foreach (IniSection IS11 in Sections)
+                                        foreach (IniSection IS in Sections)
                                         {
                                             sTxt = "";
 
-                                            sTxt = string.Format("[{0}]", IS11.Name);
+                                            sTxt = string.Format("[{0}]", IS.Name);
                                             if (string.Compare(sTxt, "", false) != 0)
                                             {
                                                 sInhalt = sInhalt + sTxt + "\r\n";
@@ -1362,7 +1361,7 @@ namespace EldeRia
 
                                             }
 
-                                            foreach (IniSection.IniKey IK in IS11.Keys)
+                                            foreach (IniSection.IniKey IK in IS.Keys)
                                             {
                                                 if (string.Compare(IK.Value, string.Empty, false) != 0)
                                                 {
@@ -1393,15 +1392,15 @@ namespace EldeRia
                                             Add2Memcache("MemFile", "Cache", Convert.ToString(PlainHelper.SecondsFromMidnight) + "|" + System.Diagnostics.Process.GetCurrentProcess().ProcessName + "|" + sInhalt);
                                             LastAddedMemcache = sInhalt;
                                         }
-                                        if (System.IO.File.Exists(sFileName2) == true)
+                                        if (System.IO.File.Exists(sTmpFileName) == true)
                                         {
-                                            System.IO.File.Copy(sFileName2, sFileName, true);
+                                            System.IO.File.Copy(sTmpFileName, sFileName, true);
 
                                             System.IO.File.Copy(sFileName, sFileName + ".backup", true);
 
-                                            if (System.IO.File.Exists(sFileName2) == true)
+                                            if (System.IO.File.Exists(sTmpFileName) == true)
                                             {
-                                                System.IO.File.Delete(sFileName2);
+                                                System.IO.File.Delete(sTmpFileName);
 
                                             }
                                             if (System.IO.File.Exists(sFileName) == true)
@@ -1432,11 +1431,11 @@ namespace EldeRia
                                 var ex = ex24;
                                 PlainHelperThreadSafe.WriteEventLog4Solar("Write exception" + ex.Message, 1000);
 
-                                CleanupFolder(ref sFileName2);
-                                if (System.IO.File.Exists(sFileName2) == true)
+                                CleanupFolder(ref sTmpFileName);
+                                if (System.IO.File.Exists(sTmpFileName) == true)
                                 {
 
-                                    System.IO.File.Delete(sFileName2);
+                                    System.IO.File.Delete(sTmpFileName);
 
                                 }
 
@@ -2198,21 +2197,21 @@ namespace EldeRia
                             throw (new System.IO.IOException(lastWin32Error.ToString()));
                         }
 
-                        byte[] bConsentsLocal = new byte[Length + 1];
+                        byte[] bContent = new byte[Length + 1];
 
                         pHandle = System.IntPtr.Add(dataPtr, 4);
 
-                        System.Runtime.InteropServices.Marshal.Copy(pHandle, bConsentsLocal, 0, Length);
+                        System.Runtime.InteropServices.Marshal.Copy(pHandle, bContent, 0, Length);
 
-                        memStream = new System.IO.MemoryStream(bConsentsLocal);
+                        memStream = new System.IO.MemoryStream(bContent);
 
                         memStream.Seek(0L, System.IO.SeekOrigin.Begin);
 
-                        object localls = RuntimeHelpers.GetObjectValue(new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter() { Binder = new CacheValueBinder() }.Deserialize(memStream));
+                        object oValue = RuntimeHelpers.GetObjectValue(new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter() { Binder = new CacheValueBinder() }.Deserialize(memStream));
 
                         memStream.Close();
 
-                        return localls;
+                        return oValue;
                     }
                     finally
                     {
