@@ -760,7 +760,6 @@ namespace EldeRia
                 if (DataChanged == true)
                 {
                     string sBakPfad = "";
-                    int bv_to = 0;
                     if (this.UseObjectCache == true)
                     {
                         if (LastIniFileObject != null)
@@ -1089,7 +1088,6 @@ namespace EldeRia
                             System.IO.File.WriteAllText(sFileName, "[Selravio]\r\nLastSecond=" + PlainHelper.SecondsFromMidnight + "\r\n");
                         }
 
-                        bool pt = System.IO.File.Exists(sFileName);
                         if (new System.IO.FileInfo(sFileName).Length > 10L)
                         {
                             int iReTry = 1;
@@ -2256,8 +2254,7 @@ namespace EldeRia
                         System.IntPtr pHandle = default(System.IntPtr);
 
                         int lValue;
-                        var _with1 = this.m_objCache[fileMapping];
-                        lValue = Conversions.ToInteger(_with1);
+                        lValue = Conversions.ToInteger(this.m_objCache[fileMapping]);
 
                         pHandle = new System.IntPtr(lValue);
 
@@ -2296,8 +2293,7 @@ namespace EldeRia
 
                         this.m_objCache.Keys.CopyTo(cacheKeys, 0);
                         int i = default(int);
-                        int loopTo = cacheKeys.Length - 1;
-                        for (i = 0; i <= loopTo; i++)
+                        for (i = 0; i <= cacheKeys.Length - 1; i++)
                             this.Remove(Strings.Mid(cacheKeys[i], Strings.Len(m_strCacheName + "mmf_") + 1));
                     }
                 }
