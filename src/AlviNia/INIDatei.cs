@@ -763,7 +763,7 @@ namespace AlviNia
                         {
                             ProjectData.SetProjectError(ex);
                             OK = false;
-                            string xx = ex.Message;
+                            string sErrMsg = ex.Message;
                             ProjectData.ClearProjectError();
                         }
 
@@ -798,7 +798,7 @@ namespace AlviNia
         private bool Flush_Object2Disk()
         {
             var OK = default(bool);
-            var sTempNND = "";
+            var sText = "";
             OK = true;
 
             if (!(DataChanged))
@@ -819,7 +819,7 @@ namespace AlviNia
 
                 if ((DataChanged == true))
                 {
-                    string sTempNNDbak = "";
+                    string sBakPfad = "";
 
 
                     if (UseObjectCache == true)
@@ -831,21 +831,21 @@ namespace AlviNia
                             {
                                 try
                                 {
-                                    sTempNNDbak = Pfad + ".backup";
+                                    sBakPfad = Pfad + ".backup";
 
-                                    if (File.Exists(sTempNNDbak) == false)
+                                    if (File.Exists(sBakPfad) == false)
                                     {
                                         if (File.Exists(Pfad) == true)
                                         {
 
-                                            if (new FileInfo(Pfad).Length > 0 && File.Exists(sTempNNDbak) == false)
+                                            if (new FileInfo(Pfad).Length > 0 && File.Exists(sBakPfad) == false)
                                             {
-                                                sTempNND = File.ReadAllText(Pfad);
+                                                sText = File.ReadAllText(Pfad);
 
                                                 // schaue ob es etwas zu sichern gibt.
-                                                if (Operators.CompareString(Strings.Trim(sTempNND), "", false) != 0)
+                                                if (Operators.CompareString(Strings.Trim(sText), "", false) != 0)
                                                 {
-                                                    File.Copy(Pfad, sTempNNDbak, true);
+                                                    File.Copy(Pfad, sBakPfad, true);
                                                 }
                                             }
 
@@ -856,9 +856,9 @@ namespace AlviNia
                                     {
                                         // ist die Datei leer, überschreiben wir sie.
                                         Information.Err().Clear();
-                                        if (new FileInfo(sTempNNDbak).Length == 0 & Information.Err().Number == 0 & File.Exists(Pfad) == true && new FileInfo(Pfad).Length > 0)
+                                        if (new FileInfo(sBakPfad).Length == 0 & Information.Err().Number == 0 & File.Exists(Pfad) == true && new FileInfo(Pfad).Length > 0)
                                         {
-                                            File.Copy(Pfad, sTempNNDbak, true);
+                                            File.Copy(Pfad, sBakPfad, true);
                                         }
                                     }
 
@@ -1754,10 +1754,10 @@ namespace AlviNia
 
                     if ((sSection.Length != 0))
                     {
-                        IniSection sha = m_pIniFile.GetSection(sSection);
+                        IniSection pSection = m_pIniFile.GetSection(sSection);
 
                         // sektion exisitiert?
-                        if ((object.ReferenceEquals(sha, this) == false & sha != null))
+                        if ((object.ReferenceEquals(pSection, this) == false & pSection != null))
                         {
                             return false;
                         }

@@ -547,7 +547,7 @@ namespace AlviNia
                 IntPtr pMem = default(IntPtr);
                 Win32Mutex MutexMemFile = null;
                 System.Int32 m_pFileMap_FileMappingCache = 0;
-                object ff = null;
+                object oValue = null;
 
                 FormatLKEY(ref lcKey);
                 ValidateKey(lcKey);
@@ -612,7 +612,7 @@ namespace AlviNia
 
                     if (lngLength == 0)
                     {
-                        ff = null;
+                        oValue = null;
                     }
                     else
                     {
@@ -649,10 +649,10 @@ namespace AlviNia
                             }
 
                             // Daten hinter der Länge kopieren
-                            byte[] lngResult = new byte[lngLength + 1];
+                            byte[] bContent = new byte[lngLength + 1];
                             ahndlNewMemFile = new IntPtr(pMem.ToInt32() + 4);
-                            Marshal.Copy(ahndlNewMemFile, lngResult, 0, lngLength);
-                            MemoryStream objMem = new MemoryStream(lngResult);
+                            Marshal.Copy(ahndlNewMemFile, bContent, 0, lngLength);
+                            MemoryStream objMem = new MemoryStream(bContent);
                             objMem.Seek(0, SeekOrigin.Begin);
 
                             // Objekt erstellen und zurückgeben
@@ -662,7 +662,7 @@ namespace AlviNia
 
                             objMem.Close();
 
-                            ff = objObject;
+                            oValue = objObject;
 
 
                         }
@@ -689,7 +689,7 @@ namespace AlviNia
                     MutexMemFile.Close();
                 }
 
-                return ff;
+                return oValue;
             }
 
 
@@ -715,8 +715,8 @@ namespace AlviNia
 
                     if ((m_objCache.ContainsKey(FileMappingName) == true))
                     {
-                        int GetCacheControl = (Convert.ToInt32(m_objCache[FileMappingName]));
-                        System.IntPtr hndlNewMemFile = new System.IntPtr(GetCacheControl);
+                        int lValue = (Convert.ToInt32(m_objCache[FileMappingName]));
+                        System.IntPtr hndlNewMemFile = new System.IntPtr(lValue);
                         ApiHelper.CloseHandle(hndlNewMemFile);
                         m_objCache.Remove(FileMappingName);
                     }
