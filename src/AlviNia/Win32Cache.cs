@@ -560,12 +560,9 @@ namespace AlviNia
                 {
                     MutexMemFile.Wait();
 
-                    int hlprRetSection = Convert.ToInt32(Win32FileMapAccess.FILE_MAP_READ);
-                    int zero = 0;
-
                     string FileMappingName = GetFileMappingName(lcKey);
 
-                    m_pFileMap_FileMappingCache = ApiHelper.OpenFileMapping(hlprRetSection, zero, ref FileMappingName);
+                    m_pFileMap_FileMappingCache = ApiHelper.OpenFileMapping(Convert.ToInt32(Win32FileMapAccess.FILE_MAP_READ), 0, ref FileMappingName);
 
                     if ((m_pFileMap_FileMappingCache <= 0))
                     {
@@ -618,13 +615,10 @@ namespace AlviNia
                     {
                         //Dateiinhalt holen
 
-                        int lenght2 = 4;
-                        int zero2 = 0;
-
                         FileMappingName = GetFileMappingName(lcKey);
 
 
-                        m_pFileMap_FileMappingCache = ApiHelper.OpenFileMapping(lenght2, zero2, ref FileMappingName);
+                        m_pFileMap_FileMappingCache = ApiHelper.OpenFileMapping(Convert.ToInt32(Win32FileMapAccess.FILE_MAP_READ), 0, ref FileMappingName);
 
                         if ((m_pFileMap_FileMappingCache <= 0))
                         {
