@@ -30,10 +30,9 @@ namespace AlviNia
                     inidatei = null;
                 }
             }
-            catch (Exception expr_47)
+            catch (Exception ex)
             {
-                ProjectData.SetProjectError(expr_47);
-                Exception ex = expr_47;
+                ProjectData.SetProjectError(ex);
                 message = ex.Message;
                 result = "";
                 // Clears the Visual Basic Err object as well, so no error state leaks to later Err
@@ -58,10 +57,9 @@ namespace AlviNia
                     inidatei = null;
                 }
             }
-            catch (Exception expr_30)
+            catch (Exception ex)
             {
-                ProjectData.SetProjectError(expr_30);
-                Exception ex = expr_30;
+                ProjectData.SetProjectError(ex);
                 string message = ex.Message;
                 ProjectData.ClearProjectError();
             }
