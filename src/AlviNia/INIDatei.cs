@@ -901,7 +901,7 @@ namespace AlviNia
 
 
             // Debugzwecke
-            private const bool Debuggging = false;
+            private const bool Debugging = false;
 
             private Hashtable m_sections;
 

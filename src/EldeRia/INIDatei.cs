@@ -836,7 +836,7 @@ namespace EldeRia
             private Win32Cache Memcache;
             private bool IsLoadingSaving;
             private string LastAddedMemcache;
-            private const bool Debuggging = false;
+            private const bool Debugging = false;
             private System.Collections.Hashtable m_sections;
             private string LastFileName;
             private bool DataChanged;
