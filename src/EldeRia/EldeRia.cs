@@ -10,7 +10,6 @@ using Microsoft.VisualBasic;
 using System.Runtime.CompilerServices;
 
 using ListBox = System.Windows.Forms.ListBox;
-using RootAction = System.Xml.Xsl.XsltSettings;
 
 
 namespace EldeRia
