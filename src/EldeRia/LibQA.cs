@@ -28,12 +28,11 @@ namespace EldeRia
 
                 iNIDatei = null;
             }
-            catch (Exception projectError)
+            catch (Exception ex)
             {
                 // Records and then clears the Visual Basic error state so a later Err check does
                 // not see this swallowed exception.
-                ProjectData.SetProjectError(projectError);
-                Exception ex = projectError;
+                ProjectData.SetProjectError(ex);
                 string message = ex.Message;
                 result = "";
                 Information.Err().Clear();
@@ -59,10 +58,9 @@ namespace EldeRia
 
                 iNIDatei = null;
             }
-            catch (Exception projectError)
+            catch (Exception ex)
             {
-                ProjectData.SetProjectError(projectError);
-                Exception ex = projectError;
+                ProjectData.SetProjectError(ex);
                 string message = ex.Message;
                 ProjectData.ClearProjectError();
             }
