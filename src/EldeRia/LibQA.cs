@@ -19,14 +19,14 @@ namespace EldeRia
             string result;
             try
             {
-                INIDatei iNIDatei = new INIDatei();
+                INIDatei inidatei = new INIDatei();
                 result = "";
-                if (iNIDatei != null)
+                if (inidatei != null)
                 {
-                    result = iNIDatei.GetFromMemCache(sSection, sKey, "");
+                    result = inidatei.GetFromMemCache(sSection, sKey, "");
                 }
 
-                iNIDatei = null;
+                inidatei = null;
             }
             catch (Exception ex)
             {
@@ -50,13 +50,13 @@ namespace EldeRia
         {
             try
             {
-                INIDatei iNIDatei = new INIDatei();
-                if (iNIDatei != null)
+                INIDatei inidatei = new INIDatei();
+                if (inidatei != null)
                 {
-                    iNIDatei.Add2Memcache(sSection, sKey, value, "");
+                    inidatei.Add2Memcache(sSection, sKey, value, "");
                 }
 
-                iNIDatei = null;
+                inidatei = null;
             }
             catch (Exception ex)
             {
