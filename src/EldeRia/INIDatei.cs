@@ -867,7 +867,7 @@ namespace EldeRia
                 int iThreadID = System.Threading.Thread.CurrentThread.ManagedThreadId;
                 bool bDoFileLoad = false, bDataLoaded = false;
                 string sError = "", SavedMemCache = "";
-                System.IO.StreamReader sr11 = null;
+                System.IO.StreamReader sr = null;
                 try
                 {
                     string sCurSection = "", sTemplate = "", sLastContent = "";
@@ -919,35 +919,35 @@ namespace EldeRia
                                                 {
 
                                                     DataChanged = false;
-                                                    string losLine = LineSaved;
-                                                    losLine = Strings.Replace(losLine, '\0'.ToString(), "", 1, -1, CompareMethod.Binary);
-                                                    losLine = Strings.Replace(losLine, '\n'.ToString(), "", 1, -1, CompareMethod.Binary);
-                                                    losLine = Strings.Replace(losLine, '\r'.ToString(), "", 1, -1, CompareMethod.Binary);
+                                                    string sLine = LineSaved;
+                                                    sLine = Strings.Replace(sLine, '\0'.ToString(), "", 1, -1, CompareMethod.Binary);
+                                                    sLine = Strings.Replace(sLine, '\n'.ToString(), "", 1, -1, CompareMethod.Binary);
+                                                    sLine = Strings.Replace(sLine, '\r'.ToString(), "", 1, -1, CompareMethod.Binary);
                                                     if (string.Compare(Strings.Trim(sFirstLine), "", false) == 0)
                                                     {
-                                                        sFirstLine = losLine;
+                                                        sFirstLine = sLine;
                                                     }
 
 
-                                                    if (string.Compare(losLine, string.Empty, false) != 0)
+                                                    if (string.Compare(sLine, string.Empty, false) != 0)
                                                     {
 
                                                         Match _Match = null;
-                                                        if (re1.Match(losLine).Success)
+                                                        if (re1.Match(sLine).Success)
                                                         {
-                                                            _Match = re1.Match(losLine);
+                                                            _Match = re1.Match(sLine);
                                                             sCurSection = _Match.Groups[0].Value;
                                                         }
-                                                        else if (re2.Match(losLine).Success)
+                                                        else if (re2.Match(sLine).Success)
                                                         {
-                                                            _Match = re2.Match(losLine);
+                                                            _Match = re2.Match(sLine);
                                                             sCurSection = _Match.Groups[1].Value.Trim();
                                                             pCurSection = this.AddSection(sCurSection);
                                                         }
-                                                        else if (string.Compare(Strings.Left(Strings.Trim(losLine), 1), "[", false) == 0 & string.Compare(Strings.Right(Strings.Trim(losLine), 1), "]", false) == 0)
+                                                        else if (string.Compare(Strings.Left(Strings.Trim(sLine), 1), "[", false) == 0 & string.Compare(Strings.Right(Strings.Trim(sLine), 1), "]", false) == 0)
                                                         {
                                                             sTemplate = "";
-                                                            sTemplate = Strings.Trim(losLine);
+                                                            sTemplate = Strings.Trim(sLine);
                                                             if (string.Compare(sTemplate, "", false) != 0)
                                                             {
 
@@ -966,28 +966,28 @@ namespace EldeRia
 
                                                             }
                                                         }
-                                                        else if (re3.Match(losLine).Success & pCurSection != null)
+                                                        else if (re3.Match(sLine).Success & pCurSection != null)
                                                         {
                                                             string sKey = "";
                                                             string sValue = "";
                                                             int SplitCount = 0;
-                                                            SplitCount = Strings.Split(losLine, "=").Length;
+                                                            SplitCount = Strings.Split(sLine, "=").Length;
                                                             if (SplitCount == 2)
                                                             {
-                                                                _Match = re3.Match(losLine);
+                                                                _Match = re3.Match(sLine);
                                                                 sKey = Strings.Trim(_Match.Groups[1].Value);
                                                                 sValue = Strings.Trim(_Match.Groups[2].Value);
 
                                                             }
                                                             else
                                                             {
-                                                                sKey = Strings.Trim(Strings.Split(losLine, "=")[0]);
-                                                                sValue = Strings.Trim(Strings.Right(losLine, Strings.Len(losLine) - Strings.InStr(losLine, "=")));
+                                                                sKey = Strings.Trim(Strings.Split(sLine, "=")[0]);
+                                                                sValue = Strings.Trim(Strings.Right(sLine, Strings.Len(sLine) - Strings.InStr(sLine, "=")));
                                                             }
                                                             pCurSection.AddKey(sKey).Value = sValue;
 
 
-                                                            sLastContent = sLastContent + losLine + "\r\n";
+                                                            sLastContent = sLastContent + sLine + "\r\n";
                                                         }
                                                     }
                                                 }
@@ -1094,24 +1094,24 @@ namespace EldeRia
                             do
                             {
 
-                                if (sr11 != null)
+                                if (sr != null)
                                 {
-                                    sr11.Close();
-                                    sr11 = null;
+                                    sr.Close();
+                                    sr = null;
                                 }
 
                                 Information.Err().Clear();
                                 try
                                 {
-                                    sr11 = new System.IO.StreamReader(sFileName, System.Text.Encoding.GetEncoding(1252));
+                                    sr = new System.IO.StreamReader(sFileName, System.Text.Encoding.GetEncoding(1252));
                                 }
                                 catch (Exception ex1)
                                 {
                                     ProjectData.SetProjectError(ex1);
-                                    sr11 = null;
+                                    sr = null;
                                     ProjectData.ClearProjectError();
                                 }
-                                if (sr11 != null && Information.Err().Number == 0)
+                                if (sr != null && Information.Err().Number == 0)
                                 {
                                     break;
                                 }
@@ -1119,12 +1119,12 @@ namespace EldeRia
                                 iReTry++;
                             }
                             while (iReTry <= 5);
-                            if (sr11 != null)
+                            if (sr != null)
                             {
-                                while (sr11.EndOfStream == false)
+                                while (sr.EndOfStream == false)
                                 {
                                     DataChanged = false;
-                                    string sTxt = sr11.ReadLine().Trim().Replace("\0", "").Replace("\n", "").Replace("\r", "");
+                                    string sTxt = sr.ReadLine().Trim().Replace("\0", "").Replace("\n", "").Replace("\r", "");
 
                                     if (string.Compare(Strings.Trim(sFirstLine), "", false) == 0)
                                     {
@@ -1195,15 +1195,15 @@ namespace EldeRia
                                         }
                                     }
                                 }
-                                FileEncoding = sr11.CurrentEncoding;
-                                sr11.Close();
+                                FileEncoding = sr.CurrentEncoding;
+                                sr.Close();
                                 if (DoNotUseMemCache == false && ((string.Compare(Strings.Trim(Strings.LCase(LastAddedMemcache)), "", false) == 0) | (string.Compare(Strings.Trim(Strings.LCase(LastAddedMemcache)), Strings.Trim(Strings.LCase(sLastContent)), false) != 0)))
                                 {
                                     Add2Memcache("MemFile", "Cache", Convert.ToString(PlainHelper.SecondsFromMidnight) + "|" + System.Diagnostics.Process.GetCurrentProcess().ProcessName + "|" + sLastContent);
                                     LastAddedMemcache = sLastContent;
                                 }
                                 DebugSectionCount = this.m_sections.Count;
-                                sr11 = null;
+                                sr = null;
                                 Information.Err().Clear();
                                 if (this.m_sections.Count > 0)
                                 {
@@ -1219,9 +1219,9 @@ namespace EldeRia
                 {
                     ProjectData.SetProjectError(ex2);
                     Exception e = ex2;
-                    if (sr11 != null)
+                    if (sr != null)
                     {
-                        sr11.Close();
+                        sr.Close();
                     }
 
                     sError = e.Message;
