@@ -1011,18 +1011,18 @@ namespace AlviNia
 
                                                 if ((Operators.CompareString(strLine, string.Empty, false) != 0))
                                                 {
-                                                    Match MyOPoint;
+                                                    Match _Match;
                                                     if ((pCatchComment.Match(strLine).Success))
                                                     {
                                                         // Kommentare
-                                                        MyOPoint = pCatchComment.Match(strLine);
-                                                        strCache = MyOPoint.Groups[0].Value;
+                                                        _Match = pCatchComment.Match(strLine);
+                                                        strCache = _Match.Groups[0].Value;
                                                     }
                                                     else if ((OldRegExp3.Match(strLine).Success))
                                                     {
                                                         // hier Sektionen...(Neue Sektion beginnt)
-                                                        MyOPoint = OldRegExp3.Match(strLine);
-                                                        strSection = Strings.Trim(MyOPoint.Groups[1].Value);
+                                                        _Match = OldRegExp3.Match(strLine);
+                                                        strSection = Strings.Trim(_Match.Groups[1].Value);
                                                         objSection = AddSection(strSection);
                                                     }
 
@@ -1063,14 +1063,14 @@ namespace AlviNia
 
                                                         string sKeyName_ = "";
                                                         string sKeyValue = "";
-                                                        int SplitedCount = 0;
+                                                        int SplitCount = 0;
 
-                                                        SplitedCount = Strings.Split(strLine, "=", -1, CompareMethod.Binary).Length;
-                                                        if (SplitedCount == 2)
+                                                        SplitCount = Strings.Split(strLine, "=", -1, CompareMethod.Binary).Length;
+                                                        if (SplitCount == 2)
                                                         {
-                                                            MyOPoint = OldRegExp2.Match(strLine);
-                                                            sKeyName_ = Strings.Trim(MyOPoint.Groups[1].Value);
-                                                            sKeyValue = Strings.Trim(MyOPoint.Groups[2].Value);
+                                                            _Match = OldRegExp2.Match(strLine);
+                                                            sKeyName_ = Strings.Trim(_Match.Groups[1].Value);
+                                                            sKeyValue = Strings.Trim(_Match.Groups[2].Value);
                                                         }
                                                         else
                                                         {
@@ -1283,18 +1283,18 @@ namespace AlviNia
 
                                     if ((Operators.CompareString(strLine, string.Empty, false) != 0))
                                     {
-                                        Match MyOPoint;
+                                        Match _Match;
                                         if ((pCatchComment.Match(strLine).Success))
                                         {
                                             // Kommentare
-                                            MyOPoint = pCatchComment.Match(strLine);
-                                            strCache = MyOPoint.Groups[0].Value;
+                                            _Match = pCatchComment.Match(strLine);
+                                            strCache = _Match.Groups[0].Value;
                                         }
                                         else if ((OldRegExp3.Match(strLine).Success))
                                         {
                                             // hier Sektionen...(Neue Sektion begint)
-                                            MyOPoint = OldRegExp3.Match(strLine);
-                                            strSection = Strings.Trim(MyOPoint.Groups[1].Value);
+                                            _Match = OldRegExp3.Match(strLine);
+                                            strSection = Strings.Trim(_Match.Groups[1].Value);
                                             objSection = AddSection(strSection);
                                             NewMemCon = NewMemCon + strLine + "\r\n";
                                         }
@@ -1339,14 +1339,14 @@ namespace AlviNia
 
                                             string sKeyName_ = "";
                                             string sKeyValue = "";
-                                            int SplitedCount = 0;
+                                            int SplitCount = 0;
 
-                                            SplitedCount = Strings.Split(strLine, "=", -1, CompareMethod.Binary).Length;
-                                            if (SplitedCount == 2)
+                                            SplitCount = Strings.Split(strLine, "=", -1, CompareMethod.Binary).Length;
+                                            if (SplitCount == 2)
                                             {
-                                                MyOPoint = OldRegExp2.Match(strLine);
-                                                sKeyName_ = Strings.Trim(MyOPoint.Groups[1].Value);
-                                                sKeyValue = Strings.Trim(MyOPoint.Groups[2].Value);
+                                                _Match = OldRegExp2.Match(strLine);
+                                                sKeyName_ = Strings.Trim(_Match.Groups[1].Value);
+                                                sKeyValue = Strings.Trim(_Match.Groups[2].Value);
                                             }
                                             else
                                             {
