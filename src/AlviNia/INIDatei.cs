@@ -669,22 +669,22 @@ namespace AlviNia
 
                 if (Operators.CompareString(Pfad, "", false) != 0)
                 {
-                    var con = true;
+                    var bDataChanged = true;
                     ErrCount = 1;
                     do
                     {
                         try
                         {
-                            con = DataChanged;
+                            bDataChanged = DataChanged;
                         }
                         catch (Exception ex)
                         {
                             ProjectData.SetProjectError(ex);
-                            con = false;
+                            bDataChanged = false;
                             ProjectData.ClearProjectError();
                         }
 
-                        if (con)
+                        if (bDataChanged)
                         {
                             try
                             {
@@ -919,14 +919,14 @@ namespace AlviNia
 
             private bool LoadOld(string sFileName, bool bMerge = false, bool AllowNewFile = false)
             {
-                string fstr = "";
+                string LastChanging = "";
 
-                int Pids = System.Threading.Thread.CurrentThread.ManagedThreadId;
+                int iThreadID = System.Threading.Thread.CurrentThread.ManagedThreadId;
 
                 bool NewFileIsUsed = false;
                 bool blnLoaded = false;
                 string sBuffer = "";
-                string sTempX = "";
+                string sProcName = "";
                 string NewMemCon = "";
                 string MemCon = "";
                 StreamReader objStream = null;
@@ -965,22 +965,22 @@ namespace AlviNia
                         // ein wert ist im memcache
 
                         // 1Value - timestamp
-                        fstr = Strings.Split(MemCon, "|", -1, CompareMethod.Binary)[0];
+                        LastChanging = Strings.Split(MemCon, "|", -1, CompareMethod.Binary)[0];
 
-                        if (Operators.CompareString(fstr, "", false) != 0)
+                        if (Operators.CompareString(LastChanging, "", false) != 0)
                         {
-                            MemCon = Strings.Right(MemCon, Strings.Len(MemCon) - Strings.Len(fstr) - 1);
+                            MemCon = Strings.Right(MemCon, Strings.Len(MemCon) - Strings.Len(LastChanging) - 1);
 
                             // 2Value - who run
                             if (Strings.InStr(MemCon, "|", CompareMethod.Binary) > 0)
                             {
-                                sTempX = Strings.Split(MemCon, "|")[0];
+                                sProcName = Strings.Split(MemCon, "|")[0];
 
-                                if (Operators.CompareString(sTempX, "", false) != 0)
+                                if (Operators.CompareString(sProcName, "", false) != 0)
                                 {
 
                                     // alles bis zum Header von der Variablen entfernen
-                                    MemCon = Strings.Right(MemCon, Strings.Len(MemCon) - Strings.Len(sTempX) - 1);
+                                    MemCon = Strings.Right(MemCon, Strings.Len(MemCon) - Strings.Len(sProcName) - 1);
 
                                     if (Strings.InStr(MemCon, "\r\n", CompareMethod.Binary) > 0)
                                     {

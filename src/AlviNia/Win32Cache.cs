@@ -638,8 +638,8 @@ namespace AlviNia
                                 ahndlNewMemFile = new IntPtr(m_pFileMap_FileMappingCache);
                                 ApiHelper.CloseHandle(ahndlNewMemFile);
                                 m_pFileMap_FileMappingCache = 0;
-                                int e3 = Marshal.GetLastWin32Error();
-                                throw new System.IO.IOException(e3.ToString());
+                                int lastWin32Error = Marshal.GetLastWin32Error();
+                                throw new System.IO.IOException(lastWin32Error.ToString());
                             }
 
                             // Daten hinter der Länge kopieren
