@@ -86,25 +86,25 @@ namespace EldeRia.EldeRia
                     // Any hash type outside the four listed falls back to SHA-256 on this path.
                     switch (SignatureHashtype)
                     {
-                        case var @case when @case == HashTypes.SHA1:
+                        case HashTypes.SHA1:
                             {
                                 HashAlg = QuavaVan.HashAlgorithm.SHA1;
                                 break;
                             }
 
-                        case var case1 when case1 == HashTypes.SHA256:
+                        case HashTypes.SHA256:
                             {
                                 HashAlg = QuavaVan.HashAlgorithm.SHA256;
                                 break;
                             }
 
-                        case var case2 when case2 == HashTypes.SHA384:
+                        case HashTypes.SHA384:
                             {
                                 HashAlg = QuavaVan.HashAlgorithm.SHA384;
                                 break;
                             }
 
-                        case var case3 when case3 == HashTypes.SHA512:
+                        case HashTypes.SHA512:
                             {
                                 HashAlg = QuavaVan.HashAlgorithm.SHA512;
                                 break;
@@ -132,7 +132,6 @@ namespace EldeRia.EldeRia
                         catch (Exception e)
                         {
                             ProjectData.SetProjectError(e);
-                            Exception ex = e;
                             Array.Resize<byte>(ref AllDataSignature, 0);
                             // On an exception with a PIN given, the signing is retried once
                             // without the PIN. The error number is the VB error state set by
@@ -147,7 +146,6 @@ namespace EldeRia.EldeRia
                                 catch (Exception ex2)
                                 {
                                     ProjectData.SetProjectError(ex2);
-                                    Exception ex2Local = ex2;
                                     Array.Resize<byte>(ref AllDataSignature, 0);
                                     ProjectData.ClearProjectError();
                                 }
@@ -168,7 +166,6 @@ namespace EldeRia.EldeRia
                         catch (Exception e2)
                         {
                             ProjectData.SetProjectError(e2);
-                            Exception ex = e2;
                             Array.Resize<byte>(ref AllDataSignature, 0);
                             if (PIN != null && Strings.Trim(PIN).CompareTo("") != 0 && Information.UBound(AllDataSignature, 1) < 1 && Information.Err().Number == 0)
                             {
@@ -179,7 +176,6 @@ namespace EldeRia.EldeRia
                                 catch (Exception ex2)
                                 {
                                     ProjectData.SetProjectError(ex2);
-                                    Exception ex2Local = ex2;
                                     Array.Resize<byte>(ref AllDataSignature, 0);
                                     ProjectData.ClearProjectError();
                                 }
@@ -234,7 +230,7 @@ namespace EldeRia.EldeRia
                     // hash here has to follow the signature hash type.
                     switch (SignatureHashtype)
                     {
-                        case var case4 when case4 == HashTypes.SHA1:
+                        case HashTypes.SHA1:
                             {
                                 objHash = new System.Security.Cryptography.SHA1CryptoServiceProvider();
                                 oOid = new System.Security.Cryptography.Oid("1.3.14.3.2.26");
@@ -242,7 +238,7 @@ namespace EldeRia.EldeRia
                                 break;
                             }
 
-                        case var case5 when case5 == HashTypes.SHA256:
+                        case HashTypes.SHA256:
                             {
                                 objHash = new System.Security.Cryptography.SHA256CryptoServiceProvider();
                                 oOid = new System.Security.Cryptography.Oid("2.16.840.1.101.3.4.2.1");
@@ -250,7 +246,7 @@ namespace EldeRia.EldeRia
                                 break;
                             }
 
-                        case var case6 when case6 == HashTypes.SHA384:
+                        case HashTypes.SHA384:
                             {
                                 objHash = new System.Security.Cryptography.SHA384CryptoServiceProvider();
                                 oOid = new System.Security.Cryptography.Oid("2.16.840.1.101.3.4.2.2");
@@ -258,7 +254,7 @@ namespace EldeRia.EldeRia
                                 break;
                             }
 
-                        case var case7 when case7 == HashTypes.SHA512:
+                        case HashTypes.SHA512:
                             {
                                 objHash = new System.Security.Cryptography.SHA512CryptoServiceProvider();
                                 oOid = new System.Security.Cryptography.Oid("2.16.840.1.101.3.4.2.3");
@@ -333,8 +329,7 @@ namespace EldeRia.EldeRia
                     // The message is read but not passed on, so this path leaves CadesError
                     // unchanged.
                     string msg = ex.Message;
-                    byte[] tim2 = new byte[] { };
-                    res = tim2;
+                    res = new byte[] { };
                     ProjectData.ClearProjectError();
                 }
             }
@@ -462,7 +457,6 @@ namespace EldeRia.EldeRia
                 catch (Exception e)
                 {
                     ProjectData.SetProjectError(e);
-                    Exception ex = e;
                     try
                     {
                         if ((IntPtr.Size == 4))
@@ -632,7 +626,6 @@ namespace EldeRia.EldeRia
                 catch (Exception e)
                 {
                     ProjectData.SetProjectError(e);
-                    Exception ex = e;
 
                     // After any exception the component is created from its registered name,
                     // ignoring DLLPath, and unlocked the same way.
