@@ -307,9 +307,8 @@ namespace EldeRia.EldeRia {
             s = Strings.Replace(s, "\n", "", 1, -1, CompareMethod.Binary).Trim();
             s = Strings.Replace(s, "\u0017", "", 1, -1, CompareMethod.Binary).Trim();
             s = Strings.Replace(s, " ", "", 1, -1, CompareMethod.Binary).Trim().ToUpper();
-            string text = s;
-            for (int i = 0; i < text.Length; i = checked(i + 1)) {
-                char c = text[i];
+            for (int i = 0; i < s.Length; i = checked(i + 1)) {
+                char c = s[i];
                 if (!Uri.IsHexDigit(c)) {
                     return false;
                 }
@@ -537,34 +536,34 @@ namespace EldeRia.EldeRia {
             byte[] data;
             switch (hashType) {
                 case HashType.SHA1: {
-                        SHA1 shA = SHA1.Create();
+                        SHA1 sha1 = SHA1.Create();
                         try {
-                            data = shA.ComputeHash(input);
+                            data = sha1.ComputeHash(input);
                         } finally {
-                            if (shA != null) {
-                                ((IDisposable)shA).Dispose();
+                            if (sha1 != null) {
+                                sha1.Dispose();
                             }
                         }
                         break;
                     }
                 case HashType.SHA256: {
-                        SHA256 shA2 = SHA256.Create();
+                        SHA256 sha256 = SHA256.Create();
                         try {
-                            data = shA2.ComputeHash(input);
+                            data = sha256.ComputeHash(input);
                         } finally {
-                            if (shA2 != null) {
-                                ((IDisposable)shA2).Dispose();
+                            if (sha256 != null) {
+                                sha256.Dispose();
                             }
                         }
                         break;
                     }
                 case HashType.SHA512: {
-                        SHA512 shA3 = SHA512.Create();
+                        SHA512 sha512 = SHA512.Create();
                         try {
-                            data = shA3.ComputeHash(input);
+                            data = sha512.ComputeHash(input);
                         } finally {
-                            if (shA3 != null) {
-                                ((IDisposable)shA3).Dispose();
+                            if (sha512 != null) {
+                                sha512.Dispose();
                             }
                         }
                         break;
