@@ -108,8 +108,7 @@ namespace EldeRia.EldeRia
                     // SetProjectError and ClearProjectError are paired so the VB Err state does
                     // not keep this exception once the method returns.
                     ProjectData.SetProjectError(exception);
-                    Exception ex = exception;
-                    string Message = ex.Message;
+                    string Message = exception.Message;
                     // Last_Error is normalised from null to empty first, so the comparison below
                     // can treat both cases as "no error recorded".
                     if (Last_Error == null)

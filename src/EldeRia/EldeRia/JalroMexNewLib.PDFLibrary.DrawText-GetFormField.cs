@@ -49,8 +49,7 @@ namespace EldeRia.EldeRia
 					// then clears it before returning, so Err holds nothing from this call
 					// afterwards.
 					ProjectData.SetProjectError(ex);
-					Exception ex2 = ex;
-					var ret_msg = ex2.Message;
+					var ret_msg = ex.Message;
 					// Turns a null Last_Error into "" so the comparison below only has to test for
 					// the empty string.
 					Last_Error = Last_Error == null ? "" : Last_Error;
@@ -247,8 +246,7 @@ namespace EldeRia.EldeRia
 				catch (Exception ex)
 				{
 					ProjectData.SetProjectError(ex);
-					Exception ex2 = ex;
-					var ret_msg = ex2.Message;
+					var ret_msg = ex.Message;
 					// Same first-error-wins rule as EncryptionAlgorithm: null becomes "", and a
 					// message is stored only into an empty Last_Error.
 					Last_Error = Last_Error == null ? "" : Last_Error;
@@ -274,8 +272,7 @@ namespace EldeRia.EldeRia
 				catch (Exception ex)
 				{
 					ProjectData.SetProjectError(ex);
-					Exception ex2 = ex;
-					var ret_msg = ex2.Message;
+					var ret_msg = ex.Message;
 					// Keeps only the first error message; an existing non-empty Last_Error is left
 					// untouched.
 					Last_Error = Last_Error == null ? "" : Last_Error;

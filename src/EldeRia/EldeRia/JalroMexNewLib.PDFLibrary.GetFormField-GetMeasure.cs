@@ -343,13 +343,13 @@ namespace EldeRia.EldeRia
                     object[] objArray1 = new object[] { Key };
                     return Convert.ToString(RuntimeHelpers.GetObjectValue(this.comType.InvokeMember("GetInformation", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(this.comObject), objArray1)));
                 }
-                catch (Exception exception1)
+                catch (Exception ex)
                 {
                     // SetProjectError and ClearProjectError bracket the handler so the Visual
                     // Basic Err object reflects this exception only while it is being handled, and
                     // is reset before returning.
-                    ProjectData.SetProjectError(exception1);
-                    string lErrMsg = exception1.Message;
+                    ProjectData.SetProjectError(ex);
+                    string lErrMsg = ex.Message;
                     // Last_Error starts out null, so it is normalised to an empty string first;
                     // the comparison below then treats null and empty the same way.
                     if (this.Last_Error == null)

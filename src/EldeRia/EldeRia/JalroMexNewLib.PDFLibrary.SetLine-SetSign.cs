@@ -384,8 +384,6 @@ namespace EldeRia.EldeRia
 			/// </summary>
 			public bool SetPDFAMode(int NewMode)
 			{
-				int num = 0;
-				int num2;
 				try
 				{
 					Type type = comType;
@@ -393,10 +391,7 @@ namespace EldeRia.EldeRia
 					int invokeAttr = 256;
 					object target = RuntimeHelpers.GetObjectValue(comObject);
 					object[] args = new object[1] { NewMode };
-					// The result is kept both in num and in num2. Only num2 feeds the comparison,
-					// so changing how num is set does not change what is returned.
-					num = (num2 = Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args)));
-					return num2 == 1;
+					return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args)) == 1;
 				}
 				catch (Exception ex)
 				{
@@ -404,8 +399,7 @@ namespace EldeRia.EldeRia
 					// On Error handler would. ClearProjectError below must run before returning,
 					// or that state stays set for later Err checks.
 					ProjectData.SetProjectError(ex);
-					Exception ex2 = ex;
-					string message = ex2.Message;
+					string message = ex.Message;
 					// Turns a null Last_Error into an empty string, so the string comparison below
 					// has a value to compare.
 					if (Last_Error == null)

@@ -324,11 +324,10 @@ namespace EldeRia.EldeRia
             catch (Exception e3)
             {
                 ProjectData.SetProjectError(e3);
-                Exception ex = e3;
                 {
                     // The message is read but not passed on, so this path leaves CadesError
                     // unchanged.
-                    string msg = ex.Message;
+                    string msg = e3.Message;
                     res = new byte[] { };
                     ProjectData.ClearProjectError();
                 }
