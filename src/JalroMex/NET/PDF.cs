@@ -203,23 +203,23 @@ namespace JalroMex.NET
         public bool Ascii2PDF(string AsciiText, string OutputFile = "", string Font_name = "", double Font_Size = 0.0F, double Line_Distance = 0.0F, string LetterHeadPath = "", bool LetterheadOnFirstPageOnly = false)
         {
             Information.Err().Clear();
-            object AlohaObj = null;
+            object EditObj = null;
             Information.Err().Clear();
             // On 64-bit Windows the helper's COM creation is tried first and
             // Interaction.CreateObject is the fallback; on other systems the order is reversed.
-            // Either path leaves AlohaObj null when both attempts fail.
+            // Either path leaves EditObj null when both attempts fail.
             if (PlainHelper.WindowsRunningMode() == 64)
             {
-                AlohaObj = PlainHelper.CreateCOMObject("jalromex.edit", true, "", "");
+                EditObj = PlainHelper.CreateCOMObject("jalromex.edit", true, "", "");
                 // The non-short-circuit | evaluates both tests; a set error number or a null
                 // object each triggers the second attempt, and the error is cleared first so the
                 // later check reflects only that attempt.
-                if (Information.Err().Number != 0 | AlohaObj == null)
+                if (Information.Err().Number != 0 | EditObj == null)
                 {
                     Information.Err().Clear();
                     try
                     {
-                        AlohaObj = Interaction.CreateObject("jalromex.edit");
+                        EditObj = Interaction.CreateObject("jalromex.edit");
                     }
                     catch (Exception ex)
                     {
@@ -232,21 +232,21 @@ namespace JalroMex.NET
             {
                 try
                 {
-                    AlohaObj = Interaction.CreateObject("jalromex.edit");
+                    EditObj = Interaction.CreateObject("jalromex.edit");
                 }
                 catch (Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
                     ProjectData.ClearProjectError();
                 }
-                if (Information.Err().Number != 0 | AlohaObj == null)
+                if (Information.Err().Number != 0 | EditObj == null)
                 {
                     Information.Err().Clear();
-                    AlohaObj = PlainHelper.CreateCOMObject("jalromex.edit", true, "", "");
+                    EditObj = PlainHelper.CreateCOMObject("jalromex.edit", true, "", "");
                 }
             }
             bool Success = false;
-            if (AlohaObj == null)
+            if (EditObj == null)
             {
             }
             else if (Information.Err().Number == 0)
@@ -258,27 +258,27 @@ namespace JalroMex.NET
                 {
                     if (System.IO.File.Exists(LetterHeadPath))
                     {
-                        NewLateBinding.LateSet(AlohaObj, null, "Ascii2PDFLetterhead", new object[] { LetterHeadPath }, null, null);
+                        NewLateBinding.LateSet(EditObj, null, "Ascii2PDFLetterhead", new object[] { LetterHeadPath }, null, null);
                     }
                     else
                     {
-                        NewLateBinding.LateSet(AlohaObj, null, "Ascii2PDFLetterhead", new object[] { "" }, null, null);
+                        NewLateBinding.LateSet(EditObj, null, "Ascii2PDFLetterhead", new object[] { "" }, null, null);
                     }
                 }
                 else
                 {
-                    NewLateBinding.LateSet(AlohaObj, null, "Ascii2PDFLetterhead", new object[] { "" }, null, null);
+                    NewLateBinding.LateSet(EditObj, null, "Ascii2PDFLetterhead", new object[] { "" }, null, null);
                 }
                 // The letterhead settings are set as properties before the conversion call, which
                 // reads them during Ascii2PDF.
-                NewLateBinding.LateSet(AlohaObj, null, "Ascii2PDFLetterheadOnlyFirstPage", new object[] { LetterheadOnFirstPageOnly }, null, null);
+                NewLateBinding.LateSet(EditObj, null, "Ascii2PDFLetterheadOnlyFirstPage", new object[] { LetterheadOnFirstPageOnly }, null, null);
                 object[] Args = { AsciiText, OutputFile, Font_name, Font_Size, Line_Distance };
                 object[] ArgsCopy = Args;
                 bool[] CopyBack = { true, true, true, true, true };
                 // CopyBack marks every argument as ByRef, so the late-bound call may write changed
                 // values back into Args; ArgsCopy refers to the same array, so reading it
                 // afterwards sees those writes.
-                object Result = NewLateBinding.LateGet(AlohaObj, null, "Ascii2PDF", Args, null, null, CopyBack);
+                object Result = NewLateBinding.LateGet(EditObj, null, "Ascii2PDF", Args, null, null, CopyBack);
                 if (CopyBack[0])
                 {
                     AsciiText = Conversions.ToString(RuntimeHelpers.GetObjectValue(ArgsCopy[0]));
