@@ -26,10 +26,10 @@ namespace EldeRia.EldeRia
 			{
 				Type type = comType;
 				string name = "SetLineDashEx";
-				// 256 is BindingFlags.InvokeMethod, so the toolkit member is called as a method by
+				// InvokeMethod calls the toolkit member as a method by
 				// its name at run time. If the name is misspelt or the toolkit lacks the member,
 				// the error only shows up when the call runs, not at compile time.
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				// GetObjectValue returns the toolkit object unchanged, since it is a reference
 				// type. If comObject is null, InvokeMember has no instance to call and throws
 				// instead of returning a code.
@@ -38,37 +38,37 @@ namespace EldeRia.EldeRia
 				// The toolkit's reply comes back as an object and is converted to int. A reply
 				// that is not numeric throws InvalidCastException here, and a fractional value is
 				// rounded rather than truncated.
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			public int SetLineJoin(int LineJoin)
 			{
 				Type type = comType;
 				string name = "SetLineJoin";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[1] { LineJoin };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			public int SetLineShader(string ShaderName)
 			{
 				Type type = comType;
 				string name = "SetLineShader";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[1] { ShaderName };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			public int SetLineWidth(double LineWidth)
 			{
 				Type type = comType;
 				string name = "SetLineWidth";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[1] { LineWidth };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			/// <summary>
@@ -80,10 +80,10 @@ namespace EldeRia.EldeRia
 			{
 				Type type = comType;
 				string name = "SetMarkupAnnotStyle";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[5] { Index, Red, Green, Blue, Transparency };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			/// <summary>
@@ -95,40 +95,40 @@ namespace EldeRia.EldeRia
 			{
 				Type type = comType;
 				string name = "SetMeasureDictBoundsCount";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[2] { MeasureDictID, NewCount };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			public int SetMeasureDictBoundsItem(int MeasureDictID, int ItemIndex, double NewValue)
 			{
 				Type type = comType;
 				string name = "SetMeasureDictBoundsItem";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[3] { MeasureDictID, ItemIndex, NewValue };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			public int SetMeasureDictCoordinateSystem(int MeasureDictID, int CoordinateSystemID)
 			{
 				Type type = comType;
 				string name = "SetMeasureDictCoordinateSystem";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[2] { MeasureDictID, CoordinateSystemID };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			public int SetMeasureDictGPTSCount(int MeasureDictID, int NewCount)
 			{
 				Type type = comType;
 				string name = "SetMeasureDictGPTSCount";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[2] { MeasureDictID, NewCount };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			/// <summary>
@@ -139,60 +139,60 @@ namespace EldeRia.EldeRia
 			{
 				Type type = comType;
 				string name = "SetMeasureDictGPTSItem";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[3] { MeasureDictID, ItemIndex, NewValue };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			public int SetMeasureDictLPTSCount(int MeasureDictID, int NewCount)
 			{
 				Type type = comType;
 				string name = "SetMeasureDictLPTSCount";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[2] { MeasureDictID, NewCount };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			public int SetMeasureDictLPTSItem(int MeasureDictID, int ItemIndex, double NewValue)
 			{
 				Type type = comType;
 				string name = "SetMeasureDictLPTSItem";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[3] { MeasureDictID, ItemIndex, NewValue };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			public int SetMeasureDictPDU(int MeasureDictID, int LinearUnit, int AreaUnit, int AngularUnit)
 			{
 				Type type = comType;
 				string name = "SetMeasureDictPDU";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[4] { MeasureDictID, LinearUnit, AreaUnit, AngularUnit };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			public int SetMeasurementUnits(int MeasurementUnits)
 			{
 				Type type = comType;
 				string name = "SetMeasurementUnits";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[1] { MeasurementUnits };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			public int SetNeedAppearances(int NewValue)
 			{
 				Type type = comType;
 				string name = "SetNeedAppearances";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[1] { NewValue };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			/// <summary>
@@ -203,30 +203,30 @@ namespace EldeRia.EldeRia
 			{
 				Type type = comType;
 				string name = "SetObjectFromVariant";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[2] { ObjectNumber, NewValue };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			public int SetObjectFromString(int ObjectNumber, byte[] NewValue)
 			{
 				Type type = comType;
 				string name = "SetObjectFromString";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[2] { ObjectNumber, NewValue };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			public int SetOpenActionDestination(int OpenPage, int Zoom)
 			{
 				Type type = comType;
 				string name = "SetOpenActionDestination";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[2] { OpenPage, Zoom };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			/// <summary>
@@ -237,10 +237,10 @@ namespace EldeRia.EldeRia
 			{
 				Type type = comType;
 				string name = "SetOpenActionDestinationFull";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[7] { OpenPage, Zoom, DestType, Left, Top, Right, Bottom };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			/// <summary>
@@ -251,100 +251,100 @@ namespace EldeRia.EldeRia
 			{
 				Type type = comType;
 				string name = "SetOpenActionJavaScript";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[1] { JavaScript };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			public int SetOpenActionMenu(string MenuItem)
 			{
 				Type type = comType;
 				string name = "SetOpenActionMenu";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[1] { MenuItem };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			public int SetOptionalContentConfigLocked(int OptionalContentConfigID, int OptionalContentGroupID, int NewLocked)
 			{
 				Type type = comType;
 				string name = "SetOptionalContentConfigLocked";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[3] { OptionalContentConfigID, OptionalContentGroupID, NewLocked };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			public int SetOptionalContentConfigState(int OptionalContentConfigID, int OptionalContentGroupID, int NewState)
 			{
 				Type type = comType;
 				string name = "SetOptionalContentConfigState";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[3] { OptionalContentConfigID, OptionalContentGroupID, NewState };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			public int SetOptionalContentGroupName(int OptionalContentGroupID, string NewGroupName)
 			{
 				Type type = comType;
 				string name = "SetOptionalContentGroupName";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[2] { OptionalContentGroupID, NewGroupName };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			public int SetOptionalContentGroupPrintable(int OptionalContentGroupID, int Printable)
 			{
 				Type type = comType;
 				string name = "SetOptionalContentGroupPrintable";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[2] { OptionalContentGroupID, Printable };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			public int SetOptionalContentGroupVisible(int OptionalContentGroupID, int Visible)
 			{
 				Type type = comType;
 				string name = "SetOptionalContentGroupVisible";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[2] { OptionalContentGroupID, Visible };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			public int SetOrigin(int Origin)
 			{
 				Type type = comType;
 				string name = "SetOrigin";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[1] { Origin };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			public int SetOutlineColor(int OutlineID, double Red, double Green, double Blue)
 			{
 				Type type = comType;
 				string name = "SetOutlineColor";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[4] { OutlineID, Red, Green, Blue };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			public int SetOutlineDestination(int OutlineID, int DestPage, double DestPosition)
 			{
 				Type type = comType;
 				string name = "SetOutlineDestination";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[3] { OutlineID, DestPage, DestPosition };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			/// <summary>
@@ -355,10 +355,10 @@ namespace EldeRia.EldeRia
 			{
 				Type type = comType;
 				string name = "SetOutlineDestinationFull";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[8] { OutlineID, DestPage, Zoom, DestType, Left, Top, Right, Bottom };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			/// <summary>
@@ -370,10 +370,10 @@ namespace EldeRia.EldeRia
 			{
 				Type type = comType;
 				string name = "SetOutlineRemoteDestination";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[10] { OutlineID, FileName, OpenPage, Zoom, DestType, PntLeft, PntTop, PntRight, PntBottom, NewWindow };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			/// <summary>
@@ -388,10 +388,10 @@ namespace EldeRia.EldeRia
 				{
 					Type type = comType;
 					string name = "SetPDFAMode";
-					int invokeAttr = 256;
+					BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 					object target = RuntimeHelpers.GetObjectValue(comObject);
 					object[] args = new object[1] { NewMode };
-					return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args)) == 1;
+					return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args)) == 1;
 				}
 				catch (Exception ex)
 				{
@@ -423,10 +423,10 @@ namespace EldeRia.EldeRia
 			{
 				Type type = comType;
 				string name = "SetPageBox";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[5] { BoxType, Left, Top, Width, Height };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			/// <summary>
@@ -437,57 +437,55 @@ namespace EldeRia.EldeRia
 			{
 				Type type = comType;
 				string name = "SetPageContentFromVariant";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[1] { NewValue };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			public int SetPageDimensions(double NewPageWidth, double NewPageHeight)
 			{
 				Type type = comType;
 				string name = "SetPageDimensions";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[2] { NewPageWidth, NewPageHeight };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			public int SetPageLayout(int NewPageLayout)
 			{
 				Type type = comType;
 				string name = "SetPageLayout";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[1] { NewPageLayout };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			public int SetPageMode(int NewPageMode)
 			{
 				Type type = comType;
 				string name = "SetPageMode";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[1] { NewPageMode };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			public int SetPageSize(string PaperName)
 			{
 				Type type = comType;
 				string name = "SetPageSize";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[1] { PaperName };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			public int SetPageThumbnail()
 			{
 				// Same late-bound call as the other wrappers, written inline with no arguments.
-				// BindingFlags.InvokeMethod has the value 256, the number the other methods pass
-				// as invokeAttr.
 				return Conversions.ToInteger(comType.InvokeMember("SetPageThumbnail", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[0]));
 			}
 
@@ -495,30 +493,30 @@ namespace EldeRia.EldeRia
 			{
 				Type type = comType;
 				string name = "SetPageTransparencyGroup";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[3] { CS, Isolate, Knockout };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			public int SetPageUserUnit(double UserUnit)
 			{
 				Type type = comType;
 				string name = "SetPageUserUnit";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[1] { UserUnit };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			public int SetPrecision(int NewPrecision)
 			{
 				Type type = comType;
 				string name = "SetPrecision";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[1] { NewPrecision };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			/// <summary>
@@ -529,30 +527,30 @@ namespace EldeRia.EldeRia
 			{
 				Type type = comType;
 				string name = "SetPrinterDevModeFromVariant";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[1] { Source };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			public int SetRenderCropType(int NewCropType)
 			{
 				Type type = comType;
 				string name = "SetRenderCropType";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[1] { NewCropType };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			public int SetRenderDCErasePage(int NewErasePage)
 			{
 				Type type = comType;
 				string name = "SetRenderDCErasePage";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[1] { NewErasePage };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			/// <summary>
@@ -562,40 +560,40 @@ namespace EldeRia.EldeRia
 			{
 				Type type = comType;
 				string name = "SetRenderDCOffset";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[2] { NewOffsetX, NewOffsetY };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			public int SetRenderOptions(int OptionID, int NewValue)
 			{
 				Type type = comType;
 				string name = "SetRenderOptions";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[2] { OptionID, NewValue };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			public int SetRenderScale(double NewScale)
 			{
 				Type type = comType;
 				string name = "SetRenderScale";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[1] { NewScale };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			public int SetScale(double NewScale)
 			{
 				Type type = comType;
 				string name = "SetScale";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[1] { NewScale };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			/// <summary>
@@ -606,40 +604,40 @@ namespace EldeRia.EldeRia
 			{
 				Type type = comType;
 				string name = "SetSignProcessCustomDict";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[4] { SignProcessID, Key, NewValue, StorageType };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			public int SetSignProcessCustomSubFilter(int SignProcessID, string SubFilterStr)
 			{
 				Type type = comType;
 				string name = "SetSignProcessCustomSubFilter";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[2] { SignProcessID, SubFilterStr };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			public int SetSignProcessField(int SignProcessID, string SignatureFieldName)
 			{
 				Type type = comType;
 				string name = "SetSignProcessField";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[2] { SignProcessID, SignatureFieldName };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			public int SetSignProcessFieldBounds(int SignProcessID, double Left, double Top, double Width, double Height)
 			{
 				Type type = comType;
 				string name = "SetSignProcessFieldBounds";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[5] { SignProcessID, Left, Top, Width, Height };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			/// <summary>
@@ -651,10 +649,10 @@ namespace EldeRia.EldeRia
 			{
 				Type type = comType;
 				string name = "SetSignProcessFieldImageFromFile";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[3] { SignProcessID, ImageFileName, Options };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 
 			/// <summary>
@@ -665,10 +663,10 @@ namespace EldeRia.EldeRia
 			{
 				Type type = comType;
 				string name = "SetSignProcessFieldImageFromString";
-				int invokeAttr = 256;
+				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				object target = RuntimeHelpers.GetObjectValue(comObject);
 				object[] args = new object[3] { SignProcessID, Source, Options };
-				return Conversions.ToInteger(type.InvokeMember(name, (BindingFlags)invokeAttr, null, target, args));
+				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
 			}
 		}
 	}
