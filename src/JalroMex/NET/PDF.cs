@@ -273,31 +273,29 @@ namespace JalroMex.NET
                 // reads them during Ascii2PDF.
                 NewLateBinding.LateSet(EditObj, null, "Ascii2PDFLetterheadOnlyFirstPage", new object[] { LetterheadOnFirstPageOnly }, null, null);
                 object[] Args = { AsciiText, OutputFile, Font_name, Font_Size, Line_Distance };
-                object[] ArgsCopy = Args;
                 bool[] CopyBack = { true, true, true, true, true };
                 // CopyBack marks every argument as ByRef, so the late-bound call may write changed
-                // values back into Args; ArgsCopy refers to the same array, so reading it
-                // afterwards sees those writes.
+                // values back into Args.
                 object Result = NewLateBinding.LateGet(EditObj, null, "Ascii2PDF", Args, null, null, CopyBack);
                 if (CopyBack[0])
                 {
-                    AsciiText = Conversions.ToString(RuntimeHelpers.GetObjectValue(ArgsCopy[0]));
+                    AsciiText = Conversions.ToString(RuntimeHelpers.GetObjectValue(Args[0]));
                 }
                 if (CopyBack[1])
                 {
-                    OutputFile = Conversions.ToString(RuntimeHelpers.GetObjectValue(ArgsCopy[1]));
+                    OutputFile = Conversions.ToString(RuntimeHelpers.GetObjectValue(Args[1]));
                 }
                 if (CopyBack[2])
                 {
-                    Font_name = Conversions.ToString(RuntimeHelpers.GetObjectValue(ArgsCopy[2]));
+                    Font_name = Conversions.ToString(RuntimeHelpers.GetObjectValue(Args[2]));
                 }
                 if (CopyBack[3])
                 {
-                    Font_Size = Conversions.ToDouble(RuntimeHelpers.GetObjectValue(ArgsCopy[3]));
+                    Font_Size = Conversions.ToDouble(RuntimeHelpers.GetObjectValue(Args[3]));
                 }
                 if (CopyBack[4])
                 {
-                    Line_Distance = Conversions.ToDouble(RuntimeHelpers.GetObjectValue(ArgsCopy[4]));
+                    Line_Distance = Conversions.ToDouble(RuntimeHelpers.GetObjectValue(Args[4]));
                 }
                 // A result the late-bound call returns that cannot convert to Boolean throws here,
                 // since this block has no exception handler.
