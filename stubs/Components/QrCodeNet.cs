@@ -1,5 +1,5 @@
 // Stands in for the QR code library Gma.QrCodeNet (namespaces Gma.QrCodeNet.Encoding and
-// Gma.QrCodeNet.Encoding.Windows.Render), with only the members JalroMexNewLib.gen_qr_file calls; QRCoder does the work.
+// Gma.QrCodeNet.Encoding.Windows.Render), with only the members JalroMexNewLib.GenerateQrCodePng calls; QRCoder does the work.
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;

@@ -278,7 +278,7 @@ namespace EldeRia.EldeRia {
             return result;
         }
 
-        private byte[] gen_qr_file(string content, int image_size) {
+        private byte[] GenerateQrCodePng(string content, int image_size) {
             byte[] OutPutBytes = new byte[0];
             try {
                 // The size argument is replaced by a fixed value, so every code renders at the
