@@ -275,12 +275,12 @@ namespace EldeRia.EldeRia
 
                     if (TimeStampDataToBeSigned.Length > 0 && Information.Err().Number == 0)
                     {
-                        TSA Tim = new TSA();
+                        TSA tsa = new TSA();
                         // A failed or refused request leaves TimeStampGotten false, and the result
                         // then stays the signature without a timestamp.
-                        if (Tim.SendTsaWebRequest(TSAURL, TimeStampDataToBeSigned))
+                        if (tsa.SendTsaWebRequest(TSAURL, TimeStampDataToBeSigned))
                         {
-                            TimeStampResponse = Tim.rawTsaResponse;
+                            TimeStampResponse = tsa.rawTsaResponse;
                             // The outer response sequence is removed first, then the last block
                             // inside it is taken as the token.
                             TimeStampResponse = asn.StripOffCapsule(ref TimeStampResponse, asn.Header_Byte.sequence, false); // TimeStampToken
@@ -298,7 +298,7 @@ namespace EldeRia.EldeRia
                                 TimeStampGotten = true;
                             }
                         }
-                        Tim = null;
+                        tsa = null;
                     }
                 }
 
