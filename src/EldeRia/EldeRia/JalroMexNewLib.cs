@@ -245,17 +245,17 @@ namespace EldeRia.EldeRia {
                         double bound_y3 = this.pdf.GetTextBlockBound(listid, blockno, 6);
                         double bound_x4 = this.pdf.GetTextBlockBound(listid, blockno, 7);
                         double bound_y4 = this.pdf.GetTextBlockBound(listid, blockno, 8);
-                        string TextContent2 = this.pdf.GetTextBlockText(listid, blockno);
-                        TextContent2 = Strings.Replace(TextContent2, "\r\n", " ", 1, -1, CompareMethod.Binary);
-                        TextContent2 = Strings.Replace(TextContent2, "\r", " ", 1, -1, CompareMethod.Binary);
-                        TextContent2 = Strings.Replace(TextContent2, "\n", " ", 1, -1, CompareMethod.Binary);
-                        TextContent2 = Strings.Replace(TextContent2, "\n", " ", 1, -1, CompareMethod.Binary);
-                        TextContent2 = Strings.Replace(TextContent2, "\r", " ", 1, -1, CompareMethod.Binary);
-                        TextContent2 = Strings.Replace(TextContent2, "  ", " ", 1, -1, CompareMethod.Binary);
-                        TextContent2 = Strings.Replace(TextContent2, "  ", " ", 1, -1, CompareMethod.Binary);
-                        TextContent2 = Strings.Replace(TextContent2, "  ", " ", 1, -1, CompareMethod.Binary);
+                        string blockText = this.pdf.GetTextBlockText(listid, blockno);
+                        blockText = Strings.Replace(blockText, "\r\n", " ", 1, -1, CompareMethod.Binary);
+                        blockText = Strings.Replace(blockText, "\r", " ", 1, -1, CompareMethod.Binary);
+                        blockText = Strings.Replace(blockText, "\n", " ", 1, -1, CompareMethod.Binary);
+                        blockText = Strings.Replace(blockText, "\n", " ", 1, -1, CompareMethod.Binary);
+                        blockText = Strings.Replace(blockText, "\r", " ", 1, -1, CompareMethod.Binary);
+                        blockText = Strings.Replace(blockText, "  ", " ", 1, -1, CompareMethod.Binary);
+                        blockText = Strings.Replace(blockText, "  ", " ", 1, -1, CompareMethod.Binary);
+                        blockText = Strings.Replace(blockText, "  ", " ", 1, -1, CompareMethod.Binary);
                         // The comparison is exact and case-sensitive after trimming.
-                        if (Operators.CompareString(Strings.Trim(TextContent2), Strings.Trim(text), false) == 0) {
+                        if (Operators.CompareString(Strings.Trim(blockText), Strings.Trim(text), false) == 0) {
                             // Bounds 1-8 are x and y of the corners top-left, top-right,
                             // bottom-right and bottom-left, so the height is the left side's.
                             result = bound_top - bound_y4;
