@@ -245,17 +245,17 @@ namespace EldeRia.EldeRia {
                         double bound_y3 = this.pdf.GetTextBlockBound(listid, blockno, 6);
                         double bound_x4 = this.pdf.GetTextBlockBound(listid, blockno, 7);
                         double bound_y4 = this.pdf.GetTextBlockBound(listid, blockno, 8);
-                        string TextContent2 = this.pdf.GetTextBlockText(listid, blockno);
-                        TextContent2 = Strings.Replace(TextContent2, "\r\n", " ", 1, -1, CompareMethod.Binary);
-                        TextContent2 = Strings.Replace(TextContent2, "\r", " ", 1, -1, CompareMethod.Binary);
-                        TextContent2 = Strings.Replace(TextContent2, "\n", " ", 1, -1, CompareMethod.Binary);
-                        TextContent2 = Strings.Replace(TextContent2, "\n", " ", 1, -1, CompareMethod.Binary);
-                        TextContent2 = Strings.Replace(TextContent2, "\r", " ", 1, -1, CompareMethod.Binary);
-                        TextContent2 = Strings.Replace(TextContent2, "  ", " ", 1, -1, CompareMethod.Binary);
-                        TextContent2 = Strings.Replace(TextContent2, "  ", " ", 1, -1, CompareMethod.Binary);
-                        TextContent2 = Strings.Replace(TextContent2, "  ", " ", 1, -1, CompareMethod.Binary);
+                        string blockText = this.pdf.GetTextBlockText(listid, blockno);
+                        blockText = Strings.Replace(blockText, "\r\n", " ", 1, -1, CompareMethod.Binary);
+                        blockText = Strings.Replace(blockText, "\r", " ", 1, -1, CompareMethod.Binary);
+                        blockText = Strings.Replace(blockText, "\n", " ", 1, -1, CompareMethod.Binary);
+                        blockText = Strings.Replace(blockText, "\n", " ", 1, -1, CompareMethod.Binary);
+                        blockText = Strings.Replace(blockText, "\r", " ", 1, -1, CompareMethod.Binary);
+                        blockText = Strings.Replace(blockText, "  ", " ", 1, -1, CompareMethod.Binary);
+                        blockText = Strings.Replace(blockText, "  ", " ", 1, -1, CompareMethod.Binary);
+                        blockText = Strings.Replace(blockText, "  ", " ", 1, -1, CompareMethod.Binary);
                         // The comparison is exact and case-sensitive after trimming.
-                        if (Operators.CompareString(Strings.Trim(TextContent2), Strings.Trim(text), false) == 0) {
+                        if (Operators.CompareString(Strings.Trim(blockText), Strings.Trim(text), false) == 0) {
                             // Bounds 1-8 are x and y of the corners top-left, top-right,
                             // bottom-right and bottom-left, so the height is the left side's.
                             result = bound_top - bound_y4;
@@ -278,7 +278,7 @@ namespace EldeRia.EldeRia {
             return result;
         }
 
-        private byte[] gen_qr_file(string content, int image_size) {
+        private byte[] GenerateQrCodePng(string content, int image_size) {
             byte[] OutPutBytes = new byte[0];
             try {
                 // The size argument is replaced by a fixed value, so every code renders at the
@@ -307,9 +307,8 @@ namespace EldeRia.EldeRia {
             s = Strings.Replace(s, "\n", "", 1, -1, CompareMethod.Binary).Trim();
             s = Strings.Replace(s, "\u0017", "", 1, -1, CompareMethod.Binary).Trim();
             s = Strings.Replace(s, " ", "", 1, -1, CompareMethod.Binary).Trim().ToUpper();
-            string text = s;
-            for (int i = 0; i < text.Length; i = checked(i + 1)) {
-                char c = text[i];
+            for (int i = 0; i < s.Length; i = checked(i + 1)) {
+                char c = s[i];
                 if (!Uri.IsHexDigit(c)) {
                     return false;
                 }
@@ -537,34 +536,34 @@ namespace EldeRia.EldeRia {
             byte[] data;
             switch (hashType) {
                 case HashType.SHA1: {
-                        SHA1 shA = SHA1.Create();
+                        SHA1 sha1 = SHA1.Create();
                         try {
-                            data = shA.ComputeHash(input);
+                            data = sha1.ComputeHash(input);
                         } finally {
-                            if (shA != null) {
-                                ((IDisposable)shA).Dispose();
+                            if (sha1 != null) {
+                                sha1.Dispose();
                             }
                         }
                         break;
                     }
                 case HashType.SHA256: {
-                        SHA256 shA2 = SHA256.Create();
+                        SHA256 sha256 = SHA256.Create();
                         try {
-                            data = shA2.ComputeHash(input);
+                            data = sha256.ComputeHash(input);
                         } finally {
-                            if (shA2 != null) {
-                                ((IDisposable)shA2).Dispose();
+                            if (sha256 != null) {
+                                sha256.Dispose();
                             }
                         }
                         break;
                     }
                 case HashType.SHA512: {
-                        SHA512 shA3 = SHA512.Create();
+                        SHA512 sha512 = SHA512.Create();
                         try {
-                            data = shA3.ComputeHash(input);
+                            data = sha512.ComputeHash(input);
                         } finally {
-                            if (shA3 != null) {
-                                ((IDisposable)shA3).Dispose();
+                            if (sha512 != null) {
+                                sha512.Dispose();
                             }
                         }
                         break;
