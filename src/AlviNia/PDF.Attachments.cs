@@ -119,7 +119,7 @@ namespace AlviNia
 		/// True when the PDF opens in the engine with the owner password (the file is released
 		/// again); else false and the reason in LastError. AlviNia.XML loads the same way.
 		/// </summary>
-		internal static bool Opens(string PDFFilePath, string OwnwerPass, string LicenseKey, ref string LastError)
+		internal static bool Opens(string PDFFilePath, string OwnerPass, string LicenseKey, ref string LastError)
 		{
 			if (PDFFilePath == null || !File.Exists(PDFFilePath))
 			{
@@ -127,7 +127,7 @@ namespace AlviNia
 				return false;
 			}
 			EldeRia.EldeRia.JalroMexNewLib pdfLib = new EldeRia.EldeRia.JalroMexNewLib(LicenseKey, "", "", true, true);
-			if (!pdfLib.LoadPDF(PDFFilePath, OwnwerPass))
+			if (!pdfLib.LoadPDF(PDFFilePath, OwnerPass))
 			{
 				LastError = pdfLib.LastError;
 				return false;
