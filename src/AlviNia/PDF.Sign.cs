@@ -176,14 +176,14 @@ namespace AlviNia
 			Image picture = Operators.CompareString(ImagePath, "", false) == 0 ? null : Image.FromFile(ImagePath);
 			using (Font font = new Font(FontFamily.GenericSansSerif, picture == null ? 32f : Math.Max(12f, picture.Height / 5f), GraphicsUnit.Pixel))
 			{
-				SizeF text;
+				SizeF textSize;
 				using (Bitmap probe = new Bitmap(1, 1))
 				using (Graphics g = Graphics.FromImage(probe))
 				{
-					text = g.MeasureString(RenderText, font);
+					textSize = g.MeasureString(RenderText, font);
 				}
 				int pw = picture == null ? 0 : picture.Width, ph = picture == null ? 0 : picture.Height;
-				int tw = (int)Math.Ceiling(text.Width), th = (int)Math.Ceiling(text.Height);
+				int tw = (int)Math.Ceiling(textSize.Width), th = (int)Math.Ceiling(textSize.Height);
 				PointF at = new PointF(0, 0);
 				Size size;
 				if (picture == null)
