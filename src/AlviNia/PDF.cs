@@ -183,7 +183,6 @@ namespace AlviNia
 		/// </summary>
 		public virtual X509Certificate2 GetDefaultCertificateStoredOnTheCard()
 		{
-			X509Certificate2 result;
 			try
 			{
 				// Provider type 1 is PROV_RSA_FULL. Only the card's default key container is
@@ -204,24 +203,21 @@ namespace AlviNia
 					// certificates that only carry the public half are skipped.
 					if (Operators.CompareString(x509Certificate.PublicKey.Oid.Value, "1.2.840.113549.1.1.1", false) == 0 && Operators.CompareString(x509Certificate.PublicKey.Key.ToXmlString(false), xmlString, false) == 0 && x509Certificate.HasPrivateKey)
 					{
-						result = x509Certificate;
 						// The first match in store enumeration order wins; when several
 						// certificates share the card key, which one is returned depends on that
 						// order.
-						return result;
+						return x509Certificate;
 					}
 				}
 			}
 			catch (CryptographicException projectError)
 			{
 				ProjectData.SetProjectError(projectError);
-				CryptographicException ex = projectError;
 				ProjectData.ClearProjectError();
 			}
 			catch (Exception projectError2)
 			{
 				ProjectData.SetProjectError(projectError2);
-				Exception ex2 = projectError2;
 				ProjectData.ClearProjectError();
 			}
 			// Null means either nothing matched or an exception occurred; callers cannot tell the
