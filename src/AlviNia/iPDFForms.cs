@@ -18,7 +18,7 @@ namespace AlviNia
        /// <summary>
        /// Untyped variant of SignAndSave: the hash type is an int and the certificate refs are
        /// Object, so callers without the certificate or HashTypes types can still sign. The default
-       /// 2 is not shown to match HashTypes.SHA256.
+       /// 2 is HashTypes.SHA256.
        /// </summary>
        bool Sign_And_Save([Optional, DefaultParameterValue("")] String CertificateSerialNumber,
             [Optional, DefaultParameterValue("")] String OutputPDF,
