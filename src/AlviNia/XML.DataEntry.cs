@@ -8,7 +8,7 @@ using Microsoft.VisualBasic.CompilerServices;
 
 namespace AlviNia
 {
-    // Data entry (issue 18): builds the invoice in ZUGFeRDData. Texts are stored with null as "",
+    // Data entry: builds the invoice in ZUGFeRDData. Texts are stored with null as "",
     // dates as text beside a format code ("102" when none is given), and the ID of a trade item
     // is its index in ZUGFeRDData.TradeItems, as AddProduct_* return it.
     internal partial class XML

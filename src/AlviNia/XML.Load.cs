@@ -8,7 +8,7 @@ using Microsoft.VisualBasic.CompilerServices;
 
 namespace AlviNia
 {
-    // issue 20: reads a CII invoice of either dialect (told by the root's namespace) back into iXML.ZUGFeRD.
+    // Reads a CII invoice of either dialect (told by the root's namespace) back into iXML.ZUGFeRD.
     internal partial class XML
     {
         private XmlNamespaceManager RdNs; // namespaces of the document being read
