@@ -11,8 +11,8 @@ namespace AlviNia
     // Reads a CII invoice of either dialect (told by the root's namespace) back into iXML.ZUGFeRD.
     internal partial class XML
     {
-        private XmlNamespaceManager RdNs; // namespaces of the document being read
-        private bool RdV1;                // true for ZUGFeRD 1.0 (CrossIndustryDocument), false for 2.x
+        private XmlNamespaceManager ReadNamespaces; // namespaces of the document being read
+        private bool ReadIsV1;                      // true for ZUGFeRD 1.0 (CrossIndustryDocument), false for 2.x
 
         public XmlDocument LoadXML(string XMLPath, [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue("")] string LicenseKey)
         {
@@ -78,18 +78,18 @@ namespace AlviNia
                 XmlDocument doc = new XmlDocument();
                 doc.Load(XMLPath);
                 XmlElement root = doc.DocumentElement;
-                RdV1 = Operators.CompareString(root.NamespaceURI, PrefixURI1, false) == 0 && Operators.CompareString(root.LocalName, "CrossIndustryDocument", false) == 0;
-                if (!RdV1 && !(Operators.CompareString(root.NamespaceURI, PrefixURI2, false) == 0 && Operators.CompareString(root.LocalName, "CrossIndustryInvoice", false) == 0))
+                ReadIsV1 = Operators.CompareString(root.NamespaceURI, PrefixURI1, false) == 0 && Operators.CompareString(root.LocalName, "CrossIndustryDocument", false) == 0;
+                if (!ReadIsV1 && !(Operators.CompareString(root.NamespaceURI, PrefixURI2, false) == 0 && Operators.CompareString(root.LocalName, "CrossIndustryInvoice", false) == 0))
                 {
                     Last_Error = "no ZUGFeRD invoice: " + root.Name;
                     return null;
                 }
-                RdNs = new XmlNamespaceManager(doc.NameTable);
-                RdNs.AddNamespace(Prefix, RdV1 ? PrefixURI1 : PrefixURI2);
-                RdNs.AddNamespace(PrefixRAM, RdV1 ? PrefixRAMURI1 : PrefixRAMURI2);
-                RdNs.AddNamespace(PrefixUDT, RdV1 ? PrefixUDTURI1 : PrefixUDTURI2);
-                RdNs.AddNamespace(PrefixQDT, RdV1 ? PrefixQDTURI1 : PrefixQDTURI2);
-                V = RdV1 ? iXML.ZUGFeRDVersion.ZUGFeRD : iXML.ZUGFeRDVersion.xInvoice;
+                ReadNamespaces = new XmlNamespaceManager(doc.NameTable);
+                ReadNamespaces.AddNamespace(Prefix, ReadIsV1 ? PrefixURI1 : PrefixURI2);
+                ReadNamespaces.AddNamespace(PrefixRAM, ReadIsV1 ? PrefixRAMURI1 : PrefixRAMURI2);
+                ReadNamespaces.AddNamespace(PrefixUDT, ReadIsV1 ? PrefixUDTURI1 : PrefixUDTURI2);
+                ReadNamespaces.AddNamespace(PrefixQDT, ReadIsV1 ? PrefixQDTURI1 : PrefixQDTURI2);
+                V = ReadIsV1 ? iXML.ZUGFeRDVersion.ZUGFeRD : iXML.ZUGFeRDVersion.xInvoice;
                 ReadInvoice(root, ref Z);
                 return doc;
             }
@@ -111,10 +111,10 @@ namespace AlviNia
 
         private void ReadInvoice(XmlElement root, ref iXML.ZUGFeRD Z)
         {
-            string H = RdV1 ? "SupplyChain" : "Header";
-            XmlNode ctx = N(root, RdV1 ? "rsm:SpecifiedExchangedDocumentContext" : "rsm:ExchangedDocumentContext");
-            XmlNode hdr = N(root, RdV1 ? "rsm:HeaderExchangedDocument" : "rsm:ExchangedDocument");
-            XmlNode trn = N(root, RdV1 ? "rsm:SpecifiedSupplyChainTradeTransaction" : "rsm:SupplyChainTradeTransaction");
+            string H = ReadIsV1 ? "SupplyChain" : "Header";
+            XmlNode ctx = N(root, ReadIsV1 ? "rsm:SpecifiedExchangedDocumentContext" : "rsm:ExchangedDocumentContext");
+            XmlNode hdr = N(root, ReadIsV1 ? "rsm:HeaderExchangedDocument" : "rsm:ExchangedDocument");
+            XmlNode trn = N(root, ReadIsV1 ? "rsm:SpecifiedSupplyChainTradeTransaction" : "rsm:SupplyChainTradeTransaction");
             XmlNode agr = N(trn, "ram:Applicable" + H + "TradeAgreement");
             XmlNode dlv = N(trn, "ram:Applicable" + H + "TradeDelivery");
             XmlNode stl = N(trn, "ram:Applicable" + H + "TradeSettlement");
@@ -140,7 +140,7 @@ namespace AlviNia
             Z.Buyer.BuyerReference = T(agr, "ram:BuyerReference");
             Z.Buyer.OrderReferencedDocument = RefDoc(N(agr, "ram:BuyerOrderReferencedDocument"));
             Z.Buyer.AdditionalReferencedDocument = All(agr, "ram:AdditionalReferencedDocument", RefDoc);
-            Z.Buyer.UltimateCustomerOrderReferencedDocument = All(agr, RdV1 ? "ram:CustomerOrderReferencedDocument" : "ram:UltimateCustomerOrderReferencedDocument", RefDoc);
+            Z.Buyer.UltimateCustomerOrderReferencedDocument = All(agr, ReadIsV1 ? "ram:CustomerOrderReferencedDocument" : "ram:UltimateCustomerOrderReferencedDocument", RefDoc);
             iXML.Buyer s = Party(N(agr, "ram:SellerTradeParty"));
             Z.Seller = new iXML.Seller { ID = s.ID, GlobalID = s.GlobalID, Name = s.Name, PersonName = s.PersonName, Department = s.Department, Telephone = s.Telephone, FAX = s.FAX, email = s.email, PostCode = s.PostCode, AddressLine1 = s.AddressLine1, AddressLine2 = s.AddressLine2, AddressLine3 = s.AddressLine3, City = s.City, Country = s.Country, CountrySubDivisionName = s.CountrySubDivisionName, TAX = s.TAX, URIUniversalCommunication = s.URIUniversalCommunication, OrderReferencedDocument = RefDoc(N(agr, "ram:SellerOrderReferencedDocument")) };
             iXML.OrderReferencedDocument c = RefDoc(N(agr, "ram:ContractReferencedDocument"));
@@ -206,7 +206,7 @@ namespace AlviNia
                 DirectDebitMandateID = T(n, "ram:DirectDebitMandateID"),
                 ApplicableTradePaymentDiscountTerms = new iXML.ApplicableTradePaymentDiscountTerms { BasisDateTime = DateOf(n, "ram:ApplicableTradePaymentDiscountTerms/ram:BasisDateTime"), BasisPeriod = T(n, "ram:ApplicableTradePaymentDiscountTerms/ram:BasisPeriodMeasure"), UnitCode = At(n, "ram:ApplicableTradePaymentDiscountTerms/ram:BasisPeriodMeasure", "unitCode"), CalculationPercent = T(n, "ram:ApplicableTradePaymentDiscountTerms/ram:CalculationPercent"), ActualDiscountAmount = T(n, "ram:ApplicableTradePaymentDiscountTerms/ram:ActualDiscountAmount") },
             });
-            XmlNode sum = N(stl, RdV1 ? "ram:SpecifiedTradeSettlementMonetarySummation" : "ram:SpecifiedTradeSettlementHeaderMonetarySummation");
+            XmlNode sum = N(stl, ReadIsV1 ? "ram:SpecifiedTradeSettlementMonetarySummation" : "ram:SpecifiedTradeSettlementHeaderMonetarySummation");
             Z.TradeSettlement.MonetarySummation = new iXML.MonetarySummation
             {
                 LineTotalAmount = Amt(sum, "ram:LineTotalAmount"),
@@ -226,7 +226,7 @@ namespace AlviNia
 
         private iXML.TradeItem Item(XmlNode li)
         {
-            string L = RdV1 ? "SupplyChain" : "Line";
+            string L = ReadIsV1 ? "SupplyChain" : "Line";
             XmlNode agr = N(li, "ram:Specified" + L + "TradeAgreement");
             XmlNode stl = N(li, "ram:Specified" + L + "TradeSettlement");
             XmlNode prd = N(li, "ram:SpecifiedTradeProduct");
@@ -254,14 +254,14 @@ namespace AlviNia
                 BuyerOrderReferencedDocument = RefDoc(N(agr, "ram:BuyerOrderReferencedDocument")),
                 QuotationReferencedDocument = RefDoc(N(agr, "ram:QuotationReferencedDocument")),
                 ContractReferencedDocument = RefDoc(N(agr, "ram:ContractReferencedDocument")),
-                UltimateCustomerOrderReferencedDocument = RefDoc(N(agr, RdV1 ? "ram:CustomerOrderReferencedDocument" : "ram:UltimateCustomerOrderReferencedDocument")),
+                UltimateCustomerOrderReferencedDocument = RefDoc(N(agr, ReadIsV1 ? "ram:CustomerOrderReferencedDocument" : "ram:UltimateCustomerOrderReferencedDocument")),
                 AdditionalReferencedDocument = Attached(N(agr, "ram:AdditionalReferencedDocument")),
                 GrossPriceProductTradePrice = new iXML.GrossPriceProductTradePrice { ChargeAmount = Amt(gross, "ram:ChargeAmount"), AppliedTradeAllowanceCharge = ac },
                 NetPriceProductTradePrice = new iXML.NetPriceProductTradePrice { ChargeAmount = Amt(agr, "ram:NetPriceProductTradePrice/ram:ChargeAmount"), BasisQuantity = Qty(agr, "ram:NetPriceProductTradePrice/ram:BasisQuantity") },
             };
             t.TradeDelivery = new iXML.TradeDelivery { BilledQuantity = Qty(li, "ram:Specified" + L + "TradeDelivery/ram:BilledQuantity"), PackageQuantity = Qty(li, "ram:Specified" + L + "TradeDelivery/ram:PackageQuantity") };
             t.TradeSettlement.TradeTax = Tax(N(stl, "ram:ApplicableTradeTax"));
-            t.TradeSettlement.Monetary_Summation.LineTotalAmount = Amt(stl, (RdV1 ? "ram:SpecifiedTradeSettlementMonetarySummation" : "ram:SpecifiedTradeSettlementLineMonetarySummation") + "/ram:LineTotalAmount");
+            t.TradeSettlement.Monetary_Summation.LineTotalAmount = Amt(stl, (ReadIsV1 ? "ram:SpecifiedTradeSettlementMonetarySummation" : "ram:SpecifiedTradeSettlementLineMonetarySummation") + "/ram:LineTotalAmount");
             t.BillingSpecifiedPeriod = Period(N(stl, "ram:BillingSpecifiedPeriod"));
             t.ReferencedDocument = Attached(N(stl, "ram:AdditionalReferencedDocument"));
             return t;
@@ -295,7 +295,7 @@ namespace AlviNia
         // ram:URIID (kept in ID), ram:FormattedIssueDateTime/qdt:DateTimeString; an embedded file goes to TempFolder.
         private iXML.OrderReferencedDocument RefDoc(XmlNode d)
         {
-            iXML.DocumentDate dt = RdV1 ? new iXML.DocumentDate { Document_Date = T(d, "ram:IssueDateTime"), Document_DateFormat = "" } : DateOf(d, "ram:FormattedIssueDateTime", "qdt:DateTimeString");
+            iXML.DocumentDate dt = ReadIsV1 ? new iXML.DocumentDate { Document_Date = T(d, "ram:IssueDateTime"), Document_DateFormat = "" } : DateOf(d, "ram:FormattedIssueDateTime", "qdt:DateTimeString");
             XmlElement bin = N(d, "ram:AttachmentBinaryObject") as XmlElement;
             string file = "";
             if (bin != null && Strings.Len(bin.GetAttribute("filename")) > 0)
@@ -305,8 +305,8 @@ namespace AlviNia
             }
             return new iXML.OrderReferencedDocument
             {
-                ID = T(d, RdV1 ? "ram:ID" : "ram:URIID"),
-                IssuerAssignedID = T(d, RdV1 ? "ram:ID" : "ram:IssuerAssignedID"),
+                ID = T(d, ReadIsV1 ? "ram:ID" : "ram:URIID"),
+                IssuerAssignedID = T(d, ReadIsV1 ? "ram:ID" : "ram:IssuerAssignedID"),
                 LineID = T(d, "ram:LineID"),
                 Name = T(d, "ram:Name"),
                 TypeCode = T(d, "ram:TypeCode"),
@@ -320,7 +320,7 @@ namespace AlviNia
         private iXML.Attachment Attached(XmlNode d)
         {
             iXML.OrderReferencedDocument r = RefDoc(d);
-            return new iXML.Attachment { IssuerAssignedID = r.IssuerAssignedID, URIID = RdV1 ? "" : r.ID, LineID = r.LineID, TypeCode = r.TypeCode, ReferenceTypeCode = r.ReferenceTypeCode, Names = All(d, "ram:Name", n => n.InnerText), AttachmentBinaryObject = r.AttachmentBinaryObject, FormattedIssueDateTime = new iXML.DocumentDate { Document_Date = r.Document_Date, Document_DateFormat = r.Document_DateFormat } };
+            return new iXML.Attachment { IssuerAssignedID = r.IssuerAssignedID, URIID = ReadIsV1 ? "" : r.ID, LineID = r.LineID, TypeCode = r.TypeCode, ReferenceTypeCode = r.ReferenceTypeCode, Names = All(d, "ram:Name", n => n.InnerText), AttachmentBinaryObject = r.AttachmentBinaryObject, FormattedIssueDateTime = new iXML.DocumentDate { Document_Date = r.Document_Date, Document_DateFormat = r.Document_DateFormat } };
         }
 
         private iXML.FinancialAccount Account(XmlNode pm, string Party, string Role)
@@ -343,7 +343,7 @@ namespace AlviNia
         // small readers relative to a context node; a missing node reads as "" (or nothing)
         private XmlNode N(XmlNode n, string path)
         {
-            return n == null ? null : n.SelectSingleNode(path, RdNs);
+            return n == null ? null : n.SelectSingleNode(path, ReadNamespaces);
         }
 
         private string T(XmlNode n, string path)
@@ -381,7 +381,7 @@ namespace AlviNia
         // every node on the path mapped, or null when there is none (as the struct's arrays start)
         private TItem[] All<TItem>(XmlNode n, string path, Func<XmlNode, TItem> map)
         {
-            XmlNodeList l = n == null ? null : n.SelectNodes(path, RdNs);
+            XmlNodeList l = n == null ? null : n.SelectNodes(path, ReadNamespaces);
             return l == null || l.Count == 0 ? null : l.Cast<XmlNode>().Select(map).ToArray();
         }
     }
