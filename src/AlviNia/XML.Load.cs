@@ -112,60 +112,60 @@ namespace AlviNia
         private void ReadInvoice(XmlElement root, ref iXML.ZUGFeRD Z)
         {
             string H = ReadIsV1 ? "SupplyChain" : "Header";
-            XmlNode ctx = N(root, ReadIsV1 ? "rsm:SpecifiedExchangedDocumentContext" : "rsm:ExchangedDocumentContext");
-            XmlNode hdr = N(root, ReadIsV1 ? "rsm:HeaderExchangedDocument" : "rsm:ExchangedDocument");
-            XmlNode trn = N(root, ReadIsV1 ? "rsm:SpecifiedSupplyChainTradeTransaction" : "rsm:SupplyChainTradeTransaction");
-            XmlNode agr = N(trn, "ram:Applicable" + H + "TradeAgreement");
-            XmlNode dlv = N(trn, "ram:Applicable" + H + "TradeDelivery");
-            XmlNode stl = N(trn, "ram:Applicable" + H + "TradeSettlement");
+            XmlNode ctx = NodeOf(root, ReadIsV1 ? "rsm:SpecifiedExchangedDocumentContext" : "rsm:ExchangedDocumentContext");
+            XmlNode hdr = NodeOf(root, ReadIsV1 ? "rsm:HeaderExchangedDocument" : "rsm:ExchangedDocument");
+            XmlNode trn = NodeOf(root, ReadIsV1 ? "rsm:SpecifiedSupplyChainTradeTransaction" : "rsm:SupplyChainTradeTransaction");
+            XmlNode agr = NodeOf(trn, "ram:Applicable" + H + "TradeAgreement");
+            XmlNode dlv = NodeOf(trn, "ram:Applicable" + H + "TradeDelivery");
+            XmlNode stl = NodeOf(trn, "ram:Applicable" + H + "TradeSettlement");
 
-            string guideline = T(ctx, "ram:GuidelineSpecifiedDocumentContextParameter/ram:ID").ToLowerInvariant();
+            string guideline = TextOf(ctx, "ram:GuidelineSpecifiedDocumentContextParameter/ram:ID").ToLowerInvariant();
             Z.SpecifiedExchangedDocumentContext.TestIndicator = Bool(ctx, "ram:TestIndicator");
             Z.SpecifiedExchangedDocumentContext.GuidelineSpecifiedDocumentContextParameter = guideline.Contains("extended") ? iXML.ZUGFeRDProfile.extended : guideline.EndsWith("basic") ? iXML.ZUGFeRDProfile.basic : iXML.ZUGFeRDProfile.comfort;
-            Z.SpecifiedExchangedDocumentContext.BusinessProcessSpecifiedDocumentContextParameter = T(ctx, "ram:BusinessProcessSpecifiedDocumentContextParameter/ram:ID");
+            Z.SpecifiedExchangedDocumentContext.BusinessProcessSpecifiedDocumentContextParameter = TextOf(ctx, "ram:BusinessProcessSpecifiedDocumentContextParameter/ram:ID");
             Z.VersionProperties.IsKosit = guideline.Contains("kosit");
             Z.VersionProperties.IsXRechnung = guideline.Contains("xrechnung");
 
-            Z.HeaderExchangedDocument.Document_ID = T(hdr, "ram:ID");
-            Z.HeaderExchangedDocument.Document_Name = T(hdr, "ram:Name");
-            Z.HeaderExchangedDocument.Document_Type = (iXML.DocumentType)(int)Conversion.Val(T(hdr, "ram:TypeCode"));
+            Z.HeaderExchangedDocument.Document_ID = TextOf(hdr, "ram:ID");
+            Z.HeaderExchangedDocument.Document_Name = TextOf(hdr, "ram:Name");
+            Z.HeaderExchangedDocument.Document_Type = (iXML.DocumentType)(int)Conversion.Val(TextOf(hdr, "ram:TypeCode"));
             Z.HeaderExchangedDocument.Document_Date = DateOf(hdr, "ram:IssueDateTime").Document_Date;
             Z.HeaderExchangedDocument.Document_DateFormat = DateOf(hdr, "ram:IssueDateTime").Document_DateFormat;
             Z.HeaderExchangedDocument.Document_IsCopy = Bool(hdr, "ram:CopyIndicator");
-            Z.HeaderExchangedDocument.Document_Language = T(hdr, "ram:LanguageID");
-            Z.HeaderExchangedDocument.Document_Note = All(hdr, "ram:IncludedNote", n => new iXML.DocumentNote { Content = T(n, "ram:Content"), SubjectCode = T(n, "ram:SubjectCode"), ContentCode = T(n, "ram:ContentCode") });
+            Z.HeaderExchangedDocument.Document_Language = TextOf(hdr, "ram:LanguageID");
+            Z.HeaderExchangedDocument.Document_Note = All(hdr, "ram:IncludedNote", n => new iXML.DocumentNote { Content = TextOf(n, "ram:Content"), SubjectCode = TextOf(n, "ram:SubjectCode"), ContentCode = TextOf(n, "ram:ContentCode") });
 
             // agreement: parties and references
-            Z.Buyer = Party(N(agr, "ram:BuyerTradeParty"));
-            Z.Buyer.BuyerReference = T(agr, "ram:BuyerReference");
-            Z.Buyer.OrderReferencedDocument = RefDoc(N(agr, "ram:BuyerOrderReferencedDocument"));
+            Z.Buyer = Party(NodeOf(agr, "ram:BuyerTradeParty"));
+            Z.Buyer.BuyerReference = TextOf(agr, "ram:BuyerReference");
+            Z.Buyer.OrderReferencedDocument = RefDoc(NodeOf(agr, "ram:BuyerOrderReferencedDocument"));
             Z.Buyer.AdditionalReferencedDocument = All(agr, "ram:AdditionalReferencedDocument", RefDoc);
             Z.Buyer.UltimateCustomerOrderReferencedDocument = All(agr, ReadIsV1 ? "ram:CustomerOrderReferencedDocument" : "ram:UltimateCustomerOrderReferencedDocument", RefDoc);
-            iXML.Buyer s = Party(N(agr, "ram:SellerTradeParty"));
-            Z.Seller = new iXML.Seller { ID = s.ID, GlobalID = s.GlobalID, Name = s.Name, PersonName = s.PersonName, Department = s.Department, Telephone = s.Telephone, FAX = s.FAX, email = s.email, PostCode = s.PostCode, AddressLine1 = s.AddressLine1, AddressLine2 = s.AddressLine2, AddressLine3 = s.AddressLine3, City = s.City, Country = s.Country, CountrySubDivisionName = s.CountrySubDivisionName, TAX = s.TAX, URIUniversalCommunication = s.URIUniversalCommunication, OrderReferencedDocument = RefDoc(N(agr, "ram:SellerOrderReferencedDocument")) };
-            iXML.OrderReferencedDocument c = RefDoc(N(agr, "ram:ContractReferencedDocument"));
+            iXML.Buyer s = Party(NodeOf(agr, "ram:SellerTradeParty"));
+            Z.Seller = new iXML.Seller { ID = s.ID, GlobalID = s.GlobalID, Name = s.Name, PersonName = s.PersonName, Department = s.Department, Telephone = s.Telephone, FAX = s.FAX, email = s.email, PostCode = s.PostCode, AddressLine1 = s.AddressLine1, AddressLine2 = s.AddressLine2, AddressLine3 = s.AddressLine3, City = s.City, Country = s.Country, CountrySubDivisionName = s.CountrySubDivisionName, TAX = s.TAX, URIUniversalCommunication = s.URIUniversalCommunication, OrderReferencedDocument = RefDoc(NodeOf(agr, "ram:SellerOrderReferencedDocument")) };
+            iXML.OrderReferencedDocument c = RefDoc(NodeOf(agr, "ram:ContractReferencedDocument"));
             Z.TradeSettlement.ContractReferencedDocument = new iXML.ContractReferencedDocument { IssuerAssignedID = c.IssuerAssignedID, Document_Date = c.Document_Date, Document_DateFormat = c.Document_DateFormat };
-            Z.TradeSettlement.SpecifiedProcuringProject = new iXML.SpecifiedProcuringProject { ID = T(agr, "ram:SpecifiedProcuringProject/ram:ID"), Name = T(agr, "ram:SpecifiedProcuringProject/ram:Name") };
+            Z.TradeSettlement.SpecifiedProcuringProject = new iXML.SpecifiedProcuringProject { ID = TextOf(agr, "ram:SpecifiedProcuringProject/ram:ID"), Name = TextOf(agr, "ram:SpecifiedProcuringProject/ram:Name") };
 
             // delivery
-            Z.SupplyChain.ShipToTradeParty = Party(N(dlv, "ram:ShipToTradeParty"));
+            Z.SupplyChain.ShipToTradeParty = Party(NodeOf(dlv, "ram:ShipToTradeParty"));
             Z.SupplyChain.ActualDeliveryDate = DateOf(dlv, "ram:ActualDeliverySupplyChainEvent/ram:OccurrenceDateTime");
-            c = RefDoc(N(dlv, "ram:DespatchAdviceReferencedDocument"));
+            c = RefDoc(NodeOf(dlv, "ram:DespatchAdviceReferencedDocument"));
             Z.SupplyChain.DespatchAdviceReferencedDocument = new iXML.DespatchAdviceReferenced { IssuerAssignedID = c.IssuerAssignedID, Document_Date = c.Document_Date, Document_DateFormat = c.Document_DateFormat };
-            Z.SupplyChain.DeliveryNote = RefDoc(N(dlv, "ram:DeliveryNoteReferencedDocument"));
+            Z.SupplyChain.DeliveryNote = RefDoc(NodeOf(dlv, "ram:DeliveryNoteReferencedDocument"));
 
             // settlement
-            Z.TradeSettlement.CreditorReferenceID = T(stl, "ram:CreditorReferenceID");
-            Z.TradeSettlement.PaymentReference = T(stl, "ram:PaymentReference");
-            Z.TradeSettlement.InvoiceCurrencyCode = T(stl, "ram:InvoiceCurrencyCode");
-            Z.TradeSettlement.InvoiceeTradeParty = Party(N(stl, "ram:InvoiceeTradeParty"));
+            Z.TradeSettlement.CreditorReferenceID = TextOf(stl, "ram:CreditorReferenceID");
+            Z.TradeSettlement.PaymentReference = TextOf(stl, "ram:PaymentReference");
+            Z.TradeSettlement.InvoiceCurrencyCode = TextOf(stl, "ram:InvoiceCurrencyCode");
+            Z.TradeSettlement.InvoiceeTradeParty = Party(NodeOf(stl, "ram:InvoiceeTradeParty"));
             Z.TradeSettlement.PaymentMeans = All(stl, "ram:SpecifiedTradeSettlementPaymentMeans", n => new iXML.PaymentMeans
             {
-                TypeCode = (iXML.Payment_Means)(int)Conversion.Val(T(n, "ram:TypeCode")),
+                TypeCode = (iXML.Payment_Means)(int)Conversion.Val(TextOf(n, "ram:TypeCode")),
                 Information = All(n, "ram:Information", i => i.InnerText),
-                DirectDebitID = T(n, "ram:ID"),
-                DirectDebitAgencyID = At(n, "ram:ID", "schemeAgencyID"),
-                SettlementFinancialCard = new iXML.FinancialCard { ID = T(n, "ram:ApplicableTradeSettlementFinancialCard/ram:ID"), CardholderName = T(n, "ram:ApplicableTradeSettlementFinancialCard/ram:CardholderName") },
+                DirectDebitID = TextOf(n, "ram:ID"),
+                DirectDebitAgencyID = AttributeOf(n, "ram:ID", "schemeAgencyID"),
+                SettlementFinancialCard = new iXML.FinancialCard { ID = TextOf(n, "ram:ApplicableTradeSettlementFinancialCard/ram:ID"), CardholderName = TextOf(n, "ram:ApplicableTradeSettlementFinancialCard/ram:CardholderName") },
                 DebtorFinancialAccount = Account(n, "Payer", "Debtor"),
                 CreditorFinancialAccount = Account(n, "Payee", "Creditor"),
             });
@@ -175,38 +175,38 @@ namespace AlviNia
                 BasisAmount = Amt(n, "ram:BasisAmount"),
                 LineTotalBasisAmount = Amt(n, "ram:LineTotalBasisAmount"),
                 AllowanceChargeBasisAmount = Amt(n, "ram:AllowanceChargeBasisAmount"),
-                CategoryCode = T(n, "ram:CategoryCode"),
-                ExemptionReason = T(n, "ram:ExemptionReason"),
-                TypeCode = T(n, "ram:TypeCode"),
-                ApplicablePercent = T(n, "ram:ApplicablePercent"),
-                RateApplicablePercent = T(n, "ram:RateApplicablePercent"),
+                CategoryCode = TextOf(n, "ram:CategoryCode"),
+                ExemptionReason = TextOf(n, "ram:ExemptionReason"),
+                TypeCode = TextOf(n, "ram:TypeCode"),
+                ApplicablePercent = TextOf(n, "ram:ApplicablePercent"),
+                RateApplicablePercent = TextOf(n, "ram:RateApplicablePercent"),
                 TaxPointDate = DateOf(n, "ram:TaxPointDate", "udt:DateString").Document_Date,
                 TaxPointDateFormat = DateOf(n, "ram:TaxPointDate", "udt:DateString").Document_DateFormat,
-                DueDateTypeCode = T(n, "ram:DueDateTypeCode"),
+                DueDateTypeCode = TextOf(n, "ram:DueDateTypeCode"),
             });
-            Z.TradeSettlement.BillingSpecifiedPeriod = Period(N(stl, "ram:BillingSpecifiedPeriod"));
+            Z.TradeSettlement.BillingSpecifiedPeriod = Period(NodeOf(stl, "ram:BillingSpecifiedPeriod"));
             Z.TradeSettlement.TradeAllowanceCharge = All(stl, "ram:SpecifiedTradeAllowanceCharge", n => new iXML.TradeAllowanceCharge
             {
                 ChargeIndicator = Bool(n, "ram:ChargeIndicator"),
-                SequenceNumeric = T(n, "ram:SequenceNumeric"),
-                CalculationPercent = T(n, "ram:CalculationPercent"),
+                SequenceNumeric = TextOf(n, "ram:SequenceNumeric"),
+                CalculationPercent = TextOf(n, "ram:CalculationPercent"),
                 BasisAmount = Amt(n, "ram:BasisAmount"),
                 BasisQuantity = Qty(n, "ram:BasisQuantity"),
                 ActualAmount = Amt(n, "ram:ActualAmount"),
-                Reason = T(n, "ram:Reason"),
-                ReasonCode = T(n, "ram:ReasonCode"),
+                Reason = TextOf(n, "ram:Reason"),
+                ReasonCode = TextOf(n, "ram:ReasonCode"),
                 CategoryTradeTax = All(n, "ram:CategoryTradeTax", Tax),
             });
-            Z.TradeSettlement.LogisticsServiceCharge = All(stl, "ram:SpecifiedLogisticsServiceCharge", n => new iXML.LogisticsServiceCharge { Description = T(n, "ram:Description"), AppliedAmount = Amt(n, "ram:AppliedAmount"), AppliedTradeTax = All(n, "ram:AppliedTradeTax", Tax) });
+            Z.TradeSettlement.LogisticsServiceCharge = All(stl, "ram:SpecifiedLogisticsServiceCharge", n => new iXML.LogisticsServiceCharge { Description = TextOf(n, "ram:Description"), AppliedAmount = Amt(n, "ram:AppliedAmount"), AppliedTradeTax = All(n, "ram:AppliedTradeTax", Tax) });
             Z.TradeSettlement.TradePaymentTerms = All(stl, "ram:SpecifiedTradePaymentTerms", n => new iXML.TradePaymentTerms
             {
-                Description = T(n, "ram:Description"),
+                Description = TextOf(n, "ram:Description"),
                 DueDate = DateOf(n, "ram:DueDateDateTime"),
                 PartialPaymentAmount = All(n, "ram:PartialPaymentAmount", a => new iXML.Amount { Value = a.InnerText, CurrencyID = ((XmlElement)a).GetAttribute("currencyID") }),
-                DirectDebitMandateID = T(n, "ram:DirectDebitMandateID"),
-                ApplicableTradePaymentDiscountTerms = new iXML.ApplicableTradePaymentDiscountTerms { BasisDateTime = DateOf(n, "ram:ApplicableTradePaymentDiscountTerms/ram:BasisDateTime"), BasisPeriod = T(n, "ram:ApplicableTradePaymentDiscountTerms/ram:BasisPeriodMeasure"), UnitCode = At(n, "ram:ApplicableTradePaymentDiscountTerms/ram:BasisPeriodMeasure", "unitCode"), CalculationPercent = T(n, "ram:ApplicableTradePaymentDiscountTerms/ram:CalculationPercent"), ActualDiscountAmount = T(n, "ram:ApplicableTradePaymentDiscountTerms/ram:ActualDiscountAmount") },
+                DirectDebitMandateID = TextOf(n, "ram:DirectDebitMandateID"),
+                ApplicableTradePaymentDiscountTerms = new iXML.ApplicableTradePaymentDiscountTerms { BasisDateTime = DateOf(n, "ram:ApplicableTradePaymentDiscountTerms/ram:BasisDateTime"), BasisPeriod = TextOf(n, "ram:ApplicableTradePaymentDiscountTerms/ram:BasisPeriodMeasure"), UnitCode = AttributeOf(n, "ram:ApplicableTradePaymentDiscountTerms/ram:BasisPeriodMeasure", "unitCode"), CalculationPercent = TextOf(n, "ram:ApplicableTradePaymentDiscountTerms/ram:CalculationPercent"), ActualDiscountAmount = TextOf(n, "ram:ApplicableTradePaymentDiscountTerms/ram:ActualDiscountAmount") },
             });
-            XmlNode sum = N(stl, ReadIsV1 ? "ram:SpecifiedTradeSettlementMonetarySummation" : "ram:SpecifiedTradeSettlementHeaderMonetarySummation");
+            XmlNode sum = NodeOf(stl, ReadIsV1 ? "ram:SpecifiedTradeSettlementMonetarySummation" : "ram:SpecifiedTradeSettlementHeaderMonetarySummation");
             Z.TradeSettlement.MonetarySummation = new iXML.MonetarySummation
             {
                 LineTotalAmount = Amt(sum, "ram:LineTotalAmount"),
@@ -219,7 +219,7 @@ namespace AlviNia
                 DuePayableAmount = Amt(sum, "ram:DuePayableAmount"),
                 RoundingAmount = Amt(sum, "ram:RoundingAmount"),
             };
-            Z.TradeSettlement.ReceivedSpecifiedTradeAccountingAccount = All(stl, "ram:ReceivableSpecifiedTradeAccountingAccount", n => new iXML.ReceivableSpecifiedTradeAccountingAccount { ID = T(n, "ram:ID"), TypeCode = T(n, "ram:TypeCode") });
+            Z.TradeSettlement.ReceivedSpecifiedTradeAccountingAccount = All(stl, "ram:ReceivableSpecifiedTradeAccountingAccount", n => new iXML.ReceivableSpecifiedTradeAccountingAccount { ID = TextOf(n, "ram:ID"), TypeCode = TextOf(n, "ram:TypeCode") });
 
             Z.TradeItems = All(trn, "ram:IncludedSupplyChainTradeLineItem", Item);
         }
@@ -227,43 +227,43 @@ namespace AlviNia
         private iXML.TradeItem Item(XmlNode li)
         {
             string L = ReadIsV1 ? "SupplyChain" : "Line";
-            XmlNode agr = N(li, "ram:Specified" + L + "TradeAgreement");
-            XmlNode stl = N(li, "ram:Specified" + L + "TradeSettlement");
-            XmlNode prd = N(li, "ram:SpecifiedTradeProduct");
-            XmlNode gross = N(agr, "ram:GrossPriceProductTradePrice");
-            iXML.AppliedTradeAllowanceCharge[] ac = All(gross, "ram:AppliedTradeAllowanceCharge", n => new iXML.AppliedTradeAllowanceCharge { ChargeIndicator = Bool(n, "ram:ChargeIndicator"), ActualAmount = Amt(n, "ram:ActualAmount"), BasisAmount = Amt(n, "ram:BasisAmount"), Reason = T(n, "ram:Reason"), ReasonCode = T(n, "ram:ReasonCode"), CalculationPercent = T(n, "ram:CalculationPercent") });
+            XmlNode agr = NodeOf(li, "ram:Specified" + L + "TradeAgreement");
+            XmlNode stl = NodeOf(li, "ram:Specified" + L + "TradeSettlement");
+            XmlNode prd = NodeOf(li, "ram:SpecifiedTradeProduct");
+            XmlNode gross = NodeOf(agr, "ram:GrossPriceProductTradePrice");
+            iXML.AppliedTradeAllowanceCharge[] ac = All(gross, "ram:AppliedTradeAllowanceCharge", n => new iXML.AppliedTradeAllowanceCharge { ChargeIndicator = Bool(n, "ram:ChargeIndicator"), ActualAmount = Amt(n, "ram:ActualAmount"), BasisAmount = Amt(n, "ram:BasisAmount"), Reason = TextOf(n, "ram:Reason"), ReasonCode = TextOf(n, "ram:ReasonCode"), CalculationPercent = TextOf(n, "ram:CalculationPercent") });
             if (ac != null)
             {
                 // SaveXML writes the gross price's basis quantity from the first allowance's
                 ac[0].BasisQuantity = Qty(gross, "ram:BasisQuantity");
             }
             iXML.TradeItem t = new iXML.TradeItem();
-            t.PositionNumber_LineID = T(li, "ram:AssociatedDocumentLineDocument/ram:LineID");
-            t.Note = All(li, "ram:AssociatedDocumentLineDocument/ram:IncludedNote", n => new iXML.TradeItemNote { ContentCode = T(n, "ram:ContentCode"), Content = All(n, "ram:Content", x => x.InnerText), SubjectCode = T(n, "ram:SubjectCode") });
+            t.PositionNumber_LineID = TextOf(li, "ram:AssociatedDocumentLineDocument/ram:LineID");
+            t.Note = All(li, "ram:AssociatedDocumentLineDocument/ram:IncludedNote", n => new iXML.TradeItemNote { ContentCode = TextOf(n, "ram:ContentCode"), Content = All(n, "ram:Content", x => x.InnerText), SubjectCode = TextOf(n, "ram:SubjectCode") });
             t.TradeProduct = new iXML.TradeProduct
             {
-                GlobalID = new iXML.Global_ID { GlobalID = T(prd, "ram:GlobalID"), GlobalID_schemeID = At(prd, "ram:GlobalID", "schemeID") },
-                SellerAssignedID = T(prd, "ram:SellerAssignedID"),
-                BuyerAssignedID = T(prd, "ram:BuyerAssignedID"),
-                Name = new iXML.localizedString { Value = T(prd, "ram:Name"), LanguageID = At(prd, "ram:Name", "languageID") },
-                Description = new iXML.localizedString { Value = T(prd, "ram:Description"), LanguageID = At(prd, "ram:Description", "languageID") },
-                ApplicableProductCharacteristics = new iXML.TradeProductCharacteristic { TypeCode = T(prd, "ram:ApplicableProductCharacteristic/ram:TypeCode"), Description = T(prd, "ram:ApplicableProductCharacteristic/ram:Description"), CharacteristicsValue = T(prd, "ram:ApplicableProductCharacteristic/ram:Value") },
+                GlobalID = new iXML.Global_ID { GlobalID = TextOf(prd, "ram:GlobalID"), GlobalID_schemeID = AttributeOf(prd, "ram:GlobalID", "schemeID") },
+                SellerAssignedID = TextOf(prd, "ram:SellerAssignedID"),
+                BuyerAssignedID = TextOf(prd, "ram:BuyerAssignedID"),
+                Name = new iXML.localizedString { Value = TextOf(prd, "ram:Name"), LanguageID = AttributeOf(prd, "ram:Name", "languageID") },
+                Description = new iXML.localizedString { Value = TextOf(prd, "ram:Description"), LanguageID = AttributeOf(prd, "ram:Description", "languageID") },
+                ApplicableProductCharacteristics = new iXML.TradeProductCharacteristic { TypeCode = TextOf(prd, "ram:ApplicableProductCharacteristic/ram:TypeCode"), Description = TextOf(prd, "ram:ApplicableProductCharacteristic/ram:Description"), CharacteristicsValue = TextOf(prd, "ram:ApplicableProductCharacteristic/ram:Value") },
             };
             t.TradeAgreement = new iXML.TradeAgreement
             {
-                BuyerOrderReferencedDocument = RefDoc(N(agr, "ram:BuyerOrderReferencedDocument")),
-                QuotationReferencedDocument = RefDoc(N(agr, "ram:QuotationReferencedDocument")),
-                ContractReferencedDocument = RefDoc(N(agr, "ram:ContractReferencedDocument")),
-                UltimateCustomerOrderReferencedDocument = RefDoc(N(agr, ReadIsV1 ? "ram:CustomerOrderReferencedDocument" : "ram:UltimateCustomerOrderReferencedDocument")),
-                AdditionalReferencedDocument = Attached(N(agr, "ram:AdditionalReferencedDocument")),
+                BuyerOrderReferencedDocument = RefDoc(NodeOf(agr, "ram:BuyerOrderReferencedDocument")),
+                QuotationReferencedDocument = RefDoc(NodeOf(agr, "ram:QuotationReferencedDocument")),
+                ContractReferencedDocument = RefDoc(NodeOf(agr, "ram:ContractReferencedDocument")),
+                UltimateCustomerOrderReferencedDocument = RefDoc(NodeOf(agr, ReadIsV1 ? "ram:CustomerOrderReferencedDocument" : "ram:UltimateCustomerOrderReferencedDocument")),
+                AdditionalReferencedDocument = Attached(NodeOf(agr, "ram:AdditionalReferencedDocument")),
                 GrossPriceProductTradePrice = new iXML.GrossPriceProductTradePrice { ChargeAmount = Amt(gross, "ram:ChargeAmount"), AppliedTradeAllowanceCharge = ac },
                 NetPriceProductTradePrice = new iXML.NetPriceProductTradePrice { ChargeAmount = Amt(agr, "ram:NetPriceProductTradePrice/ram:ChargeAmount"), BasisQuantity = Qty(agr, "ram:NetPriceProductTradePrice/ram:BasisQuantity") },
             };
             t.TradeDelivery = new iXML.TradeDelivery { BilledQuantity = Qty(li, "ram:Specified" + L + "TradeDelivery/ram:BilledQuantity"), PackageQuantity = Qty(li, "ram:Specified" + L + "TradeDelivery/ram:PackageQuantity") };
-            t.TradeSettlement.TradeTax = Tax(N(stl, "ram:ApplicableTradeTax"));
+            t.TradeSettlement.TradeTax = Tax(NodeOf(stl, "ram:ApplicableTradeTax"));
             t.TradeSettlement.Monetary_Summation.LineTotalAmount = Amt(stl, (ReadIsV1 ? "ram:SpecifiedTradeSettlementMonetarySummation" : "ram:SpecifiedTradeSettlementLineMonetarySummation") + "/ram:LineTotalAmount");
-            t.BillingSpecifiedPeriod = Period(N(stl, "ram:BillingSpecifiedPeriod"));
-            t.ReferencedDocument = Attached(N(stl, "ram:AdditionalReferencedDocument"));
+            t.BillingSpecifiedPeriod = Period(NodeOf(stl, "ram:BillingSpecifiedPeriod"));
+            t.ReferencedDocument = Attached(NodeOf(stl, "ram:AdditionalReferencedDocument"));
             return t;
         }
 
@@ -271,22 +271,22 @@ namespace AlviNia
         {
             return new iXML.Buyer
             {
-                ID = T(p, "ram:ID"),
-                GlobalID = new iXML.GlobalID { Value = T(p, "ram:GlobalID"), Type = At(p, "ram:GlobalID", "schemeID") },
-                Name = T(p, "ram:Name"),
-                PersonName = T(p, "ram:DefinedTradeContact/ram:PersonName"),
-                Department = T(p, "ram:DefinedTradeContact/ram:DepartmentName"),
-                Telephone = T(p, "ram:DefinedTradeContact/ram:TelephoneUniversalCommunication/ram:CompleteNumber"),
-                FAX = T(p, "ram:DefinedTradeContact/ram:FaxUniversalCommunication/ram:CompleteNumber"),
-                email = T(p, "ram:DefinedTradeContact/ram:EmailURIUniversalCommunication/ram:URIID"),
-                PostCode = T(p, "ram:PostalTradeAddress/ram:PostcodeCode"),
-                AddressLine1 = T(p, "ram:PostalTradeAddress/ram:LineOne"),
-                AddressLine2 = T(p, "ram:PostalTradeAddress/ram:LineTwo"),
-                AddressLine3 = T(p, "ram:PostalTradeAddress/ram:LineThree"),
-                City = T(p, "ram:PostalTradeAddress/ram:CityName"),
-                Country = T(p, "ram:PostalTradeAddress/ram:CountryID"),
-                CountrySubDivisionName = T(p, "ram:PostalTradeAddress/ram:CountrySubDivisionName"),
-                URIUniversalCommunication = new iXML.URIUniversalCommunication { URIID = T(p, "ram:URIUniversalCommunication/ram:URIID"), schemeID = At(p, "ram:URIUniversalCommunication/ram:URIID", "schemeID") },
+                ID = TextOf(p, "ram:ID"),
+                GlobalID = new iXML.GlobalID { Value = TextOf(p, "ram:GlobalID"), Type = AttributeOf(p, "ram:GlobalID", "schemeID") },
+                Name = TextOf(p, "ram:Name"),
+                PersonName = TextOf(p, "ram:DefinedTradeContact/ram:PersonName"),
+                Department = TextOf(p, "ram:DefinedTradeContact/ram:DepartmentName"),
+                Telephone = TextOf(p, "ram:DefinedTradeContact/ram:TelephoneUniversalCommunication/ram:CompleteNumber"),
+                FAX = TextOf(p, "ram:DefinedTradeContact/ram:FaxUniversalCommunication/ram:CompleteNumber"),
+                email = TextOf(p, "ram:DefinedTradeContact/ram:EmailURIUniversalCommunication/ram:URIID"),
+                PostCode = TextOf(p, "ram:PostalTradeAddress/ram:PostcodeCode"),
+                AddressLine1 = TextOf(p, "ram:PostalTradeAddress/ram:LineOne"),
+                AddressLine2 = TextOf(p, "ram:PostalTradeAddress/ram:LineTwo"),
+                AddressLine3 = TextOf(p, "ram:PostalTradeAddress/ram:LineThree"),
+                City = TextOf(p, "ram:PostalTradeAddress/ram:CityName"),
+                Country = TextOf(p, "ram:PostalTradeAddress/ram:CountryID"),
+                CountrySubDivisionName = TextOf(p, "ram:PostalTradeAddress/ram:CountrySubDivisionName"),
+                URIUniversalCommunication = new iXML.URIUniversalCommunication { URIID = TextOf(p, "ram:URIUniversalCommunication/ram:URIID"), schemeID = AttributeOf(p, "ram:URIUniversalCommunication/ram:URIID", "schemeID") },
                 TAX = All(p, "ram:SpecifiedTaxRegistration/ram:ID", n => new iXML.TAX { TAXNumber = n.InnerText, TAXType = ((XmlElement)n).GetAttribute("schemeID") }),
             };
         }
@@ -295,8 +295,8 @@ namespace AlviNia
         // ram:URIID (kept in ID), ram:FormattedIssueDateTime/qdt:DateTimeString; an embedded file goes to TempFolder.
         private iXML.OrderReferencedDocument RefDoc(XmlNode d)
         {
-            iXML.DocumentDate dt = ReadIsV1 ? new iXML.DocumentDate { Document_Date = T(d, "ram:IssueDateTime"), Document_DateFormat = "" } : DateOf(d, "ram:FormattedIssueDateTime", "qdt:DateTimeString");
-            XmlElement bin = N(d, "ram:AttachmentBinaryObject") as XmlElement;
+            iXML.DocumentDate dt = ReadIsV1 ? new iXML.DocumentDate { Document_Date = TextOf(d, "ram:IssueDateTime"), Document_DateFormat = "" } : DateOf(d, "ram:FormattedIssueDateTime", "qdt:DateTimeString");
+            XmlElement bin = NodeOf(d, "ram:AttachmentBinaryObject") as XmlElement;
             string file = "";
             if (bin != null && Strings.Len(bin.GetAttribute("filename")) > 0)
             {
@@ -305,15 +305,15 @@ namespace AlviNia
             }
             return new iXML.OrderReferencedDocument
             {
-                ID = T(d, ReadIsV1 ? "ram:ID" : "ram:URIID"),
-                IssuerAssignedID = T(d, ReadIsV1 ? "ram:ID" : "ram:IssuerAssignedID"),
-                LineID = T(d, "ram:LineID"),
-                Name = T(d, "ram:Name"),
-                TypeCode = T(d, "ram:TypeCode"),
-                ReferenceTypeCode = T(d, "ram:ReferenceTypeCode"),
+                ID = TextOf(d, ReadIsV1 ? "ram:ID" : "ram:URIID"),
+                IssuerAssignedID = TextOf(d, ReadIsV1 ? "ram:ID" : "ram:IssuerAssignedID"),
+                LineID = TextOf(d, "ram:LineID"),
+                Name = TextOf(d, "ram:Name"),
+                TypeCode = TextOf(d, "ram:TypeCode"),
+                ReferenceTypeCode = TextOf(d, "ram:ReferenceTypeCode"),
                 Document_Date = dt.Document_Date,
                 Document_DateFormat = dt.Document_DateFormat,
-                AttachmentBinaryObject = new iXML.DocFile { mimeCode = At(d, "ram:AttachmentBinaryObject", "mimeCode"), FileName = file },
+                AttachmentBinaryObject = new iXML.DocFile { mimeCode = AttributeOf(d, "ram:AttachmentBinaryObject", "mimeCode"), FileName = file },
             };
         }
 
@@ -325,14 +325,14 @@ namespace AlviNia
 
         private iXML.FinancialAccount Account(XmlNode pm, string Party, string Role)
         {
-            XmlNode a = N(pm, "ram:" + Party + "Party" + Role + "FinancialAccount");
-            XmlNode i = N(pm, "ram:" + Party + "Specified" + Role + "FinancialInstitution");
-            return new iXML.FinancialAccount { IBANID = T(a, "ram:IBANID"), AccountName = T(a, "ram:AccountName"), ProprietaryID = T(a, "ram:ProprietaryID"), FinancialInstitution = new iXML.FinancialInstitution { BICID = T(i, "ram:BICID"), GermanBankleitzahlID = T(i, "ram:GermanBankleitzahlID"), Name = T(i, "ram:Name") } };
+            XmlNode a = NodeOf(pm, "ram:" + Party + "Party" + Role + "FinancialAccount");
+            XmlNode i = NodeOf(pm, "ram:" + Party + "Specified" + Role + "FinancialInstitution");
+            return new iXML.FinancialAccount { IBANID = TextOf(a, "ram:IBANID"), AccountName = TextOf(a, "ram:AccountName"), ProprietaryID = TextOf(a, "ram:ProprietaryID"), FinancialInstitution = new iXML.FinancialInstitution { BICID = TextOf(i, "ram:BICID"), GermanBankleitzahlID = TextOf(i, "ram:GermanBankleitzahlID"), Name = TextOf(i, "ram:Name") } };
         }
 
         private iXML.Trade_Tax Tax(XmlNode n)
         {
-            return new iXML.Trade_Tax { TypeCode = T(n, "ram:TypeCode"), CategoryCode = T(n, "ram:CategoryCode"), ApplicablePercent = T(n, "ram:ApplicablePercent"), RateApplicablePercent = T(n, "ram:RateApplicablePercent"), Reason = T(n, "ram:ExemptionReason") };
+            return new iXML.Trade_Tax { TypeCode = TextOf(n, "ram:TypeCode"), CategoryCode = TextOf(n, "ram:CategoryCode"), ApplicablePercent = TextOf(n, "ram:ApplicablePercent"), RateApplicablePercent = TextOf(n, "ram:RateApplicablePercent"), Reason = TextOf(n, "ram:ExemptionReason") };
         }
 
         private iXML.BillingPeriod Period(XmlNode p)
@@ -341,41 +341,41 @@ namespace AlviNia
         }
 
         // small readers relative to a context node; a missing node reads as "" (or nothing)
-        private XmlNode N(XmlNode n, string path)
+        private XmlNode NodeOf(XmlNode n, string path)
         {
             return n == null ? null : n.SelectSingleNode(path, ReadNamespaces);
         }
 
-        private string T(XmlNode n, string path)
+        private string TextOf(XmlNode n, string path)
         {
-            XmlNode r = N(n, path);
+            XmlNode r = NodeOf(n, path);
             return r == null ? "" : r.InnerText;
         }
 
-        private string At(XmlNode n, string path, string attr)
+        private string AttributeOf(XmlNode n, string path, string attr)
         {
-            XmlElement r = N(n, path) as XmlElement;
+            XmlElement r = NodeOf(n, path) as XmlElement;
             return r == null ? "" : r.GetAttribute(attr);
         }
 
         private bool Bool(XmlNode n, string path)
         {
-            return Operators.CompareString(Strings.LCase(Strings.Trim(T(n, path + "/udt:Indicator"))), "true", false) == 0;
+            return Operators.CompareString(Strings.LCase(Strings.Trim(TextOf(n, path + "/udt:Indicator"))), "true", false) == 0;
         }
 
         private iXML.Amount Amt(XmlNode n, string path)
         {
-            return new iXML.Amount { Value = T(n, path), CurrencyID = At(n, path, "currencyID") };
+            return new iXML.Amount { Value = TextOf(n, path), CurrencyID = AttributeOf(n, path, "currencyID") };
         }
 
         private iXML.Quantity Qty(XmlNode n, string path)
         {
-            return new iXML.Quantity { BasisQuantity = T(n, path), UnitCode = At(n, path, "unitCode") };
+            return new iXML.Quantity { BasisQuantity = TextOf(n, path), UnitCode = AttributeOf(n, path, "unitCode") };
         }
 
         private iXML.DocumentDate DateOf(XmlNode n, string path, string child = "udt:DateTimeString")
         {
-            return new iXML.DocumentDate { Document_Date = T(n, path + "/" + child), Document_DateFormat = At(n, path + "/" + child, "format") };
+            return new iXML.DocumentDate { Document_Date = TextOf(n, path + "/" + child), Document_DateFormat = AttributeOf(n, path + "/" + child, "format") };
         }
 
         // every node on the path mapped, or null when there is none (as the struct's arrays start)
