@@ -64,7 +64,7 @@ namespace AlviNia
                 Date(e, "IssueDateTime", h.Document_Date, h.Document_DateFormat);
                 Add(Add(e, "CopyIndicator"), "udt:Indicator", h.Document_IsCopy ? "true" : "");
                 Add(e, "LanguageID", h.Document_Language);
-                foreach (iXML.DocumentNote n in A(h.Document_Note))
+                foreach (iXML.DocumentNote n in OrEmpty(h.Document_Note))
                 {
                     Note(e, n.ContentCode, new[] { n.Content }, n.SubjectCode);
                 }
@@ -83,7 +83,7 @@ namespace AlviNia
                 Ref(e, "BuyerOrderReferencedDocument", z.Buyer.OrderReferencedDocument);
                 iXML.ContractReferencedDocument cr = z.TradeSettlement.ContractReferencedDocument;
                 Ref(e, "ContractReferencedDocument", cr.IssuerAssignedID, "", "", "", "", default, "", cr.Document_Date, cr.Document_DateFormat);
-                foreach (iXML.OrderReferencedDocument d in A(z.Buyer.AdditionalReferencedDocument))
+                foreach (iXML.OrderReferencedDocument d in OrEmpty(z.Buyer.AdditionalReferencedDocument))
                 {
                     Ref(e, "AdditionalReferencedDocument", d, true);
                 }
@@ -93,7 +93,7 @@ namespace AlviNia
                     Add(pp, "ID", z.TradeSettlement.SpecifiedProcuringProject.ID);
                     Add(pp, "Name", z.TradeSettlement.SpecifiedProcuringProject.Name);
                 }
-                foreach (iXML.OrderReferencedDocument d in A(z.Buyer.UltimateCustomerOrderReferencedDocument))
+                foreach (iXML.OrderReferencedDocument d in OrEmpty(z.Buyer.UltimateCustomerOrderReferencedDocument))
                 {
                     Ref(e, V1 ? "CustomerOrderReferencedDocument" : "UltimateCustomerOrderReferencedDocument", d);
                 }
@@ -114,11 +114,11 @@ namespace AlviNia
                 Add(e, "PaymentReference", t.PaymentReference);
                 Add(e, "InvoiceCurrencyCode", t.InvoiceCurrencyCode);
                 Party(e, "InvoiceeTradeParty", t.InvoiceeTradeParty);
-                foreach (iXML.PaymentMeans m in A(t.PaymentMeans))
+                foreach (iXML.PaymentMeans m in OrEmpty(t.PaymentMeans))
                 {
                     XmlElement pm = Add(e, "SpecifiedTradeSettlementPaymentMeans");
                     Add(pm, "TypeCode", ((int)m.TypeCode).ToString());
-                    foreach (string info in A(m.Information))
+                    foreach (string info in OrEmpty(m.Information))
                         Add(pm, "Information", info);
                     if (V1)
                         Add(pm, "ID", m.DirectDebitID, "schemeAgencyID", m.DirectDebitAgencyID);
@@ -134,7 +134,7 @@ namespace AlviNia
                         Institution(pm, "PayerSpecifiedDebtorFinancialInstitution", m.DebtorFinancialAccount.FinancialInstitution);
                     Institution(pm, "PayeeSpecifiedCreditorFinancialInstitution", m.CreditorFinancialAccount.FinancialInstitution);
                 }
-                foreach (iXML.TradeTax x in A(t.TradeTAX))
+                foreach (iXML.TradeTax x in OrEmpty(t.TradeTAX))
                 {
                     XmlElement tx = Add(e, "ApplicableTradeTax");
                     Amt(tx, "CalculatedAmount", x.CalculatedAmount);
@@ -152,26 +152,26 @@ namespace AlviNia
                     Add(tx, V1 ? "ApplicablePercent" : "RateApplicablePercent", V1 ? Nz(x.ApplicablePercent, x.RateApplicablePercent) : Nz(x.RateApplicablePercent, x.ApplicablePercent));
                 }
                 Period(e, t.BillingSpecifiedPeriod);
-                foreach (iXML.TradeAllowanceCharge a in A(t.TradeAllowanceCharge))
+                foreach (iXML.TradeAllowanceCharge a in OrEmpty(t.TradeAllowanceCharge))
                 {
                     AllowanceCharge(e, "SpecifiedTradeAllowanceCharge", a.ChargeIndicator, a.SequenceNumeric, a.CalculationPercent, a.BasisAmount, a.BasisQuantity, a.ActualAmount, a.ReasonCode, a.Reason, a.CategoryTradeTax);
                 }
-                foreach (iXML.LogisticsServiceCharge l in A(t.LogisticsServiceCharge))
+                foreach (iXML.LogisticsServiceCharge l in OrEmpty(t.LogisticsServiceCharge))
                 {
                     XmlElement lc = Add(e, "SpecifiedLogisticsServiceCharge");
                     Add(lc, "Description", l.Description);
                     Amt(lc, "AppliedAmount", l.AppliedAmount);
-                    foreach (iXML.Trade_Tax x in A(l.AppliedTradeTax))
+                    foreach (iXML.Trade_Tax x in OrEmpty(l.AppliedTradeTax))
                         Tax(lc, "AppliedTradeTax", x);
                 }
-                foreach (iXML.TradePaymentTerms p in A(t.TradePaymentTerms))
+                foreach (iXML.TradePaymentTerms p in OrEmpty(t.TradePaymentTerms))
                 {
                     XmlElement pt = Add(e, "SpecifiedTradePaymentTerms");
                     Add(pt, "Description", p.Description);
                     Date(pt, "DueDateDateTime", p.DueDate.Document_Date, p.DueDate.Document_DateFormat);
                     if (!V1)
                         Add(pt, "DirectDebitMandateID", p.DirectDebitMandateID);
-                    foreach (iXML.Amount pa in A(p.PartialPaymentAmount))
+                    foreach (iXML.Amount pa in OrEmpty(p.PartialPaymentAmount))
                         Amt(pt, "PartialPaymentAmount", pa);
                     iXML.ApplicableTradePaymentDiscountTerms dt = p.ApplicableTradePaymentDiscountTerms;
                     XmlElement de = Add(pt, "ApplicableTradePaymentDiscountTerms");
@@ -192,7 +192,7 @@ namespace AlviNia
                 Amt(su, "GrandTotalAmount", ms.GrandTotalAmount);
                 Amt(su, "TotalPrepaidAmount", ms.TotalPrepaidAmount);
                 Amt(su, "DuePayableAmount", ms.DuePayableAmount);
-                foreach (iXML.ReceivableSpecifiedTradeAccountingAccount r in A(t.ReceivedSpecifiedTradeAccountingAccount))
+                foreach (iXML.ReceivableSpecifiedTradeAccountingAccount r in OrEmpty(t.ReceivedSpecifiedTradeAccountingAccount))
                 {
                     XmlElement ra = Add(e, "ReceivableSpecifiedTradeAccountingAccount");
                     Add(ra, "ID", r.ID);
@@ -268,7 +268,7 @@ namespace AlviNia
             XmlElement g = Add(e, "GrossPriceProductTradePrice");
             Amt(g, "ChargeAmount", a.GrossPriceProductTradePrice.ChargeAmount);
             // the gross price's basis quantity rides on its first allowance (no slot of its own)
-            iXML.AppliedTradeAllowanceCharge[] ac = A(a.GrossPriceProductTradePrice.AppliedTradeAllowanceCharge);
+            iXML.AppliedTradeAllowanceCharge[] ac = OrEmpty(a.GrossPriceProductTradePrice.AppliedTradeAllowanceCharge);
             iXML.Quantity q = ac.Length > 0 ? ac[0].BasisQuantity : default;
             Add(g, "BasisQuantity", q.BasisQuantity, "unitCode", q.UnitCode);
             foreach (iXML.AppliedTradeAllowanceCharge c in ac)
@@ -286,9 +286,9 @@ namespace AlviNia
         {
             XmlElement e = El(xmlDoc, "AssociatedDocumentLineDocument");
             Add(e, "LineID", TradeItem.PositionNumber_LineID);
-            foreach (iXML.TradeItemNote n in A(TradeItem.Note))
+            foreach (iXML.TradeItemNote n in OrEmpty(TradeItem.Note))
             {
-                Note(e, n.ContentCode, A(n.Content), n.SubjectCode);
+                Note(e, n.ContentCode, OrEmpty(n.Content), n.SubjectCode);
             }
             return Prune(e);
         }
@@ -296,7 +296,7 @@ namespace AlviNia
         // The line items in each dialect's child order, built by the five builders.
         private void LineItems(XmlElement tr)
         {
-            iXML.TradeItem[] items = A(ZUGFeRDData.TradeItems);
+            iXML.TradeItem[] items = OrEmpty(ZUGFeRDData.TradeItems);
             for (int i = 0; i < items.Length; i++)
             {
                 XmlElement li = Add(tr, "IncludedSupplyChainTradeLineItem");
@@ -339,7 +339,7 @@ namespace AlviNia
             return !EntryBlank(Value) ? Value : Other;
         }
 
-        private static T[] A<T>(T[] Values)
+        private static T[] OrEmpty<T>(T[] Values)
         {
             return Values ?? new T[0];
         }
@@ -436,7 +436,7 @@ namespace AlviNia
                 Add(a, "CountrySubDivisionName", B.CountrySubDivisionName);
                 Add(Add(e, "URIUniversalCommunication"), "URIID", B.URIUniversalCommunication.URIID, "schemeID", B.URIUniversalCommunication.schemeID);
             }
-            foreach (iXML.TAX t in A(B.TAX))
+            foreach (iXML.TAX t in OrEmpty(B.TAX))
                 Add(Add(e, "SpecifiedTaxRegistration"), "ID", t.TAXNumber, "schemeID", t.TAXType);
         }
 
@@ -480,7 +480,7 @@ namespace AlviNia
             Amt(e, "ActualAmount", Actual);
             Add(e, "ReasonCode", ReasonCode);
             Add(e, "Reason", Reason);
-            foreach (iXML.Trade_Tax t in A(Taxes))
+            foreach (iXML.Trade_Tax t in OrEmpty(Taxes))
                 Tax(e, "CategoryTradeTax", t);
         }
 
@@ -492,7 +492,7 @@ namespace AlviNia
 
         private void Ref(XmlNode Parent, string Name, iXML.Attachment D)
         {
-            Ref(Parent, Name, D.IssuerAssignedID, D.URIID, D.LineID, D.TypeCode, A(D.Names).FirstOrDefault(), D.AttachmentBinaryObject, D.ReferenceTypeCode, D.FormattedIssueDateTime.Document_Date, D.FormattedIssueDateTime.Document_DateFormat);
+            Ref(Parent, Name, D.IssuerAssignedID, D.URIID, D.LineID, D.TypeCode, OrEmpty(D.Names).FirstOrDefault(), D.AttachmentBinaryObject, D.ReferenceTypeCode, D.FormattedIssueDateTime.Document_Date, D.FormattedIssueDateTime.Document_DateFormat);
         }
 
         // 1.0: IssueDateTime (text), LineID, TypeCode, ID; 2.x: IssuerAssignedID … FormattedIssueDateTime/qdt:DateTimeString.
