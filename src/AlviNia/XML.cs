@@ -2078,7 +2078,6 @@ namespace AlviNia
                 catch (Exception exc)
                 {
                     ProjectData.SetProjectError(exc);
-                    Exception ex = exc;
                     Content = "";
                     ProjectData.ClearProjectError();
                 }
@@ -2136,7 +2135,6 @@ namespace AlviNia
             catch (Exception exc)
             {
                 ProjectData.SetProjectError(exc);
-                Exception ex = exc;
                 st = "";
                 ProjectData.ClearProjectError();
             }
