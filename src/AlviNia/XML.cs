@@ -2179,12 +2179,12 @@ namespace AlviNia
 
             // Today's date is prepared up front as the fallback for a blank input.
             DateTime Datum = DateAndTime.Now;
-            string old_Datstr = Datum.ToString("yyyyMMdd");
+            string todayStr = Datum.ToString("yyyyMMdd");
             // Strings.Trim treats null as "", so both null and blank input fall back to today's
             // date in yyyyMMdd form.
             if (Operators.CompareString(Strings.Trim(DateStr), "", false) == 0)
             {
-                DateStr = old_Datstr;
+                DateStr = todayStr;
             }
 
             iXML.DocumentDate returndate;
@@ -2283,7 +2283,7 @@ namespace AlviNia
         {
             // Stays 0 when there is no loaded file, no license, or no attachments. A 0 result
             // therefore does not by itself tell these cases apart.
-            int tempget_AttachmentCount = 0;
+            int attachmentCount = 0;
             if (InputPDF == null)
             {
                 InputPDF = "";
@@ -2318,11 +2318,11 @@ namespace AlviNia
                     {
                         // A null result from the PDF component counts as no attachments rather
                         // than as an error.
-                        tempget_AttachmentCount = 0;
+                        attachmentCount = 0;
                     }
                     else
                     {
-                        tempget_AttachmentCount = PDFFileAttachments.Length;
+                        attachmentCount = PDFFileAttachments.Length;
                     }
                 }
                 else
@@ -2334,7 +2334,7 @@ namespace AlviNia
 
             }
 
-            return tempget_AttachmentCount;
+            return attachmentCount;
 
 
         }
