@@ -205,7 +205,7 @@ namespace AlviNia
 
                 if (DoSaveDebug)
                     SaveDebugStr = doc.OuterXml;
-                XmlWriterSettings ws = new XmlWriterSettings { Indent = true, Encoding = ASIIOnSave | NoUTF8 ? (Encoding)Encoding.ASCII : new UTF8Encoding(false) };
+                XmlWriterSettings ws = new XmlWriterSettings { Indent = true, Encoding = ASCIIOnSave | NoUTF8 ? (Encoding)Encoding.ASCII : new UTF8Encoding(false) };
                 using (XmlWriter w = XmlWriter.Create(XMLPath, ws))
                 {
                     doc.Save(w);

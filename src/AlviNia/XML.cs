@@ -115,7 +115,7 @@ namespace AlviNia
 
         private Microsoft.VisualBasic.Collection LineIDs;
         private int LineIDCounter;
-        private bool ASIIOnSave;
+        private bool ASCIIOnSave;
         private bool NoUTF8;
         private string DocType;
 
