@@ -128,7 +128,7 @@ namespace AlviNia
 
             Z.HeaderExchangedDocument.Document_ID = TextOf(hdr, "ram:ID");
             Z.HeaderExchangedDocument.Document_Name = TextOf(hdr, "ram:Name");
-            Z.HeaderExchangedDocument.Document_Type = (iXML.DocumentType)(int)Conversion.Val(TextOf(hdr, "ram:TypeCode"));
+            Z.HeaderExchangedDocument.Document_Type = (iXML.DocumentType)Conversion.Val(TextOf(hdr, "ram:TypeCode"));
             Z.HeaderExchangedDocument.Document_Date = DateOf(hdr, "ram:IssueDateTime").Document_Date;
             Z.HeaderExchangedDocument.Document_DateFormat = DateOf(hdr, "ram:IssueDateTime").Document_DateFormat;
             Z.HeaderExchangedDocument.Document_IsCopy = Bool(hdr, "ram:CopyIndicator");
@@ -161,7 +161,7 @@ namespace AlviNia
             Z.TradeSettlement.InvoiceeTradeParty = Party(NodeOf(stl, "ram:InvoiceeTradeParty"));
             Z.TradeSettlement.PaymentMeans = All(stl, "ram:SpecifiedTradeSettlementPaymentMeans", n => new iXML.PaymentMeans
             {
-                TypeCode = (iXML.Payment_Means)(int)Conversion.Val(TextOf(n, "ram:TypeCode")),
+                TypeCode = (iXML.Payment_Means)Conversion.Val(TextOf(n, "ram:TypeCode")),
                 Information = All(n, "ram:Information", i => i.InnerText),
                 DirectDebitID = TextOf(n, "ram:ID"),
                 DirectDebitAgencyID = AttributeOf(n, "ram:ID", "schemeAgencyID"),
