@@ -14,7 +14,7 @@ namespace AlviNia
     [Guid("f5759185-7a19-47b5-b4b7-37443c59baac")]
     [ClassInterface(ClassInterfaceType.None)]
     [ComClass("f5759185-7a19-47b5-b4b7-37443c59baac", "d5a87e3b-40a6-45dc-9640-a6f00afa4a15", "b82ac673-49d6-45ae-a07c-ae70fc62f522")]
-    internal partial class SelravioCrypto : SelravioCrypto._SelravioCrypto, iSelravioCrytpto
+    internal partial class SelravioCrypto : SelravioCrypto._SelravioCrypto, iSelravioCrypto
     {
         public const string ClassId = "f5759185-7a19-47b5-b4b7-37443c59baac";
         public const string InterfaceId = "d5a87e3b-40a6-45dc-9640-a6f00afa4a15";

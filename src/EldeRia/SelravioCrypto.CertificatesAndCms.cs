@@ -12,7 +12,7 @@ using EldeRia.QuavaVan.CAdES;
 namespace EldeRia
 {
     /// <summary>The public members of SelravioCrypto that are no COM calls.</summary>
-    internal interface iSelravioCrytpto
+    internal interface iSelravioCrypto
     {
         X509Certificate2 get_TSACert();
         void set_TSACert(X509Certificate2 value);

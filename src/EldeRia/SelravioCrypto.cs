@@ -14,7 +14,7 @@ namespace EldeRia
     [global::Microsoft.VisualBasic.ComClass(SelravioCrypto.ClassId, SelravioCrypto.InterfaceId, SelravioCrypto.EventsId)]
     [Guid(SelravioCrypto.ClassId)]
     [ClassInterface(ClassInterfaceType.None)]
-    internal partial class SelravioCrypto : SelravioCrypto._SelravioCrypto, iSelravioCrytpto
+    internal partial class SelravioCrypto : SelravioCrypto._SelravioCrypto, iSelravioCrypto
     {
         public const string ClassId = "f5759185-7a19-47b5-b4b7-37443c59baac";
 
