@@ -155,7 +155,7 @@ namespace EldeRia
         /// <summary>
         /// The last top-level element of data, header included.
         /// </summary>
-        public static byte[] GetLoastBlock(ref byte[] data)
+        public static byte[] GetLastBlock(ref byte[] data)
         {
             System.Collections.Generic.List<int[]> elements = Elements(data);
             if (elements == null || elements.Count == 0)

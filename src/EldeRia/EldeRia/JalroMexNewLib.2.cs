@@ -288,7 +288,7 @@ namespace EldeRia.EldeRia
                             // The outer response sequence is removed first, then the last block
                             // inside it is taken as the token.
                             TimeStampResponse = asn.StripOffCapsule(ref TimeStampResponse, asn.Header_Byte.sequence, false); // TimeStampToken
-                            TimeStampResponse = asn.GetLoastBlock(ref TimeStampResponse);
+                            TimeStampResponse = asn.GetLastBlock(ref TimeStampResponse);
                             if (TimeStampResponse.Length > 0 && Information.Err().Number == 0)
                             {
                                 // The token is wrapped from the inside out: a set of values, the
