@@ -274,8 +274,8 @@ namespace EldeRia.QuavaVan.CAdES
                 generator.AddSigner(signerCert, cmsCertificate, HashOid.Value, (Org.BouncyCastle.Asn1.Cms.AttributeTable)null, (Org.BouncyCastle.Asn1.Cms.AttributeTable)null);
                 // When Encapsulate is false, the content is left out of the output and the
                 // signature is detached.
-                var csmsignedData = generator.Generate(signerCert, true, _PKCS7_DATA_, new Org.BouncyCastle.Cms.CmsProcessableByteArray(msg), Encapsulate, crlList);
-                ret = csmsignedData.GetEncoded();
+                var cmsSignedData = generator.Generate(signerCert, true, _PKCS7_DATA_, new Org.BouncyCastle.Cms.CmsProcessableByteArray(msg), Encapsulate, crlList);
+                ret = cmsSignedData.GetEncoded();
                 generator = null;
                 // The generator is released and a collection is forced, presumably so key-handle
                 // resources are freed promptly.
@@ -409,15 +409,15 @@ namespace EldeRia.QuavaVan.CAdES
                     EssCertIDv2 essCertv2 = new EssCertIDv2(new AlgorithmIdentifier(strAlgorithmId), certHash);
                     EssCertIDv2[] essCertSigns = new EssCertIDv2[1];
                     essCertSigns[0] = essCertv2;
-                    SigningCertificateV2 svced = new SigningCertificateV2(essCertSigns);
+                    SigningCertificateV2 signingCertificateV2 = new SigningCertificateV2(essCertSigns);
                     // The v2 attribute carries the hash algorithm identifier explicitly. The v1
                     // form below implies SHA-1.
-                    essCertSig = new AsnEncodedData(new Oid(PkcsObjectIdentifiers.IdAASigningCertificateV2.Id), new DerSet(svced).GetEncoded());
+                    essCertSig = new AsnEncodedData(new Oid(PkcsObjectIdentifiers.IdAASigningCertificateV2.Id), new DerSet(signingCertificateV2).GetEncoded());
                 }
                 else
                 {
-                    SigningCertificate ssvsce = new SigningCertificate(new EssCertID(certHash));
-                    essCertSig = new AsnEncodedData(new Oid(PkcsObjectIdentifiers.IdAASigningCertificate.Id), new DerSet(ssvsce).GetEncoded());
+                    SigningCertificate signingCertificate = new SigningCertificate(new EssCertID(certHash));
+                    essCertSig = new AsnEncodedData(new Oid(PkcsObjectIdentifiers.IdAASigningCertificate.Id), new DerSet(signingCertificate).GetEncoded());
                 }
             }
             catch (Exception ex)
@@ -684,7 +684,7 @@ namespace EldeRia.QuavaVan.CAdES
                 // Inputs of 100 bytes or fewer are not attempted and give an empty result.
                 if ((PKCS7_CMS.Length > 100))
                 {
-                    Org.BouncyCastle.Cms.CmsSignedData bcSingedData = null;
+                    Org.BouncyCastle.Cms.CmsSignedData bcSignedData = null;
                     var index = 0;
                     // The parse loop runs at most eight times, for index 0 through 7.
                     do
@@ -692,7 +692,7 @@ namespace EldeRia.QuavaVan.CAdES
                         try
                         {
                             byte[] newTest = new byte[] { 0 };
-                            if ((bcSingedData == null))
+                            if ((bcSignedData == null))
                             {
                                 // Each pass retries the parse with the input padded by `index`
                                 // trailing zero bytes, from 0 up to 7. The first length that
@@ -700,11 +700,11 @@ namespace EldeRia.QuavaVan.CAdES
                                 // 1001, …, 1007 bytes.
                                 Array.Resize<byte>(ref newTest, PKCS7_CMS.Count() + index);
                                 Array.Copy(PKCS7_CMS, newTest, PKCS7_CMS.Count());
-                                bcSingedData = new Org.BouncyCastle.Cms.CmsSignedData(newTest);
+                                bcSignedData = new Org.BouncyCastle.Cms.CmsSignedData(newTest);
                             }
                             // The padded copy replaces the caller's array, so everything after
                             // this point works on the length that actually parsed.
-                            if ((bcSingedData != null))
+                            if ((bcSignedData != null))
                                 PKCS7_CMS = newTest;
                             // Leaving here on success stops the padding. A parse failure skips
                             // this break through the empty catch and moves on to the next length.
@@ -718,17 +718,17 @@ namespace EldeRia.QuavaVan.CAdES
                     while (index <= 7);
                     // If none of the eight lengths parsed, nothing is stamped and the method
                     // returns an empty array.
-                    if ((bcSingedData != null))
+                    if ((bcSignedData != null))
                     {
-                        Org.BouncyCastle.Cms.SignerInformationStore signers = bcSingedData.GetSignerInfos();
-                        IList singnedInfosArray = new ArrayList();
-                        byte[] csmedData = null;
+                        Org.BouncyCastle.Cms.SignerInformationStore signers = bcSignedData.GetSignerInfos();
+                        IList signersList = new ArrayList();
+                        byte[] signatureValue = null;
                         Org.BouncyCastle.Cms.SignerInformation cSigner = null;
-                        foreach (Org.BouncyCastle.Cms.SignerInformation singer in signers.GetSigners())
+                        foreach (Org.BouncyCastle.Cms.SignerInformation signer in signers.GetSigners())
                         {
                             try
                             {
-                                singnedInfosArray.Add(singer);
+                                signersList.Add(signer);
                             }
                             catch (Exception ex)
                             {
@@ -740,8 +740,8 @@ namespace EldeRia.QuavaVan.CAdES
                                 // store can be rebuilt afterwards.
                                 if ((cSigner == null))
                                 {
-                                    cSigner = singer;
-                                    csmedData = cSigner.GetSignature();
+                                    cSigner = signer;
+                                    signatureValue = cSigner.GetSignature();
                                 }
                             }
                             catch (Exception ex)
@@ -763,7 +763,7 @@ namespace EldeRia.QuavaVan.CAdES
                                 // value, not of the document. That makes it a signature timestamp.
                                 // The hash must use the same algorithm whose identifier goes into
                                 // the request below.
-                                hash = ComputeHash(csmedData, TSA_HashAlgorithm, true);
+                                hash = ComputeHash(signatureValue, TSA_HashAlgorithm, true);
                                 Org.BouncyCastle.Tsp.TimeStampRequestGenerator tstRequestGenerator = new Org.BouncyCastle.Tsp.TimeStampRequestGenerator();
                                 tstRequestGenerator.SetCertReq(true);
                                 if (tsaPolicyOID != null && tsaPolicyOID != "")
@@ -834,13 +834,13 @@ namespace EldeRia.QuavaVan.CAdES
                                     // SignerInformation objects are immutable, so
                                     // ReplaceUnsignedAttributes returns a new instance and the old
                                     // one would otherwise stay in the list as a duplicate.
-                                    singnedInfosArray.Remove(cSigner);
+                                    signersList.Remove(cSigner);
                                     // The new table holds the signer's earlier unsigned
                                     // attributes and the time stamp.
                                     cSigner = Org.BouncyCastle.Cms.SignerInformation.ReplaceUnsignedAttributes(cSigner, new Org.BouncyCastle.Asn1.Cms.AttributeTable(unsignedAttrA));
-                                    singnedInfosArray.Add(cSigner);
-                                    bcSingedData = Org.BouncyCastle.Cms.CmsSignedData.ReplaceSigners(bcSingedData, new Org.BouncyCastle.Cms.SignerInformationStore(singnedInfosArray));
-                                    byte[] cmsEncoded = bcSingedData.GetEncoded();
+                                    signersList.Add(cSigner);
+                                    bcSignedData = Org.BouncyCastle.Cms.CmsSignedData.ReplaceSigners(bcSignedData, new Org.BouncyCastle.Cms.SignerInformationStore(signersList));
+                                    byte[] cmsEncoded = bcSignedData.GetEncoded();
                                     // The result is returned only if encoding produced bytes.
                                     // Every failure path in this method yields an empty array;
                                     // building the request or the CMS reports its error.
@@ -869,9 +869,9 @@ namespace EldeRia.QuavaVan.CAdES
             {
                 // The message is signed first without a timestamp. The timestamp is then attached
                 // as an unsigned attribute, because it has to cover the finished signature value.
-                var bcSingedData = new Org.BouncyCastle.Cms.CmsSignedData(SignMsg(msg, ref signerCert, DocumentName, DocumentDescription, ref LastError, IncludeCRL, Encapsulate, PIN));
-                Org.BouncyCastle.Cms.SignerInformationStore signers = bcSingedData.GetSignerInfos();
-                byte[] csmedData = null;
+                var bcSignedData = new Org.BouncyCastle.Cms.CmsSignedData(SignMsg(msg, ref signerCert, DocumentName, DocumentDescription, ref LastError, IncludeCRL, Encapsulate, PIN));
+                Org.BouncyCastle.Cms.SignerInformationStore signers = bcSignedData.GetSignerInfos();
+                byte[] signatureValue = null;
                 Org.BouncyCastle.Cms.SignerInformation cSigner = null;
                 Org.BouncyCastle.X509.X509Certificate cmsCertificate = DotNetUtilities.FromX509Certificate(signerCert);
                 IList signersList = new ArrayList();
@@ -890,10 +890,10 @@ namespace EldeRia.QuavaVan.CAdES
                 }
                 // If no signer matched the certificate's serial number, cSigner is null here. The
                 // exception that follows is caught and its message goes to LastError.
-                csmedData = cSigner.GetSignature();
+                signatureValue = cSigner.GetSignature();
                 // The imprint hash uses TimeStamping.HashAlgorithm. GetTimestampToken must
                 // announce the same algorithm, which it takes from the same setting.
-                byte[] tsa = GetTimestampToken(this.ComputeHash(csmedData, TimeStamping.HashAlgorithm, false));
+                byte[] tsa = GetTimestampToken(this.ComputeHash(signatureValue, TimeStamping.HashAlgorithm, false));
                 Org.BouncyCastle.Asn1.Asn1InputStream readerA = new Org.BouncyCastle.Asn1.Asn1InputStream(new MemoryStream(tsa));
                 Org.BouncyCastle.Asn1.Asn1EncodableVector unsignedAttributes = new Org.BouncyCastle.Asn1.Asn1EncodableVector();
                 Org.BouncyCastle.Asn1.Asn1EncodableVector v = new Org.BouncyCastle.Asn1.Asn1EncodableVector();
@@ -912,8 +912,8 @@ namespace EldeRia.QuavaVan.CAdES
                 // The stamped signer is appended after the other signers, so signer order in the
                 // output may differ from the input.
                 signersList.Add(cSigner);
-                bcSingedData = Org.BouncyCastle.Cms.CmsSignedData.ReplaceSigners(bcSingedData, new Org.BouncyCastle.Cms.SignerInformationStore((ICollection)signersList));
-                ret = bcSingedData.GetEncoded();
+                bcSignedData = Org.BouncyCastle.Cms.CmsSignedData.ReplaceSigners(bcSignedData, new Org.BouncyCastle.Cms.SignerInformationStore((ICollection)signersList));
+                ret = bcSignedData.GetEncoded();
             }
             catch (Exception ex)
             {
