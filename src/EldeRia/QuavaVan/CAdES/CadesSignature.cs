@@ -126,23 +126,17 @@ namespace EldeRia.QuavaVan.CAdES
                 // signed without one.
                 if (TimeStamping.ServerUrl == null)
                 {
-                    {
-                        var withBlock = this;
-                        System.Security.Cryptography.X509Certificates.X509Certificate2 withBlock1 = DigitalSignatureCertificate;
-                        sig = withBlock.SignMsg(File.ReadAllBytes(inputFile), ref withBlock1, DocumentName, DocumentDescription, ref LastError, IncludeCRL, Encapsulate, PIN);
-                        // SignMsg may replace the certificate through its ref parameter, so the
-                        // possibly updated value is written back to the property.
-                        DigitalSignatureCertificate = withBlock1;
-                    }
+                    System.Security.Cryptography.X509Certificates.X509Certificate2 signerCert = DigitalSignatureCertificate;
+                    sig = SignMsg(File.ReadAllBytes(inputFile), ref signerCert, DocumentName, DocumentDescription, ref LastError, IncludeCRL, Encapsulate, PIN);
+                    // SignMsg may replace the certificate through its ref parameter, so the
+                    // possibly updated value is written back to the property.
+                    DigitalSignatureCertificate = signerCert;
                 }
                 else
                 {
-                    {
-                        var withBlock2 = this;
-                        System.Security.Cryptography.X509Certificates.X509Certificate2 withBlock3 = DigitalSignatureCertificate;
-                        sig = withBlock2.SignMsgTSA(File.ReadAllBytes(inputFile), ref withBlock3, DocumentName, DocumentDescription, ref LastError, IncludeCRL, Encapsulate, PIN);
-                        DigitalSignatureCertificate = withBlock3;
-                    }
+                    System.Security.Cryptography.X509Certificates.X509Certificate2 signerCert = DigitalSignatureCertificate;
+                    sig = SignMsgTSA(File.ReadAllBytes(inputFile), ref signerCert, DocumentName, DocumentDescription, ref LastError, IncludeCRL, Encapsulate, PIN);
+                    DigitalSignatureCertificate = signerCert;
                 }
             }
             catch (Exception ex)
@@ -166,21 +160,15 @@ namespace EldeRia.QuavaVan.CAdES
                 }
                 if (TimeStamping.ServerUrl == null)
                 {
-                    {
-                        var withBlock = this;
-                        System.Security.Cryptography.X509Certificates.X509Certificate2 withBlock1 = DigitalSignatureCertificate;
-                        sig = withBlock.SignMsg(unsignedArray, ref withBlock1, DocumentName, DocumentDescription, ref LastError, IncludeCRL, Encapsulate, PIN);
-                        DigitalSignatureCertificate = withBlock1;
-                    }
+                    System.Security.Cryptography.X509Certificates.X509Certificate2 signerCert = DigitalSignatureCertificate;
+                    sig = SignMsg(unsignedArray, ref signerCert, DocumentName, DocumentDescription, ref LastError, IncludeCRL, Encapsulate, PIN);
+                    DigitalSignatureCertificate = signerCert;
                 }
                 else
                 {
-                    {
-                        var withBlock2 = this;
-                        System.Security.Cryptography.X509Certificates.X509Certificate2 withBlock3 = DigitalSignatureCertificate;
-                        sig = withBlock2.SignMsgTSA(unsignedArray, ref withBlock3, DocumentName, DocumentDescription, ref LastError, IncludeCRL, Encapsulate, PIN);
-                        DigitalSignatureCertificate = withBlock3;
-                    }
+                    System.Security.Cryptography.X509Certificates.X509Certificate2 signerCert = DigitalSignatureCertificate;
+                    sig = SignMsgTSA(unsignedArray, ref signerCert, DocumentName, DocumentDescription, ref LastError, IncludeCRL, Encapsulate, PIN);
+                    DigitalSignatureCertificate = signerCert;
                 }
             }
             catch (Exception ex)
