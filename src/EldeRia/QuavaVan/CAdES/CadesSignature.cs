@@ -191,7 +191,6 @@ namespace EldeRia.QuavaVan.CAdES
                 // BouncyCastle. A failure here ends the method with LastError set.
                 x509CertificateParser.ReadCertificate(signerCert.RawData);
                 System.Security.Cryptography.X509Certificates.X509Chain chain = GetChain(signerCert);
-                var chainLength = chain == null ? 0 : (int)chain.ChainElements.Count;
                 IList arrayList = new ArrayList();
                 if (chain == null)
                 {
@@ -259,7 +258,7 @@ namespace EldeRia.QuavaVan.CAdES
                 var cmsCertificate = x509CertificateParser.ReadCertificate(signerCert.RawData);
                 // Both attribute tables are null, so only the generator's default signed
                 // attributes are written.
-                generator.AddSigner(signerCert, cmsCertificate, HashOid.Value, (Org.BouncyCastle.Asn1.Cms.AttributeTable)null, (Org.BouncyCastle.Asn1.Cms.AttributeTable)null);
+                generator.AddSigner(signerCert, cmsCertificate, HashOid.Value, null, null);
                 // When Encapsulate is false, the content is left out of the output and the
                 // signature is detached.
                 var cmsSignedData = generator.Generate(signerCert, true, _PKCS7_DATA_, new Org.BouncyCastle.Cms.CmsProcessableByteArray(msg), Encapsulate, crlList);
@@ -900,7 +899,7 @@ namespace EldeRia.QuavaVan.CAdES
                 // The stamped signer is appended after the other signers, so signer order in the
                 // output may differ from the input.
                 signersList.Add(cSigner);
-                bcSignedData = Org.BouncyCastle.Cms.CmsSignedData.ReplaceSigners(bcSignedData, new Org.BouncyCastle.Cms.SignerInformationStore((ICollection)signersList));
+                bcSignedData = Org.BouncyCastle.Cms.CmsSignedData.ReplaceSigners(bcSignedData, new Org.BouncyCastle.Cms.SignerInformationStore(signersList));
                 ret = bcSignedData.GetEncoded();
             }
             catch (Exception ex)
