@@ -491,18 +491,18 @@ namespace EldeRia
         public byte[] get_EncryptPublicKeyBA(string SerialNumber, string FingerPrint, byte[] InputData, bool DoNotUsePKCS1 = false)
         {
             X509Certificate tmpCert = null;
-            RSACryptoServiceProvider tmpSignKey = null;
+            RSACryptoServiceProvider tmpPubKey = null;
             var emptybyteArray = new byte[0];
             var outData = emptybyteArray;
             if (Operators.CompareString(Strings.Trim(SerialNumber).Replace(" ", ""), "", false) == 0 & Operators.CompareString(Strings.Trim(FingerPrint).Replace(" ", ""), "", false) == 0)
                 SerialNumber = get_SerialNumberFirstCert("", "", "", true);
             if (Operators.CompareString(Strings.Trim(SerialNumber).Replace(" ", ""), "", false) == 0 & Operators.CompareString(Strings.Trim(FingerPrint).Replace(" ", ""), "", false) == 0)
                 SerialNumber = get_SerialNumberFirstCert("", "", "", false);
-            if (GetPublicKey(SerialNumber, FingerPrint, ref tmpCert, ref tmpSignKey))
+            if (GetPublicKey(SerialNumber, FingerPrint, ref tmpCert, ref tmpPubKey))
             {
                 try
                 {
-                    outData = tmpSignKey.Encrypt(InputData, DoNotUsePKCS1);
+                    outData = tmpPubKey.Encrypt(InputData, DoNotUsePKCS1);
                     LastX509Cert = tmpCert;
                 }
                 catch (Exception ex)
@@ -515,9 +515,9 @@ namespace EldeRia
             }
             else
                 PlainHelper.Logge("could not reference key!", false);
-            if (tmpSignKey is object)
-                tmpSignKey.Clear();
-            tmpSignKey = null;
+            if (tmpPubKey is object)
+                tmpPubKey.Clear();
+            tmpPubKey = null;
             tmpCert = null;
             Information.Err().Clear();
             return outData;
