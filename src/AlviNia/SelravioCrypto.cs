@@ -58,7 +58,7 @@ namespace AlviNia
             RSACryptoServiceProvider RSA = null;
             string str = "";
             int length = 0;
-            byte[] numArray = new byte[0];
+            byte[] emptybyteArray = new byte[0];
             // The two identical checks run get_SerialNumberFirstCert twice, first with true and
             // then with false, so the false lookup only happens when the true lookup still leaves
             // both identifiers blank. Blank means empty after trimming and removing every space.
@@ -167,12 +167,12 @@ namespace AlviNia
             RSACryptoServiceProvider RSA = null;
             string str1 = "";
             int length = 0;
-            byte[] numArray = new byte[0];
+            byte[] emptybyteArray = new byte[0];
             if (Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0 & Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0)
                 SerialNumber = get_SerialNumberFirstCert("", "", "", true);
             if (Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0 & Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0)
                 SerialNumber = get_SerialNumberFirstCert("", "", "", false);
-            byte[] numArray1 = numArray;
+            byte[] rsaSignature = emptybyteArray;
             length = Hash.Length;
             // The same length rule as verification applies: ten bytes or fewer give an empty
             // result, and the OID is taken from the digest length.
@@ -219,16 +219,14 @@ namespace AlviNia
                             {
                                 PlainHelper.set_PermCache(Strings.Replace(FingerPrint, " ", "", 1, -1, CompareMethod.Binary), _PIN);
                             }
-                            byte[] signHashBa = Crypto.get_AloahasignHASH_BA(FingerPrint, Hash);
-                            numArray1 = signHashBa;
+                            rsaSignature = Crypto.get_AloahasignHASH_BA(FingerPrint, Hash);
                         }
                     }
                     else
                     {
                         try
                         {
-                            byte[] signHash = RSA.SignHash(Hash, str1);
-                            numArray1 = signHash;
+                            rsaSignature = RSA.SignHash(Hash, str1);
                             LastX509Cert = Cert;
                             RSA.Clear();
                         }
@@ -246,8 +244,7 @@ namespace AlviNia
                                 cspParameters.KeyContainerName = RSA.CspKeyContainerInfo.KeyContainerName;
                                 cspParameters.KeyNumber = (int)RSA.CspKeyContainerInfo.KeyNumber;
                                 RSACryptoServiceProvider cryptoServiceProvider = new RSACryptoServiceProvider(cspParameters);
-                                byte[] signHash = cryptoServiceProvider.SignHash(Hash, str1);
-                                numArray1 = signHash;
+                                rsaSignature = cryptoServiceProvider.SignHash(Hash, str1);
                                 cryptoServiceProvider.Clear();
                                 cryptoServiceProvider = null;
                                 RSA.Clear();
@@ -284,15 +281,14 @@ namespace AlviNia
                         {
                             PlainHelper.set_PermCache(Strings.Replace(FingerPrint, " ", "", 1, -1, CompareMethod.Binary), _PIN);
                         }
-                        byte[] signHashBa = Crypto.get_AloahasignHASH_BA(FingerPrint, Hash);
-                        numArray1 = signHashBa;
+                        rsaSignature = Crypto.get_AloahasignHASH_BA(FingerPrint, Hash);
                     }
                 }
             }
             RSA = null;
             Cert = null;
             Information.Err().Clear();
-            return numArray1;
+            return rsaSignature;
         }
 
         /// <summary>
@@ -303,8 +299,8 @@ namespace AlviNia
         {
             X509Certificate Cert = null;
             RSACryptoServiceProvider RSA = null;
-            byte[] numArray1 = new byte[0];
-            byte[] numArray2 = numArray1;
+            byte[] emptybyteArray = new byte[0];
+            byte[] outData = emptybyteArray;
             if (Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0 & Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0)
                 SerialNumber = get_SerialNumberFirstCert("", "", "", true);
             if (Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0 & Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0)
@@ -314,8 +310,7 @@ namespace AlviNia
                 try
                 {
                     // Failures are logged and swallowed, and an empty array is returned.
-                    byte[] numArray3 = RSA.Decrypt(InputData, DoNotUsePKCS1);
-                    numArray2 = numArray3;
+                    outData = RSA.Decrypt(InputData, DoNotUsePKCS1);
                     LastX509Cert = Cert;
                 }
                 catch (Exception ex)
@@ -333,7 +328,7 @@ namespace AlviNia
             RSA = null;
             Cert = null;
             Information.Err().Clear();
-            return numArray2;
+            return outData;
         }
 
         /// <summary>
@@ -344,8 +339,8 @@ namespace AlviNia
         {
             X509Certificate Cert = null;
             RSACryptoServiceProvider RSA = null;
-            byte[] numArray1 = new byte[0];
-            byte[] numArray2 = numArray1;
+            byte[] emptybyteArray = new byte[0];
+            byte[] outData = emptybyteArray;
             if (Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0 & Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0)
                 SerialNumber = get_SerialNumberFirstCert("", "", "", true);
             if (Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0 & Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0)
@@ -355,8 +350,7 @@ namespace AlviNia
                 try
                 {
                     // Errors are logged, and the caller receives an empty array.
-                    byte[] numArray3 = RSA.Encrypt(InputData, DoNotUsePKCS1);
-                    numArray2 = numArray3;
+                    outData = RSA.Encrypt(InputData, DoNotUsePKCS1);
                     LastX509Cert = Cert;
                 }
                 catch (Exception ex)
@@ -374,7 +368,7 @@ namespace AlviNia
             RSA = null;
             Cert = null;
             Information.Err().Clear();
-            return numArray2;
+            return outData;
         }
 
         public X509Certificate2 get_TSACert()
