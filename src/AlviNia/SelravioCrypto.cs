@@ -53,10 +53,10 @@ namespace AlviNia
 
         public bool get_SignedHashBA_Valid(string SerialNumber, string FingerPrint, byte[] Hash, byte[] Signature)
         {
-            bool flag = false;
+            bool Result = false;
             X509Certificate Cert = null;
             RSACryptoServiceProvider RSA = null;
-            string str = "";
+            string strOID = "";
             int length = 0;
             byte[] emptybyteArray = new byte[0];
             // The two identical checks run get_SerialNumberFirstCert twice, first with true and
@@ -79,22 +79,22 @@ namespace AlviNia
                 switch (length)
                 {
                     case 16:
-                        str = CryptoConfig.MapNameToOID("MD5");
+                        strOID = CryptoConfig.MapNameToOID("MD5");
                         break;
                     case 20:
-                        str = CryptoConfig.MapNameToOID("SHA1");
+                        strOID = CryptoConfig.MapNameToOID("SHA1");
                         break;
                     case 32:
-                        str = CryptoConfig.MapNameToOID("SHA256");
+                        strOID = CryptoConfig.MapNameToOID("SHA256");
                         break;
                     case 48:
-                        str = CryptoConfig.MapNameToOID("SHA384");
+                        strOID = CryptoConfig.MapNameToOID("SHA384");
                         break;
                     case 64:
-                        str = CryptoConfig.MapNameToOID("SHA512");
+                        strOID = CryptoConfig.MapNameToOID("SHA512");
                         break;
                     default:
-                        str = "";
+                        strOID = "";
                         break;
                 }
                 if (GetPublicKey(SerialNumber, FingerPrint, ref Cert, ref RSA))
@@ -105,7 +105,7 @@ namespace AlviNia
                         {
                             // LastX509Cert is updated only when VerifyHash returns without
                             // throwing, whatever the boolean result.
-                            flag = RSA.VerifyHash(Hash, str, Signature);
+                            Result = RSA.VerifyHash(Hash, strOID, Signature);
                             LastX509Cert = Cert;
                             RSA.Clear();
                         }
@@ -124,7 +124,7 @@ namespace AlviNia
                                 cspParameters.KeyContainerName = RSA.CspKeyContainerInfo.KeyContainerName;
                                 cspParameters.KeyNumber = (int)RSA.CspKeyContainerInfo.KeyNumber;
                                 RSACryptoServiceProvider cryptoServiceProvider = new RSACryptoServiceProvider(cspParameters);
-                                flag = cryptoServiceProvider.VerifyHash(Hash, str, Signature);
+                                Result = cryptoServiceProvider.VerifyHash(Hash, strOID, Signature);
                                 cryptoServiceProvider.Clear();
                                 cryptoServiceProvider = null;
                                 RSA.Clear();
@@ -154,7 +154,7 @@ namespace AlviNia
             // The VB Err state is cleared so that errors swallowed above are not seen by a COM
             // caller that checks Err.
             Information.Err().Clear();
-            return flag;
+            return Result;
         }
 
         /// <summary>
@@ -165,7 +165,7 @@ namespace AlviNia
         {
             X509Certificate Cert = null;
             RSACryptoServiceProvider RSA = null;
-            string str1 = "";
+            string strOID = "";
             int length = 0;
             byte[] emptybyteArray = new byte[0];
             if (Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0 & Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0)
@@ -181,22 +181,22 @@ namespace AlviNia
                 switch (length)
                 {
                     case 16:
-                        str1 = CryptoConfig.MapNameToOID("MD5");
+                        strOID = CryptoConfig.MapNameToOID("MD5");
                         break;
                     case 20:
-                        str1 = CryptoConfig.MapNameToOID("SHA1");
+                        strOID = CryptoConfig.MapNameToOID("SHA1");
                         break;
                     case 32:
-                        str1 = CryptoConfig.MapNameToOID("SHA256");
+                        strOID = CryptoConfig.MapNameToOID("SHA256");
                         break;
                     case 48:
-                        str1 = CryptoConfig.MapNameToOID("SHA384");
+                        strOID = CryptoConfig.MapNameToOID("SHA384");
                         break;
                     case 64:
-                        str1 = CryptoConfig.MapNameToOID("SHA512");
+                        strOID = CryptoConfig.MapNameToOID("SHA512");
                         break;
                     default:
-                        str1 = "";
+                        strOID = "";
                         break;
                 }
                 if (GetPrivateKey(SerialNumber, FingerPrint, ref Cert, ref RSA))
@@ -226,7 +226,7 @@ namespace AlviNia
                     {
                         try
                         {
-                            rsaSignature = RSA.SignHash(Hash, str1);
+                            rsaSignature = RSA.SignHash(Hash, strOID);
                             LastX509Cert = Cert;
                             RSA.Clear();
                         }
@@ -244,7 +244,7 @@ namespace AlviNia
                                 cspParameters.KeyContainerName = RSA.CspKeyContainerInfo.KeyContainerName;
                                 cspParameters.KeyNumber = (int)RSA.CspKeyContainerInfo.KeyNumber;
                                 RSACryptoServiceProvider cryptoServiceProvider = new RSACryptoServiceProvider(cspParameters);
-                                rsaSignature = cryptoServiceProvider.SignHash(Hash, str1);
+                                rsaSignature = cryptoServiceProvider.SignHash(Hash, strOID);
                                 cryptoServiceProvider.Clear();
                                 cryptoServiceProvider = null;
                                 RSA.Clear();
