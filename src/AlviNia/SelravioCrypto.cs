@@ -62,11 +62,11 @@ namespace AlviNia
             // The two identical checks run get_SerialNumberFirstCert twice, first with true and
             // then with false, so the false lookup only happens when the true lookup still leaves
             // both identifiers blank. Blank means empty after trimming and removing every space.
-            if (Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0 & Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0)
+            if (Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false) == 0 & Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false) == 0)
                 SerialNumber = get_SerialNumberFirstCert("", "", "", true);
             // This second attempt is the fallback; if it also yields an empty serial, the key
             // lookup below runs with both identifiers empty.
-            if (Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0 & Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0)
+            if (Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false) == 0 & Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false) == 0)
                 SerialNumber = get_SerialNumberFirstCert("", "", "", false);
             length = Hash.Length;
             // Hashes of ten bytes or fewer are rejected outright and the method returns false
@@ -168,9 +168,9 @@ namespace AlviNia
             string strOID = "";
             int length = 0;
             byte[] emptybyteArray = new byte[0];
-            if (Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0 & Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0)
+            if (Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false) == 0 & Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false) == 0)
                 SerialNumber = get_SerialNumberFirstCert("", "", "", true);
-            if (Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0 & Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0)
+            if (Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false) == 0 & Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false) == 0)
                 SerialNumber = get_SerialNumberFirstCert("", "", "", false);
             byte[] rsaSignature = emptybyteArray;
             length = Hash.Length;
@@ -208,14 +208,14 @@ namespace AlviNia
                         PlainHelper.Logge("Could not get private key", false, "");
                         // With no fingerprint given, the fingerprint of the last private key used
                         // is tried instead. When neither exists, the result stays empty.
-                        if (Conversions.ToDouble(Operators.CompareString(FingerPrint, "", false)) == 0.0 && Conversions.ToDouble(Operators.CompareString(lastPrivateKeyFinger, "", false)) != 0.0)
+                        if (Operators.CompareString(FingerPrint, "", false) == 0 && Operators.CompareString(lastPrivateKeyFinger, "", false) != 0)
                             FingerPrint = lastPrivateKeyFinger;
-                        if (Conversions.ToDouble(Operators.CompareString(FingerPrint, "", false)) != 0.0)
+                        if (Operators.CompareString(FingerPrint, "", false) != 0)
                         {
                             // A non-empty PIN is stored in the permanent cache under the
                             // fingerprint with spaces removed, before the external call. This lets
                             // the external component find the PIN.
-                            if (Conversions.ToDouble(Operators.CompareString(_PIN, "", false)) != 0.0)
+                            if (Operators.CompareString(_PIN, "", false) != 0)
                             {
                                 PlainHelper.set_PermCache(Strings.Replace(FingerPrint, " ", "", 1, -1, CompareMethod.Binary), _PIN);
                             }
@@ -273,11 +273,11 @@ namespace AlviNia
                     // The key lookup itself failed. The same external fallback is used as for a
                     // missing RSA provider.
                     PlainHelper.Logge("Could not get reference to private key", false, "");
-                    if (Conversions.ToDouble(Operators.CompareString(FingerPrint, "", false)) == 0.0 && Conversions.ToDouble(Operators.CompareString(lastPrivateKeyFinger, "", false)) != 0.0)
+                    if (Operators.CompareString(FingerPrint, "", false) == 0 && Operators.CompareString(lastPrivateKeyFinger, "", false) != 0)
                         FingerPrint = lastPrivateKeyFinger;
-                    if (Conversions.ToDouble(Operators.CompareString(FingerPrint, "", false)) != 0.0)
+                    if (Operators.CompareString(FingerPrint, "", false) != 0)
                     {
-                        if (Conversions.ToDouble(Operators.CompareString(_PIN, "", false)) != 0.0)
+                        if (Operators.CompareString(_PIN, "", false) != 0)
                         {
                             PlainHelper.set_PermCache(Strings.Replace(FingerPrint, " ", "", 1, -1, CompareMethod.Binary), _PIN);
                         }
@@ -301,9 +301,9 @@ namespace AlviNia
             RSACryptoServiceProvider RSA = null;
             byte[] emptybyteArray = new byte[0];
             byte[] outData = emptybyteArray;
-            if (Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0 & Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0)
+            if (Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false) == 0 & Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false) == 0)
                 SerialNumber = get_SerialNumberFirstCert("", "", "", true);
-            if (Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0 & Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0)
+            if (Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false) == 0 & Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false) == 0)
                 SerialNumber = get_SerialNumberFirstCert("", "", "", false);
             if (GetPrivateKey(SerialNumber, FingerPrint, ref Cert, ref RSA))
             {
@@ -341,9 +341,9 @@ namespace AlviNia
             RSACryptoServiceProvider RSA = null;
             byte[] emptybyteArray = new byte[0];
             byte[] outData = emptybyteArray;
-            if (Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0 & Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0)
+            if (Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false) == 0 & Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false) == 0)
                 SerialNumber = get_SerialNumberFirstCert("", "", "", true);
-            if (Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0 & Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0)
+            if (Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false) == 0 & Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false) == 0)
                 SerialNumber = get_SerialNumberFirstCert("", "", "", false);
             if (GetPublicKey(SerialNumber, FingerPrint, ref Cert, ref RSA))
             {
@@ -396,7 +396,7 @@ namespace AlviNia
                 try
                 {
                     X509Certificate2 cert = get_FindCert_old(CertificateSerialNumber, false);
-                    x509Certificate2 = cert == null ? get_FindCert_old(CertificateSerialNumber, true) : (Conversions.ToDouble(Operators.CompareString(Strings.Trim(cert.SerialNumber), "", false)) != 0.0 ? cert : get_FindCert_old(CertificateSerialNumber, true));
+                    x509Certificate2 = cert == null ? get_FindCert_old(CertificateSerialNumber, true) : (Operators.CompareString(Strings.Trim(cert.SerialNumber), "", false) != 0 ? cert : get_FindCert_old(CertificateSerialNumber, true));
                 }
                 catch (Exception ex)
                 {
