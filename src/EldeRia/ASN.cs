@@ -9,7 +9,6 @@ namespace EldeRia
     [StandardModule]
     internal sealed class asn
     {
-        // Methods
         static asn()
         {
             // DER-encoded object identifier: byte 6 is the objectIdentifier tag and the next byte
@@ -21,11 +20,9 @@ namespace EldeRia
             SignedDataOID = new byte[] { 6, 9, 42, 0x86, 0x48, 0x86, 0xf7, 13, 1, 7, 2 };
         }
 
-        // Fields
         public static byte[] TimeStampTokenOID;
         public static byte[] SignedDataOID;
 
-        // Nested Types
         public enum Header_Byte
         {
             any = 0,
