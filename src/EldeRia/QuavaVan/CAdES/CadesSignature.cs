@@ -678,21 +678,21 @@ namespace EldeRia.QuavaVan.CAdES
                     {
                         try
                         {
-                            byte[] newTest = new byte[] { 0 };
+                            byte[] padded = new byte[] { 0 };
                             if ((bcSignedData == null))
                             {
                                 // Each pass retries the parse with the input padded by `index`
                                 // trailing zero bytes, from 0 up to 7. The first length that
                                 // parses is kept. Example: a 1000-byte input is tried at 1000,
                                 // 1001, …, 1007 bytes.
-                                Array.Resize<byte>(ref newTest, PKCS7_CMS.Count() + index);
-                                Array.Copy(PKCS7_CMS, newTest, PKCS7_CMS.Count());
-                                bcSignedData = new Org.BouncyCastle.Cms.CmsSignedData(newTest);
+                                Array.Resize<byte>(ref padded, PKCS7_CMS.Count() + index);
+                                Array.Copy(PKCS7_CMS, padded, PKCS7_CMS.Count());
+                                bcSignedData = new Org.BouncyCastle.Cms.CmsSignedData(padded);
                             }
                             // The padded copy replaces the caller's array, so everything after
                             // this point works on the length that actually parsed.
                             if ((bcSignedData != null))
-                                PKCS7_CMS = newTest;
+                                PKCS7_CMS = padded;
                             // Leaving here on success stops the padding. A parse failure skips
                             // this break through the empty catch and moves on to the next length.
                             break;
