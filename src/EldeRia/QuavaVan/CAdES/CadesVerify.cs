@@ -118,7 +118,6 @@ namespace EldeRia.QuavaVan.CAdES
             }
             catch (Exception ex)
             {
-                CmsProcessableByteArray cmsSignedContent = new CmsProcessableByteArray(signedArray);
                 // no CMS signed data: no signatures
                 signatureInfos = new List<CadesSignatureInfo>();
                 return;
