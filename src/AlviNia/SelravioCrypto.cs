@@ -62,11 +62,11 @@ namespace AlviNia
             // The two identical checks run get_SerialNumberFirstCert twice, first with true and
             // then with false, so the false lookup only happens when the true lookup still leaves
             // both identifiers blank. Blank means empty after trimming and removing every space.
-            if (Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false) == 0 & Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false) == 0)
+            if (Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", ""), "", false) == 0 & Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", ""), "", false) == 0)
                 SerialNumber = get_SerialNumberFirstCert("", "", "", true);
             // This second attempt is the fallback; if it also yields an empty serial, the key
             // lookup below runs with both identifiers empty.
-            if (Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false) == 0 & Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false) == 0)
+            if (Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", ""), "", false) == 0 & Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", ""), "", false) == 0)
                 SerialNumber = get_SerialNumberFirstCert("", "", "", false);
             length = Hash.Length;
             // Hashes of ten bytes or fewer are rejected outright and the method returns false
@@ -168,9 +168,9 @@ namespace AlviNia
             string strOID = "";
             int length = 0;
             byte[] emptybyteArray = new byte[0];
-            if (Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false) == 0 & Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false) == 0)
+            if (Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", ""), "", false) == 0 & Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", ""), "", false) == 0)
                 SerialNumber = get_SerialNumberFirstCert("", "", "", true);
-            if (Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false) == 0 & Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false) == 0)
+            if (Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", ""), "", false) == 0 & Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", ""), "", false) == 0)
                 SerialNumber = get_SerialNumberFirstCert("", "", "", false);
             byte[] rsaSignature = emptybyteArray;
             length = Hash.Length;
@@ -217,7 +217,7 @@ namespace AlviNia
                             // the external component find the PIN.
                             if (Operators.CompareString(_PIN, "", false) != 0)
                             {
-                                PlainHelper.set_PermCache(Strings.Replace(FingerPrint, " ", "", 1, -1, CompareMethod.Binary), _PIN);
+                                PlainHelper.set_PermCache(Strings.Replace(FingerPrint, " ", ""), _PIN);
                             }
                             rsaSignature = Crypto.get_AloahasignHASH_BA(FingerPrint, Hash);
                         }
@@ -279,7 +279,7 @@ namespace AlviNia
                     {
                         if (Operators.CompareString(_PIN, "", false) != 0)
                         {
-                            PlainHelper.set_PermCache(Strings.Replace(FingerPrint, " ", "", 1, -1, CompareMethod.Binary), _PIN);
+                            PlainHelper.set_PermCache(Strings.Replace(FingerPrint, " ", ""), _PIN);
                         }
                         rsaSignature = Crypto.get_AloahasignHASH_BA(FingerPrint, Hash);
                     }
@@ -301,9 +301,9 @@ namespace AlviNia
             RSACryptoServiceProvider RSA = null;
             byte[] emptybyteArray = new byte[0];
             byte[] outData = emptybyteArray;
-            if (Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false) == 0 & Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false) == 0)
+            if (Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", ""), "", false) == 0 & Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", ""), "", false) == 0)
                 SerialNumber = get_SerialNumberFirstCert("", "", "", true);
-            if (Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false) == 0 & Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false) == 0)
+            if (Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", ""), "", false) == 0 & Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", ""), "", false) == 0)
                 SerialNumber = get_SerialNumberFirstCert("", "", "", false);
             if (GetPrivateKey(SerialNumber, FingerPrint, ref Cert, ref RSA))
             {
@@ -341,9 +341,9 @@ namespace AlviNia
             RSACryptoServiceProvider RSA = null;
             byte[] emptybyteArray = new byte[0];
             byte[] outData = emptybyteArray;
-            if (Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false) == 0 & Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false) == 0)
+            if (Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", ""), "", false) == 0 & Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", ""), "", false) == 0)
                 SerialNumber = get_SerialNumberFirstCert("", "", "", true);
-            if (Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false) == 0 & Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false) == 0)
+            if (Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", ""), "", false) == 0 & Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", ""), "", false) == 0)
                 SerialNumber = get_SerialNumberFirstCert("", "", "", false);
             if (GetPublicKey(SerialNumber, FingerPrint, ref Cert, ref RSA))
             {
