@@ -428,7 +428,7 @@ namespace AlviNia
             SHA384 = 3,
             RIPEMD160 = 4,
             SHA512 = 5,
-            Registry = 99, // 0x00000063
+            Registry = 99,
         }
 
         /// <summary>
