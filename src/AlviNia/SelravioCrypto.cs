@@ -14,7 +14,7 @@ namespace AlviNia
     [Guid("f5759185-7a19-47b5-b4b7-37443c59baac")]
     [ClassInterface(ClassInterfaceType.None)]
     [ComClass("f5759185-7a19-47b5-b4b7-37443c59baac", "d5a87e3b-40a6-45dc-9640-a6f00afa4a15", "b82ac673-49d6-45ae-a07c-ae70fc62f522")]
-    internal partial class SelravioCrypto : SelravioCrypto._SelravioCrypto, iSelravioCrytpto
+    internal partial class SelravioCrypto : SelravioCrypto._SelravioCrypto, iSelravioCrypto
     {
         public const string ClassId = "f5759185-7a19-47b5-b4b7-37443c59baac";
         public const string InterfaceId = "d5a87e3b-40a6-45dc-9640-a6f00afa4a15";
@@ -53,20 +53,20 @@ namespace AlviNia
 
         public bool get_SignedHashBA_Valid(string SerialNumber, string FingerPrint, byte[] Hash, byte[] Signature)
         {
-            bool flag = false;
+            bool Result = false;
             X509Certificate Cert = null;
             RSACryptoServiceProvider RSA = null;
-            string str = "";
+            string strOID = "";
             int length = 0;
-            byte[] numArray = new byte[0];
+            byte[] emptybyteArray = new byte[0];
             // The two identical checks run get_SerialNumberFirstCert twice, first with true and
             // then with false, so the false lookup only happens when the true lookup still leaves
             // both identifiers blank. Blank means empty after trimming and removing every space.
-            if (Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0 & Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0)
+            if (Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", ""), "", false) == 0 & Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", ""), "", false) == 0)
                 SerialNumber = get_SerialNumberFirstCert("", "", "", true);
             // This second attempt is the fallback; if it also yields an empty serial, the key
             // lookup below runs with both identifiers empty.
-            if (Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0 & Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0)
+            if (Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", ""), "", false) == 0 & Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", ""), "", false) == 0)
                 SerialNumber = get_SerialNumberFirstCert("", "", "", false);
             length = Hash.Length;
             // Hashes of ten bytes or fewer are rejected outright and the method returns false
@@ -79,22 +79,22 @@ namespace AlviNia
                 switch (length)
                 {
                     case 16:
-                        str = CryptoConfig.MapNameToOID("MD5");
+                        strOID = CryptoConfig.MapNameToOID("MD5");
                         break;
                     case 20:
-                        str = CryptoConfig.MapNameToOID("SHA1");
+                        strOID = CryptoConfig.MapNameToOID("SHA1");
                         break;
                     case 32:
-                        str = CryptoConfig.MapNameToOID("SHA256");
+                        strOID = CryptoConfig.MapNameToOID("SHA256");
                         break;
                     case 48:
-                        str = CryptoConfig.MapNameToOID("SHA384");
+                        strOID = CryptoConfig.MapNameToOID("SHA384");
                         break;
                     case 64:
-                        str = CryptoConfig.MapNameToOID("SHA512");
+                        strOID = CryptoConfig.MapNameToOID("SHA512");
                         break;
                     default:
-                        str = "";
+                        strOID = "";
                         break;
                 }
                 if (GetPublicKey(SerialNumber, FingerPrint, ref Cert, ref RSA))
@@ -105,7 +105,7 @@ namespace AlviNia
                         {
                             // LastX509Cert is updated only when VerifyHash returns without
                             // throwing, whatever the boolean result.
-                            flag = RSA.VerifyHash(Hash, str, Signature);
+                            Result = RSA.VerifyHash(Hash, strOID, Signature);
                             LastX509Cert = Cert;
                             RSA.Clear();
                         }
@@ -124,7 +124,7 @@ namespace AlviNia
                                 cspParameters.KeyContainerName = RSA.CspKeyContainerInfo.KeyContainerName;
                                 cspParameters.KeyNumber = (int)RSA.CspKeyContainerInfo.KeyNumber;
                                 RSACryptoServiceProvider cryptoServiceProvider = new RSACryptoServiceProvider(cspParameters);
-                                flag = cryptoServiceProvider.VerifyHash(Hash, str, Signature);
+                                Result = cryptoServiceProvider.VerifyHash(Hash, strOID, Signature);
                                 cryptoServiceProvider.Clear();
                                 cryptoServiceProvider = null;
                                 RSA.Clear();
@@ -154,7 +154,7 @@ namespace AlviNia
             // The VB Err state is cleared so that errors swallowed above are not seen by a COM
             // caller that checks Err.
             Information.Err().Clear();
-            return flag;
+            return Result;
         }
 
         /// <summary>
@@ -165,14 +165,14 @@ namespace AlviNia
         {
             X509Certificate Cert = null;
             RSACryptoServiceProvider RSA = null;
-            string str1 = "";
+            string strOID = "";
             int length = 0;
-            byte[] numArray = new byte[0];
-            if (Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0 & Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0)
+            byte[] emptybyteArray = new byte[0];
+            if (Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", ""), "", false) == 0 & Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", ""), "", false) == 0)
                 SerialNumber = get_SerialNumberFirstCert("", "", "", true);
-            if (Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0 & Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0)
+            if (Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", ""), "", false) == 0 & Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", ""), "", false) == 0)
                 SerialNumber = get_SerialNumberFirstCert("", "", "", false);
-            byte[] numArray1 = numArray;
+            byte[] rsaSignature = emptybyteArray;
             length = Hash.Length;
             // The same length rule as verification applies: ten bytes or fewer give an empty
             // result, and the OID is taken from the digest length.
@@ -181,22 +181,22 @@ namespace AlviNia
                 switch (length)
                 {
                     case 16:
-                        str1 = CryptoConfig.MapNameToOID("MD5");
+                        strOID = CryptoConfig.MapNameToOID("MD5");
                         break;
                     case 20:
-                        str1 = CryptoConfig.MapNameToOID("SHA1");
+                        strOID = CryptoConfig.MapNameToOID("SHA1");
                         break;
                     case 32:
-                        str1 = CryptoConfig.MapNameToOID("SHA256");
+                        strOID = CryptoConfig.MapNameToOID("SHA256");
                         break;
                     case 48:
-                        str1 = CryptoConfig.MapNameToOID("SHA384");
+                        strOID = CryptoConfig.MapNameToOID("SHA384");
                         break;
                     case 64:
-                        str1 = CryptoConfig.MapNameToOID("SHA512");
+                        strOID = CryptoConfig.MapNameToOID("SHA512");
                         break;
                     default:
-                        str1 = "";
+                        strOID = "";
                         break;
                 }
                 if (GetPrivateKey(SerialNumber, FingerPrint, ref Cert, ref RSA))
@@ -208,27 +208,25 @@ namespace AlviNia
                         PlainHelper.Logge("Could not get private key", false, "");
                         // With no fingerprint given, the fingerprint of the last private key used
                         // is tried instead. When neither exists, the result stays empty.
-                        if (Conversions.ToDouble(Operators.CompareString(FingerPrint, "", false)) == 0.0 && Conversions.ToDouble(Operators.CompareString(lastPrivateKeyFinger, "", false)) != 0.0)
+                        if (Operators.CompareString(FingerPrint, "", false) == 0 && Operators.CompareString(lastPrivateKeyFinger, "", false) != 0)
                             FingerPrint = lastPrivateKeyFinger;
-                        if (Conversions.ToDouble(Operators.CompareString(FingerPrint, "", false)) != 0.0)
+                        if (Operators.CompareString(FingerPrint, "", false) != 0)
                         {
                             // A non-empty PIN is stored in the permanent cache under the
                             // fingerprint with spaces removed, before the external call. This lets
                             // the external component find the PIN.
-                            if (Conversions.ToDouble(Operators.CompareString(_PIN, "", false)) != 0.0)
+                            if (Operators.CompareString(_PIN, "", false) != 0)
                             {
-                                PlainHelper.set_PermCache(Strings.Replace(FingerPrint, " ", "", 1, -1, CompareMethod.Binary), _PIN);
+                                PlainHelper.set_PermCache(Strings.Replace(FingerPrint, " ", ""), _PIN);
                             }
-                            byte[] signHashBa = Crypto.get_AloahasignHASH_BA(FingerPrint, Hash);
-                            numArray1 = signHashBa;
+                            rsaSignature = Crypto.get_AloahasignHASH_BA(FingerPrint, Hash);
                         }
                     }
                     else
                     {
                         try
                         {
-                            byte[] signHash = RSA.SignHash(Hash, str1);
-                            numArray1 = signHash;
+                            rsaSignature = RSA.SignHash(Hash, strOID);
                             LastX509Cert = Cert;
                             RSA.Clear();
                         }
@@ -246,8 +244,7 @@ namespace AlviNia
                                 cspParameters.KeyContainerName = RSA.CspKeyContainerInfo.KeyContainerName;
                                 cspParameters.KeyNumber = (int)RSA.CspKeyContainerInfo.KeyNumber;
                                 RSACryptoServiceProvider cryptoServiceProvider = new RSACryptoServiceProvider(cspParameters);
-                                byte[] signHash = cryptoServiceProvider.SignHash(Hash, str1);
-                                numArray1 = signHash;
+                                rsaSignature = cryptoServiceProvider.SignHash(Hash, strOID);
                                 cryptoServiceProvider.Clear();
                                 cryptoServiceProvider = null;
                                 RSA.Clear();
@@ -276,23 +273,22 @@ namespace AlviNia
                     // The key lookup itself failed. The same external fallback is used as for a
                     // missing RSA provider.
                     PlainHelper.Logge("Could not get reference to private key", false, "");
-                    if (Conversions.ToDouble(Operators.CompareString(FingerPrint, "", false)) == 0.0 && Conversions.ToDouble(Operators.CompareString(lastPrivateKeyFinger, "", false)) != 0.0)
+                    if (Operators.CompareString(FingerPrint, "", false) == 0 && Operators.CompareString(lastPrivateKeyFinger, "", false) != 0)
                         FingerPrint = lastPrivateKeyFinger;
-                    if (Conversions.ToDouble(Operators.CompareString(FingerPrint, "", false)) != 0.0)
+                    if (Operators.CompareString(FingerPrint, "", false) != 0)
                     {
-                        if (Conversions.ToDouble(Operators.CompareString(_PIN, "", false)) != 0.0)
+                        if (Operators.CompareString(_PIN, "", false) != 0)
                         {
-                            PlainHelper.set_PermCache(Strings.Replace(FingerPrint, " ", "", 1, -1, CompareMethod.Binary), _PIN);
+                            PlainHelper.set_PermCache(Strings.Replace(FingerPrint, " ", ""), _PIN);
                         }
-                        byte[] signHashBa = Crypto.get_AloahasignHASH_BA(FingerPrint, Hash);
-                        numArray1 = signHashBa;
+                        rsaSignature = Crypto.get_AloahasignHASH_BA(FingerPrint, Hash);
                     }
                 }
             }
             RSA = null;
             Cert = null;
             Information.Err().Clear();
-            return numArray1;
+            return rsaSignature;
         }
 
         /// <summary>
@@ -303,19 +299,18 @@ namespace AlviNia
         {
             X509Certificate Cert = null;
             RSACryptoServiceProvider RSA = null;
-            byte[] numArray1 = new byte[0];
-            byte[] numArray2 = numArray1;
-            if (Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0 & Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0)
+            byte[] emptybyteArray = new byte[0];
+            byte[] outData = emptybyteArray;
+            if (Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", ""), "", false) == 0 & Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", ""), "", false) == 0)
                 SerialNumber = get_SerialNumberFirstCert("", "", "", true);
-            if (Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0 & Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0)
+            if (Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", ""), "", false) == 0 & Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", ""), "", false) == 0)
                 SerialNumber = get_SerialNumberFirstCert("", "", "", false);
             if (GetPrivateKey(SerialNumber, FingerPrint, ref Cert, ref RSA))
             {
                 try
                 {
                     // Failures are logged and swallowed, and an empty array is returned.
-                    byte[] numArray3 = RSA.Decrypt(InputData, DoNotUsePKCS1);
-                    numArray2 = numArray3;
+                    outData = RSA.Decrypt(InputData, DoNotUsePKCS1);
                     LastX509Cert = Cert;
                 }
                 catch (Exception ex)
@@ -333,7 +328,7 @@ namespace AlviNia
             RSA = null;
             Cert = null;
             Information.Err().Clear();
-            return numArray2;
+            return outData;
         }
 
         /// <summary>
@@ -344,19 +339,18 @@ namespace AlviNia
         {
             X509Certificate Cert = null;
             RSACryptoServiceProvider RSA = null;
-            byte[] numArray1 = new byte[0];
-            byte[] numArray2 = numArray1;
-            if (Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0 & Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0)
+            byte[] emptybyteArray = new byte[0];
+            byte[] outData = emptybyteArray;
+            if (Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", ""), "", false) == 0 & Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", ""), "", false) == 0)
                 SerialNumber = get_SerialNumberFirstCert("", "", "", true);
-            if (Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0 & Conversions.ToDouble(Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", "", 1, -1, CompareMethod.Binary), "", false)) == 0.0)
+            if (Operators.CompareString(Strings.Replace(Strings.Trim(SerialNumber), " ", ""), "", false) == 0 & Operators.CompareString(Strings.Replace(Strings.Trim(FingerPrint), " ", ""), "", false) == 0)
                 SerialNumber = get_SerialNumberFirstCert("", "", "", false);
             if (GetPublicKey(SerialNumber, FingerPrint, ref Cert, ref RSA))
             {
                 try
                 {
                     // Errors are logged, and the caller receives an empty array.
-                    byte[] numArray3 = RSA.Encrypt(InputData, DoNotUsePKCS1);
-                    numArray2 = numArray3;
+                    outData = RSA.Encrypt(InputData, DoNotUsePKCS1);
                     LastX509Cert = Cert;
                 }
                 catch (Exception ex)
@@ -374,7 +368,7 @@ namespace AlviNia
             RSA = null;
             Cert = null;
             Information.Err().Clear();
-            return numArray2;
+            return outData;
         }
 
         public X509Certificate2 get_TSACert()
@@ -402,7 +396,7 @@ namespace AlviNia
                 try
                 {
                     X509Certificate2 cert = get_FindCert_old(CertificateSerialNumber, false);
-                    x509Certificate2 = cert == null ? get_FindCert_old(CertificateSerialNumber, true) : (Conversions.ToDouble(Operators.CompareString(Strings.Trim(cert.SerialNumber), "", false)) != 0.0 ? cert : get_FindCert_old(CertificateSerialNumber, true));
+                    x509Certificate2 = cert == null ? get_FindCert_old(CertificateSerialNumber, true) : (Operators.CompareString(Strings.Trim(cert.SerialNumber), "", false) != 0 ? cert : get_FindCert_old(CertificateSerialNumber, true));
                 }
                 catch (Exception ex)
                 {
@@ -434,7 +428,7 @@ namespace AlviNia
             SHA384 = 3,
             RIPEMD160 = 4,
             SHA512 = 5,
-            Registry = 99, // 0x00000063
+            Registry = 99,
         }
 
         /// <summary>
