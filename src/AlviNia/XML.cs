@@ -126,7 +126,7 @@ namespace AlviNia
         #endregion
 
 
-        #region Privates Conatiner Definitions
+        #region Privates Container Definitions
 
 
         /// <summary>
@@ -238,7 +238,7 @@ namespace AlviNia
                 }
 
                 /// <summary>
-                /// trade aggrement info
+                /// trade agreement info
                 /// </summary>
                 /// <returns></returns>
                 public iXML.TradeAgreement TradeAgreement
@@ -422,7 +422,7 @@ namespace AlviNia
                     iXML.TradeItemNote[] TradeItemNotes { [System.Runtime.InteropServices.DispId(2)] get; [System.Runtime.InteropServices.DispId(2)] set; }
 
                     /// <summary>
-                    /// trade aggrement info
+                    /// trade agreement info
                     /// </summary>
                     /// <returns></returns>
                     [System.Runtime.InteropServices.DispId(4)]
@@ -1902,7 +1902,7 @@ namespace AlviNia
             return ZUGFeRDData.HeaderExchangedDocument.Document_DateFormat;
         }
         /// <summary>
-        /// write the document date format of a docuemnt before it is created
+        /// write the document date format of a document before it is created
         /// </summary>
         public void set_Document_DateFormat(string value)
         {

@@ -16,7 +16,7 @@ namespace EldeRia
             // long.
             TimeStampTokenOID = new byte[] { 6, 11, 42, 0x86, 0x48, 0x86, 0xf7, 13, 1, 9, 0x10, 2, 14 };
             // Same layout as TimeStampTokenOID: tag 6, then length 9, then 9 content bytes.
-            // Matching compares these raw bytes, so a change to any byte breaks lookup.
+            // PreAddData writes these raw bytes in front of the data, so a change to any byte changes the encoding.
             SignedDataOID = new byte[] { 6, 9, 42, 0x86, 0x48, 0x86, 0xf7, 13, 1, 7, 2 };
         }
 
