@@ -112,8 +112,7 @@ namespace AlviNia
                         catch (Exception ex)
                         {
                             ProjectData.SetProjectError(ex);
-                            Exception exception = ex;
-                            string message1 = exception.Message;
+                            string message1 = ex.Message;
                             string message2 = "";
                             try
                             {
@@ -133,8 +132,7 @@ namespace AlviNia
                             catch (Exception ex2)
                             {
                                 ProjectData.SetProjectError(ex2);
-                                Exception exception2 = ex2;
-                                message2 = exception2.Message;
+                                message2 = ex2.Message;
                                 PlainHelper.Logge("Verify Error 1: " + message1, false, "");
                                 PlainHelper.Logge("Verify Error 2: " + message2, false, "");
                                 ProjectData.ClearProjectError();
@@ -233,8 +231,7 @@ namespace AlviNia
                         catch (Exception ex)
                         {
                             ProjectData.SetProjectError(ex);
-                            Exception exception = ex;
-                            string message1 = exception.Message;
+                            string message1 = ex.Message;
                             string message2 = "";
                             try
                             {
@@ -253,8 +250,7 @@ namespace AlviNia
                             catch (Exception ex2)
                             {
                                 ProjectData.SetProjectError(ex2);
-                                Exception exception2 = ex2;
-                                message2 = exception2.Message;
+                                message2 = ex2.Message;
                                 PlainHelper.Logge("Signature Error 1: " + message1, false, "");
                                 PlainHelper.Logge("Signature Error 2: " + message2, false, "");
                                 ProjectData.ClearProjectError();
@@ -316,8 +312,7 @@ namespace AlviNia
                 catch (Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
-                    Exception exception = ex;
-                    PlainHelper.Logge("DecryptPrivateKeyBA Error: " + exception.Message, false, "");
+                    PlainHelper.Logge("DecryptPrivateKeyBA Error: " + ex.Message, false, "");
                     ProjectData.ClearProjectError();
                 }
             }
@@ -356,8 +351,7 @@ namespace AlviNia
                 catch (Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
-                    Exception exception = ex;
-                    PlainHelper.Logge("EncryptPublicKeyBA Error: " + exception.Message, false, "");
+                    PlainHelper.Logge("EncryptPublicKeyBA Error: " + ex.Message, false, "");
                     ProjectData.ClearProjectError();
                 }
             }
@@ -401,9 +395,8 @@ namespace AlviNia
                 catch (Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
-                    Exception exception = ex;
                     PlainHelper.LogFileName = "SelravioDotNetCrypto.log";
-                    PlainHelper.Logge("Problem: " + exception.Message, false, "");
+                    PlainHelper.Logge("Problem: " + ex.Message, false, "");
                     x509Certificate2 = this.get_FindCert_old(CertificateSerialNumber, true);
                     ProjectData.ClearProjectError();
                 }

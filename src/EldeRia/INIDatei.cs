@@ -154,8 +154,7 @@ namespace EldeRia
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception e = ex;
-                string sError = e.Message;
+                string sError = ex.Message;
 
                 Information.Err().Clear();
                 ProjectData.ClearProjectError();
@@ -220,8 +219,7 @@ namespace EldeRia
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception e = ex;
-                string sError = e.Message;
+                string sError = ex.Message;
                 sReturn = "";
 
                 Information.Err().Clear();
@@ -283,9 +281,8 @@ namespace EldeRia
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception e = ex;
 
-                string sError = e.Message;
+                string sError = ex.Message;
                 ProjectData.ClearProjectError();
             }
 
@@ -379,8 +376,7 @@ namespace EldeRia
                 catch (Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
-                    Exception e = ex;
-                    this.LastError = e.Message;
+                    this.LastError = ex.Message;
 
                     ProjectData.ClearProjectError();
                 }
@@ -404,7 +400,6 @@ namespace EldeRia
                 catch (Exception ex3)
                 {
                     ProjectData.SetProjectError(ex3);
-                    Exception ex = ex3;
                     ProjectData.ClearProjectError();
                     return;
                 }
@@ -444,8 +439,7 @@ namespace EldeRia
                 catch (Exception ex4)
                 {
                     ProjectData.SetProjectError(ex4);
-                    Exception ex2 = ex4;
-                    this.LastError = ex2.Message;
+                    this.LastError = ex4.Message;
 
                     ProjectData.ClearProjectError();
                 }
@@ -467,8 +461,7 @@ namespace EldeRia
                 catch (Exception ex3)
                 {
                     ProjectData.SetProjectError(ex3);
-                    Exception ex5 = ex3;
-                    PlainHelperThreadSafe.WriteEventLog("Problem 1 in Sektion Loeschen: " + ex5.Message, "Selravio", EventLogEntryType.Information);
+                    PlainHelperThreadSafe.WriteEventLog("Problem 1 in Sektion Loeschen: " + ex3.Message, "Selravio", EventLogEntryType.Information);
 
                     ProjectData.ClearProjectError();
 
@@ -511,9 +504,8 @@ namespace EldeRia
                 catch (Exception ex4)
                 {
                     ProjectData.SetProjectError(ex4);
-                    Exception ex2 = ex4;
-                    LastError = ex2.Message;
-                    PlainHelperThreadSafe.WriteEventLog("Problem 2 in Sektion Loeschen: " + ex2.Message, "Selravio", EventLogEntryType.Information);
+                    LastError = ex4.Message;
+                    PlainHelperThreadSafe.WriteEventLog("Problem 2 in Sektion Loeschen: " + ex4.Message, "Selravio", EventLogEntryType.Information);
 
                     ProjectData.ClearProjectError();
                 }
@@ -552,8 +544,7 @@ namespace EldeRia
             catch (Exception ex4)
             {
                 ProjectData.SetProjectError(ex4);
-                Exception ex2 = ex4;
-                this.LastError = ex2.Message;
+                this.LastError = ex4.Message;
 
                 ProjectData.ClearProjectError();
             }
@@ -595,8 +586,7 @@ namespace EldeRia
                 catch (Exception ex4)
                 {
                     ProjectData.SetProjectError(ex4);
-                    Exception ex2 = ex4;
-                    LastError = ex2.Message;
+                    LastError = ex4.Message;
 
                     ProjectData.ClearProjectError();
                 }
@@ -627,7 +617,6 @@ namespace EldeRia
                         catch (Exception ex9)
                         {
                             ProjectData.SetProjectError(ex9);
-                            Exception ex4 = ex9;
                             bDataChanged = false;
                             ProjectData.ClearProjectError();
                         }
@@ -643,8 +632,7 @@ namespace EldeRia
                             catch (Exception ex9)
                             {
                                 ProjectData.SetProjectError(ex9);
-                                Exception ex2 = ex9;
-                                string sError = ex2.Message;
+                                string sError = ex9.Message;
                                 Thread.Sleep(99);
                                 ProjectData.ClearProjectError();
                             }
@@ -659,8 +647,7 @@ namespace EldeRia
             catch (Exception ex3)
             {
                 ProjectData.SetProjectError(ex3);
-                Exception ex = ex3;
-                string sError = ex.Message;
+                string sError = ex3.Message;
                 ProjectData.ClearProjectError();
                 return null;
             }
@@ -690,8 +677,7 @@ namespace EldeRia
                 catch (Exception ex9)
                 {
                     ProjectData.SetProjectError(ex9);
-                    Exception ex = ex9;
-                    string sError = ex.Message;
+                    string sError = ex9.Message;
                     ProjectData.ClearProjectError();
                 }
                 if (TestPfad == true)
@@ -708,8 +694,7 @@ namespace EldeRia
                         {
                             ProjectData.SetProjectError(ex8);
                             working = false;
-                            Exception ex2 = ex8;
-                            string sError = ex2.Message;
+                            string sError = ex8.Message;
                             ProjectData.ClearProjectError();
                         }
 
@@ -727,8 +712,7 @@ namespace EldeRia
             catch (Exception ex8)
             {
                 ProjectData.SetProjectError(ex8);
-                Exception ex4 = ex8;
-                string sError = ex4.Message;
+                string sError = ex8.Message;
                 ProjectData.ClearProjectError();
             }
 
@@ -810,8 +794,7 @@ namespace EldeRia
                                 catch (Exception ex82)
                                 {
                                     ProjectData.SetProjectError(ex82);
-                                    Exception ex = ex82;
-                                    string sError = ex.Message;
+                                    string sError = ex82.Message;
                                     Flush_Object2Disk = false;
                                     ProjectData.ClearProjectError();
                                 }
@@ -1218,13 +1201,12 @@ namespace EldeRia
                 catch (Exception ex2)
                 {
                     ProjectData.SetProjectError(ex2);
-                    Exception e = ex2;
                     if (sr != null)
                     {
                         sr.Close();
                     }
 
-                    sError = e.Message;
+                    sError = ex2.Message;
 
                     PlainHelper.set_RegistryRW_STR(@"HKLM\Software\Selravio\Solar\restart", true, true, "1");
                     PlainHelperThreadSafe.WriteEventLog4Solar("loadold: " + sError, 324);
@@ -1259,8 +1241,7 @@ namespace EldeRia
                     catch (Exception ex)
                     {
                         ProjectData.SetProjectError(ex);
-                        Exception e = ex;
-                        string sError = e.Message;
+                        string sError = ex.Message;
                         ProjectData.ClearProjectError();
                     }
                 }
@@ -1426,8 +1407,7 @@ namespace EldeRia
                             catch (Exception ex24)
                             {
                                 ProjectData.SetProjectError(ex24);
-                                var ex = ex24;
-                                PlainHelperThreadSafe.WriteEventLog4Solar("Write exception" + ex.Message, 1000);
+                                PlainHelperThreadSafe.WriteEventLog4Solar("Write exception" + ex24.Message, 1000);
 
                                 CleanupFolder(ref sTmpFileName);
                                 if (System.IO.File.Exists(sTmpFileName) == true)
@@ -1478,8 +1458,6 @@ namespace EldeRia
                     catch (Exception ex)
                     {
                         ProjectData.SetProjectError(ex);
-                        Exception e = ex;
-                        Exception _Exception = e;
                         ProjectData.ClearProjectError();
                     }
                 }
@@ -1508,8 +1486,7 @@ namespace EldeRia
                         catch (Exception ex)
                         {
                             ProjectData.SetProjectError(ex);
-                            Exception e = ex;
-                            Trace.WriteLine(e.Message);
+                            Trace.WriteLine(ex.Message);
                             ProjectData.ClearProjectError();
                         }
 
@@ -1586,8 +1563,7 @@ namespace EldeRia
                             catch (Exception ex)
                             {
                                 ProjectData.SetProjectError(ex);
-                                Exception e = ex;
-                                Trace.WriteLine(e.Message);
+                                Trace.WriteLine(ex.Message);
                                 ProjectData.ClearProjectError();
                             }
                         }
@@ -2075,8 +2051,7 @@ namespace EldeRia
                 {
                     ProjectData.SetProjectError(ex);
 
-                    Exception e = ex;
-                    string sError = e.Message;
+                    string sError = ex.Message;
 
                     throw;
                 }

@@ -224,8 +224,7 @@ namespace EldeRia
                         catch (Exception ex)
                         {
                             ProjectData.SetProjectError(ex);
-                            var e = ex;
-                            string errmsg1 = e.Message;
+                            string errmsg1 = ex.Message;
                             string errmsg2 = "";
                             // The retry reopens the same CSP container by name and key number;
                             // this covers a provider object that could not verify directly. Both
@@ -245,8 +244,7 @@ namespace EldeRia
                             catch (Exception ex2)
                             {
                                 ProjectData.SetProjectError(ex2);
-                                var e2 = ex2;
-                                errmsg2 = e2.Message;
+                                errmsg2 = ex2.Message;
                                 PlainHelper.Logge("Verify Error 1: " + errmsg1, false);
                                 PlainHelper.Logge("Verify Error 2: " + errmsg2, false);
                                 ProjectData.ClearProjectError();
@@ -371,8 +369,7 @@ namespace EldeRia
                         catch (Exception ex)
                         {
                             ProjectData.SetProjectError(ex);
-                            var e = ex;
-                            string errmsg1 = e.Message;
+                            string errmsg1 = ex.Message;
                             string errmsg2 = "";
                             try
                             {
@@ -392,8 +389,7 @@ namespace EldeRia
                             catch (Exception ex2)
                             {
                                 ProjectData.SetProjectError(ex2);
-                                var e2 = ex2;
-                                errmsg2 = e2.Message;
+                                errmsg2 = ex2.Message;
                                 PlainHelper.Logge("Signature Error 1: " + errmsg1, false);
                                 PlainHelper.Logge("Signature Error 2: " + errmsg2, false);
                                 ProjectData.ClearProjectError();
@@ -469,8 +465,7 @@ namespace EldeRia
                 catch (Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
-                    var e = ex;
-                    PlainHelper.Logge("DecryptPrivateKeyBA Error: " + e.Message, false);
+                    PlainHelper.Logge("DecryptPrivateKeyBA Error: " + ex.Message, false);
                     ProjectData.ClearProjectError();
                 }
             }
@@ -508,8 +503,7 @@ namespace EldeRia
                 catch (Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
-                    var e = ex;
-                    PlainHelper.Logge("EncryptPublicKeyBA Error: " + e.Message, false);
+                    PlainHelper.Logge("EncryptPublicKeyBA Error: " + ex.Message, false);
                     ProjectData.ClearProjectError();
                 }
             }
@@ -558,9 +552,8 @@ namespace EldeRia
                 catch (Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
-                    var e = ex;
                     PlainHelper.LogFileName = "SelravioDotNetCrypto.log";
-                    PlainHelper.Logge("Problem: " + e.Message, false);
+                    PlainHelper.Logge("Problem: " + ex.Message, false);
                     // After an exception, only the second lookup is attempted; an exception thrown
                     // here is not caught by this method.
                     foundCert = get_FindCert_old(CertificateSerialNumber, true);

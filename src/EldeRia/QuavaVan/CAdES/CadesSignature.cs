@@ -629,17 +629,16 @@ namespace EldeRia.QuavaVan.CAdES
                     }
                     catch (Exception ex)
                     {
-                        Exception ex1 = ex;
                         try
                         {
                             ret = CadesBouncyCastleSignature(msg, signerCert, ref LastError, IncludeCRL, Encapsulate);
-                            LastError = ret.Length > 0 ? "" : ex1.Message;
+                            LastError = ret.Length > 0 ? "" : ex.Message;
                         }
                         catch (Exception ex2)
                         {
                             // When both paths fail, the first failure's message is the one
                             // reported.
-                            LastError = ex1.Message;
+                            LastError = ex.Message;
                         }
                     }
                 }
