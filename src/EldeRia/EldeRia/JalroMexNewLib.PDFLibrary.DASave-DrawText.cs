@@ -183,20 +183,17 @@ namespace EldeRia.EldeRia
             {
                 // A null engine result converts to 0 through Conversions.ToInteger, so 0 may mean
                 // "nothing returned" as well as a value the engine gave.
-                int result = Conversions.ToInteger(comType.InvokeMember("DrawEllipse", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[5] { XPos, YPos, Width, Height, DrawOptions }));
-                return result;
+                return Conversions.ToInteger(comType.InvokeMember("DrawEllipse", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[5] { XPos, YPos, Width, Height, DrawOptions }));
             }
 
             public int DrawEllipticArc(double XPos, double YPos, double Width, double Height, double StartAngle, double EndAngle, int Pie, int DrawOptions)
             {
-                int result = Conversions.ToInteger(comType.InvokeMember("DrawEllipticArc", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[8] { XPos, YPos, Width, Height, StartAngle, EndAngle, Pie, DrawOptions }));
-                return result;
+                return Conversions.ToInteger(comType.InvokeMember("DrawEllipticArc", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[8] { XPos, YPos, Width, Height, StartAngle, EndAngle, Pie, DrawOptions }));
             }
 
             public int DrawHTMLText(double Left, double Top, double Width, string HTMLText)
             {
-                int result = Conversions.ToInteger(comType.InvokeMember("DrawHTMLText", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[4] { Left, Top, Width, HTMLText }));
-                return result;
+                return Conversions.ToInteger(comType.InvokeMember("DrawHTMLText", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[4] { Left, Top, Width, HTMLText }));
             }
 
             /// <summary>
@@ -205,8 +202,7 @@ namespace EldeRia.EldeRia
             /// </summary>
             public string DrawHTMLTextBox(double Left, double Top, double Width, double Height, string HTMLText)
             {
-                string result = Convert.ToString(RuntimeHelpers.GetObjectValue(comType.InvokeMember("DrawHTMLTextBox", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[5] { Left, Top, Width, Height, HTMLText })));
-                return result;
+                return Convert.ToString(RuntimeHelpers.GetObjectValue(comType.InvokeMember("DrawHTMLTextBox", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[5] { Left, Top, Width, Height, HTMLText })));
             }
 
             /// <summary>
@@ -215,8 +211,7 @@ namespace EldeRia.EldeRia
             /// </summary>
             public string DrawHTMLTextBoxMatrix(double Width, double Height, string HTMLText, double M11, double M12, double M21, double M22, double MDX, double MDY)
             {
-                string result = Convert.ToString(RuntimeHelpers.GetObjectValue(comType.InvokeMember("DrawHTMLTextBoxMatrix", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[9] { Width, Height, HTMLText, M11, M12, M21, M22, MDX, MDY })));
-                return result;
+                return Convert.ToString(RuntimeHelpers.GetObjectValue(comType.InvokeMember("DrawHTMLTextBoxMatrix", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[9] { Width, Height, HTMLText, M11, M12, M21, M22, MDX, MDY })));
             }
 
             /// <summary>
@@ -225,8 +220,7 @@ namespace EldeRia.EldeRia
             /// </summary>
             public int DrawHTMLTextMatrix(double Width, string HTMLText, double M11, double M12, double M21, double M22, double MDX, double MDY)
             {
-                int result = Conversions.ToInteger(comType.InvokeMember("DrawHTMLTextMatrix", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[8] { Width, HTMLText, M11, M12, M21, M22, MDX, MDY }));
-                return result;
+                return Conversions.ToInteger(comType.InvokeMember("DrawHTMLTextMatrix", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[8] { Width, HTMLText, M11, M12, M21, M22, MDX, MDY }));
             }
 
             public int DrawImage(double Left, double Top, double Width, double Height)
@@ -314,20 +308,17 @@ namespace EldeRia.EldeRia
 
             public int DrawRotatedMultiLineText(double XPos, double YPos, double Angle, string Delimiter, string Text)
             {
-                int result = Conversions.ToInteger(comType.InvokeMember("DrawRotatedMultiLineText", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[5] { XPos, YPos, Angle, Delimiter, Text }));
-                return result;
+                return Conversions.ToInteger(comType.InvokeMember("DrawRotatedMultiLineText", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[5] { XPos, YPos, Angle, Delimiter, Text }));
             }
 
             public int DrawRotatedText(double XPos, double YPos, double Angle, string Text)
             {
-                int result = Conversions.ToInteger(comType.InvokeMember("DrawRotatedText", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[4] { XPos, YPos, Angle, Text }));
-                return result;
+                return Conversions.ToInteger(comType.InvokeMember("DrawRotatedText", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[4] { XPos, YPos, Angle, Text }));
             }
 
             public int DrawRotatedTextBox(double Left, double Top, double Width, double Height, double Angle, string Text, int Options)
             {
-                int result = Conversions.ToInteger(comType.InvokeMember("DrawRotatedTextBox", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[7] { Left, Top, Width, Height, Angle, Text, Options }));
-                return result;
+                return Conversions.ToInteger(comType.InvokeMember("DrawRotatedTextBox", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[7] { Left, Top, Width, Height, Angle, Text, Options }));
             }
 
             /// <summary>
@@ -336,14 +327,12 @@ namespace EldeRia.EldeRia
             /// </summary>
             public int DrawRotatedTextBoxEx(double Left, double Top, double Width, double Height, double Angle, string Text, int Options, int Border, int Radius, int DrawOptions)
             {
-                int result = Conversions.ToInteger(comType.InvokeMember("DrawRotatedTextBoxEx", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[10] { Left, Top, Width, Height, Angle, Text, Options, Border, Radius, DrawOptions }));
-                return result;
+                return Conversions.ToInteger(comType.InvokeMember("DrawRotatedTextBoxEx", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[10] { Left, Top, Width, Height, Angle, Text, Options, Border, Radius, DrawOptions }));
             }
 
             public int DrawRoundedBox(double Left, double Top, double Width, double Height, double Radius, int DrawOptions)
             {
-                int result = Conversions.ToInteger(comType.InvokeMember("DrawRoundedBox", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[6] { Left, Top, Width, Height, Radius, DrawOptions }));
-                return result;
+                return Conversions.ToInteger(comType.InvokeMember("DrawRoundedBox", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[6] { Left, Top, Width, Height, Radius, DrawOptions }));
             }
 
             /// <summary>
@@ -351,20 +340,17 @@ namespace EldeRia.EldeRia
             /// </summary>
             public int DrawRoundedRotatedBox(double Left, double Bottom, double Width, double Height, double Radius, double Angle, int DrawOptions)
             {
-                int result = Conversions.ToInteger(comType.InvokeMember("DrawRoundedRotatedBox", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[7] { Left, Bottom, Width, Height, Radius, Angle, DrawOptions }));
-                return result;
+                return Conversions.ToInteger(comType.InvokeMember("DrawRoundedRotatedBox", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[7] { Left, Bottom, Width, Height, Radius, Angle, DrawOptions }));
             }
 
             public int DrawScaledImage(double Left, double Top, double Scale)
             {
-                int result = Conversions.ToInteger(comType.InvokeMember("DrawScaledImage", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[3] { Left, Top, Scale }));
-                return result;
+                return Conversions.ToInteger(comType.InvokeMember("DrawScaledImage", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[3] { Left, Top, Scale }));
             }
 
             public int DrawSpacedText(double XPos, double YPos, double Spacing, string Text)
             {
-                int result = Conversions.ToInteger(comType.InvokeMember("DrawSpacedText", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[4] { XPos, YPos, Spacing, Text }));
-                return result;
+                return Conversions.ToInteger(comType.InvokeMember("DrawSpacedText", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[4] { XPos, YPos, Spacing, Text }));
             }
 
             public double DrawTableRows(int TableID, double Left, double Top, double Height, int FirstRow, int LastRow)
@@ -374,8 +360,7 @@ namespace EldeRia.EldeRia
 
             public int DrawText(double XPos, double YPos, string Text)
             {
-                int result = Conversions.ToInteger(comType.InvokeMember("DrawText", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[3] { XPos, YPos, Text }));
-                return result;
+                return Conversions.ToInteger(comType.InvokeMember("DrawText", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[3] { XPos, YPos, Text }));
             }
 
             /// <summary>
@@ -383,14 +368,12 @@ namespace EldeRia.EldeRia
             /// </summary>
             public int DrawTextArc(double XPos, double YPos, double Radius, double Angle, string Text, int DrawOptions)
             {
-                int result = Conversions.ToInteger(comType.InvokeMember("DrawTextArc", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[6] { XPos, YPos, Radius, Angle, Text, DrawOptions }));
-                return result;
+                return Conversions.ToInteger(comType.InvokeMember("DrawTextArc", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[6] { XPos, YPos, Radius, Angle, Text, DrawOptions }));
             }
 
             public int DrawTextBox(double Left, double Top, double Width, double Height, string Text, int Options)
             {
-                int result = Conversions.ToInteger(comType.InvokeMember("DrawTextBox", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[6] { Left, Top, Width, Height, Text, Options }));
-                return result;
+                return Conversions.ToInteger(comType.InvokeMember("DrawTextBox", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[6] { Left, Top, Width, Height, Text, Options }));
             }
         }
     }
