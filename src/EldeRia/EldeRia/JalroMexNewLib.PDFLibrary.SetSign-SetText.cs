@@ -16,14 +16,12 @@ namespace EldeRia.EldeRia
             /// </summary>
             public int SetSignProcessFieldPage(int SignProcessID, int SignaturePage)
             {
-                int result = 0;
                 // Every wrapper here calls the engine by late binding, so the member name string
                 // must match the COM method's name. A rename on either side compiles cleanly and
                 // only fails at run time, when InvokeMember throws MissingMethodException.
-                result = Conversions.ToInteger(comType.InvokeMember("SetSignProcessFieldPage", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetSignProcessFieldPage", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     SignProcessID,
                     SignaturePage}));
-                return result;
             }
             /// <summary>
             /// Passes the reason, location and contact text for a sign process. The three strings
@@ -32,13 +30,11 @@ namespace EldeRia.EldeRia
             /// </summary>
             public int SetSignProcessInfo(int SignProcessID, string Reason, string Location, string ContactInfo)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetSignProcessInfo", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetSignProcessInfo", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     SignProcessID,
                     Reason,
                     Location,
                     ContactInfo}));
-                return result;
             }
             /// <summary>
             /// Links a sign process to a keyset by its ID. Both IDs are plain ints that the engine
@@ -46,11 +42,9 @@ namespace EldeRia.EldeRia
             /// </summary>
             public int SetSignProcessKeyset(int SignProcessID, int KeysetID)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetSignProcessKeyset", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetSignProcessKeyset", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     SignProcessID,
                     KeysetID}));
-                return result;
             }
             /// <summary>
             /// Loads the signing certificate for a sign process from a PFX file path and its
@@ -59,12 +53,10 @@ namespace EldeRia.EldeRia
             /// </summary>
             public int SetSignProcessPFXFromFile(int SignProcessID, string PFXFileName, string PFXPassword)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetSignProcessPFXFromFile", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetSignProcessPFXFromFile", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     SignProcessID,
                     PFXFileName,
                     PFXPassword}));
-                return result;
             }
             /// <summary>
             /// Same as the file variant, but the PFX comes from the Source string rather than from
@@ -73,12 +65,10 @@ namespace EldeRia.EldeRia
             /// </summary>
             public int SetSignProcessPFXFromString(int SignProcessID, string Source, string PFXPassword)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetSignProcessPFXFromString", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetSignProcessPFXFromString", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     SignProcessID,
                     Source,
                     PFXPassword}));
-                return result;
             }
             /// <summary>
             /// Sets the signature length for a passthrough sign process. The value is forwarded
@@ -86,11 +76,9 @@ namespace EldeRia.EldeRia
             /// </summary>
             public int SetSignProcessPassthrough(int SignProcessID, int SignatureLength)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetSignProcessPassthrough", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetSignProcessPassthrough", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     SignProcessID,
                     SignatureLength}));
-                return result;
             }
             /// <summary>
             /// Selects the signature sub-filter by an integer code. Only the engine gives the code
@@ -98,18 +86,14 @@ namespace EldeRia.EldeRia
             /// </summary>
             public int SetSignProcessSubFilter(int SignProcessID, int SubFilter)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetSignProcessSubFilter", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetSignProcessSubFilter", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     SignProcessID,
                     SubFilter}));
-                return result;
             }
             public int SetTabOrderMode(string Mode)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTabOrderMode", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTabOrderMode", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     Mode}));
-                return result;
             }
             /// <summary>
             /// The RGB components are sent as doubles, in the order Red, Green, Blue, after the
@@ -117,14 +101,12 @@ namespace EldeRia.EldeRia
             /// </summary>
             public int SetTableBorderColor(int TableID, int BorderIndex, double Red, double Green, double Blue)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTableBorderColor", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTableBorderColor", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     TableID,
                     BorderIndex,
                     Red,
                     Green,
                     Blue}));
-                return result;
             }
             /// <summary>
             /// The CMYK counterpart of SetTableBorderColor. C, M, Y and K follow the border index
@@ -132,24 +114,20 @@ namespace EldeRia.EldeRia
             /// </summary>
             public int SetTableBorderColorCMYK(int TableID, int BorderIndex, double C, double M, double Y, double K)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTableBorderColorCMYK", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTableBorderColorCMYK", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     TableID,
                     BorderIndex,
                     C,
                     M,
                     Y,
                     K}));
-                return result;
             }
             public int SetTableBorderWidth(int TableID, int BorderIndex, double NewWidth)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTableBorderWidth", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTableBorderWidth", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     TableID,
                     BorderIndex,
                     NewWidth}));
-                return result;
             }
             /// <summary>
             /// Cell range methods take FirstRow, FirstColumn, LastRow, LastColumn in that order,
@@ -158,15 +136,13 @@ namespace EldeRia.EldeRia
             /// </summary>
             public int SetTableCellAlignment(int TableID, int FirstRow, int FirstColumn, int LastRow, int LastColumn, int NewCellAlignment)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTableCellAlignment", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTableCellAlignment", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     TableID,
                     FirstRow,
                     FirstColumn,
                     LastRow,
                     LastColumn,
                     NewCellAlignment}));
-                return result;
             }
             /// <summary>
             /// Applies an RGB background to the cell block from (FirstRow, FirstColumn) to
@@ -174,8 +150,7 @@ namespace EldeRia.EldeRia
             /// </summary>
             public int SetTableCellBackgroundColor(int TableID, int FirstRow, int FirstColumn, int LastRow, int LastColumn, double Red, double Green, double Blue)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTableCellBackgroundColor", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTableCellBackgroundColor", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     TableID,
                     FirstRow,
                     FirstColumn,
@@ -184,12 +159,10 @@ namespace EldeRia.EldeRia
                     Red,
                     Green,
                     Blue}));
-                return result;
             }
             public int SetTableCellBackgroundColorCMYK(int TableID, int FirstRow, int FirstColumn, int LastRow, int LastColumn, double C, double M, double Y, double K)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTableCellBackgroundColorCMYK", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTableCellBackgroundColorCMYK", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     TableID,
                     FirstRow,
                     FirstColumn,
@@ -199,7 +172,6 @@ namespace EldeRia.EldeRia
                     M,
                     Y,
                     K}));
-                return result;
             }
             /// <summary>
             /// The border index comes after the four range values and before the colour, which
@@ -207,8 +179,7 @@ namespace EldeRia.EldeRia
             /// </summary>
             public int SetTableCellBorderColor(int TableID, int FirstRow, int FirstColumn, int LastRow, int LastColumn, int BorderIndex, double Red, double Green, double Blue)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTableCellBorderColor", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTableCellBorderColor", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     TableID,
                     FirstRow,
                     FirstColumn,
@@ -218,12 +189,10 @@ namespace EldeRia.EldeRia
                     Red,
                     Green,
                     Blue}));
-                return result;
             }
             public int SetTableCellBorderColorCMYK(int TableID, int FirstRow, int FirstColumn, int LastRow, int LastColumn, int BorderIndex, double C, double M, double Y, double K)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTableCellBorderColorCMYK", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTableCellBorderColorCMYK", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     TableID,
                     FirstRow,
                     FirstColumn,
@@ -234,12 +203,10 @@ namespace EldeRia.EldeRia
                     M,
                     Y,
                     K}));
-                return result;
             }
             public int SetTableCellBorderWidth(int TableID, int FirstRow, int FirstColumn, int LastRow, int LastColumn, int BorderIndex, double NewWidth)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTableCellBorderWidth", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTableCellBorderWidth", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     TableID,
                     FirstRow,
                     FirstColumn,
@@ -247,7 +214,6 @@ namespace EldeRia.EldeRia
                     LastColumn,
                     BorderIndex,
                     NewWidth}));
-                return result;
             }
             /// <summary>
             /// Unlike the range setters, this addresses one cell by RowNumber and ColumnNumber. The
@@ -255,13 +221,11 @@ namespace EldeRia.EldeRia
             /// </summary>
             public int SetTableCellContent(int TableID, int RowNumber, int ColumnNumber, string HTMLText)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTableCellContent", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTableCellContent", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     TableID,
                     RowNumber,
                     ColumnNumber,
                     HTMLText}));
-                return result;
             }
             /// <summary>
             /// Padding takes the same border index position as the cell border methods, right after
@@ -269,8 +233,7 @@ namespace EldeRia.EldeRia
             /// </summary>
             public int SetTableCellPadding(int TableID, int FirstRow, int FirstColumn, int LastRow, int LastColumn, int BorderIndex, double NewPadding)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTableCellPadding", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTableCellPadding", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     TableID,
                     FirstRow,
                     FirstColumn,
@@ -278,12 +241,10 @@ namespace EldeRia.EldeRia
                     LastColumn,
                     BorderIndex,
                     NewPadding}));
-                return result;
             }
             public int SetTableCellTextColor(int TableID, int FirstRow, int FirstColumn, int LastRow, int LastColumn, double Red, double Green, double Blue)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTableCellTextColor", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTableCellTextColor", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     TableID,
                     FirstRow,
                     FirstColumn,
@@ -292,12 +253,10 @@ namespace EldeRia.EldeRia
                     Red,
                     Green,
                     Blue}));
-                return result;
             }
             public int SetTableCellTextColorCMYK(int TableID, int FirstRow, int FirstColumn, int LastRow, int LastColumn, double C, double M, double Y, double K)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTableCellTextColorCMYK", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTableCellTextColorCMYK", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     TableID,
                     FirstRow,
                     FirstColumn,
@@ -307,19 +266,16 @@ namespace EldeRia.EldeRia
                     M,
                     Y,
                     K}));
-                return result;
             }
             public int SetTableCellTextSize(int TableID, int FirstRow, int FirstColumn, int LastRow, int LastColumn, double NewTextSize)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTableCellTextSize", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTableCellTextSize", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     TableID,
                     FirstRow,
                     FirstColumn,
                     LastRow,
                     LastColumn,
                     NewTextSize}));
-                return result;
             }
             /// <summary>
             /// Only a column range is given here, with no row values, so the argument count is
@@ -327,13 +283,11 @@ namespace EldeRia.EldeRia
             /// </summary>
             public int SetTableColumnWidth(int TableID, int FirstColumn, int LastColumn, double NewWidth)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTableColumnWidth", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTableColumnWidth", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     TableID,
                     FirstColumn,
                     LastColumn,
                     NewWidth}));
-                return result;
             }
             /// <summary>
             /// The row counterpart of SetTableColumnWidth, taking FirstRow and LastRow before the
@@ -341,39 +295,33 @@ namespace EldeRia.EldeRia
             /// </summary>
             public int SetTableRowHeight(int TableID, int FirstRow, int LastRow, double NewHeight)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTableRowHeight", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTableRowHeight", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     TableID,
                     FirstRow,
                     LastRow,
                     NewHeight}));
-                return result;
             }
             /// <summary>
             /// ThinBorders is an int flag passed ahead of the RGB colour.
             /// </summary>
             public int SetTableThinBorders(int TableID, int ThinBorders, double Red, double Green, double Blue)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTableThinBorders", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTableThinBorders", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     TableID,
                     ThinBorders,
                     Red,
                     Green,
                     Blue}));
-                return result;
             }
             public int SetTableThinBordersCMYK(int TableID, int ThinBorders, double C, double M, double Y, double K)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTableThinBordersCMYK", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTableThinBordersCMYK", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     TableID,
                     ThinBorders,
                     C,
                     M,
                     Y,
                     K}));
-                return result;
             }
             /// <summary>
             /// Passes a file name for the engine's temporary use. The string is not checked or
@@ -381,10 +329,8 @@ namespace EldeRia.EldeRia
             /// </summary>
             public int SetTempFile(string FileName)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTempFile", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTempFile", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     FileName}));
-                return result;
             }
             /// <summary>
             /// Sets the directory the engine uses for temporary files. The path is forwarded as
@@ -392,24 +338,18 @@ namespace EldeRia.EldeRia
             /// </summary>
             public int SetTempPath(string NewPath)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTempPath", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTempPath", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     NewPath}));
-                return result;
             }
             public int SetTextAlign(int TextAlign)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTextAlign", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTextAlign", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     TextAlign}));
-                return result;
             }
             public int SetTextCharSpacing(double CharSpacing)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTextCharSpacing", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTextCharSpacing", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     CharSpacing}));
-                return result;
             }
             /// <summary>
             /// The text colour methods have no table or range arguments. They affect the engine's
@@ -417,36 +357,30 @@ namespace EldeRia.EldeRia
             /// </summary>
             public int SetTextColor(double Red, double Green, double Blue)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTextColor", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTextColor", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     Red,
                     Green,
                     Blue}));
-                return result;
             }
             /// <summary>
             /// CMYK form of SetTextColor, taking four components instead of three.
             /// </summary>
             public int SetTextColorCMYK(double C, double M, double Y, double K)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTextColorCMYK", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTextColorCMYK", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     C,
                     M,
                     Y,
                     K}));
-                return result;
             }
             /// <summary>
             /// Spot-colour form, which takes a named colour and a tint. ColorName comes first.
             /// </summary>
             public int SetTextColorSep(string ColorName, double Tint)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTextColorSep", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTextColorSep", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     ColorName,
                     Tint}));
-                return result;
             }
             /// <summary>
             /// Left, Top, Width, Height are sent in that order. The area is given by size, not by a
@@ -454,50 +388,40 @@ namespace EldeRia.EldeRia
             /// </summary>
             public int SetTextExtractionArea(double Left, double Top, double Width, double Height)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTextExtractionArea", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTextExtractionArea", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     Left,
                     Top,
                     Width,
                     Height}));
-                return result;
             }
             /// <summary>
             /// A generic option setter where both the option and its value are integer codes.
             /// </summary>
             public int SetTextExtractionOptions(int OptionID, int NewValue)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTextExtractionOptions", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTextExtractionOptions", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     OptionID,
                     NewValue}));
-                return result;
             }
             /// <summary>
             /// Options precedes the two scale factors, and Horizontal comes before Vertical.
             /// </summary>
             public int SetTextExtractionScaling(int Options, double Horizontal, double Vertical)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTextExtractionScaling", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTextExtractionScaling", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     Options,
                     Horizontal,
                     Vertical}));
-                return result;
             }
             public int SetTextExtractionWordGap(double NewWordGap)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTextExtractionWordGap", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTextExtractionWordGap", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     NewWordGap}));
-                return result;
             }
             public int SetTextHighlight(int Highlight)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTextHighlight", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTextHighlight", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     Highlight}));
-                return result;
             }
             /// <summary>
             /// The highlight colour setters mirror the text colour trio: RGB, CMYK and Sep, each
@@ -505,44 +429,34 @@ namespace EldeRia.EldeRia
             /// </summary>
             public int SetTextHighlightColor(double Red, double Green, double Blue)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTextHighlightColor", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTextHighlightColor", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     Red,
                     Green,
                     Blue}));
-                return result;
             }
             public int SetTextHighlightColorCMYK(double C, double M, double Y, double K)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTextHighlightColorCMYK", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTextHighlightColorCMYK", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     C,
                     M,
                     Y,
                     K}));
-                return result;
             }
             public int SetTextHighlightColorSep(string ColorName, double Tint)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTextHighlightColorSep", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTextHighlightColorSep", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     ColorName,
                     Tint}));
-                return result;
             }
             public int SetTextMode(int TextMode)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTextMode", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTextMode", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     TextMode}));
-                return result;
             }
             public int SetTextRise(double Rise)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTextRise", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTextRise", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     Rise}));
-                return result;
             }
             /// <summary>
             /// The name suggests a percentage. The value is forwarded as a double without
@@ -550,38 +464,28 @@ namespace EldeRia.EldeRia
             /// </summary>
             public int SetTextScaling(double ScalePercentage)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTextScaling", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTextScaling", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     ScalePercentage}));
-                return result;
             }
             public int SetTextShader(string ShaderName)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTextShader", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTextShader", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     ShaderName}));
-                return result;
             }
             public int SetTextSize(double TextSize)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTextSize", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTextSize", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     TextSize}));
-                return result;
             }
             public int SetTextSpacing(double Spacing)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTextSpacing", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTextSpacing", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     Spacing}));
-                return result;
             }
             public int SetTextUnderline(int Underline)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTextUnderline", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTextUnderline", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     Underline}));
-                return result;
             }
             /// <summary>
             /// The underline colour setters follow the same RGB, CMYK and Sep pattern as text and
@@ -589,30 +493,24 @@ namespace EldeRia.EldeRia
             /// </summary>
             public int SetTextUnderlineColor(double Red, double Green, double Blue)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTextUnderlineColor", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTextUnderlineColor", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     Red,
                     Green,
                     Blue}));
-                return result;
             }
             public int SetTextUnderlineColorCMYK(double C, double M, double Y, double K)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTextUnderlineColorCMYK", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTextUnderlineColorCMYK", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     C,
                     M,
                     Y,
                     K}));
-                return result;
             }
             public int SetTextUnderlineColorSep(string ColorName, double Tint)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTextUnderlineColorSep", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTextUnderlineColorSep", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     ColorName,
                     Tint}));
-                return result;
             }
             /// <summary>
             /// DashPattern is forwarded as a string, with DashPhase after it. The wrapper does not
@@ -620,11 +518,9 @@ namespace EldeRia.EldeRia
             /// </summary>
             public int SetTextUnderlineCustomDash(string DashPattern, double DashPhase)
             {
-                int result = 0;
-                result = Conversions.ToInteger(comType.InvokeMember("SetTextUnderlineCustomDash", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
+                return Conversions.ToInteger(comType.InvokeMember("SetTextUnderlineCustomDash", Reflection.BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[] {
                     DashPattern,
                     DashPhase}));
-                return result;
             }
         }
     }
