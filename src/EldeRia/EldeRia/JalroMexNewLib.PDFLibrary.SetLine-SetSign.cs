@@ -24,51 +24,31 @@ namespace EldeRia.EldeRia
 		{
 			public int SetLineDashEx(string DashValues)
 			{
-				Type type = comType;
-				string name = "SetLineDashEx";
 				// InvokeMethod calls the toolkit member as a method by
 				// its name at run time. If the name is misspelt or the toolkit lacks the member,
 				// the error only shows up when the call runs, not at compile time.
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
 				// GetObjectValue returns the toolkit object unchanged, since it is a reference
 				// type. If comObject is null, InvokeMember has no instance to call and throws
 				// instead of returning a code.
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[1] { DashValues };
 				// The toolkit's reply comes back as an object and is converted to int. A reply
 				// that is not numeric throws InvalidCastException here, and a fractional value is
 				// rounded rather than truncated.
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetLineDashEx", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[1] { DashValues }));
 			}
 
 			public int SetLineJoin(int LineJoin)
 			{
-				Type type = comType;
-				string name = "SetLineJoin";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[1] { LineJoin };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetLineJoin", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[1] { LineJoin }));
 			}
 
 			public int SetLineShader(string ShaderName)
 			{
-				Type type = comType;
-				string name = "SetLineShader";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[1] { ShaderName };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetLineShader", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[1] { ShaderName }));
 			}
 
 			public int SetLineWidth(double LineWidth)
 			{
-				Type type = comType;
-				string name = "SetLineWidth";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[1] { LineWidth };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetLineWidth", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[1] { LineWidth }));
 			}
 
 			/// <summary>
@@ -78,12 +58,7 @@ namespace EldeRia.EldeRia
 			/// </summary>
 			public int SetMarkupAnnotStyle(int Index, double Red, double Green, double Blue, double Transparency)
 			{
-				Type type = comType;
-				string name = "SetMarkupAnnotStyle";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[5] { Index, Red, Green, Blue, Transparency };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetMarkupAnnotStyle", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[5] { Index, Red, Green, Blue, Transparency }));
 			}
 
 			/// <summary>
@@ -93,42 +68,22 @@ namespace EldeRia.EldeRia
 			/// </summary>
 			public int SetMeasureDictBoundsCount(int MeasureDictID, int NewCount)
 			{
-				Type type = comType;
-				string name = "SetMeasureDictBoundsCount";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[2] { MeasureDictID, NewCount };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetMeasureDictBoundsCount", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[2] { MeasureDictID, NewCount }));
 			}
 
 			public int SetMeasureDictBoundsItem(int MeasureDictID, int ItemIndex, double NewValue)
 			{
-				Type type = comType;
-				string name = "SetMeasureDictBoundsItem";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[3] { MeasureDictID, ItemIndex, NewValue };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetMeasureDictBoundsItem", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[3] { MeasureDictID, ItemIndex, NewValue }));
 			}
 
 			public int SetMeasureDictCoordinateSystem(int MeasureDictID, int CoordinateSystemID)
 			{
-				Type type = comType;
-				string name = "SetMeasureDictCoordinateSystem";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[2] { MeasureDictID, CoordinateSystemID };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetMeasureDictCoordinateSystem", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[2] { MeasureDictID, CoordinateSystemID }));
 			}
 
 			public int SetMeasureDictGPTSCount(int MeasureDictID, int NewCount)
 			{
-				Type type = comType;
-				string name = "SetMeasureDictGPTSCount";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[2] { MeasureDictID, NewCount };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetMeasureDictGPTSCount", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[2] { MeasureDictID, NewCount }));
 			}
 
 			/// <summary>
@@ -137,62 +92,32 @@ namespace EldeRia.EldeRia
 			/// </summary>
 			public int SetMeasureDictGPTSItem(int MeasureDictID, int ItemIndex, double NewValue)
 			{
-				Type type = comType;
-				string name = "SetMeasureDictGPTSItem";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[3] { MeasureDictID, ItemIndex, NewValue };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetMeasureDictGPTSItem", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[3] { MeasureDictID, ItemIndex, NewValue }));
 			}
 
 			public int SetMeasureDictLPTSCount(int MeasureDictID, int NewCount)
 			{
-				Type type = comType;
-				string name = "SetMeasureDictLPTSCount";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[2] { MeasureDictID, NewCount };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetMeasureDictLPTSCount", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[2] { MeasureDictID, NewCount }));
 			}
 
 			public int SetMeasureDictLPTSItem(int MeasureDictID, int ItemIndex, double NewValue)
 			{
-				Type type = comType;
-				string name = "SetMeasureDictLPTSItem";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[3] { MeasureDictID, ItemIndex, NewValue };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetMeasureDictLPTSItem", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[3] { MeasureDictID, ItemIndex, NewValue }));
 			}
 
 			public int SetMeasureDictPDU(int MeasureDictID, int LinearUnit, int AreaUnit, int AngularUnit)
 			{
-				Type type = comType;
-				string name = "SetMeasureDictPDU";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[4] { MeasureDictID, LinearUnit, AreaUnit, AngularUnit };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetMeasureDictPDU", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[4] { MeasureDictID, LinearUnit, AreaUnit, AngularUnit }));
 			}
 
 			public int SetMeasurementUnits(int MeasurementUnits)
 			{
-				Type type = comType;
-				string name = "SetMeasurementUnits";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[1] { MeasurementUnits };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetMeasurementUnits", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[1] { MeasurementUnits }));
 			}
 
 			public int SetNeedAppearances(int NewValue)
 			{
-				Type type = comType;
-				string name = "SetNeedAppearances";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[1] { NewValue };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetNeedAppearances", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[1] { NewValue }));
 			}
 
 			/// <summary>
@@ -201,32 +126,17 @@ namespace EldeRia.EldeRia
 			/// </summary>
 			public int SetObjectFromVariant(int ObjectNumber, byte[] NewValue)
 			{
-				Type type = comType;
-				string name = "SetObjectFromVariant";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[2] { ObjectNumber, NewValue };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetObjectFromVariant", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[2] { ObjectNumber, NewValue }));
 			}
 
 			public int SetObjectFromString(int ObjectNumber, byte[] NewValue)
 			{
-				Type type = comType;
-				string name = "SetObjectFromString";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[2] { ObjectNumber, NewValue };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetObjectFromString", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[2] { ObjectNumber, NewValue }));
 			}
 
 			public int SetOpenActionDestination(int OpenPage, int Zoom)
 			{
-				Type type = comType;
-				string name = "SetOpenActionDestination";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[2] { OpenPage, Zoom };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetOpenActionDestination", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[2] { OpenPage, Zoom }));
 			}
 
 			/// <summary>
@@ -235,12 +145,7 @@ namespace EldeRia.EldeRia
 			/// </summary>
 			public int SetOpenActionDestinationFull(int OpenPage, int Zoom, int DestType, double Left, double Top, double Right, double Bottom)
 			{
-				Type type = comType;
-				string name = "SetOpenActionDestinationFull";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[7] { OpenPage, Zoom, DestType, Left, Top, Right, Bottom };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetOpenActionDestinationFull", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[7] { OpenPage, Zoom, DestType, Left, Top, Right, Bottom }));
 			}
 
 			/// <summary>
@@ -249,102 +154,52 @@ namespace EldeRia.EldeRia
 			/// </summary>
 			public int SetOpenActionJavaScript(string JavaScript)
 			{
-				Type type = comType;
-				string name = "SetOpenActionJavaScript";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[1] { JavaScript };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetOpenActionJavaScript", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[1] { JavaScript }));
 			}
 
 			public int SetOpenActionMenu(string MenuItem)
 			{
-				Type type = comType;
-				string name = "SetOpenActionMenu";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[1] { MenuItem };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetOpenActionMenu", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[1] { MenuItem }));
 			}
 
 			public int SetOptionalContentConfigLocked(int OptionalContentConfigID, int OptionalContentGroupID, int NewLocked)
 			{
-				Type type = comType;
-				string name = "SetOptionalContentConfigLocked";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[3] { OptionalContentConfigID, OptionalContentGroupID, NewLocked };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetOptionalContentConfigLocked", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[3] { OptionalContentConfigID, OptionalContentGroupID, NewLocked }));
 			}
 
 			public int SetOptionalContentConfigState(int OptionalContentConfigID, int OptionalContentGroupID, int NewState)
 			{
-				Type type = comType;
-				string name = "SetOptionalContentConfigState";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[3] { OptionalContentConfigID, OptionalContentGroupID, NewState };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetOptionalContentConfigState", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[3] { OptionalContentConfigID, OptionalContentGroupID, NewState }));
 			}
 
 			public int SetOptionalContentGroupName(int OptionalContentGroupID, string NewGroupName)
 			{
-				Type type = comType;
-				string name = "SetOptionalContentGroupName";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[2] { OptionalContentGroupID, NewGroupName };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetOptionalContentGroupName", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[2] { OptionalContentGroupID, NewGroupName }));
 			}
 
 			public int SetOptionalContentGroupPrintable(int OptionalContentGroupID, int Printable)
 			{
-				Type type = comType;
-				string name = "SetOptionalContentGroupPrintable";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[2] { OptionalContentGroupID, Printable };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetOptionalContentGroupPrintable", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[2] { OptionalContentGroupID, Printable }));
 			}
 
 			public int SetOptionalContentGroupVisible(int OptionalContentGroupID, int Visible)
 			{
-				Type type = comType;
-				string name = "SetOptionalContentGroupVisible";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[2] { OptionalContentGroupID, Visible };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetOptionalContentGroupVisible", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[2] { OptionalContentGroupID, Visible }));
 			}
 
 			public int SetOrigin(int Origin)
 			{
-				Type type = comType;
-				string name = "SetOrigin";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[1] { Origin };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetOrigin", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[1] { Origin }));
 			}
 
 			public int SetOutlineColor(int OutlineID, double Red, double Green, double Blue)
 			{
-				Type type = comType;
-				string name = "SetOutlineColor";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[4] { OutlineID, Red, Green, Blue };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetOutlineColor", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[4] { OutlineID, Red, Green, Blue }));
 			}
 
 			public int SetOutlineDestination(int OutlineID, int DestPage, double DestPosition)
 			{
-				Type type = comType;
-				string name = "SetOutlineDestination";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[3] { OutlineID, DestPage, DestPosition };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetOutlineDestination", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[3] { OutlineID, DestPage, DestPosition }));
 			}
 
 			/// <summary>
@@ -353,12 +208,7 @@ namespace EldeRia.EldeRia
 			/// </summary>
 			public int SetOutlineDestinationFull(int OutlineID, int DestPage, int Zoom, int DestType, double Left, double Top, double Right, double Bottom)
 			{
-				Type type = comType;
-				string name = "SetOutlineDestinationFull";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[8] { OutlineID, DestPage, Zoom, DestType, Left, Top, Right, Bottom };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetOutlineDestinationFull", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[8] { OutlineID, DestPage, Zoom, DestType, Left, Top, Right, Bottom }));
 			}
 
 			/// <summary>
@@ -368,12 +218,7 @@ namespace EldeRia.EldeRia
 			/// </summary>
 			public int SetOutlineRemoteDestination(int OutlineID, string FileName, int OpenPage, int Zoom, int DestType, double PntLeft, double PntTop, double PntRight, double PntBottom, int NewWindow)
 			{
-				Type type = comType;
-				string name = "SetOutlineRemoteDestination";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[10] { OutlineID, FileName, OpenPage, Zoom, DestType, PntLeft, PntTop, PntRight, PntBottom, NewWindow };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetOutlineRemoteDestination", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[10] { OutlineID, FileName, OpenPage, Zoom, DestType, PntLeft, PntTop, PntRight, PntBottom, NewWindow }));
 			}
 
 			/// <summary>
@@ -386,12 +231,7 @@ namespace EldeRia.EldeRia
 			{
 				try
 				{
-					Type type = comType;
-					string name = "SetPDFAMode";
-					BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-					object target = RuntimeHelpers.GetObjectValue(comObject);
-					object[] args = new object[1] { NewMode };
-					return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args)) == 1;
+					return Conversions.ToInteger(comType.InvokeMember("SetPDFAMode", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[1] { NewMode })) == 1;
 				}
 				catch (Exception ex)
 				{
@@ -421,12 +261,7 @@ namespace EldeRia.EldeRia
 			/// </summary>
 			public int SetPageBox(int BoxType, double Left, double Top, double Width, double Height)
 			{
-				Type type = comType;
-				string name = "SetPageBox";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[5] { BoxType, Left, Top, Width, Height };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetPageBox", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[5] { BoxType, Left, Top, Width, Height }));
 			}
 
 			/// <summary>
@@ -435,52 +270,27 @@ namespace EldeRia.EldeRia
 			/// </summary>
 			public int SetPageContentFromVariant(byte[] NewValue)
 			{
-				Type type = comType;
-				string name = "SetPageContentFromVariant";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[1] { NewValue };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetPageContentFromVariant", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[1] { NewValue }));
 			}
 
 			public int SetPageDimensions(double NewPageWidth, double NewPageHeight)
 			{
-				Type type = comType;
-				string name = "SetPageDimensions";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[2] { NewPageWidth, NewPageHeight };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetPageDimensions", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[2] { NewPageWidth, NewPageHeight }));
 			}
 
 			public int SetPageLayout(int NewPageLayout)
 			{
-				Type type = comType;
-				string name = "SetPageLayout";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[1] { NewPageLayout };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetPageLayout", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[1] { NewPageLayout }));
 			}
 
 			public int SetPageMode(int NewPageMode)
 			{
-				Type type = comType;
-				string name = "SetPageMode";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[1] { NewPageMode };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetPageMode", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[1] { NewPageMode }));
 			}
 
 			public int SetPageSize(string PaperName)
 			{
-				Type type = comType;
-				string name = "SetPageSize";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[1] { PaperName };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetPageSize", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[1] { PaperName }));
 			}
 
 			public int SetPageThumbnail()
@@ -491,32 +301,17 @@ namespace EldeRia.EldeRia
 
 			public int SetPageTransparencyGroup(int CS, int Isolate, int Knockout)
 			{
-				Type type = comType;
-				string name = "SetPageTransparencyGroup";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[3] { CS, Isolate, Knockout };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetPageTransparencyGroup", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[3] { CS, Isolate, Knockout }));
 			}
 
 			public int SetPageUserUnit(double UserUnit)
 			{
-				Type type = comType;
-				string name = "SetPageUserUnit";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[1] { UserUnit };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetPageUserUnit", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[1] { UserUnit }));
 			}
 
 			public int SetPrecision(int NewPrecision)
 			{
-				Type type = comType;
-				string name = "SetPrecision";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[1] { NewPrecision };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetPrecision", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[1] { NewPrecision }));
 			}
 
 			/// <summary>
@@ -525,32 +320,17 @@ namespace EldeRia.EldeRia
 			/// </summary>
 			public int SetPrinterDevModeFromVariant(byte[] Source)
 			{
-				Type type = comType;
-				string name = "SetPrinterDevModeFromVariant";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[1] { Source };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetPrinterDevModeFromVariant", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[1] { Source }));
 			}
 
 			public int SetRenderCropType(int NewCropType)
 			{
-				Type type = comType;
-				string name = "SetRenderCropType";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[1] { NewCropType };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetRenderCropType", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[1] { NewCropType }));
 			}
 
 			public int SetRenderDCErasePage(int NewErasePage)
 			{
-				Type type = comType;
-				string name = "SetRenderDCErasePage";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[1] { NewErasePage };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetRenderDCErasePage", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[1] { NewErasePage }));
 			}
 
 			/// <summary>
@@ -558,42 +338,22 @@ namespace EldeRia.EldeRia
 			/// </summary>
 			public int SetRenderDCOffset(int NewOffsetX, int NewOffsetY)
 			{
-				Type type = comType;
-				string name = "SetRenderDCOffset";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[2] { NewOffsetX, NewOffsetY };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetRenderDCOffset", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[2] { NewOffsetX, NewOffsetY }));
 			}
 
 			public int SetRenderOptions(int OptionID, int NewValue)
 			{
-				Type type = comType;
-				string name = "SetRenderOptions";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[2] { OptionID, NewValue };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetRenderOptions", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[2] { OptionID, NewValue }));
 			}
 
 			public int SetRenderScale(double NewScale)
 			{
-				Type type = comType;
-				string name = "SetRenderScale";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[1] { NewScale };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetRenderScale", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[1] { NewScale }));
 			}
 
 			public int SetScale(double NewScale)
 			{
-				Type type = comType;
-				string name = "SetScale";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[1] { NewScale };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetScale", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[1] { NewScale }));
 			}
 
 			/// <summary>
@@ -602,42 +362,22 @@ namespace EldeRia.EldeRia
 			/// </summary>
 			public int SetSignProcessCustomDict(int SignProcessID, string Key, string NewValue, int StorageType)
 			{
-				Type type = comType;
-				string name = "SetSignProcessCustomDict";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[4] { SignProcessID, Key, NewValue, StorageType };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetSignProcessCustomDict", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[4] { SignProcessID, Key, NewValue, StorageType }));
 			}
 
 			public int SetSignProcessCustomSubFilter(int SignProcessID, string SubFilterStr)
 			{
-				Type type = comType;
-				string name = "SetSignProcessCustomSubFilter";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[2] { SignProcessID, SubFilterStr };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetSignProcessCustomSubFilter", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[2] { SignProcessID, SubFilterStr }));
 			}
 
 			public int SetSignProcessField(int SignProcessID, string SignatureFieldName)
 			{
-				Type type = comType;
-				string name = "SetSignProcessField";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[2] { SignProcessID, SignatureFieldName };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetSignProcessField", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[2] { SignProcessID, SignatureFieldName }));
 			}
 
 			public int SetSignProcessFieldBounds(int SignProcessID, double Left, double Top, double Width, double Height)
 			{
-				Type type = comType;
-				string name = "SetSignProcessFieldBounds";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[5] { SignProcessID, Left, Top, Width, Height };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetSignProcessFieldBounds", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[5] { SignProcessID, Left, Top, Width, Height }));
 			}
 
 			/// <summary>
@@ -647,12 +387,7 @@ namespace EldeRia.EldeRia
 			/// </summary>
 			public int SetSignProcessFieldImageFromFile(int SignProcessID, string ImageFileName, int Options)
 			{
-				Type type = comType;
-				string name = "SetSignProcessFieldImageFromFile";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[3] { SignProcessID, ImageFileName, Options };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetSignProcessFieldImageFromFile", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[3] { SignProcessID, ImageFileName, Options }));
 			}
 
 			/// <summary>
@@ -661,12 +396,7 @@ namespace EldeRia.EldeRia
 			/// </summary>
 			public int SetSignProcessFieldImageFromString(int SignProcessID, string Source, int Options)
 			{
-				Type type = comType;
-				string name = "SetSignProcessFieldImageFromString";
-				BindingFlags invokeAttr = BindingFlags.InvokeMethod;
-				object target = RuntimeHelpers.GetObjectValue(comObject);
-				object[] args = new object[3] { SignProcessID, Source, Options };
-				return Conversions.ToInteger(type.InvokeMember(name, invokeAttr, null, target, args));
+				return Conversions.ToInteger(comType.InvokeMember("SetSignProcessFieldImageFromString", BindingFlags.InvokeMethod, null, RuntimeHelpers.GetObjectValue(comObject), new object[3] { SignProcessID, Source, Options }));
 			}
 		}
 	}
